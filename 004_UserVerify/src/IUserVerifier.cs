@@ -1,0 +1,9 @@
+namespace UserVerify
+{
+    public interface IUserVerifier
+    {
+        bool IsUserValid(string username, string password);
+        int GetAuthorLevel();
+        bool CanEdit();
+    }
+}

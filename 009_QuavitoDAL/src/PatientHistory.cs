@@ -1,0 +1,5 @@
+using System.Data.Common;
+
+namespace Quavito.DAL
+{
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+
+namespace Quavito.DAL
+{
+    /// <summary>
+    /// 表tblUserAdmin的数据访问类，负责数据库操作
+    /// </summary>
+
+    class UserAdmin : DataManagerHelpler
+    {
+        public override System.Data.DataTable SynQuery(string where, params DbParameter[] param)
+        {
+            data = new DataTable();
+            return base.SynQuery(where, param);
+        }
+
+        protected override void DoQuery(string where, params DbParameter[] param)
+        {
+            base.DoQuery(where, param);
+        }
+
+        protected override int DoInsert(DbTransaction trans, List<FieldValue> FieldValueList)
+        {
+            return base.DoInsert(trans, FieldValueList);
+        }
+
+        protected override int DoUpdate(DbTransaction trans, List<FieldValue> FieldValueList, string where, params DbParameter[] param)
+        {
+            return base.DoUpdate(trans, FieldValueList, where, param);
+        }
+
+        protected override int DoDelete(DbTransaction trans, string where, params DbParameter[] param)
+        {
+            return base.DoDelete(trans, where, param);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Quavito.Controls
+{
+    public enum InputControl
+    {
+        None,
+        DigitalOnly,
+        AcsiiOnly
+    }
+}

@@ -1,0 +1,8 @@
+namespace Quavito.Controls
+{
+    public enum InputMethodControl
+    {
+        Default,
+        AllowChinese
+    }
+}

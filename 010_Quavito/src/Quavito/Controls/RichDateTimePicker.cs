@@ -1,0 +1,99 @@
+using System;
+using System.Windows.Forms;
+
+namespace Quavito.Controls
+{
+    public class RichDateTimePicker : DateTimePicker
+    {
+        private DateTimePickerFormat oldFormat = DateTimePickerFormat.Long;
+        private string oldCustomFormat;
+        private bool isNull;
+
+        #region 属性设置
+        /// <summary>
+        /// 是否为空
+        /// </summary>
+        public bool IsNull
+        {
+            get
+            {
+                return isNull;
+            }
+        }
+
+        /// <summary>
+        /// 对象的值
+        /// </summary>
+        public new DateTime Value
+        {
+            get
+            {
+                if (isNull)
+                    return DateTime.MinValue;
+                else
+                    return base.Value;
+            }
+
+            set
+            {
+                if (value == DateTime.MinValue)
+                {
+                    //设置为空
+                    if (!isNull)
+                    {
+                        oldFormat = this.Format;
+                        oldCustomFormat = this.CustomFormat;
+                        isNull = true;
+                    }
+                    this.Format = DateTimePickerFormat.Custom;
+                    this.CustomFormat = " ";
+                }
+                else
+                {
+                    //非空
+                    if (isNull)
+                    {
+                        this.Format = oldFormat;
+                        this.CustomFormat = oldCustomFormat;
+                        isNull = false;
+                    }
+                    base.Value = value;
+                }
+            }
+        }
+        #endregion
+
+        #region 日期控件时间为空控制
+        protected override void OnCloseUp(EventArgs eventargs)
+        {
+            if (MouseButtons == 0)
+            {
+                if (isNull)
+                {
+                    this.Format = oldFormat;
+                    this.CustomFormat = oldCustomFormat;
+                    isNull = false;
+                }
+            }
+
+            base.OnCloseUp(eventargs);
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            if (e == null)
+            {
+                base.OnKeyDown(e);
+                return;
+            }
+
+            base.OnKeyDown(e);
+
+            if (e.KeyCode == Keys.Delete)
+            {
+                Value = DateTime.MinValue;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,10 @@
+namespace Quavito.Controls
+{
+    public enum TrimMode
+    {
+        None,
+        Start,
+        End,
+        Both
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+using PG5200IdReport.DrawingObjs;
+
+namespace GalviTor.TemplateConverter
+{
+    public enum HeadBottomType
+    {
+        /// <summary>
+        /// None is 0, so an unset value of this type means None.
+        /// </summary>
+        None, PageNumber, RNumber
+    }
+}
