@@ -217,7 +217,7 @@ namespace GalviTor.TemplateManager
                 // The saved word for centre alignment is "Mid", not "Center"; unknown text falls
                 // back to Left.
                 case "Mid":
-                    align = Alignment.Center;
+                    align = Alignment.Mid;
                     break;
                 default:
                     break;

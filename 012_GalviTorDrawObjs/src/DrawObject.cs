@@ -33,6 +33,14 @@ namespace GalviTor.DrawObjs
         protected bool hasSetData;
         private int groupIndex;
 
+        /// <summary>
+        /// Handle numbers run clockwise from the top-left corner (see DrawTextRect.HandleCount).
+        /// </summary>
+        public enum HandleType
+        {
+            HandleMiddleRight = 4,
+        }
+
         public abstract DrawObject Clone(bool isSameUniqueID);
         public abstract Point GetLocation();
         public string IdvmName

@@ -353,9 +353,9 @@ namespace GalviTor.DrawObjs
                 pen.DashStyle = BorderLineStyle;
 
                 // && binds tighter than ||. An Edit box prints border and text only after print
-                // data is set, while Normal and Title boxes always print them. Any other type
+                // data is set, while Lable and Title boxes always print them. Any other type
                 // prints only the background.
-                if (Type == TextType.Edit && HasSetData() || Type == TextType.Normal || Type == TextType.Title)
+                if (Type == TextType.Edit && HasSetData() || Type == TextType.Lable || Type == TextType.Title)
                 {
                     if (IsPrintBorderLine)
                     {
