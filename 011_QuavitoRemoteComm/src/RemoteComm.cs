@@ -81,7 +81,8 @@ namespace Quavito.RemoteComm
             bool _retStatus = true;
             TcpChannel cha = new
                 TcpChannel(3003);
-            ChannelServices.RegisterChannel(cha, true);
+            // Mono: a tcp channel is not securable, so ensureSecurity=true throws; register unsecured.
+            ChannelServices.RegisterChannel(cha, false);
             RemotingConfiguration.RegisterWellKnownServiceType(
                 typeof(CommObjectLab), "RemotingCommObjLab", WellKnownObjectMode.Singleton);
             return _retStatus;
@@ -101,7 +102,8 @@ namespace Quavito.RemoteComm
             bool _retStatus = true;
             TcpChannel cha = new
                 TcpChannel(3001);
-            ChannelServices.RegisterChannel(cha, true);
+            // Mono: a tcp channel is not securable, so ensureSecurity=true throws; register unsecured.
+            ChannelServices.RegisterChannel(cha, false);
             RemotingConfiguration.RegisterWellKnownServiceType(
                 typeof(CommObjectComm), "RemotingCommObjLabComm", WellKnownObjectMode.Singleton);
             return _retStatus;

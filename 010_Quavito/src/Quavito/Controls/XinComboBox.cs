@@ -24,7 +24,7 @@ namespace Quavito.Controls
         
         public StringBuilder strdebug = new StringBuilder();
         private string sPreText;
-        private DataTable TableWork;
+        protected DataTable TableWork;
         private StringBuilder strSql = new StringBuilder();
         private DataRow[] SelectedRows;
         private string DisplayName;
@@ -238,10 +238,23 @@ namespace Quavito.Controls
                     this.strSql.Append(" or ");
                 }
             }
-            this.strSql.Append(") AND ");
+            this.strSql.Append(")");
+            if (!this.FilterByFirstColumn)
+            {
+                return;
+            }
+            this.strSql.Append(" AND ");
 
             this.strSql.Append(this.TableWork.Columns[0].ColumnName);
             this.strSql.Append(" = 1");
+        }
+
+        /// <summary>
+        /// 是否只列出第一列（显示标志）为1的行
+        /// </summary>
+        protected virtual bool FilterByFirstColumn
+        {
+            get { return true; }
         }
 
         private static string EscapeLikeValue(string value)
