@@ -24,16 +24,11 @@ namespace Quavito.Controls
         }
 
         /// <summary>
-        /// 按数字格式（如"F3"）重设小数位数，并重排已输入的数字
+        /// 按数字格式（如"F3"）重设小数位数
         /// </summary>
         public void ReInitFloatBox(string format)
         {
             Digit = int.Parse(format.Substring(1), CultureInfo.InvariantCulture);
-            double value;
-            if (double.TryParse(Text, out value))
-            {
-                Text = value.ToString(format);
-            }
         }
     }
 }
