@@ -261,6 +261,11 @@ namespace GalviTor.IDManager
                    xeIDClass = objc as XmlElement;
             }
           
+            // 段不存在或段内没有ID时不写入
+            if (xeIDClass == null)
+            {
+                return false;
+            }
             XmlElement newNode = xmlDoc.CreateElement("ID");
 
             // Example: a section ending at id 1049 gets 1050. If 1050 is already used, for
@@ -504,12 +509,15 @@ namespace GalviTor.IDManager
             {
                 foreach (XmlNode aNode in xn.ChildNodes)
                 {
-                    PrintID tmpId = new PrintID();
-                    XmlElement xe = xn as XmlElement;
-                    tmpId.id = Convert.ToInt32(xe.GetAttribute("id"));
-                    tmpId.strId = xe.GetAttribute("strId");
-
-                    idList.Add(tmpId);
+                    // 只有ID元素带id属性，段元素不加入列表
+                    XmlElement xe = aNode as XmlElement;
+                    if (xe != null && xe.HasAttribute("id"))
+                    {
+                        PrintID tmpId = new PrintID();
+                        tmpId.id = Convert.ToInt32(xe.GetAttribute("id"));
+                        tmpId.strId = xe.GetAttribute("strId");
+                        idList.Add(tmpId);
+                    }
                     AddInList(aNode, idList); 
                 }
             }

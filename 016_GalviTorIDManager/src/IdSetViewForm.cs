@@ -245,8 +245,7 @@ namespace GalviTor.IDManager
                         {
                             int id = GetIdFromStr(subNode.Text);
 
-                            // A code not in the table yields null, which is still added to the
-                            // list.
+                            // A code not in the table yields null, which is left out of the list.
                             PrintID printId = idsHt[id] as PrintID;
 
                             if (id == -1)
@@ -254,7 +253,10 @@ namespace GalviTor.IDManager
                                 MessageBox.Show(subNode.Text);
                             }
 
-                            selectedIdList.Add(printId);
+                            if (printId != null)
+                            {
+                                selectedIdList.Add(printId);
+                            }
                         }
                     }
                 }

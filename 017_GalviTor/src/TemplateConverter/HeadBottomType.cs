@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using PG5200IdReport.DrawingObjs;
 
 namespace GalviTor.TemplateConverter
 {

@@ -189,6 +189,7 @@ namespace GalviTor.TemplateConverter
             {
                 line.SetAttribute("visible", xe.GetAttribute("IDVM"));
             }
+            UnitConvert(line);
             // SelectSingleNode finds the section among desRoot's children by element name.
             XmlNode p = desRoot.SelectSingleNode(parent);
             p.AppendChild(line);
@@ -219,6 +220,7 @@ namespace GalviTor.TemplateConverter
                 rect.SetAttribute("dx", xe.GetAttribute("Width"));
                 rect.SetAttribute("dy", xe.GetAttribute("Height"));
             }
+            UnitConvert(rect);
             XmlNode p = desRoot.SelectSingleNode(parent);
             p.AppendChild(rect);
         }
@@ -280,9 +282,8 @@ namespace GalviTor.TemplateConverter
 
             //align
             text.SetAttribute("align", (xe.GetAttribute("Align").ToLower()));
-            // This comparison is case-sensitive, so x_begin and x_end are written only for exactly
-            // "Center". The align attribute above is always lower-cased.
-            if (xe.GetAttribute("Align").Equals("Center"))
+            // x_begin and x_end are written for centred text ("Mid", as TemplateWriter writes it).
+            if (xe.GetAttribute("Align").Equals("Mid"))
             {
                 //x_begin,x_end
                 int width = Convert.ToInt32(xe.GetAttribute("Width"));
@@ -304,6 +305,7 @@ namespace GalviTor.TemplateConverter
                 text.SetAttribute("dx", xe.GetAttribute("Width"));
                 text.SetAttribute("dy", xe.GetAttribute("Height"));
             }
+            UnitConvert(text);
             XmlNode p = desRoot.SelectSingleNode(parent);
             p.AppendChild(text);
         }
@@ -348,13 +350,14 @@ namespace GalviTor.TemplateConverter
                 pic.SetAttribute("dx", xe.GetAttribute("Width"));
                 pic.SetAttribute("dy", xe.GetAttribute("Height"));
             }
+            UnitConvert(pic);
             XmlNode p = desRoot.SelectSingleNode(parent);
             p.AppendChild(pic);
         }
 
         /// <summary>
         /// Nested groups are flattened: their children land in the same head or static sections as
-        /// top-level elements. The group's own attributes also go through UnitConvert. Every child
+        /// top-level elements. Every child
         /// must be an element, since the foreach cast throws on text or comment nodes.
         /// </summary>
         public void BusinessObjsProc(XmlElement xe)
@@ -375,7 +378,6 @@ namespace GalviTor.TemplateConverter
                 {
                     continue;
                 }
-                UnitConvert(childXe);
 
                 switch (childXe.Name)
                 {
@@ -447,7 +449,6 @@ namespace GalviTor.TemplateConverter
                 {
                     continue;
                 }
-                UnitConvert(xe);
 
                 switch (xe.Name)
                 {
@@ -542,7 +543,7 @@ namespace GalviTor.TemplateConverter
         /// </summary>
         private bool NeedConvertUnit(string attrName)
         {
-            string[] nodeAttr = {"papersize", "x", "y", "x1", "y1", "x2", "y2", "width", "height", "dx", "dy" };
+            string[] nodeAttr = {"papersize", "x", "y", "x1", "y1", "x2", "y2", "width", "height", "dx", "dy", "x_begin", "x_end" };
             foreach (string str in nodeAttr)
             {
                 if (str == attrName)
@@ -554,8 +555,8 @@ namespace GalviTor.TemplateConverter
         }
 
         /// <summary>
-        /// Rewrites attributes on the source element in place, so srcXmlDoc holds the scaled values
-        /// that the handlers then read. Depends on dpi, so InitDpi must run first.
+        /// Rewrites the coordinate attributes of a written element in place, from millimetres to
+        /// device dots. Depends on dpi, so InitDpi must run first.
         /// </summary>
         private void UnitConvert(XmlElement xe)
         {
@@ -570,18 +571,17 @@ namespace GalviTor.TemplateConverter
             {
                 if (!NeedConvertUnit(xe.Attributes[i].Name))
                 {
-                    return;
+                    continue;
                 }
                 if (!IsInteger(xe.Attributes[i].Value))
                 {
-                    return;
+                    continue;
                 }
-                // Millimetres times 0.0394 gives inches, which are rounded to a whole number
-                // before scaling. For example, 100 gives 3.94, rounded to 4, times 72 dpi is 288.
+                // Millimetres times 0.0394 gives inches, scaled by the dpi and then rounded (as in
+                // GetSize). For example, 100 gives 3.94, times 72 dpi is 283.68, rounded to 284.
                 int tmpVal = (Convert.ToInt32(xe.Attributes[i].Value));
                 double tmpVal1 = tmpVal * INCH;
-                int tmpVal2 = Convert.ToInt32(tmpVal1);
-                value = tmpVal2 * dpi;
+                value = Convert.ToInt32(tmpVal1 * dpi);
                 xe.Attributes[i].Value = value.ToString();
             }
         }

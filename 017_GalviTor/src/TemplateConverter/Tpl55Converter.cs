@@ -500,27 +500,26 @@ namespace GalviTor.TemplateConverter
         }
 
         /// <summary>
-        /// Chooses the show variant from the alignment. Any alignment other than Start, Center or
-        /// End produces no text.
+        /// Chooses the show variant from the alignment: Left, Mid or Right.
         /// </summary>
         private string ShowText(SectionType section, Alignment align, string id, int x, int y, int width)
         {
             string retval = "";
             switch (align)
             {
-                case Alignment.Start:
+                case Alignment.Left:
                     {
                         retval += LeftShow(x, y, id, section);
                         break;
                     }
-                case Alignment.Center:
+                case Alignment.Mid:
                     {
                         // the start of the x, no using now
                         int centerX = (x + UnitConvert(width)) / 2;
                         retval += CenterShow(x, y, id, section);
                         break;
                     }
-                case Alignment.End:
+                case Alignment.Right:
                     {
                         // the end of the x
                         int endX = x + UnitConvert(width);
