@@ -34,7 +34,7 @@ namespace Quavito.DAL
         /// </summary>
         public void GetData(DataTable dt, params DbParameter[] cmdParameters)
         {
-            // Most kinds load through a stored procedure of the same name; the last three read a
+            // Most kinds load through a stored procedure of the same name; the last four read a
             // table directly with plain SQL.
             switch (_dataName)
             {
@@ -128,6 +128,10 @@ namespace Quavito.DAL
                     break;
                 case FoundationDataEnum.Instrument:
                     cmdText = "Select * from tblInstrumentTernimal";
+                    cmdType = CommandType.Text;
+                    break;
+                case FoundationDataEnum.RefGroupAge:
+                    cmdText = "Select * from tblRefGroupAge";
                     cmdType = CommandType.Text;
                     break;
                 default:

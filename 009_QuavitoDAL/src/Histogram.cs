@@ -1,5 +1,4 @@
 using System;
-using Quavito.UTILITY;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 

@@ -38,6 +38,10 @@ namespace Quavito.DAL {
         ID8_10 = 1,
         ID15=2,
         HL7 = 3,
+        Protocol_8ID = ID8_10,
+        Protocol_15ID = ID15,
+        LIS2A = ID15,
+        Protocol_HL7 = HL7,
     }
     public enum Species
     { 
@@ -71,6 +75,9 @@ namespace Quavito.DAL {
         BC_2800Vet = 1,
         BC_5000Vet = 2,
         BC_30Vet=3,
+        InstrumentType_BC5000 = BC_2800Vet,
+        InstrumentType_BC5000Vet = BC_5000Vet,
+        InstrumentType_BC30Vet = BC_30Vet,
     };
 
     /// <summary>
@@ -85,13 +92,20 @@ namespace Quavito.DAL {
     public enum ClassCode
     {
         ThreePartDiff=0,
-        FivePartDiff=1
+        FivePartDiff=1,
+        DIFF3 = ThreePartDiff, C3Diff = ThreePartDiff, CC_BSD = ThreePartDiff, CHE = ThreePartDiff,
+        FIELD = ThreePartDiff, WorkList = ThreePartDiff, Whole = ThreePartDiff, hematology = ThreePartDiff,
+        BC5000 = ThreePartDiff,
+        DIFF5 = FivePartDiff, C5Diff = FivePartDiff, CC_BCD = FivePartDiff, OtherTest = FivePartDiff,
+        Serum = FivePartDiff, biochememistry = FivePartDiff, BC30V = FivePartDiff
     }
     public enum PicFormat
     {
         None=0,
         BMP = 1,
         BIN = 2,
+        NONE = None, NOTHING = None,
+        BINARY = BIN, DATASTREAM = BIN,
     }
 
     /// <summary>
@@ -122,7 +136,12 @@ namespace Quavito.DAL {
         RefGroup,          //参考组
         Species,            //动物物种        
         Instrument,         //仪器型号
-
+        RefGroupAge,        //参考组年龄段
+        AgeUnitRange = RefGroupAge,
+        Charges = ChargeType, PatientDistrict = District, ageunit = AgeUnit, specimenStatus = SpecimenAppraise,
+        SPECIES = Species, SpeciesInformation = Species, TblSpecies = Species, GenderInformation = Gender,
+        DeliverOfficeInformation = Office, DelieverDoctorInformation = Doctors, Doctor = Doctors, DoctorName = Doctors,
+        InspectItem = InspectItems, Remark = CommonRemark, ReportBloodType = SpecimenType, InstrumentInfo = Instrument,
     }
 
     /// <summary>
@@ -177,5 +196,31 @@ namespace Quavito.DAL {
         ReagentAdmin,               //新增试剂管理
         SysLog,                     //系统日志操作，如：登陆系统登陆错误，用户更新等
         ModifyRecord,
+        QueryResult = ReportQuery, qPatientHistory = PatientHistory,
+        SeekTestData = TestResult, Result = TestResult, JhNoDoControlResultExtend = TestResult, TblTestResult = TestResult,
+        InstrumentTypeName = Instrument, EquipmentCombineDataManager = Instrument, DB_InstrumentClass = Instrument,
+        qComplex2Instrument = Instrument,
+        CheckReportData = ReportList, SampleList2 = ReportList, DB_Sample = ReportList,
+        CDS_FLAG = AbnormalFlag, TblResultAbnormalFlag = AbnormalFlag,
+        FastPrint = PicResult, TblPicResult = PicResult, qICDupTable = PicResult,
+        InspectResult = DuplicateResult,
+        ItemDefine = ItemReference, MachineReference = ItemReference, RefValueCreater = ItemReference,
+        InspectProject = InspectItems, TemplateInfo = InspectItems,
+        TemplateMgr2 = Template, LabItemTemplate = Template, ComboItem = Template,
+        TemplateType = TemplateItems,
+        qPatientInSpecimen = SpecimenInfo, TblSpecimenInfo = SpecimenInfo,
+        LabInspectCombine = WorkLoadByInspectItem, LabCombineStatis = WorkLoadByTemplate,
+        GeneralStatisticByItem = GeneralStatisticByInspectItem, IncomeByDateByItem = IncomeByDateByInspectItem,
+        QCC = Qcc, QccItem = Qcc, ViewQcc = Qcc, TblQcc = Qcc, GENERAL_FILES = Qcc,
+        QCR = Qcr, TblQcEntityMgr = Qcr, QCFILECHOOSERDIALOG_FILESITEM = Qcr,
+        QC_INSTRUMENT = QccInstrument, QcInstrument = QccInstrument, QCFILECHOOSERDIALOG_INSTRUMENT = QccInstrument,
+        QC_QCMONTH = QccMonth, QcQcMonthOfInstrument = QccMonth,
+        QC_FILENO = QcrFileNo, QcFileNoOfQcMonth = QcrFileNo,
+        QC_LOTNO = QcrLotNo, QcLotNoOfQcFileNo = QcrLotNo,
+        QccAllItemcode = QcrItems,
+        QC_ALLDATE = QcrList, TblQcControl = QcrList,
+        QC_DATERANGE = QcDateRange, QccPeriod = QcDateRange,
+        QC_RESULT = QcOutliner, TblQcOutlierMgr = QcOutliner, QCFILECHOOSERDIALOG_FILESGROUPCODE = QcOutliner,
+        QC_FILEINFO = QccFileList, QccDetail = QccFileList, QCFILECHOOSERDIALOG_FILESLIST = QccFileList,
     }
 }
