@@ -144,6 +144,20 @@ namespace LabInfoSystem
 
             SetConfigFileDirectory(folder);
             LicenceCheckHelper.UpdateLastRunDate();
+            // An unregistered copy gets the registration dialog under the same rule as
+            // OnLicenceTimerTick: its trial button goes on while trial days remain; once they are
+            // used up only registering continues, anything else ends the program.
+            if ("English" != lang && !LicenceCheckHelper.Isregisterd())
+            {
+                RegForm regForm = new RegForm();
+                int trialDays = LicenceCheckHelper.GetTrialDates();
+                regForm.IsinexpDate = trialDays > 0;
+                regForm.ExpDateRemind = trialDays;
+                if (DialogResult.OK != regForm.ShowDialog())
+                {
+                    return;
+                }
+            }
             // The communication program is started before the remote objects are set up, because
             // the connection made in NotifyCommThread needs it running on the local host.
             StartAlleNia();
@@ -226,6 +240,11 @@ namespace LabInfoSystem
             PrintSetInfo.InitPrintTemplateInfo();
             PrintSetInfo.LoadDefaultPrinterInfo();
             PrintSetInfo.InitColorInfo();
+
+            System.Windows.Forms.Timer licenceTimer = new System.Windows.Forms.Timer();
+            licenceTimer.Interval = 60000;
+            licenceTimer.Tick += new EventHandler(OnLicenceTimerTick);
+            licenceTimer.Start();
 
             Application.Run(new MDIParent());
 

@@ -9,7 +9,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Threading;
 using System.IO;
-using LabInfoSystem.DAL;
 using LabInfoSystem.FunctionLayer.AccessControl;
 using LabInfoSystem.FunctionLayer.InspectReportManager;
 using LabInfoSystem.FunctionLayer.LogManager;
@@ -19,7 +18,6 @@ using LabInfoSystem.TechPlatform.ExceptionHandle;
 using Quavito.Controls;
 using Quavito.DAL;
 using JalleTec;
-using Quavito.Exceptions;
 using LabInfoSystem.Unit;
 
 namespace LabInfoSystem

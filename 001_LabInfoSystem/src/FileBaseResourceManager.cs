@@ -17,7 +17,7 @@ namespace LabInfoSystem
         /// Reads strings from .resources files in a directory instead of from resources embedded in
         /// the assembly.
         /// </summary>
-        private ResourceManager rm = null;
+        private System.Resources.ResourceManager rm = null;
         private StringResourceNotFoundException exception = null;
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace LabInfoSystem
         {
             exception = new StringResourceNotFoundException();
             // Passing null for the ResourceSet type uses the default ResourceSet.
-            rm = ResourceManager.CreateFileBasedResourceManager(baseName, strResourcesDir, null);
+            rm = System.Resources.ResourceManager.CreateFileBasedResourceManager(baseName, strResourcesDir, null);
         }
 
         /// <summary>

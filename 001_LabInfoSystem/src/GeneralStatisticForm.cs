@@ -9,7 +9,6 @@ using System.Threading;
 
 using JalleTec;
 using Quavito.Controls;
-using Quavito.Resources.LabInfoSystem.HighVoltage;
 using Quavito.DAL;
 
 using LabInfoSystem.FunctionLayer.Print;
@@ -566,7 +565,7 @@ namespace LabInfoSystem
                 // the dialog opens is still caught.
                 generalStatisticByItem.QueryCompleted += new EventHandler<QueryCompletedEventArgs>(
                     generalStatisticManager_QueryCompleted);
-                generalStatisticByItem.Query(out this.generalStatisticData, where.ToString(), prams);
+                generalStatisticByItem.Query(ref this.generalStatisticData, where.ToString(), prams);
 
                 // ShowDialog blocks until BusyToIdle closes the dialog or the user cancels. On
                 // cancel the handler is detached so a late result is not shown.
@@ -582,7 +581,7 @@ namespace LabInfoSystem
             {
                 generalStatisticByTemplate.QueryCompleted += new EventHandler<QueryCompletedEventArgs>(
                     generalStatisticManager_QueryCompleted);
-                generalStatisticByTemplate.Query(out this.generalStatisticData, where.ToString(), prams);
+                generalStatisticByTemplate.Query(ref this.generalStatisticData, where.ToString(), prams);
 
                 // Same flow as above for the template-based statistic.
                 if (DialogResult.Cancel == waitDlg.ShowDialog(this))

@@ -8,10 +8,8 @@ using System.Windows.Forms;
 using Quavito.Controls;
 using Quavito.DAL;
 using LabInfoSystem.FunctionLayer.AccessControl;
-using LabInfoSystem.FunctionLayer.QueryInspectResult;
 using JalleTec;
 using LabInfoSystem.FunctionLayer.Print;
-using LabInfoSystem.FunctionLayer.ItemConfiguration;
 
 namespace LabInfoSystem
 {

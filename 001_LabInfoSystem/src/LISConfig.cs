@@ -1,4 +1,3 @@
-using Quavito.DTS.CommonFunction;
 
 namespace LabInfoSystem
 {

@@ -1071,6 +1071,25 @@ namespace LabInfoSystem
             this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
         }
 
+        /// <summary>
+        /// The Show* handlers read DialogResult None as "child still open"; a child closed with its
+        /// X button keeps None, so it is marked Cancel when it closes.
+        /// </summary>
+        protected override void OnMdiChildActivate(EventArgs e)
+        {
+            base.OnMdiChildActivate(e);
+            if (this.ActiveMdiChild != null)
+            {
+                this.ActiveMdiChild.FormClosed -= MdiChild_FormClosed;
+                this.ActiveMdiChild.FormClosed += MdiChild_FormClosed;
+            }
+        }
+
+        private void MdiChild_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
+        {
+            ((System.Windows.Forms.Form)sender).DialogResult = System.Windows.Forms.DialogResult.Cancel;
+        }
+
         #endregion
 
         #region Operations
@@ -1555,7 +1574,7 @@ namespace LabInfoSystem
 
         private void ShowQcParamSetForm(object sender, System.EventArgs e)
         {
-            if (qcInput == null)
+            if (paramForm == null)
             {
                 paramForm = new QcParamForm();
                 paramForm.MdiParent = this;

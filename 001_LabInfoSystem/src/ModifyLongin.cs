@@ -93,10 +93,7 @@ namespace LabInfoSystem
                 }
                 else
                 {
-                    // userGroupId is a bit-flag set, so a user passes when either the auditing or
-                    // the administrator flag is set, whatever other flags it also holds.
-                    if (((usDetail.userGroupId & UserGroup.AuditingGroup) == UserGroup.AuditingGroup)
-                        || ((usDetail.userGroupId & UserGroup.AdministratorGroup) == UserGroup.AdministratorGroup))
+                    if (AcceptUser(usDetail))
                     {
                         // The OK result is how the caller learns that an authorised user signed
                         // in.
@@ -120,6 +117,18 @@ namespace LabInfoSystem
                 MessageBox.Show(ex.Detail, MDIParent.HintStr, MessageBoxButtons.OK,MessageBoxIcon.Asterisk);
             }
 
+        }
+
+        /// <summary>
+        /// Decides whether the user found by the lookup may go on; the login dialog derived from
+        /// this one accepts every user.
+        /// </summary>
+        protected virtual bool AcceptUser(UserDetail user)
+        {
+            // userGroupId is a bit-flag set, so a user passes when either the auditing or
+            // the administrator flag is set, whatever other flags it also holds.
+            return ((user.userGroupId & UserGroup.AuditingGroup) == UserGroup.AuditingGroup)
+                || ((user.userGroupId & UserGroup.AdministratorGroup) == UserGroup.AdministratorGroup);
         }
 
         protected override void Dispose(bool disposing)

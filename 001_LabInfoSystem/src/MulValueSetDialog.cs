@@ -10,7 +10,6 @@ using LabInfoSystem.UI.Dictionary;
 using LabInfoSystem.FunctionLayer.InspectReportManager;
 using System.ComponentModel;
 using Quavito.Controls;
-using Quavito.Common;
 
 namespace LabInfoSystem
 {

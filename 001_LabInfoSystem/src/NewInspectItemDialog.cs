@@ -906,7 +906,7 @@ namespace LabInfoSystem
 			}
 			catch (ArgumentException)
 			{
-				MessageBox.Show(DictionaryManager.dgvOperation.SaveFailed, LabInfoSystem.MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(FunctionLayer.DictionaryManager.dgvOperation.SaveFailed, LabInfoSystem.MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 
 			if (!HasAdd)
@@ -934,7 +934,7 @@ namespace LabInfoSystem
 			}
 			else
 			{
-				MessageBox.Show(DictionaryManager.dgvOperation.SaveFailed, LabInfoSystem.MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(FunctionLayer.DictionaryManager.dgvOperation.SaveFailed, LabInfoSystem.MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
 
 				// A new row added to dt is removed again after a failed database save, so the grid
 				// does not show an item that was never stored.

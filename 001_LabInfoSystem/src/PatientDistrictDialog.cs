@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data;
 using Quavito.DAL;
 using LabInfoSystem.FunctionLayer.DictionaryManager;
-using LabInfoSystem.Program;
 using LabInfoSystem.FunctionLayer.InspectReportManager;
 
 namespace LabInfoSystem

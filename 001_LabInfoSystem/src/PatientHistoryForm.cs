@@ -506,7 +506,7 @@ namespace LabInfoSystem
             data.PrintReportType = ReportType.Office_Statement;
             StrTableData std = new StrTableData();
             std.PrintTableType = TableType.Varialble;
-            std.StrTable = dataGridViewList.DgvToTable();
+            std.StrTable = JalleTec.Convert.DgvToTable(dataGridViewList);
             data.StringData.Add(std);
 
             PrintQueue.InQueue(data);

@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using Quavito.DAL;
-using Quavito.DEV;
 using LabInfoSystem.FunctionLayer.DictionaryManager;
 
 namespace LabInfoSystem
@@ -43,8 +42,8 @@ namespace LabInfoSystem
             InitializeComponent();
             this.InitMultiLanguage();//多语
             //多语
-            Repeat = LabInfoSystem.FunctionLayer.ResourceManager.GetString("PatientTypeDialog.Message.Repeat.Text");
-            IsNull = LabInfoSystem.FunctionLayer.ResourceManager.GetString("PatientTypeDialog.Message.IsNull.Text");
+            Repeat = LabInfoSystem.ResourceManager.GetString("PatientTypeDialog.Message.Repeat.Text");
+            IsNull = LabInfoSystem.ResourceManager.GetString("PatientTypeDialog.Message.IsNull.Text");
 
             this.FormClosing += new FormClosingEventHandler(PatientTypeDialog_FormClosing);
         }
@@ -395,13 +394,13 @@ namespace LabInfoSystem
         public void InitMultiLanguage()
         {
             // 控件初始化
-            this.btnCancel.Text = LabInfoSystem.FunctionLayer.ResourceManager.GetString("PatientTypeDialog.btnCancel.Text");
-            this.btnExport.Text = LabInfoSystem.FunctionLayer.ResourceManager.GetString("PatientTypeDialog.btnExport.Text");
-            this.btnImport.Text = LabInfoSystem.FunctionLayer.ResourceManager.GetString("PatientTypeDialog.btnImport.Text");
-            this.btnSave.Text = LabInfoSystem.FunctionLayer.ResourceManager.GetString("PatientTypeDialog.btnSave.Text");
-            this.btnDel.Text = LabInfoSystem.FunctionLayer.ResourceManager.GetString("PatientTypeDialog.btnDel.Text");
-            this.btnAdd.Text = LabInfoSystem.FunctionLayer.ResourceManager.GetString("PatientTypeDialog.btnAdd.Text");
-            this.Text = LabInfoSystem.FunctionLayer.ResourceManager.GetString("PatientTypeDialog.Text");
+            this.btnCancel.Text = LabInfoSystem.ResourceManager.GetString("PatientTypeDialog.btnCancel.Text");
+            this.btnExport.Text = LabInfoSystem.ResourceManager.GetString("PatientTypeDialog.btnExport.Text");
+            this.btnImport.Text = LabInfoSystem.ResourceManager.GetString("PatientTypeDialog.btnImport.Text");
+            this.btnSave.Text = LabInfoSystem.ResourceManager.GetString("PatientTypeDialog.btnSave.Text");
+            this.btnDel.Text = LabInfoSystem.ResourceManager.GetString("PatientTypeDialog.btnDel.Text");
+            this.btnAdd.Text = LabInfoSystem.ResourceManager.GetString("PatientTypeDialog.btnAdd.Text");
+            this.Text = LabInfoSystem.ResourceManager.GetString("PatientTypeDialog.Text");
         }
 
     }

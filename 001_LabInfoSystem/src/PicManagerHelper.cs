@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 
 using Quavito.DAL;
-using Quavito.Common;
 
 namespace LabInfoSystem
 {

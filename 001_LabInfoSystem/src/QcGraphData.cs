@@ -15,7 +15,7 @@ namespace LabInfoSystem
 		private int nQcMonth = 0;
 		private string strItemCode;
         private QccLevel nQcLevel;
-        private QcrPointType nQcType = QcrPointType.Daily;
+        private QcrPointType nQcType = QcrPointType.OnePerDay;
         private System.Drawing.Image qcrImage = null;
         private System.Drawing.Graphics qcrImageGraphics = null;
         private System.Data.DataTable qcrData = null;
@@ -189,7 +189,7 @@ namespace LabInfoSystem
             {
                this.ISqlQcrView = new CSqlOperation("dbo.QcrAllView");
             }
-            else if( this.nQcType == QcrPointType.Daily )
+            else if( this.nQcType == QcrPointType.OnePerDay )
             {
                this.ISqlQcrView = new CSqlOperation("dbo.QcrDailyView");
             }

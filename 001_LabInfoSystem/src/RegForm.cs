@@ -168,8 +168,8 @@ namespace LabInfoSystem
             this.txtMachineCode.AdvancedProperty.BackColorHighlightOnFocused = true;
             this.txtMachineCode.AdvancedProperty.DecimalDigits = 5;
             this.txtMachineCode.AdvancedProperty.HighlightedBackColor = System.Drawing.Color.LightYellow;
-            this.txtMachineCode.AdvancedProperty.ImeControl = Quavito.Controls.InputMethodControl.NoControl;
-            this.txtMachineCode.AdvancedProperty.InputType = Quavito.Controls.InputControl.Unlimited;
+            this.txtMachineCode.AdvancedProperty.ImeControl = Quavito.Controls.InputMethodControl.Default;
+            this.txtMachineCode.AdvancedProperty.InputType = Quavito.Controls.InputControl.None;
             this.txtMachineCode.AdvancedProperty.Maxvalue = 50000F;
             this.txtMachineCode.AdvancedProperty.Minvalue = -50000F;
             this.txtMachineCode.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
@@ -198,8 +198,8 @@ namespace LabInfoSystem
             this.txtInstrumentSn.AdvancedProperty.BackColorHighlightOnFocused = true;
             this.txtInstrumentSn.AdvancedProperty.DecimalDigits = 5;
             this.txtInstrumentSn.AdvancedProperty.HighlightedBackColor = System.Drawing.Color.LightYellow;
-            this.txtInstrumentSn.AdvancedProperty.ImeControl = Quavito.Controls.InputMethodControl.NoControl;
-            this.txtInstrumentSn.AdvancedProperty.InputType = Quavito.Controls.InputControl.English;
+            this.txtInstrumentSn.AdvancedProperty.ImeControl = Quavito.Controls.InputMethodControl.Default;
+            this.txtInstrumentSn.AdvancedProperty.InputType = Quavito.Controls.InputControl.AcsiiOnly;
             this.txtInstrumentSn.AdvancedProperty.Maxvalue = 50000F;
             this.txtInstrumentSn.AdvancedProperty.Minvalue = -50000F;
             this.txtInstrumentSn.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;
@@ -220,8 +220,8 @@ namespace LabInfoSystem
             this.txtAuthCode.AdvancedProperty.BackColorHighlightOnFocused = true;
             this.txtAuthCode.AdvancedProperty.DecimalDigits = 5;
             this.txtAuthCode.AdvancedProperty.HighlightedBackColor = System.Drawing.Color.LightYellow;
-            this.txtAuthCode.AdvancedProperty.ImeControl = Quavito.Controls.InputMethodControl.NoControl;
-            this.txtAuthCode.AdvancedProperty.InputType = Quavito.Controls.InputControl.English;
+            this.txtAuthCode.AdvancedProperty.ImeControl = Quavito.Controls.InputMethodControl.Default;
+            this.txtAuthCode.AdvancedProperty.InputType = Quavito.Controls.InputControl.AcsiiOnly;
             this.txtAuthCode.AdvancedProperty.Maxvalue = 50000F;
             this.txtAuthCode.AdvancedProperty.Minvalue = -50000F;
             this.txtAuthCode.AdvancedProperty.NormalBackColor = System.Drawing.SystemColors.Window;

@@ -1578,7 +1578,7 @@ namespace LabInfoSystem
 
                 // Graphs are looked up by the inspect date only, not its time of day.
                 DataTable picData = PicManagerHelper.GetPicData(sampleID, inspectTime.Date, receiveTime);
-                PicManager.DrawPic(picData, out wbcHist, out rbcHist, out pltHist, out eosHist, out basoScat, out diffScat, species);
+                PicManager.DrawPic(picData, out wbcHist, out rbcHist, out pltHist, out eosHist, out basoScat, out diffScat, species, false);
 
 
                 this.wbcHistBox.Image = wbcHist;

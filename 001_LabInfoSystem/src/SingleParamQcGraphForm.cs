@@ -16,7 +16,6 @@ using JalleTec;
 using LabInfoSystem.TechPlatform.ExceptionHandle;
 using LabInfoSystem.FunctionLayer.AccessControl;
 using LabInfoSystem.FunctionLayer.Print;
-using LabInfoSystem.FunctionLayer.QC;
 using LabInfoSystem.FunctionLayer.SetManager;
 using LabInfoSystem.UI.QC;
 
@@ -2341,7 +2340,7 @@ namespace LabInfoSystem
                 FunctionLayer.LogManager.ISqlOperation sqlOp = new FunctionLayer.LogManager.CSqlOperation("tblQcc");
                 // Quotes are doubled before the names go into the condition string; the lot combo
                 // is assumed to have a selection whenever the file combo does.
-                DataTable dt = sqlOp.Query(colsToQuery, "FileNo='" + fileId.Replace("'", "''") + "' AND LotNo='" + lotNo.Replace("'", "''") + "'", null);
+                DataTable dt = sqlOp.Query(colsToQuery, "FileNo='" + fileId.Replace("'", "''") + "' AND LotNo='" + lotNo.Replace("'", "''") + "'", new System.Data.SqlClient.SqlParameter[0]);
                 if (dt != null && dt.Rows.Count > 0)
                 {
                     int classCode =(int)dt.Rows[0]["ClassCode"];

@@ -487,7 +487,7 @@ namespace LabInfoSystem
                 return;
             }
 
-            string strTableName = InspectReportManager.ControlNames.comboSpecies.ToString();
+            string strTableName = FunctionLayer.InspectReportManager.ControlNames.comboSpecies.ToString();
 
             dgvOperation.DeleteUnVisibleRows(dtSpecies);
 

@@ -12,7 +12,6 @@ using JalleTec;
 using Quavito.DAL;
 using Quavito.Controls;
 
-using LabInfoSystem.CommonFunction;
 using LabInfoSystem.FunctionLayer.Print;
 using LabInfoSystem.FunctionLayer.AccessControl;
 

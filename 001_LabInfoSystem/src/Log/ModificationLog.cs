@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using LabInfoSystem.BusinessLayer;
-using LabInfoSystem.FunctionLayer.ValidLogicInterface;
 using Quavito.Controls;
 
 using System.Data.SqlClient;
@@ -151,7 +149,7 @@ namespace LabInfoSystem.Log
 
         private void btn_Export_Click(object sender, EventArgs e)
         {
-            SystemLog.ExportToLogFile(dgv_Modification, ColumnLength);
+            FunctionLayer.LogManager.SystemLog.ExportToLogFile(dgv_Modification, ColumnLength);
         }
 
 

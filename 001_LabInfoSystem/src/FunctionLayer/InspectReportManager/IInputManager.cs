@@ -57,7 +57,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
     public enum ControlNames { dateInspectDate, numSpecimenNo, comboSpecies, numPatientNo, txtPatientName, comboGender, dtpBirthday,
         comboAgeType,comboRefGroup,txtOwnerName,comboDeliverOffice,comboSpecimenDeliverer,dTPDrawTime,dTPDeliverTime,xComInspector,
         txtAuditor,txtVeterinarian,comboDignoses,comboRemark,numPatientAge,numRequestNo, comboPatientType,comboChargeType,comboPatientDistrict
-    ,txtBedNo,comboSpecimenType,comboSpecimenAppraise}
+    ,txtBedNo,comboSpecimenType,comboSpecimenAppraise,comboSpecimenStyle}
     //打印准备
     public enum AgeUnitState { Man, Woman, Child, Baby, NewBaby, Common}
     public interface IPreparePrintData

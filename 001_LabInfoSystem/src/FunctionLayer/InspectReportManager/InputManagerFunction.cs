@@ -5,10 +5,8 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Data;
 using System.Drawing;
-using LabInfoSystem.TechPlatform.Formatter;
 using Quavito.DAL;
 using LabInfoSystem.TechPlatform.ExceptionHandle;
-using LabInfoSystem.DataAccessLayer.ConfigManager;
 
 namespace LabInfoSystem.FunctionLayer.InspectReportManager
 {

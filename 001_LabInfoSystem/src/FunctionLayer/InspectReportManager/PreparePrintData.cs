@@ -998,7 +998,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                 // that row exists.
                 if (0 < dtBasicInfo.Rows.Count)
                 {
-                    Quavito.DAL.PicManager.DrawPic(dtAllData, ref picData[0], ref picData[1], ref picData[2], ref picData[3], ref picData[4], ref picData[5], animalName, true);
+                    Quavito.DAL.PicManager.DrawPic(dtAllData, out picData[0], out picData[1], out picData[2], out picData[3], out picData[4], out picData[5], animalName, true);
                     string directory = Application.StartupPath + @"\TemPic\";
 
                     //新建循环血图文件文件夹,在该文件夹下面存放打印过程中循环血示意图图片文件

@@ -120,7 +120,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
 
         public int GetIntValueRegex(string str)
         {
-            Match m = regex.Match(str);
+            System.Text.RegularExpressions.Match m = regex.Match(str);
             int intNumber = -2;
             try
             {

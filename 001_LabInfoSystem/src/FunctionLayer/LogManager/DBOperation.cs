@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
-using Quavito.DAL.StoreProc;
 using Quavito.DAL;
 using System.Windows.Forms;
 

@@ -8,7 +8,6 @@ using System.IO;
 using System.Data;
 using LabInfoSystem.TechPlatform.ExceptionHandle;
 using LabInfoSystem.FunctionLayer.Print;
-using LabInfoSystem.PlatformLayer.DataAccessLayer;
 
 using System.Runtime.InteropServices;
 

@@ -19,7 +19,7 @@ namespace LabInfoSystem.TechPlatform.ExceptionHandle
 
         public InputReportException(InputReportError errorNum)
         {
-            MsgInfoStr = Quavito.Data.LIS.BasicDataManager.Common.ResourceManager.GetString("LabInfoSystem.TechPlatForm.InputReportException.MsgInfo");
+            MsgInfoStr = LabInfoSystem.ResourceManager.GetString("LabInfoSystem.TechPlatForm.InputReportException.MsgInfo");
             MsgInfo = MsgInfoStr.Split('\n');
             // The enum value is used as a line index into the newline-split resource text, so enum
             // order must match line order; a value past the last line throws.

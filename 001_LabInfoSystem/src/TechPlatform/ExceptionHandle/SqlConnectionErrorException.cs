@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Quavito.Data.LIS.BasicDataManager.Common;
 
 namespace LabInfoSystem.TechPlatform.ExceptionHandle
 {

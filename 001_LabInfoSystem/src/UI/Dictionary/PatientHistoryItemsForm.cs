@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using Quavito.DAL;
 using LabInfoSystem;
-using LabInfoSystem.FunctionLayer.MultiLanguage;
 using LabInfoSystem.FunctionLayer.LogManager;
 using System.Data.SqlClient;
 using LabInfoSystem.TechPlatform.ExceptionHandle;
@@ -95,8 +94,8 @@ namespace LabInfoSystem.UI.Dictionary
                     strCondition = "ClassCode = 0";
                 else
                     strCondition = "ClassCode = 1";
-                dtUnUsedItems = ISqlItemsOrder_View.Query(strSelect, strCondition + "and IsSelected = 0", null);
-                dtInUseItems = ISqlItemsOrder_View.Query(strSelect, strCondition + "and IsSelected = 1", null);
+                dtUnUsedItems = ISqlItemsOrder_View.Query(strSelect, strCondition + "and IsSelected = 0", new SqlParameter[0]);
+                dtInUseItems = ISqlItemsOrder_View.Query(strSelect, strCondition + "and IsSelected = 1", new SqlParameter[0]);
 
                 // Marks the loaded rows as Unchanged, so that rows moved in later are the only
                 // ones whose RowState is Added.

@@ -6,16 +6,9 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Quavito.DAL;
-using Quavito.DAL.Helper;
 using System.Threading;
-using PrintFun.RowValueDriver;
-using PrintFun;
-using PrinterManager;
-using PrintFun.PreviewDrivers;
-using PrintFun.RowValueProvider;
 using LabInfoSystem;
 using LabInfoSystem.TechPlatform.ExceptionHandle;
-using TestResult.ExpressValidate;
 using LabInfoSystem.UI.Dictionary;
 using ArrayList = System.Collections.ArrayList;
 

@@ -3,7 +3,6 @@ namespace LabInfoSystem.UI.Dictionary
     using LabInfoSystem.FunctionLayer;
     using LabInfoSystem.FunctionLayer.DictionaryManager;
     using LabInfoSystem.FunctionLayer.LogManager;
-    using LabInfoSystem.Models;
     using LabInfoSystem.TechPlatform.ExceptionHandle;
     using Quavito.DAL;
     using System;

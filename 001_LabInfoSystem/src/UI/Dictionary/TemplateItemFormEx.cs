@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using LabInfoSystem.FunctionLayer;
 using LabInfoSystem.FunctionLayer.DictionaryManager;
 using LabInfoSystem.FunctionLayer.LogManager;
-using LabInfoSystem.FunctionLayer.Utility;
 using LabInfoSystem.TechPlatform.ExceptionHandle;
 
 #endregion

@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
 using LabInfoSystem.FunctionLayer.InspectReportManager;
-using Quavito.Log;
 using Quavito.DAL;
 using System.Data;
-using Quavito.Common;
 using System.Data.Common;
 
 

@@ -13,7 +13,7 @@ namespace LabInfoSystem.UI.QC
 {
     public partial class QcItemsOrderForm : Form
     {
-        private ClassCode ccToList = ClassCode.CHE;
+        private ClassCode ccToList = Quavito.DAL.ClassCode.CHE;
 
         /// <summary>
         /// The view is only read, to fill both lists. Writes go through the table object below.
@@ -72,7 +72,7 @@ namespace LabInfoSystem.UI.QC
             {
                 // CHE maps to class code 0. Every other code maps to 1. The same mapping is
                 // repeated in the move and update methods, and all copies must agree.
-                string strCond_ClassCode = ccToList == ClassCode.CHE ? "ClassCode = 0" : "ClassCode = 1";
+                string strCond_ClassCode = ccToList == Quavito.DAL.ClassCode.CHE ? "ClassCode = 0" : "ClassCode = 1";
                 dtUnUsedItems = ISqlQcItemsOrder_View.Query(strFields, strCond_ClassCode + " and IsSelected = 0");
                 dtInUseItems = ISqlQcItemsOrder_View.Query(strFields, strCond_ClassCode + " and IsSelected = 1");
                 // Freshly queried rows are marked unchanged.
@@ -166,7 +166,7 @@ namespace LabInfoSystem.UI.QC
             string strCond_ClassCode;
             foreach (int index in lIndex)
             {
-                strCond_ClassCode = ccToList == ClassCode.CHE ? "ClassCode = 0" : "ClassCode = 1";
+                strCond_ClassCode = ccToList == Quavito.DAL.ClassCode.CHE ? "ClassCode = 0" : "ClassCode = 1";
                 // The match uses class code plus ItemID. A row added from another class would not
                 // be found here.
                 DataRow[] tempRows = dtInUseItems.Select(strCond_ClassCode + " and ItemID=" + index);
@@ -219,7 +219,7 @@ namespace LabInfoSystem.UI.QC
             string strCond_ClassCode;
             foreach (int index in lIndex)
             {
-                strCond_ClassCode = ccToList == ClassCode.CHE ? "ClassCode = 0" : "ClassCode = 1";
+                strCond_ClassCode = ccToList == Quavito.DAL.ClassCode.CHE ? "ClassCode = 0" : "ClassCode = 1";
                 DataRow[] tempRows = dtUnUsedItems.Select(strCond_ClassCode + " and ItemID=" + index);
                 if (tempRows != null)
                 {
@@ -325,7 +325,7 @@ namespace LabInfoSystem.UI.QC
             sp.SqlValue = sel;
             param.Add(sp);
 
-            string strCond_ClassCode = ccToList == ClassCode.CHE ? "ClassCode = 0": "ClassCode = 1"; 
+            string strCond_ClassCode = ccToList == Quavito.DAL.ClassCode.CHE ? "ClassCode = 0": "ClassCode = 1"; 
             // The update condition limits the write to one item in the current class.
             string strCond = strCond_ClassCode + " and ItemID=" + (int)row["ItemID"];
 
