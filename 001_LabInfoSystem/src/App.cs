@@ -144,10 +144,10 @@ namespace LabInfoSystem
 
             SetConfigFileDirectory(folder);
             LicenceCheckHelper.UpdateLastRunDate();
-            // An unregistered copy gets the registration dialog under the same rule as
-            // OnLicenceTimerTick: its trial button goes on while trial days remain; once they are
-            // used up only registering continues, anything else ends the program.
-            if ("English" != lang && !LicenceCheckHelper.Isregisterd())
+            // An unregistered copy gets the registration dialog (both installers record the date
+            // the trial counts from): its trial button goes on while trial days remain; once they
+            // are used up only registering continues, anything else ends the program.
+            if (!LicenceCheckHelper.Isregisterd())
             {
                 RegForm regForm = new RegForm();
                 int trialDays = LicenceCheckHelper.GetTrialDates();
