@@ -382,7 +382,6 @@ namespace PeldeRia
             String Text = ResourceManager.GetString("BusyProcess.ClearTable.Message.Text");
             lblMessage.Text = Text;
             btn_Cancel.Enabled = false;
-            this.Close();
         }
 
         /// <summary>

@@ -116,16 +116,27 @@ namespace PeldeRia
                 {
                     // The service named "LisBackUp" runs the scheduled backup and clean jobs.
                     ServiceController sc = new ServiceController("LisBackUp");
-                    if (sc.Status == ServiceControllerStatus.Running)
+                    try
                     {
-                        sc.Stop();
-                        sc.WaitForStatus(ServiceControllerStatus.Stopped);
+                        if (sc.Status == ServiceControllerStatus.Running)
+                        {
+                            sc.Stop();
+                            sc.WaitForStatus(ServiceControllerStatus.Stopped);
+                        }
+                    }
+                    catch (NotImplementedException)
+                    {
+                        // Mono has no ServiceController (NotImplementedException): the service is left as it is.
+                        sc = null;
                     }
                     // The settings are saved between stopping and starting the service, so the
                     // service starts only after the new values are written.
                     CommonFunction.SaveConfigInfo(ref backSetting);
-                    sc.Start();
-                    sc.WaitForStatus(ServiceControllerStatus.Running);
+                    if (sc != null)
+                    {
+                        sc.Start();
+                        sc.WaitForStatus(ServiceControllerStatus.Running);
+                    }
                 }
             }
             catch (System.ComponentModel.Win32Exception ex)
@@ -220,9 +231,6 @@ namespace PeldeRia
             Directory.SetCurrentDirectory(Application.StartupPath);
         }
 
-        /// <summary>
-        /// Choosing a file here also changes the saved auto-backup folder to that file's folder.
-        /// </summary>
         private void btn_Auto_Click(object sender, EventArgs e)
         {
             OpenFileDialog fileDl = new OpenFileDialog();
@@ -232,7 +240,6 @@ namespace PeldeRia
             if (fileDl.ShowDialog() == DialogResult.OK)
             {
                 txt_Auto.Text = fileDl.FileName;
-                backSetting.LastAutoBackUpFilePath = CommonFunction.GetFilePath(fileDl.FileName);
             }
             //恢复对话框弹出目录
             Directory.SetCurrentDirectory(Application.StartupPath);
@@ -515,9 +522,9 @@ namespace PeldeRia
         {
             if (e.Errors.Count > 0)
             {
-                // Any message whose first error has State 16 or more is shown in red and marks the
-                // run as having found an error.
-                if (e.Errors[0].State >= 16)
+                // Any message whose first error has severity (Class) 16 or more is shown in red and
+                // marks the run as having found an error.
+                if (e.Errors[0].Class >= 16)
                 {
                     this.txt_CheckResult.SelectionColor = Color.Red;
                     m_IsFindError = true;
