@@ -1,4 +1,3 @@
-using Quavito.DUCommon;
 
 using Quavito.DAL;
 

@@ -2,8 +2,6 @@ using System;
 using System.Text;
 using System.IO;
 using System.Windows.Forms;
-using JalleTec;
-using Quavito.AlleNia.Resources;
 using Quavito.AlleNia;
 
 namespace Quavito.AlleNia

@@ -1,5 +1,16 @@
 using Quavito.DAL;
-using Quavito.MidCommLib.MidCommLib_15ID;
+// The 15ID record types are nested in the MidCommLib_15ID class, so they are named one by one
+// (PatientInfo and Histogram are also DAL names).
+using SampleInfo = Quavito.MidCommLib.MidCommLib_15ID.SampleInfo;
+using PatientInfo = Quavito.MidCommLib.MidCommLib_15ID.PatientInfo;
+using Parameter = Quavito.MidCommLib.MidCommLib_15ID.Parameter;
+using Parameters = Quavito.MidCommLib.MidCommLib_15ID.Parameters;
+using Histogram = Quavito.MidCommLib.MidCommLib_15ID.Histogram;
+using WbcHistogram = Quavito.MidCommLib.MidCommLib_15ID.WbcHistogram;
+using HistWaring = Quavito.MidCommLib.MidCommLib_15ID.HistWaring;
+using Scatter = Quavito.MidCommLib.MidCommLib_15ID.Scatter;
+using Total = Quavito.MidCommLib.MidCommLib_15ID.Total;
+using AbnomalAlertBYTE = Quavito.MidCommLib.MidCommLib_15ID.AbnomalAlertBYTE;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -7,7 +7,6 @@ using System.Drawing;
 using Quavito.DAL;
 using Quavito.MidCommLib;
 using System.Data;
-using Quavito.DAL.LocalData;
 using System.Globalization;
 using System.IO;
 using System.Configuration;
@@ -2475,7 +2474,7 @@ namespace Quavito.AlleNia
                     throw new ArgumentException("Sample ID does not form a valid file name.");
                 }
                 string strInfoFileName = strFileName + ".txt";
-                if (null != pi && null != si)
+                // pi and si are structs and always hold a value, so the info file is always written.
                 {
                     this.WriteCTRSampleInfoToFile(strInfoFileName, pi, si, picResult, parameters, alerts);
                     generatedFiles.Add(strInfoFileName);

@@ -6,7 +6,7 @@ namespace Quavito.AlleNia
 {
     public class FileBaseResourceManager
     {
-        private ResourceManager rm;
+        private System.Resources.ResourceManager rm;
         private StringResourceNotFoundException exception;
 
         public FileBaseResourceManager(string baseName, string strResourcesDir)
@@ -14,7 +14,7 @@ namespace Quavito.AlleNia
             this.exception = new StringResourceNotFoundException();
             // A null ResourceSet type selects the default, and strings are read from .resources
             // files under strResourcesDir rather than from the assembly.
-            rm = ResourceManager.CreateFileBasedResourceManager(baseName, strResourcesDir, null);
+            rm = System.Resources.ResourceManager.CreateFileBasedResourceManager(baseName, strResourcesDir, null);
         }
 
         /// <summary>

@@ -21,14 +21,14 @@ namespace Quavito.AlleNia
         public int encodeMode = 0;
 
         /// <summary>
-        /// Only RS232 reads comInterfacePara; every other mode reads netInterfacePara. The selected
+        /// Only ComMode reads comInterfacePara; every other mode reads netInterfacePara. The selected
         /// set must be non-null or this throws.
         /// </summary>
         public string Protocol
         {
             get 
             {
-                if(CommuMode.RS232 == commuMode)
+                if(CommuMode.ComMode == commuMode)
                 {
                     return this.comInterfacePara.protocol;
                 }

@@ -142,7 +142,7 @@ namespace Quavito.AlleNia
 
 			// A mode mismatch has already set result to false above, so these checks only matter
 			// when both sides use the same mode.
-			if(CommuMode.RS232 == desInstrument.commuMode)
+			if(CommuMode.ComMode == desInstrument.commuMode)
 			{
 				if( desInstrument.comInterfacePara.bps != srcInstrument.comInterfacePara.bps
 					|| desInstrument.comInterfacePara.comNum != srcInstrument.comInterfacePara.comNum

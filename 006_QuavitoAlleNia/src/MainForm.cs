@@ -933,7 +933,7 @@ namespace Quavito.AlleNia
 					{
 						strInterface = instrument.netInterfacePara.ipAddress + "  " + instrument.netInterfacePara.port.ToString();
 					}
-					if(instrument.commuMode == CommuMode.SerialConnMode)
+					if(instrument.commuMode == CommuMode.ComMode)
 					{
 						strInterface = instrument.comInterfacePara.comNum;
 					}
@@ -1078,7 +1078,7 @@ namespace Quavito.AlleNia
 					{
 						strInterface = stArg.strIPAddress + "  " + stArg.nPort.ToString();
 					}
-					if(stArg.enCommMode == CommuMode.SerialConnMode)
+					if(stArg.enCommMode == CommuMode.ComMode)
 					{
 						strInterface = stArg.strComNum;
 					}
@@ -1229,7 +1229,7 @@ namespace Quavito.AlleNia
         {
             string strConnect = "";
             string strCaption = ResourceManager.GetString("AlleNia.CommStateDlg.RepeatConnect.Caption");
-            if (instrument.commuMode == CommuMode.SerialConnMode)
+            if (instrument.commuMode == CommuMode.ComMode)
             {
                 strConnect = ResourceManager.GetString("AlleNia.CommStateDlg.RepeatConnectCom.Message");				
             }

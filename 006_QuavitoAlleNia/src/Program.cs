@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Reflection;
-using Quavito.AlleNia.Resources;
 using JalleTec;
 using Quavito.DAL;
 using System.Runtime.InteropServices;
@@ -138,7 +137,7 @@ namespace Quavito.AlleNia
             {
                 // Uses the localized caption, so it only matches if both instances use the same
                 // language.
-                string FormText = Resources.ResourceManager.GetString("AlleNia.MainForm.Caption");
+                string FormText = ResourceManager.GetString("AlleNia.MainForm.Caption");
                 IntPtr wnd = FindWindow(null, FormText);
                 ShowWindowAsync(wnd, SW_SHOWMAXIMIZED);
 

@@ -8,8 +8,8 @@ namespace Quavito.AlleNia
         /// <summary>
         /// class variables.
         /// </summary>
-        private static MultiLanguage.FileBaseResourceManager _ResourceManager
-            = new MultiLanguage.FileBaseResourceManager("AlleNia", "./MultiLanguage");
+        private static FileBaseResourceManager _ResourceManager
+            = new FileBaseResourceManager("AlleNia", "./MultiLanguage");
         
         /// <summary>
         /// provide string resource.

@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.IO.Ports;
 using System.Runtime.CompilerServices;
-using Quavito.AlleNia.Common;
 
 
 namespace Quavito.AlleNia

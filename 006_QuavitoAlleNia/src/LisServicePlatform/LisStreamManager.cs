@@ -145,9 +145,9 @@ namespace Quavito.AlleNia.LisServicePlatform
 				this.builder = null;
 			}
 
-			// Only NetAsServer yields a builder. Any other channel type leaves builder null, and
+			// Only TcpServer yields a builder. Any other channel type leaves builder null, and
 			// then CreateStream returns null.
-			if (this.envir.ChannelType == CommunicationChannelType.NetAsServer)
+			if (this.envir.ChannelType == LisChannel.TcpServer)
 			{
 				newBuilder = new TcpServerBuilder(this.envir.NetIP, this.envir.NetPort);
 			}
