@@ -179,6 +179,14 @@ namespace LIS.Tests.LISFiles
             Assert.True(convert.GetFormatInfoByUnit("%", "Mid%", 0, ref display, ref formatString));
             Assert.Equal("F1", formatString);
             Assert.Equal("", convert.Convert(ref value, "x", "g/L", "HGB", 1, out format));
+            // Every item of the database converts in its own unit (the result grids show "" otherwise).
+            DataTable items = new CSqlOperation("tblInspectItems").Query(new[] { "ItemCode", "Unit", "ClassCode" }, "");
+            Assert.NotEmpty(items.Rows);
+            Assert.Empty(items.Rows.Cast<DataRow>().Where(r =>
+            {
+                double one = 1;
+                return convert.Convert(ref one, (string)r["Unit"], (string)r["Unit"], (string)r["ItemCode"], (int)r["ClassCode"], out format) == "";
+            }).Select(r => r["ItemCode"]));
             Assert.Contains("10^3/uL", convert.UnitNames("PLT", 1));
         }
     }
