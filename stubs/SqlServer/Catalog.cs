@@ -23,7 +23,7 @@ static class Catalog
 
     const string N = "nvarchar(128) COLLATE NOCASE";
 
-    public static void Fill(Session s, string cat)
+    public static void Fill(Session s, string cat, string dbName)
     {
         var dbs = Server.DatabaseNames();
         long DbId(string n) => dbs.FindIndex(x => x.Equals(n, StringComparison.OrdinalIgnoreCase)) + 1;
@@ -81,12 +81,13 @@ static class Catalog
                 }
             case "database_files":
                 {
-                    long size = File.Exists(Server.DbPath(s.Database)) ? new FileInfo(Server.DbPath(s.Database)).Length : 0;
+                    string db = dbName ?? s.Database;
+                    long size = File.Exists(Server.DbPath(db)) ? new FileInfo(Server.DbPath(db)).Length : 0;
                     Make(s, cat, "file_id int, fileid smallint, name " + N + ", physical_name nvarchar(260), filename nvarchar(260), type tinyint, type_desc " + N + ", size int, max_size int, growth int",
                         new[]
                         {
-                            new object[] { 1L, 1L, s.Database, Server.DbPath(s.Database), Server.DbPath(s.Database), 0L, "ROWS", size / 8192 + 1, -1L, 128L },
-                            new object[] { 2L, 2L, s.Database + "_log", Server.DbPath(s.Database) + "-wal", Server.DbPath(s.Database) + "-wal", 1L, "LOG", 1L, -1L, 10L },
+                            new object[] { 1L, 1L, db, Server.DbPath(db), Server.DbPath(db), 0L, "ROWS", size / 8192 + 1, -1L, 128L },
+                            new object[] { 2L, 2L, db + "_log", Server.DbPath(db) + "-wal", Server.DbPath(db) + "-wal", 1L, "LOG", 1L, -1L, 10L },
                         });
                     break;
                 }

@@ -558,6 +558,12 @@ sealed partial class Session
         string verb = R.Verb;
         if (FmtOnly && verb != "SELECT") return;
         bool dml = verb == "INSERT" || verb == "UPDATE" || verb == "DELETE";
+        if (R.ProbeSql != null)
+        {
+            Run(R.ProbeSql, n => Binder(cx, n), R, out var pc, out _, true);
+            for (int k = 0; pc != null && k < pc.Length; k++)
+                if (!R.PosTypes.ContainsKey(k) && (int)pc[k].Kind != -1) { var c = pc[k].Clone(); c.Expression = true; c.Nullable = true; c.BaseTable = null; R.PosTypes[k] = c; }
+        }
         bool trig = dml && R.Target != null && HasTriggers(R.Target);
         if (trig) ClearCapture(R.Target);
         bool own = trig && TranCount == 0 && raw.sqlite3_get_autocommit(Db) != 0;
@@ -606,10 +612,15 @@ sealed partial class Session
     }
 
     // ---------- catalog views ----------
+    public string CurrentDatabase => Database;
+
     void PrepareCatalogs(Translated R)
     {
+        foreach (var db in R.Attach)
+            if (Query("PRAGMA database_list").All(r => !db.Equals(r[1] as string, StringComparison.OrdinalIgnoreCase)))
+                Run("ATTACH DATABASE @f AS " + Lexer.QuoteName(db), n => Server.DbPath(db), null, out _, out _);
         if (R.UsesObjectId) Functions.ObjectIds = ObjectIds();
-        foreach (var cat in R.Catalogs) Catalog.Fill(this, cat);
+        foreach (var cat in R.Catalogs) Catalog.Fill(this, cat, R.CatalogDb);
     }
 
     public Dictionary<string, (long id, string type)> ObjectIds()

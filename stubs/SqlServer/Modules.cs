@@ -68,7 +68,7 @@ sealed partial class Session
         ClearCapture(table);
         schemaCache.Remove("inserted"); schemaCache.Remove("deleted");
         firing.Add(table);
-        var saveT = T; var saveProc = currentProc; long rc = RowCount; var saveText = BatchText;
+        var saveT = T; var saveProc = currentProc; long rc = RowCount; var saveText = BatchText; bool nc = NoCount;
         try
         {
             foreach (var tr in trigs)
@@ -84,7 +84,7 @@ sealed partial class Session
         }
         finally
         {
-            T = saveT; currentProc = saveProc; BatchText = saveText;
+            T = saveT; currentProc = saveProc; BatchText = saveText; NoCount = nc;
             firing.Remove(table);
             Exec("DROP TABLE IF EXISTS temp.inserted; DROP TABLE IF EXISTS temp.deleted");
             if (savedI)
@@ -148,7 +148,8 @@ sealed partial class Session
             i++;
         }
         int bodyS = i + 1;
-        var saveT = T; var saveProc = currentProc; var saveText = BatchText;
+        // SET NOCOUNT in a procedure lasts until it returns
+        var saveT = T; var saveProc = currentProc; var saveText = BatchText; bool nc = NoCount;
         T = toks; BatchText = def;
         var scope = new Scope();
         var cx = new ExecCtx { Scope = scope, InProc = true, Depth = outer.Depth + 1, Silent = outer.Silent };
@@ -172,10 +173,7 @@ sealed partial class Session
                 if (a.Name != null && !prms.Any(p => p.Name.Equals(a.Name, StringComparison.OrdinalIgnoreCase)))
                     throw new SqlError(8145, 16, a.Name + " is not a parameter for procedure " + name + ".");
             currentProc = name;
-            // SET NOCOUNT in a procedure lasts until it returns
-            bool nc = NoCount;
             RunList(new Parser(Sub(toks, bodyS)).ParseAll().Select(s => Shift(s, bodyS)).ToList(), cx);
-            NoCount = nc;
             foreach (var p in prms)
             {
                 var a = args.FirstOrDefault(x => x.Name != null && x.Name.Equals(p.Name, StringComparison.OrdinalIgnoreCase));
@@ -183,7 +181,7 @@ sealed partial class Session
             }
             return cx.Return ?? 0;
         }
-        finally { T = saveT; currentProc = saveProc; BatchText = saveText; }
+        finally { T = saveT; currentProc = saveProc; BatchText = saveText; NoCount = nc; }
     }
 
     sealed class DefaultMarker { }
@@ -314,9 +312,11 @@ sealed partial class Session
         W.Done(cx.InProc ? (byte)0xFF : (byte)0xFD, 0x11, 0xC1, rows.Count);
     }
 
+    // One message per DONE, so that SqlClient raises InfoMessage for each as it comes (backup progress).
     void Info(string msg, int number = 0, int cls = 0)
     {
         W.Message(false, number, 1, cls, msg, "", 1);
+        W.Done(0xFF, 0x01, 0, 0);
     }
 
     // ---------- DDL and maintenance ----------

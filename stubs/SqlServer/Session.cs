@@ -236,7 +236,7 @@ sealed partial class Session : ITranslateContext
                 var rp = new RpcParam { Name = r.BVarChar() };
                 rp.Output = (r.U8() & 1) != 0;
                 rp.Value = r.TypedValue(out rp.Type);
-                if (rp.Value is string s && rp.Type.Kind == ColKind.NVarChar) rp.Value = Conv.NormalizeDateText(s, false) ?? s;
+                if (rp.Value is string s && rp.Type.Kind == ColKind.NVarChar && Conv.NormalizeDateText(s, false) is string nd) { rp.Value = nd; rp.Type.Size = -1; }
                 if (rp.Name.Length > 0 && !rp.Name.StartsWith("@")) rp.Name = "@" + rp.Name;
                 prms.Add(rp);
             }

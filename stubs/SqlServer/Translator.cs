@@ -20,6 +20,7 @@ interface ITranslateContext
     List<TableCol> Columns(string table);      // null when not a table
     bool IsBitColumnName(string col);
     ColInfo VarType(string var);
+    string CurrentDatabase { get; }
 }
 
 sealed class Translated
@@ -33,6 +34,9 @@ sealed class Translated
     public HashSet<string> Catalogs = new(StringComparer.OrdinalIgnoreCase);
     public HashSet<string> BitParams = new(StringComparer.OrdinalIgnoreCase);
     public bool UsesObjectId;
+    public HashSet<string> Attach = new(StringComparer.OrdinalIgnoreCase);
+    public string CatalogDb;     // db..sysfiles names another database
+    public string ProbeSql;      // GROUP BY ... WITH ROLLUP: the detail level, whose column types the result takes
 }
 
 sealed class SqlError : Exception
@@ -180,8 +184,19 @@ sealed class Translator
         string cat = null;
         if (CatalogNames.TryGetValue(tail, out var c1) && (parts.Count == 2 || parts[0].Equals("master", StringComparison.OrdinalIgnoreCase) || tail.StartsWith("information_schema"))) cat = c1;
         else if ((parts.Count == 1 || parts.Count >= 3 || parts[0].Equals("dbo", StringComparison.OrdinalIgnoreCase)) && CatalogNames.TryGetValue(last, out var c2) && !last.Contains('.')) cat = c2;
-        if (cat != null) { R.Catalogs.Add(cat); return "temp.\"__sys_" + cat + "\""; }
+        if (cat != null)
+        {
+            R.Catalogs.Add(cat);
+            if (parts.Count >= 3 && parts[0] != "" && !parts[0].Equals("master", StringComparison.OrdinalIgnoreCase)) R.CatalogDb = parts[0];
+            return "temp.\"__sys_" + cat + "\"";
+        }
         var p = new List<string>(parts);
+        if (p.Count >= 3 && p[0] != "" && ctx != null && !p[0].Equals(ctx.CurrentDatabase, StringComparison.OrdinalIgnoreCase) && Server.DatabaseExists(p[0]))
+        {
+            // another database: attached under its name
+            R.Attach.Add(p[0]);
+            return Lexer.QuoteName(p[0]) + "." + Lexer.QuoteName(p[p.Count - 1]);
+        }
         if (p.Count >= 3) p.RemoveRange(0, p.Count - 2);   // db.schema.name -> schema.name
         if (p.Count == 2 && (p[0] == "" || p[0].Equals("dbo", StringComparison.OrdinalIgnoreCase))) p.RemoveAt(0);
         return string.Join(".", p.Select(x => x == "*" ? "*" : Lexer.QuoteName(x)));
@@ -638,6 +653,7 @@ sealed class Translator
             levels.Add(sb.ToString());
         }
         rollupGroups = null;
+        R.ProbeSql ??= levels[0];
         var outer = new StringBuilder("SELECT ");
         for (int k = 0; k < items.Count; k++)
         {
