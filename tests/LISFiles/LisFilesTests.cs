@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Data;
 using System.Data.Common;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -130,6 +132,19 @@ namespace LIS.Tests.LISFiles
                 }
             }
             Assert.Empty(missing);
+        }
+
+        [Fact]
+        public void ExeConfigHoldsWhatTheStartReads()
+        {
+            // App.Main and LookStyle.SetDefaultStyle throw before any window when a key is missing.
+            Configuration config = ConfigurationManager.OpenExeConfiguration(Path.Combine(Bin, "LabInfoSystem.exe"));
+            Assert.Empty(new[] { "Language", "ConfigFile", "FontSize", "EnterColor" }.Where(k => config.AppSettings.Settings[k] == null));
+            Assert.InRange(int.Parse(config.AppSettings.Settings["FontSize"].Value), 0, 2);
+            Assert.Equal(3, config.AppSettings.Settings["EnterColor"].Value.Split(',').Select(byte.Parse).Count());
+            Assert.True(Directory.Exists(Path.Combine(Bin, "Config", config.AppSettings.Settings["ConfigFile"].Value)));
+            using (SqlConnection connection = new SqlConnection(config.ConnectionStrings.ConnectionStrings[DataAccess.ConnectionStringName].ConnectionString))
+                connection.Open();
         }
 
         [Fact]
