@@ -1,6 +1,9 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using LabInfoSystem;
 using JalleTec;
 using Xunit;
 
@@ -63,5 +66,32 @@ namespace LIS.Tests.LIS
             File.WriteAllLines(file, new[] { "InstallDate=" + Date(-1), "MachineCode=" + machine, "AuthCode=ABCDEFGH1234" });
             Assert.False(LicenceCheckHelper.Isregisterd());
         }
+
+        // App.Main shows RegForm to an unregistered copy; with no trial days left its trial button
+        // no longer continues, and registering refuses every code.
+        [Fact]
+        public void ExpiredCopyOnlyRegistersAndNoCodeIsAccepted()
+        {
+            using (RegForm form = new RegForm())
+            {
+                form.IsinexpDate = false;
+                Click(form, "btnExp_Click");
+                Assert.Equal(DialogResult.None, form.DialogResult);
+            }
+            using (RegForm form = new RegForm())
+            {
+                form.Controls["txtAuthCode"].Text = "ABCD-EFGH-1234";
+                Control machine = form.Controls["grpMachineCode"];
+                machine.Controls["txtInstrumentSn"].Text = "BSN1234";
+                machine.Controls["txtMachineCode"].Text = LicenceCheckHelper.SeprateString("HBSN1234A5F0C9");
+                string shown = MessageBoxes.Dismiss(() => Click(form, "btnReg_Click"));
+                Assert.Equal(MessageBoxes.Str("RegForm.SerialAuth.NotMatch"), shown);
+                Assert.Equal(DialogResult.None, form.DialogResult);
+            }
+            Assert.False(LicenceCheckHelper.Isregisterd());
+        }
+
+        static void Click(Form form, string handler) =>
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
     }
 }

@@ -13,7 +13,6 @@ namespace LabInfoSystem.Logion
         public Logoin()
         {
             this.Text = ResourceManager.GetString("Logoin.Text");
-            this.ShowIcon = true;
         }
 
         protected override bool AcceptUser(UserDetail user)
