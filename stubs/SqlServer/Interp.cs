@@ -102,17 +102,21 @@ sealed partial class Session
         return set;
     }
 
-    HashSet<string> bitNames;
-    public bool IsBitColumnName(string col)
+    Dictionary<string, ColKind?> nameKinds;
+    public ColKind? ColumnKind(string col)
     {
-        if (bitNames == null)
+        if (nameKinds == null)
         {
-            bitNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            foreach (var t in QueryStrings("SELECT name FROM sqlite_master WHERE type='table'"))
+            nameKinds = new Dictionary<string, ColKind?>(StringComparer.OrdinalIgnoreCase);
+            foreach (var t in QueryStrings("SELECT name FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite_%' AND name NOT LIKE '__tsql%'"))
                 foreach (var row in Query("PRAGMA table_info(" + Lexer.QuoteName(t) + ")"))
-                    if ((row[2] as string ?? "").Trim().Equals("bit", StringComparison.OrdinalIgnoreCase)) bitNames.Add((string)row[1]);
+                {
+                    var k = ColInfo.FromTypeName(row[2] as string ?? "")?.Kind;
+                    string n = (string)row[1];
+                    nameKinds[n] = nameKinds.TryGetValue(n, out var old) && old != k ? null : k;
+                }
         }
-        return bitNames.Contains(col);
+        return nameKinds.TryGetValue(col, out var r) ? r : null;
     }
 
     Scope curScope;
@@ -121,7 +125,7 @@ sealed partial class Session
     public void SchemaChanged()
     {
         schemaCache.Clear();
-        bitNames = null;
+        nameKinds = null;
         Server.BumpVersion(Database);
     }
 

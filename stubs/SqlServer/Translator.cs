@@ -18,7 +18,7 @@ sealed class TableCol
 interface ITranslateContext
 {
     List<TableCol> Columns(string table);      // null when not a table
-    bool IsBitColumnName(string col);
+    ColKind? ColumnKind(string col);      // the type of columns of that name, when all tables agree
     ColInfo VarType(string var);
     string CurrentDatabase { get; }
 }
@@ -261,7 +261,13 @@ sealed class Translator
                 case TK.Var:
                     {
                         string v = VarSql(t.T);
-                        if (atoms.Count >= 2 && atoms[^1].K == AK.Boundary && atoms[^1].S == "=" && atoms[^2].K == AK.Operand && IsBitName(atoms[^2].S)) R.BitParams.Add(t.T);
+                        // compared with a bit or datetime column: converted as SQL Server converts it
+                        if (atoms.Count >= 2 && atoms[^1].K == AK.Boundary && IsCmp(atoms[^1].S) && atoms[^2].K == AK.Operand && !v.StartsWith("@__"))
+                        {
+                            var k = NameKind(atoms[^2].S);
+                            if (k == ColKind.Bit) v = "__tobit(" + v + ")";
+                            else if (k == ColKind.DateTime) v = "__todt(" + v + ", 0)";
+                        }
                         atoms.Add(new Atom(AK.Operand, v));
                         break;
                     }
@@ -286,12 +292,17 @@ sealed class Translator
 
     static bool IsKwAtom(List<Atom> a, string w) => a.Count > 0 && a[^1].K == AK.Boundary && a[^1].S.Equals(w, StringComparison.OrdinalIgnoreCase);
 
-    bool IsBitName(string sql)
+    static bool IsCmp(string op) => op == "=" || op == "<>" || op == "!=" || op == "<" || op == ">" || op == "<=" || op == ">=";
+
+    ColKind? NameKind(string sql)
     {
+        if (sql.EndsWith(")") || ctx == null) return null;
         int dot = sql.LastIndexOf('.');
         string n = (dot >= 0 ? sql.Substring(dot + 1) : sql).Trim('"');
-        return ctx != null && ctx.IsBitColumnName(n);
+        return ctx.ColumnKind(n);
     }
+
+    bool IsBitName(string sql) => NameKind(sql) == ColKind.Bit;
 
     string Literal(string v, List<Atom> before)
     {
@@ -302,6 +313,8 @@ sealed class Translator
             if (v.Equals("false", StringComparison.OrdinalIgnoreCase)) return "0";
         }
         bool afterFunc = before.Count >= 2 && before[^1].K == AK.Boundary && before[^2].S.EndsWith(")");
+        // a text column keeps the literal as written
+        if (before.Count >= 2 && before[^1].K == AK.Boundary && IsCmp(before[^1].S) && before[^2].K == AK.Operand && NameKind(before[^2].S) == ColKind.NVarChar) return Lexer.Quote(v);
         var n = Conv.NormalizeDateText(v, !afterFunc);
         return Lexer.Quote(afterFunc && n != null && !Conv.StoredDate.IsMatch(n) ? v : n ?? v);
     }
@@ -771,7 +784,8 @@ sealed class Translator
                 if (t.T.Trim().Equals("false", StringComparison.OrdinalIgnoreCase)) return "0";
             }
             if ((t.K == TK.Str || t.K == TK.NStr) && col.IsDate) return Lexer.Quote(Conv.NormalizeDateText(t.T, true) ?? t.T);
-            if (t.K == TK.Var && col.IsBit) R.BitParams.Add(t.T);
+            if (t.K == TK.Var && col.IsBit) return "__tobit(" + VarSql(t.T) + ")";
+            if (t.K == TK.Var && col.IsDate) return "__todt(" + VarSql(t.T) + ", 0)";
         }
         return Range(s, e);
     }
