@@ -538,7 +538,7 @@ sealed class Translator
             i++;
             if (IsOp(i, "(")) { int c = Close(i); limit = Range(i + 1, c); i = c + 1; }
             else { limit = VarOrNum(T[i]); i++; }
-            if (IsKw(i, "PERCENT")) i++;
+            if (IsKw(i, "PERCENT")) { i++; limit = null; }   // TOP 100 PERCENT (views): all rows
             if (IsKw(i, "WITH") && IsKw(i + 1, "TIES")) i += 2;
         }
         // clauses
