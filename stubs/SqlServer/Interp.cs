@@ -311,6 +311,7 @@ sealed partial class Session
     }
 
     int tryDepth;
+    public string LastSql;
     string currentProc;
     SqlError lastCaught;
 
@@ -318,7 +319,8 @@ sealed partial class Session
     {
         curScope = cx.Scope;
         LastErrorNo = 0;
-        if (Log.Trace) Log.Write("spid " + Spid + " " + s.Kind + ": " + (s.E > s.S && s.E < T.Count ? BatchText.Substring(T[s.S].Pos, Math.Max(0, T[s.E].Pos - T[s.S].Pos)) : ""));
+        LastSql = s.E > s.S && s.E < T.Count && s.Kind != "BLOCK" && s.Kind != "IF" && s.Kind != "TRY" ? BatchText.Substring(T[s.S].Pos, Math.Max(0, T[s.E].Pos - T[s.S].Pos)).Trim() : LastSql;
+        if (Log.Trace) Log.Write("spid " + Spid + " " + s.Kind + ": " + LastSql);
         switch (s.Kind)
         {
             case "BLOCK": return RunList(s.Body, cx);

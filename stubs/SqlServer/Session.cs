@@ -306,6 +306,7 @@ sealed partial class Session : ITranslateContext
     {
         LastErrorNo = e.Number;
         if (client == null) { if (e.Severity > 10) ScriptErrors.Add(e.Number + ": " + e.Message); return; }
+        if (e.Severity > 10) Log.Write("spid " + Spid + " error " + e.Number + ": " + e.Message + (LastSql != null ? "\n    in: " + LastSql : ""));
         W.Message(e.Severity > 10, e.Number, e.State, e.Severity, e.Message, proc ?? "", 1);
         if (e.Severity > 10) W.Done(0xFD, 0x03, 0, 0);
     }

@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the SQL Server stand-in (stubs/SqlServer) in the background: builds it if needed, creates the QuavitoLis
-# database from bin/Data/QuavitoLis.sql (or the source copy in 009_QuavitoDAL/AppFiles/Data) when the database is
-# new or older than the script, and waits until the port accepts connections. A server this script started earlier
+# database from 009_QuavitoDAL/AppFiles/Data/QuavitoLis.sql (or its copy in bin/Data) when the database is new or
+# older than the script, and waits until the port accepts connections. A server this script started earlier
 # is left running, unless its build or the database script has changed since (then it is restarted by its pid).
 # Environment: LIS_SQL_PORT (1433), LIS_SQL_DATA (/var/tmp/lis-sqlserver), LIS_SQL_LOG (<data>/server.log).
 set -euo pipefail
@@ -14,8 +14,8 @@ pidfile="$data/server-$port.pid"
 dll="$here/bin/Release/net10.0/SqlServerStandIn.dll"
 mkdir -p "$data"
 
-script="$root/bin/Data/QuavitoLis.sql"
-[ -f "$script" ] || script="$root/009_QuavitoDAL/AppFiles/Data/QuavitoLis.sql"
+script="$root/009_QuavitoDAL/AppFiles/Data/QuavitoLis.sql"
+[ -f "$script" ] || script="$root/bin/Data/QuavitoLis.sql"
 db="$data/QuavitoLis.db"
 
 listening() { (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null; }
