@@ -231,6 +231,8 @@ sealed partial class Session
     {
         for (int k = 0; k < cols.Length; k++)
         {
+            // a NOT NULL column read through an outer join can still be NULL
+            if (!cols[k].Nullable && rows.Any(r => r[k] == null)) cols[k].Nullable = true;
             if ((int)cols[k].Kind != -1) continue;
             bool anyInt = false, anyReal = false, anyText = false, anyBlob = false, allDates = true, big = false, longText = false;
             foreach (var r in rows)
@@ -466,7 +468,7 @@ sealed partial class Session
                 for (int k = i + 1; k <= c; k++) ddl.Append(T[k].K == TK.QIdent ? Lexer.QuoteName(T[k].T) : T[k].K == TK.Str ? Lexer.Quote(T[k].T) : T[k].T).Append(' ');
                 Exec("DROP TABLE IF EXISTS temp." + Lexer.QuoteName("#" + name.Substring(1)));
                 RunBatchInner(ddl.ToString(), cx);
-                cx.Scope.Declare(name, null, null);
+                cx.Scope.Declare(name, new ColInfo { Name = "TABLE" }, null);
                 i = c + 1;
                 if (i < s.E && T[i].T == ",") i++;
                 continue;

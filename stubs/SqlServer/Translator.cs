@@ -261,6 +261,7 @@ sealed class Translator
                 case TK.Var:
                     {
                         string v = VarSql(t.T);
+                        if (ctx?.VarType(t.T)?.Name == "TABLE") { atoms.Add(new Atom(AK.Operand, Lexer.QuoteName("#" + t.T.Substring(1)))); break; }
                         // compared with a bit or datetime column: converted as SQL Server converts it
                         if (atoms.Count >= 2 && atoms[^1].K == AK.Boundary && IsCmp(atoms[^1].S) && atoms[^2].K == AK.Operand && !v.StartsWith("@__"))
                         {
@@ -714,6 +715,7 @@ sealed class Translator
 
     (string sql, string bare, int next) TableRef(int i)
     {
+        if (T[i].K == TK.Var) { string tv = "#" + T[i].T.Substring(1); return (Lexer.QuoteName(tv), tv, i + 1); }
         var parts = NameParts(ref i);
         string bare = BareName(parts);
         // table hints
