@@ -391,6 +391,7 @@ namespace GalviTor.PrintFun
                 // The paper size has to be settled from the grown paperHeight after the table rows
                 // are added, and before the temp file is written and printing starts.
                 SetPaper(headInfo.PaperSize.Width, paperHeight);
+                DefaultPageSettings.Landscape = headInfo.Direction == default(Direction);
                 SavePrintTempFile();
                 Print();
             }
