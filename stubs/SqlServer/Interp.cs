@@ -615,7 +615,7 @@ sealed partial class Session
         }
         finally
         {
-            if (own) { try { Exec("ROLLBACK TO __stmt"); Exec("RELEASE __stmt"); } catch { } }
+            if (own) { Forget(); try { Exec("ROLLBACK TO __stmt"); Exec("RELEASE __stmt"); } catch { } }
         }
     }
 

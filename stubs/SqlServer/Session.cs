@@ -42,6 +42,8 @@ sealed partial class Session : ITranslateContext
             while (!Killed && rd.Read(out byte type, out byte status, out byte[] payload))
             {
                 if ((status & 0x08) != 0 || (status & 0x10) != 0) ResetSession();
+                // SQLite ends a transaction by itself on some errors
+                if (TranCount > 0 && Db != null && raw.sqlite3_get_autocommit(Db) != 0) { TranCount = 0; Forget(); }
                 switch (type)
                 {
                     case 0x12: PreLogin(); break;
@@ -68,7 +70,7 @@ sealed partial class Session : ITranslateContext
 
     void ResetSession()
     {
-        if (TranCount > 0) { try { Exec("ROLLBACK"); } catch { } TranCount = 0; }
+        if (TranCount > 0) { try { Exec("ROLLBACK"); } catch { } TranCount = 0; Forget(); }
         NoCount = FmtOnly = Browse = false;
         if (!string.Equals(Database, LoginDatabase, StringComparison.OrdinalIgnoreCase)) UseDatabase(LoginDatabase);
         try
@@ -200,8 +202,17 @@ sealed partial class Session : ITranslateContext
         if (TranCount == 0) { Exec("COMMIT"); W.EnvChangeBytes(9, null, TranId); }
     }
 
+    // A rollback also undoes temp tables and schema made in the transaction: set them up again when needed.
+    void Forget()
+    {
+        capVersion = -1;
+        schemaCache.Clear();
+        nameKinds = null;
+    }
+
     public void RollbackTran(string savepoint)
     {
+        Forget();
         if (savepoint != null && TranCount > 0 && savepoints.Contains(savepoint)) { Exec("ROLLBACK TO " + Lexer.QuoteName(savepoint)); return; }
         if (TranCount == 0) throw new SqlError(3903, 16, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
         TranCount = 0;
