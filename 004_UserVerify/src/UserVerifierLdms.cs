@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using System.Data.SqlClient;
 using System.Collections.Generic;
 using GalviTor.Common;
 namespace UserVerify
@@ -65,14 +65,16 @@ namespace UserVerify
         {
             try
             {
-                string connStr = "Provider=sqloledb;Data source=(local)\\SQLEXPRESS;Initial Catalog=QuavitoLis;uid=QuavitoLisUser;pwd=DB_PASSWORD_PLACEHOLDER;";
-                using (OleDbConnection conn = new OleDbConnection(connStr))
+                // Mono has no OleDb: the same query goes through System.Data.SqlClient, with the
+                // exe config's connection string "QuavitoLis" (the LIS database).
+                string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["QuavitoLis"].ConnectionString;
+                using (SqlConnection conn = new SqlConnection(connStr))
                 {
                     conn.Open();
-                    string sql = "SELECT * FROM tblUsers WHERE Password=?";
-                    OleDbCommand command = new OleDbCommand(sql, conn);
+                    string sql = "SELECT * FROM tblUsers WHERE Password=@password";
+                    SqlCommand command = new SqlCommand(sql, conn);
                     command.Parameters.AddWithValue("@password", password ?? "");
-                    OleDbDataReader reader = command.ExecuteReader();
+                    SqlDataReader reader = command.ExecuteReader();
                     while (reader.Read())
                     {
                         string userID = reader["UserID"].ToString();

@@ -294,7 +294,7 @@ namespace CustomPrintTemplate
             collection.Add(new CustomProperty(pElement.LanName, "PageRepeatPrint", advance, pElement.Comment, text, typeof(BoolValueConverter)));
 
             // 打印序号管理器
-            if (text.Type == TextType.Auto)
+            if (text.Type == TextType.Edit)
             {
                 // The print sequence manager applies only to Auto text. Static and DynamicArea
                 // text never show it, even when the name table has the entry.
@@ -315,7 +315,7 @@ namespace CustomPrintTemplate
             // incoming pElement is returned unchanged.
             switch (text.Type)
             {
-                case TextType.Auto:
+                case TextType.Edit:
                     // 文本名称
                     pElement = pnp.GetPropertyElementByEnName("Name");
                     collection.Add(new CustomProperty(pElement.LanName, "Name", common, pElement.Comment, text, typeof(NameEditor)));
@@ -324,7 +324,7 @@ namespace CustomPrintTemplate
                     pElement = pnp.GetPropertyElementByEnName("PrintID");
                     collection.Add(new CustomProperty(pElement.LanName, "PrintID", common, pElement.Comment, text, typeof(PrintIDConverter)));
                     break;
-                case TextType.Static:
+                case TextType.Lable:
                     // 文本名称
                     pElement = pnp.GetPropertyElementByEnName("Name");
                     // Static text names get LabelNameEditor on Tpl8300 and NameEditor elsewhere.
@@ -341,7 +341,7 @@ namespace CustomPrintTemplate
                     pElement = pnp.GetPropertyElementByEnName("PrintID");
                     collection.Add(new CustomProperty(pElement.LanName, "PrintID", common, pElement.Comment, text, typeof(PrintIDConverter)));
                     break;
-                case TextType.DynamicArea:
+                case TextType.Title:
                     // 文本名称
                     pElement = pnp.GetPropertyElementByEnName("Name");
                     // DynamicArea text uses the same long form as lines, with no name editor or ID

@@ -17,6 +17,7 @@ using GalviTor.Common;
 using GalviTor.DrawObjs;
 using Quavito.PropertyPaperDock;
 using GalviTor.TemplateManager;
+using LabInfoSystem.UI.About;
 
 namespace CustomPrintTemplate
 {
@@ -587,10 +588,10 @@ namespace CustomPrintTemplate
                 {
                     switch (((DrawTextRect)obj).Type)
                     {
-                        case TextType.EditableText:
+                        case TextType.Edit:
                             MakeTemplateForm.DefaultEdit = obj as DrawTextRect;
                             break;
-                        case TextType.Label:
+                        case TextType.Lable:
                             MakeTemplateForm.DefaultLabel = obj as DrawTextRect;
                             break;
                         case TextType.Title:
@@ -625,7 +626,7 @@ namespace CustomPrintTemplate
             // A4 portrait in millimetres, 210 x 297, matching PaperType.A4.
             info.PaperSize = new Size(210, 297);
             info.PaperType = PaperType.A4;
-            info.PrintType = PrintType.Pagianl;
+            info.PrintType = PrintType.Paginal;
             info.TemplateName = "默认值";
 
             ArrayList objects = new ArrayList();
@@ -633,11 +634,11 @@ namespace CustomPrintTemplate
             
             objects.Add(Line);
             DrawTextRect EditRect = new DrawTextRect();
-            EditRect.Type = TextType.EditableText;
+            EditRect.Type = TextType.Edit;
             
             objects.Add(EditRect);
             DrawTextRect LabelRect = new DrawTextRect();
-            LabelRect.Type = TextType.Label;
+            LabelRect.Type = TextType.Lable;
             
             objects.Add(LabelRect);
             DrawTextRect TitleRect = new DrawTextRect();
@@ -662,7 +663,7 @@ namespace CustomPrintTemplate
             if (0 < subDirectoryEntries.Length)
             {
                 // Keeps only the last path segment. For example, lib\M1 gives M1.
-                int pos = subDirectoryEntries[0].LastIndexOf("\\");
+                int pos = subDirectoryEntries[0].LastIndexOfAny(new char[] { '\\', '/' }); // Mono paths use '/'
                 machineType = subDirectoryEntries[0].Substring(pos + 1);
             }
         }
@@ -881,7 +882,7 @@ namespace CustomPrintTemplate
             dialog.Filter = "xml files (*.xml)|*.xml|All files (*.*)|*.*";
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                int pos = dialog.FileName.LastIndexOf("\\");
+                int pos = dialog.FileName.LastIndexOfAny(new char[] { '\\', '/' }); // Mono paths use '/'
                 string name = dialog.FileName.Substring(pos + 1);
                 // The file is copied into the current machine type folder. An existing file with
                 // the same name is never replaced.
@@ -1441,7 +1442,7 @@ namespace CustomPrintTemplate
                 DrawPicRect drawPic = lastSelected as DrawPicRect;
                     // The picture kind comes from its IDVM value, so the size can change as soon
                     // as that property changes.
-                    if (Tpl55Converter.GetPicType(drawPic.IDVM) == PicType.Wide)
+                    if (Tpl55Converter.GetPicType(drawPic.IDVM) == PicType.Hist)
                     {
                         drawPic.SetWidth(wideWidth);
                         drawPic.SetHeight(wideHeight);                         
@@ -1737,9 +1738,9 @@ namespace CustomPrintTemplate
             // With nothing selected, the grid shows the template header. opm wraps objects for
             // named properties when the name file exists.
             if (o == null)
-                propertyGrid.SelectedObject = opm == null ? curForm.TplHeadInfo : opm.GetObjectPropertyCollection(curForm.TplHeadInfo);
+                propertyGrid.SelectedObject = opm == null ? (object)curForm.TplHeadInfo : opm.GetObjectPropertyCollection(curForm.TplHeadInfo);
             else
-                propertyGrid.SelectedObject = opm == null ? o : opm.GetObjectPropertyCollection(o);
+                propertyGrid.SelectedObject = opm == null ? o : (object)opm.GetObjectPropertyCollection(o);
             propertyGrid.PropertySort = PropertySort.Categorized;
         }
 
@@ -1956,8 +1957,8 @@ namespace CustomPrintTemplate
                 {
                     switch (textRectObj.Type)
                     {
-                        case TextType.Label:
-                        case TextType.EditableText :
+                        case TextType.Lable:
+                        case TextType.Edit :
                             break;
                         case TextType.Title:
                             textRectObj.PrintID = "PRINTID_COMMON_TITLE";

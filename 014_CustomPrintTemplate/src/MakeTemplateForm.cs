@@ -253,9 +253,9 @@ namespace CustomPrintTemplate
             //表头drawTemplateHeadInfo
             tplHeadInfo = new GalviTor.TemplateManager.TplHeadInfo();
             tplHeadInfo.TemplateName = "";
-            tplHeadInfo.Direction = GalviTor.TemplateManager.Direction.VERITICAL;
+            tplHeadInfo.Direction = GalviTor.TemplateManager.Direction.Vertical;
             tplHeadInfo.PaperType = PaperType.A4;
-            tplHeadInfo.PrintType = GalviTor.TemplateManager.PrintType.MATRIXPRINTING;
+            tplHeadInfo.PrintType = GalviTor.TemplateManager.PrintType.Serial;
             tplHeadInfo.PaperSize = new Size(210, 297);
 
             headBsObjFileName = new [] { "HeadBusinessObj.xml", "UserHeadBusinessObj.xml" };
@@ -798,31 +798,31 @@ namespace CustomPrintTemplate
             }
             else if (210 == size.Width && 148 == size.Height)
             {
-                return PaperType.A5;
+                return PaperType.A4_Half;
             }
             else if (148 == size.Width && 210 == size.Height)
             {
-                return PaperType.A5V;
+                return PaperType.A5;
             }
             else if (257 == size.Width && 364 == size.Height)// B5 
             {
-                return PaperType.B5;
+                return PaperType.B4;
             }
             else if (182 == size.Width && 257 == size.Height)// B5V
             {
-                return PaperType.B5V;
+                return PaperType.B5;
             }
             else if (128 == size.Width && 182 == size.Height)// B6V
             {
-                return PaperType.B6V;
+                return PaperType.B6;
             }
             else if (220 == size.Width && 139 == size.Height)// B6
             {
-                return PaperType.B6;
+                return PaperType.S_220_139;
             }
             else
             {
-                return PaperType.UserDefinition;
+                return PaperType.CUSTOM;
             }
         }
 
@@ -839,26 +839,26 @@ namespace CustomPrintTemplate
 
             // For A5 and B6 the table stores the width larger than the height (210x148, 220x139),
             // so the orientation is read the opposite way from the other paper types.
-            if (tplHeadInfo.PaperType == PaperType.B6 || tplHeadInfo.PaperType == PaperType.A5)
+            if (tplHeadInfo.PaperType == PaperType.S_220_139 || tplHeadInfo.PaperType == PaperType.A4_Half)
             {
                 if (size.Width > size.Height)
                 {
-                    tplHeadInfo.Direction = Direction.VERITICAL;
+                    tplHeadInfo.Direction = Direction.Vertical;
                 }
                 else
                 {
-                    tplHeadInfo.Direction = Direction.HORINZONTAL;
+                    tplHeadInfo.Direction = Direction.Horizontal;
                 }
             }
             else
             {
                 if (size.Width > size.Height)
                 {
-                    tplHeadInfo.Direction = Direction.HORINZONTAL;
+                    tplHeadInfo.Direction = Direction.Horizontal;
                 }
                 else
                 {
-                    tplHeadInfo.Direction = Direction.VERITICAL;
+                    tplHeadInfo.Direction = Direction.Vertical;
                 }
             }
         }
@@ -878,22 +878,22 @@ namespace CustomPrintTemplate
             Size size = new Size(tplHeadInfo.PaperSize.Width, tplHeadInfo.PaperSize.Height);
             switch (tplHeadInfo.PaperType)
             {
-                case PaperType.A5:
-                case PaperType.B6:
+                case PaperType.A4_Half:
+                case PaperType.S_220_139:
                     // A5 and B6 swap sides under the inverted rule above; user-defined sizes
                     // always swap; the other types swap only when the current shape does not match
                     // dir.
                     size = SpecialSizeForDir(dir);
                     break;
-                case PaperType.UserDefinition:
+                case PaperType.CUSTOM:
                     size = CustomSizeForDir();
                     break;
                 case PaperType.A3:
                 case PaperType.A4:
-                case PaperType.A5V:
+                case PaperType.A5:
+                case PaperType.B4:
                 case PaperType.B5:
-                case PaperType.B5V:
-                case PaperType.B6V:
+                case PaperType.B6:
                     size = NormalPaperSizeForDir(dir);
                     break;
             }
@@ -915,13 +915,13 @@ namespace CustomPrintTemplate
             Size size = new Size(tplHeadInfo.PaperSize.Width, tplHeadInfo.PaperSize.Height);
             switch (dir)
             {
-                case Direction.HORINZONTAL:
+                case Direction.Horizontal:
                     if (tplHeadInfo.PaperSize.Width < tplHeadInfo.PaperSize.Height)
                     {
                         size = new Size(tplHeadInfo.PaperSize.Height, tplHeadInfo.PaperSize.Width);
                     }
                     break;
-                case Direction.VERITICAL:
+                case Direction.Vertical:
                     if (tplHeadInfo.PaperSize.Width > tplHeadInfo.PaperSize.Height)
                     {
                         size = new Size(tplHeadInfo.PaperSize.Height, tplHeadInfo.PaperSize.Width);
@@ -937,13 +937,13 @@ namespace CustomPrintTemplate
             Size size = new Size(tplHeadInfo.PaperSize.Width, tplHeadInfo.PaperSize.Height); ;
             switch (dir)
             {
-                case Direction.HORINZONTAL:
+                case Direction.Horizontal:
                     if (tplHeadInfo.PaperSize.Width > tplHeadInfo.PaperSize.Height)
                     {
                         size = new Size(tplHeadInfo.PaperSize.Height, tplHeadInfo.PaperSize.Width);
                     }
                     break;
-                case Direction.VERITICAL:
+                case Direction.Vertical:
                     if (tplHeadInfo.PaperSize.Width < tplHeadInfo.PaperSize.Height)
                     {
                         size = new Size(tplHeadInfo.PaperSize.Height, tplHeadInfo.PaperSize.Width);
@@ -995,31 +995,31 @@ namespace CustomPrintTemplate
                     size.Width = 210;
                     size.Height = 297;
                     break;
-                case PaperType.A5:
+                case PaperType.A4_Half:
                     size.Width = 210;
                     size.Height = 148;
                     break;
-                case PaperType.A5V:
+                case PaperType.A5:
                     size.Width = 148;
                     size.Height = 210;
                     break;
-                case PaperType.B5:
+                case PaperType.B4:
                     size.Width = 257;
                     size.Height = 364;
                     break;
-                case PaperType.B5V:
+                case PaperType.B5:
                     size.Width = 182;
                     size.Height = 257;
                     break;
-                case PaperType.B6V:
+                case PaperType.B6:
                     size.Width = 128;
                     size.Height = 182;
                     break;
-                case PaperType.B6:
+                case PaperType.S_220_139:
                     size.Width = 220;
                     size.Height = 139;
                     break;
-                case PaperType.UserDefinition:
+                case PaperType.CUSTOM:
                     size.Width = 210;
                     size.Height = 297;
                     break;
@@ -1487,8 +1487,8 @@ namespace CustomPrintTemplate
             else
             {
                 // A document name with no directory is saved under the startup folder, using the
-                // template name plus ".xml".
-                if (!docName.Contains("\\"))
+                // template name plus ".xml". (Paths chosen in the file dialogs under Mono use '/'.)
+                if (!docName.Contains("\\") && !docName.Contains("/"))
                 {
                     string fileName = Application.StartupPath + "\\" + tplHeadInfo.TemplateName;
                     docName = fileName + ".xml";
@@ -2678,7 +2678,7 @@ namespace CustomPrintTemplate
             if (SaveAsTemplate())
             {
                 string path = GetTplDocName();
-                f.ReportType = ReportType.PLUS;
+                f.ReportType = ReportType.Count;
                  bSucess = f.TplTo5500Plus(path, docName);
             }
 

@@ -23,7 +23,7 @@ namespace CustomPrintTemplate
             Point p = drawArea.BackTrackMouse(new Point(e.X, e.Y));
             // Position is the click point in millimetres; the 1 by 1 size is only a seed that the
             // drag grows.
-            DrawTextRect drawObj = new DrawTextRect(UnitChange.PixToMmX(p.X), UnitChange.PixToMmY(p.Y), 1, 1, TextType.BsObjTitle);
+            DrawTextRect drawObj = new DrawTextRect(UnitChange.PixToMmX(p.X), UnitChange.PixToMmY(p.Y), 1, 1, TextType.Title);
             drawObj.Text = "%sTitle";
             drawObj.PrintID = "PRINTID_COMMON_TITLE";
 

@@ -44,7 +44,7 @@ namespace CustomPrintTemplate
             foreach (string res in machineTypeDirs)
             {
                 // Takes the last path segment, so "root\\TypeA" lists as "TypeA".
-                pos = res.LastIndexOf("\\");
+                pos = res.LastIndexOfAny(new char[] { '\\', '/' }); // Mono paths use '/'
                 name = res.Substring(pos + 1);
                 comboBoxMachineType.Items.Add(name);
             }

@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+using GalviTor.Common;
+using GalviTor.DrawObjs;
+using GalviTor.TemplateManager;
+
+namespace CustomPrintTemplate
+{
+    /// <summary>
+    /// 打印和预览设计中的模版：对象用自己的Print方法画在一页纸上，纸张大小取模版头信息。
+    /// 编辑域以当前文字作为打印数据，所以打印出来和设计时看到的一样
+    /// </summary>
+    public class PrintCustomTemplate : PrintDocument
+    {
+        private List<DrawObject> printList = new List<DrawObject>();
+
+        public void LoadTemplateData(GraphicsList list)
+        {
+            printList.Clear();
+            for (int i = list.Count - 1; i >= 0; i--)
+            {
+                DrawObject obj = list[i].Clone(true);
+                DrawTextRect text = obj as DrawTextRect;
+                if (text != null && text.Type == TextType.Edit && !(text is DrawTableProperty))
+                {
+                    text.SetData(text.Text);
+                }
+                printList.Add(obj);
+            }
+        }
+
+        private void SetPage(TplHeadInfo info)
+        {
+            DocumentName = info.TemplateName;
+            // 纸张大小以百分之一英寸为单位
+            PaperSize paper = new PaperSize(info.PaperType.ToString(),
+                (int)(info.PaperSize.Width * 100 / 25.4), (int)(info.PaperSize.Height * 100 / 25.4));
+            DefaultPageSettings.PaperSize = paper;
+            DefaultPageSettings.Landscape = false;
+            DefaultPageSettings.Margins = new Margins(0, 0, 0, 0);
+        }
+
+        public void PrintTemplate(TplHeadInfo info)
+        {
+            SetPage(info);
+            try
+            {
+                Print();
+            }
+            catch (InvalidPrinterException e)
+            {
+                ExceptionLog.WriteToLogFile(e);
+                MessageBox.Show(ResourceManager.GetString("NoValidPrinter"));
+            }
+        }
+
+        public void PreviewTemlate(TplHeadInfo info)
+        {
+            SetPage(info);
+            PrintPreviewDialog dialog = new PrintPreviewDialog();
+            dialog.Document = this;
+            dialog.WindowState = FormWindowState.Maximized;
+            dialog.ShowDialog();
+        }
+
+        protected override void OnPrintPage(PrintPageEventArgs e)
+        {
+            base.OnPrintPage(e);
+            e.Graphics.PageUnit = GraphicsUnit.Pixel;
+            foreach (DrawObject obj in printList)
+            {
+                obj.Print(e.Graphics);
+            }
+            e.HasMorePages = false;
+        }
+    }
+}
