@@ -11,6 +11,7 @@ namespace LIS.Tests.LIS
 {
     // The licence file in the application folder: the installer or the first run starts the trial,
     // App.Main and its timer record each run, RegForm registers through ValidateAuthCode/Register.
+    [Collection("LIS dialogs")]
     public class LicenceTests : IDisposable
     {
         readonly string file = LicenceCheckHelper.LicenceFile;

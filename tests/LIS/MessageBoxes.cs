@@ -11,6 +11,7 @@ namespace LIS.Tests.LIS
             (string)typeof(LabInfoSystem.MDIParent).Assembly.GetType("LabInfoSystem.ResourceManager")
                 .GetMethod("GetString", BindingFlags.Public | BindingFlags.Static).Invoke(null, new object[] { key });
 
+        // The tests using it share the collection "LIS dialogs", so two such boxes are never up at once.
         // Runs an action that shows a modal message box, closes the box once it is up and returns
         // its text (null when none came up).
         public static string Dismiss(Action action)
