@@ -296,7 +296,9 @@ namespace LabInfoSystem
         {
             try
             {
-                string fileName = Application.StartupPath + "\\AlleNia.exe";
+                // Path.Combine: Mono takes the folder of a path joined with '\' for the parent folder and
+                // looks for AlleNia's assemblies there.
+                string fileName = Path.Combine(Application.StartupPath, "AlleNia.exe");
                 Process[] processes = Process.GetProcessesByName("AlleNia");
                 bool needStart = true;
                 foreach (Process process in processes)
