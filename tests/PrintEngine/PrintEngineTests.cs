@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -10,6 +11,7 @@ using System.Threading;
 using GalviTor.DrawObjs;
 using GalviTor.PrintFun;
 using GalviTor.TemplateManager;
+using LabInfoSystem.FunctionLayer.Print;
 using Xunit;
 
 namespace LIS.Tests.PrintEngine
@@ -84,12 +86,17 @@ namespace LIS.Tests.PrintEngine
             Assert.Equal((int)type, fun.GetTemplateType());
             SetValues(fun.SetPrintData, fun.SetPrintTableHeadData, fun.SetPrintTableData, tableRows);
             Assert.True(fun.Print());
+            return WaitForPdf(before, "Rex Miller");
+        }
+
+        static string WaitForPdf(string[] before, string mark)
+        {
             for (int wait = 0; wait < 60; wait++)
             {
                 foreach (string pdf in Directory.GetFiles(PdfDir, "*.pdf").Except(before))
                 {
                     string text = PdfText(pdf);
-                    if (text.Contains("Rex Miller"))
+                    if (text.Contains(mark))
                     {
                         return text;
                     }
@@ -157,6 +164,67 @@ namespace LIS.Tests.PrintEngine
                 }
             }
             Assert.True(inked);
+        }
+
+        // The LIS print thread: the default template of the report type (Config\Print\TemplateConfig.xml),
+        // print IDs of the data columns (PrintIDInfo.xml), the hospital name (PrintInfo.ini, through
+        // the kernel32 stand-in), then the finished-print event.
+        [Fact]
+        public void LisPrintThreadPrintsInspectReportOnItsTemplate()
+        {
+            // The LIS names its files from Application.StartupPath, here the test host's folder: they
+            // are pointed at the same files in bin/.
+            string bin = Environment.CurrentDirectory;
+            MainPrint.TemplatePath = Path.Combine(bin, "PrintTemplate", "English");
+            MainPrint.ConfigPath = Path.Combine(bin, "Config");
+            SetStatic(typeof(PrintIDInfo), "idConfigFile", Path.Combine(bin, "Config", "Print", "PrintIDInfo.xml"));
+            SetStatic(typeof(PrintSetInfo), "tplConfigFile", Path.Combine(bin, "Config", "Print", "TemplateConfig.xml"));
+            SetStatic(typeof(PrintSetInfo), "printerInfoFile", Path.Combine(bin, "Config", "PrintInfo.ini"));
+            // The test runner shadow-copies the assemblies; Mono looks for the kernel32 stand-in beside
+            // the LabInfoSystem.exe it runs.
+            File.Copy(Path.Combine(bin, "libkernel32.so"), Path.Combine(Path.GetDirectoryName(typeof(PrintSetInfo).Assembly.Location), "libkernel32.so"), true);
+            PrintIDInfo.InitID();
+            PrintSetInfo.InitPrintTemplateInfo();
+            PrintData data = new PrintData { PrintReportType = ReportType.Three_InspectReport, SampleNo = "17", InspectDate = DateTime.Today };
+            DataTable basic = new DataTable();
+            basic.Columns.Add("SpecimenID");
+            basic.Columns.Add("PatientName");
+            basic.Rows.Add("17", "Bella Hart");
+            DataTable results = new DataTable();
+            foreach (string c in new[] { "ItemName", "Result", "Unit", "Hint", "HintColor", "RefValueL", "RefValueH" })
+            {
+                results.Columns.Add(c);
+            }
+            results.Rows.Add("WBC", "23.4", "10^9/L", "H", Color.Red.ToArgb(), "6.0", "17.0");
+            results.Rows.Add("HGB", "131", "g/L", "", Color.Black.ToArgb(), "120", "180");
+            data.StringData.Add(new StrTableData { PrintTableType = TableType.Constant, StrTable = basic });
+            data.StringData.Add(new StrTableData { PrintTableType = TableType.Constant, StrTable = results });
+
+            string[] before = Directory.GetFiles(PdfDir, "*.pdf");
+            ManualResetEvent printed = new ManualResetEvent(false);
+            MsgEventHandlePrint finished = (no, date) => printed.Set();
+            MainPrint.MsgPrintFinish += finished;
+            MainPrint.ReadyPrint();
+            try
+            {
+                PrintQueue.InQueue(data);
+                Assert.True(printed.WaitOne(60000));
+            }
+            finally
+            {
+                MainPrint.EndPrint();
+                MainPrint.MsgPrintFinish -= finished;
+            }
+            string text = WaitForPdf(before, "Bella Hart");
+            foreach (string value in new[] { "Veterinary Laboratory", "Hematology Report", "WBC", "23.4", "10^9/L", "6.0", "17.0", "HGB", "131" })
+            {
+                Assert.Contains(value, text);
+            }
+        }
+
+        static void SetStatic(Type type, string field, string value)
+        {
+            type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
         }
 
         [Fact]
