@@ -106,7 +106,8 @@ namespace CustomPrintTemplate
         /// </summary>
         private void BsObjSaveInfoFrom_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (e.CloseReason == CloseReason.UserClosing)
+            // Mono reports UserClosing for the close that the OK button's DialogResult starts too.
+            if (e.CloseReason == CloseReason.UserClosing && this.DialogResult != DialogResult.OK)
             {
                 valid = false;
                 cancel = true;

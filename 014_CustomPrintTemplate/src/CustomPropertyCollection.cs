@@ -143,7 +143,7 @@ namespace CustomPrintTemplate
                 {
                     if (property.EditorType != null && typeof(TypeConverter).IsAssignableFrom(property.EditorType))
                     {
-                        return (TypeConverter)Activator.CreateInstance(property.EditorType);
+                        return (TypeConverter)Activator.CreateInstance(property.EditorType, true);
                     }
                     return base.Converter;
                 }
@@ -154,7 +154,7 @@ namespace CustomPrintTemplate
                 if (property.EditorType != null && typeof(UITypeEditor).IsAssignableFrom(property.EditorType)
                     && editorBaseType == typeof(UITypeEditor))
                 {
-                    return Activator.CreateInstance(property.EditorType);
+                    return Activator.CreateInstance(property.EditorType, true);
                 }
                 return base.GetEditor(editorBaseType);
             }

@@ -65,6 +65,21 @@ namespace CustomPrintTemplate
             dialog.ShowDialog();
         }
 
+        protected override void OnBeginPrint(PrintEventArgs e)
+        {
+            // Mono: libgdiplus clips DrawString's layout rectangle in PostScript points on printer
+            // graphics, so at any resolution but 72 dpi the text of the text rectangles is lost.
+            if (System.Type.GetType("Mono.Runtime") != null)
+            {
+                PrinterResolution resolution = new PrinterResolution();
+                resolution.Kind = PrinterResolutionKind.Custom;
+                resolution.X = 72;
+                resolution.Y = 72;
+                DefaultPageSettings.PrinterResolution = resolution;
+            }
+            base.OnBeginPrint(e);
+        }
+
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
             base.OnPrintPage(e);

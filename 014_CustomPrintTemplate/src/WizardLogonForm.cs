@@ -87,10 +87,10 @@ namespace CustomPrintTemplate
         /// <param name="e"></param>
         private void linkLblBlank_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            // The choice is stored before disposing. FormClosing resets it to None only when the
+            // The choice is stored before closing. FormClosing resets it to None only when the
             // close reason is UserClosing.
             this.wizardType = WizardType.Blank;
-            this.Dispose();
+            this.DialogResult = DialogResult.OK;
         }
         /// <summary>
         /// 向导文档点击事件
@@ -100,7 +100,7 @@ namespace CustomPrintTemplate
         private void linkLblWizard_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             this.wizardType = WizardType.Wizard;
-            this.Dispose();
+            this.DialogResult = DialogResult.OK;
         }
         /// <summary>
         /// 按范例向导点击事件
@@ -110,7 +110,7 @@ namespace CustomPrintTemplate
         private void linkLblFromTpl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             this.wizardType = WizardType.FromTpl;
-            this.Dispose(); 
+            this.DialogResult = DialogResult.OK;
         }
 
         private void WizardLogonForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -130,8 +130,9 @@ namespace CustomPrintTemplate
                     ExceptionLog.WriteToLogFile(excp);
                 }       
             }
-            // Only a user close, such as the close box, counts as cancel and clears the choice.
-            if (e.CloseReason != CloseReason.UserClosing)
+            // Only a user close, such as the close box, counts as cancel and clears the choice. (Mono
+            // reports UserClosing for a dialog that is disposed, so the links close it with OK.)
+            if (e.CloseReason != CloseReason.UserClosing || this.DialogResult == DialogResult.OK)
             {
                 return;
             }

@@ -308,6 +308,9 @@ namespace LIS.Tests.Designer
             Assert.Equal(1, pages);
             for (int i = 0; i < 100 && (Directory.Exists(spool) ? Directory.GetFiles(spool).Length : 0) == before; i++) System.Threading.Thread.Sleep(200);
             Assert.True(Directory.GetFiles(spool).Length > before);
+            string pdf = Directory.GetFiles(spool).OrderBy(File.GetLastWriteTimeUtc).Last();
+            System.Threading.Thread.Sleep(500);
+            Assert.Contains("/Font", File.ReadAllText(pdf));        // the label's text is on the page
         }
 
         [Fact]
