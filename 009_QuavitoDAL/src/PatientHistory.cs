@@ -16,7 +16,7 @@ namespace Quavito.DAL
             query.Append(" inner join tblPicResult as p on p.SpecimenID = r.SpecimenID and DATEDIFF(day, p.InspectTime, r.InspectTime) = 0");
             query.Append(" inner join tblTestResult as t on t.SpecimenID = p.SpecimenID and t.ReceiveTime = p.ReceiveTime");
             query.Append(" inner join tblInspectItems as i on i.ItemCode = t.ItemCode and i.ClassName = p.InstrumentModel");
-            query.Append(" inner join tblPatientHistoryItems as h on h.ItemID = i.ID and h.IsSelected = 1");
+            query.Append(" inner join dbo.PatientHistoryItemsView as h on h.ItemCode = i.ItemCode and h.ClassCode = i.ClassCode and h.IsSelected = 1");
             if (!string.IsNullOrEmpty(where))
             {
                 query.Append(" where (").Append(where).Append(')');
