@@ -180,9 +180,6 @@ namespace LIS.Tests.PrintEngine
             SetStatic(typeof(PrintIDInfo), "idConfigFile", Path.Combine(bin, "Config", "Print", "PrintIDInfo.xml"));
             SetStatic(typeof(PrintSetInfo), "tplConfigFile", Path.Combine(bin, "Config", "Print", "TemplateConfig.xml"));
             SetStatic(typeof(PrintSetInfo), "printerInfoFile", Path.Combine(bin, "Config", "PrintInfo.ini"));
-            // The test runner shadow-copies the assemblies; Mono looks for the kernel32 stand-in beside
-            // the LabInfoSystem.exe it runs.
-            File.Copy(Path.Combine(bin, "libkernel32.so"), Path.Combine(Path.GetDirectoryName(typeof(PrintSetInfo).Assembly.Location), "libkernel32.so"), true);
             PrintIDInfo.InitID();
             PrintSetInfo.InitPrintTemplateInfo();
             PrintData data = new PrintData { PrintReportType = ReportType.Three_InspectReport, SampleNo = "17", InspectDate = DateTime.Today };
