@@ -271,6 +271,12 @@ sealed partial class Session
         catch (SqlError e) { SendError(e, null); }
         catch (SqliteException e) { SendError(MapError(e), null); }
         catch (BatchAbort) { }
+        catch (Exception e) when (e is not IOException)
+        {
+            // a fault of the stand-in itself: reported to the client, the connection stays
+            Log.Write("spid " + Spid + ": " + e);
+            SendError(new SqlError(50002, 16, "SQL Server stand-in: " + e.Message), null);
+        }
         finally { T = saveT; BatchText = saveText; }
     }
 

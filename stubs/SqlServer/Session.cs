@@ -297,6 +297,11 @@ sealed partial class Session : ITranslateContext
         }
         catch (SqlError e) { SendError(e, proc); }
         catch (SqliteException e) { SendError(MapError(e), proc); }
+        catch (Exception e) when (e is not IOException)
+        {
+            Log.Write("spid " + Spid + ": " + e);
+            SendError(new SqlError(50002, 16, "SQL Server stand-in: " + e.Message), proc);
+        }
     }
 
     public static string ProcName(List<Tok> toks, ref int i)
