@@ -425,7 +425,7 @@ sealed class Translator
             case ColKind.Decimal: return "round(CAST(" + expr + " AS REAL), " + ti.Scale + ")";
             case ColKind.DateTime:
                 return (type.Trim().Trim('[', ']').Equals("date", StringComparison.OrdinalIgnoreCase) ? "__todate(" : "__todt(") + expr + ", " + (style ?? "0") + ")";
-            case ColKind.NVarChar: return "__totext(" + expr + ", " + (style ?? "0") + ", " + ti.Size + ")";
+            case ColKind.NVarChar: return "__totext(" + expr + ", " + (style ?? "0") + ", " + (type.Contains('(') ? ti.Size : 30) + ")";
             case ColKind.VarBinary: return "CAST(" + expr + " AS BLOB)";
             default: return expr;
         }
@@ -449,16 +449,24 @@ sealed class Translator
                 {
                     int asI = FindTop(s + 2, e - 1, k => IsKw(k, "AS"));
                     var sb = new StringBuilder(); for (int k = asI + 1; k < e - 1; k++) sb.Append(T[k].T);
-                    return asI < 0 ? null : ColInfo.FromTypeName(sb.ToString());
+                    return asI < 0 ? null : CastType(sb.ToString());
                 }
             case "CONVERT":
                 {
                     var a = SplitTop(s + 2, e - 1);
                     var sb = new StringBuilder(); for (int k = a[0].Item1; k < a[0].Item2; k++) sb.Append(T[k].T);
-                    return ColInfo.FromTypeName(sb.ToString());
+                    return CastType(sb.ToString());
                 }
         }
         return null;
+    }
+
+    // CAST(x AS varchar) is varchar(30)
+    static ColInfo CastType(string type)
+    {
+        var c = ColInfo.FromTypeName(type);
+        if (c != null && c.Kind == ColKind.NVarChar && !type.Contains('(')) c.Size = 30;
+        return c;
     }
 
     // ---------- SELECT ----------
