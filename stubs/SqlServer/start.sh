@@ -29,7 +29,7 @@ if [ -f "$script" ] && [ -f "$db" ] && [ "$script" -nt "$db" ]; then stale=1; fi
 if listening; then
   if [ -f "$pidfile" ] && { [ $needbuild = 1 ] || [ $stale = 1 ] || [ "$dll" -nt "$pidfile" ]; }; then
     pid=$(cat "$pidfile")
-    kill "$pid" 2>/dev/null || true
+    if grep -q SqlServerStandIn "/proc/$pid/cmdline" 2>/dev/null; then kill "$pid"; else exit 0; fi
     for _ in $(seq 1 50); do listening || break; sleep 0.2; done
   else
     exit 0
