@@ -237,6 +237,10 @@ static class Functions
         c.CreateFunction("db_name", (object id) => { var l = Server.DatabaseNames(); int k = (int)Conv.ToLong(N(id) ?? 0L) - 1; return k >= 0 && k < l.Count ? (object)l[k] : DBNull.Value; }, false);
         c.CreateFunction("db_id", () => (long)(Server.DatabaseNames().FindIndex(x => x.Equals(ses.Database, StringComparison.OrdinalIgnoreCase)) + 1), false);
         c.CreateFunction("db_id", (object n) => { int k = Server.DatabaseNames().FindIndex(x => x.Equals(Conv.ToText(N(n)), StringComparison.OrdinalIgnoreCase)); return k < 0 ? DBNull.Value : (object)(long)(k + 1); }, false);
+        c.CreateFunction("error_message", () => (object)ses.lastCaught?.Message ?? DBNull.Value, false);
+        c.CreateFunction("error_number", () => ses.lastCaught == null ? DBNull.Value : (object)(long)ses.lastCaught.Number, false);
+        c.CreateFunction("error_severity", () => ses.lastCaught == null ? DBNull.Value : (object)(long)ses.lastCaught.Severity, false);
+        c.CreateFunction("error_state", () => ses.lastCaught == null ? DBNull.Value : (object)(long)ses.lastCaught.State, false);
         c.CreateFunction("user_name", () => "dbo", false);
         c.CreateFunction("suser_sname", () => ses.Login, false);
         c.CreateFunction("system_user", () => ses.Login, false);

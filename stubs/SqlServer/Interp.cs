@@ -321,7 +321,7 @@ sealed partial class Session
     int tryDepth;
     public string LastSql;
     string currentProc;
-    SqlError lastCaught;
+    public SqlError lastCaught;
 
     Flow RunStmtInner(Stmt s, ExecCtx cx)
     {
