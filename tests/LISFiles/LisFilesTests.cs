@@ -71,9 +71,7 @@ namespace LIS.Tests.LISFiles
             Assert.NotEmpty(new InputReportException(InputReportError.ReportMustChekedBeforePrint).Message);
             // Rh names go into a column of 20 characters, numbered from 1 in line order.
             Assert.Equal(2, new BloodInputFunction().dtRH.Rows.Count);
-            // MainPrint reads lines 0-4, PrintSetInfo.GetQcControlSize 0-2, QcGraphData 0-2.
-            Assert.True(Lines("LabInfoSystem.MainPrint.ReportType").Length >= 5);
-            Assert.True(Lines("LabInfoSystem.PrintSetInfo.QcReportType").Length >= 3);
+            // QcGraphData reads lines 0-2.
             Assert.True(Lines("AlleNia.FivePartDiff.QcLevel").Length >= 3);
             // Fixed entries before the instruments: every MachineTypeAndName but MachineName.
             Assert.Equal(Enum.GetValues(typeof(MachineTypeAndName)).Length - 1, Lines("InspectForm.SampleList.ComboxMachineInfo.Text").Length);
@@ -93,6 +91,20 @@ namespace LIS.Tests.LISFiles
                 { "SpecimenEstimateDialog.dgv.Columns.Text", 6 },
             };
             Assert.Empty(counts.Where(c => Lines(c.Key).Length != c.Value));
+        }
+
+        [Fact]
+        public void ReportTypesMatchThePrintTemplateConfig()
+        {
+            // PrintSetDialog lists the resource lines that name a configured report; MainPrint and
+            // GetQcControlSize take the default template of a line.
+            XmlDocument config = new XmlDocument();
+            config.Load(Path.Combine(Bin, "Config", "Print", "TemplateConfig.xml"));
+            List<XmlElement> templates = config.DocumentElement.ChildNodes.OfType<XmlElement>().ToList();
+            string[] types = Lines("LabInfoSystem.MainPrint.ReportType");
+            Assert.Empty(templates.Select(t => t.GetAttribute("reportName")).Except(types));
+            Assert.Empty(types.Take(5).Concat(Lines("LabInfoSystem.PrintSetInfo.QcReportType"))
+                .Where(type => !templates.Any(t => t.GetAttribute("reportName") == type && t.GetAttribute("isDefault") == "1")));
         }
 
         [Fact]
