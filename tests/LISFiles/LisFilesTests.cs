@@ -73,6 +73,8 @@ namespace LIS.Tests.LISFiles
             Assert.Equal(2, new BloodInputFunction().dtRH.Rows.Count);
             // QcGraphData reads lines 0-2.
             Assert.True(Lines("AlleNia.FivePartDiff.QcLevel").Length >= 3);
+            // The status box index is cast to SpecimenStatus.
+            Assert.Equal(Enum.GetValues(typeof(SpecimenStatus)).Length, Lines("InspectForm.SampleList.ComboxStatusInfo.Text").Length);
             // Fixed entries before the instruments: every MachineTypeAndName but MachineName.
             Assert.Equal(Enum.GetValues(typeof(MachineTypeAndName)).Length - 1, Lines("InspectForm.SampleList.ComboxMachineInfo.Text").Length);
             // TemplateFormEx maps line i to InstrumentType i + 1; NewInspectItemDialog line i to ClassCode i.
