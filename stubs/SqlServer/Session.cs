@@ -49,7 +49,16 @@ sealed partial class Session : ITranslateContext
                     case 0x12: PreLogin(); break;
                     case 0x10: Login7(payload); break;
                     case 0x01: Batch(payload); break;
-                    case 0x03: Rpc(payload); break;
+                    case 0x03:
+                        try { Rpc(payload); }
+                        catch (Exception e) when (e is NotSupportedException || e is ArgumentException || e is IndexOutOfRangeException)
+                        {
+                            Log.Write("spid " + Spid + ": RPC not read: " + e.Message);
+                            W.Message(true, 8009, 1, 16, "SQL Server stand-in: " + e.Message, "", 1);
+                            W.Done(0xFD, 0x02, 0, 0);
+                            W.End();
+                        }
+                        break;
                     case 0x0E: TransMgr(payload); break;
                     case 0x06: W.Done(0xFD, 0x20, 0, 0); W.End(); break;
                     default: Log.Write("spid " + Spid + ": packet type " + type + " not served"); break;
