@@ -20,8 +20,10 @@ namespace Quavito.AlleNia
         private static DateTime curDate = DateTime.Now;
         /// <summary>
         /// Month is zero-padded: a start in March 2024 gives Dat\202403.
+        /// The paths are joined with Path.Combine: DeleteDatFile compares them as strings with the
+        /// names Directory.GetDirectories gives back, which use the system's separator.
         /// </summary>
-        private static string curWorkDir = curPath + @"\Dat\" + string.Format("{0:d}{1:d2}", curDate.Year, curDate.Month);
+        private static string curWorkDir = Path.Combine(Path.Combine(curPath, "Dat"), string.Format("{0:d}{1:d2}", curDate.Year, curDate.Month));
 
 
         private FileStream fileStream = null;
@@ -53,8 +55,8 @@ namespace Quavito.AlleNia
             // deleted.
             DateTime lastMonthTime = curDate.AddMonths(-1);
             string lastMonth = string.Format("{0:d}{1:d2}", lastMonthTime.Year, lastMonthTime.Month);
-            string curDatDir = curPath + @"\Dat\";
-            string lastMonthDir = curPath + @"\Dat\" + lastMonth;
+            string curDatDir = Path.Combine(curPath, "Dat");
+            string lastMonthDir = Path.Combine(curDatDir, lastMonth);
             try
             {
                 string[] dirNames = Directory.GetDirectories(curDatDir);

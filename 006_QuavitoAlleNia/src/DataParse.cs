@@ -2024,7 +2024,7 @@ namespace Quavito.AlleNia
                     //创建数据文件
                     dataSave.OpenDatFile(ref this.Instrument.name);
                     bIsOpen = true;
-                    dataSave.WriteFileHead(5, ref this.Instrument.instrumModel, this.Instrument.encodeMode, ref this.Instrument.name);
+                    dataSave.WriteFileHead(3, ref this.Instrument.instrumModel, this.Instrument.encodeMode, ref this.Instrument.name);
                 }
                 // 提取数据类型
                 string dataType = MidCommLib_XXID.ExtractDataType(this.clientID);
@@ -2380,7 +2380,7 @@ namespace Quavito.AlleNia
         private int GetEncode()
         {
             int encode = Instrument.encodeMode;
-            if (this.Instrument.comInterfacePara.protocol == "HL7")
+            if (this.Instrument.Protocol == "HL7")
             {
                 encode = 1;
             }

@@ -9,8 +9,7 @@ namespace Quavito.AlleNia
 	public class InstrumentManager
 	{
 		/// <summary>
-		/// Shared by all callers without locking; ReadInstrumentInfo appends to it without clearing
-		/// it first.
+		/// Shared by all callers without locking; ReadInstrumentInfo refills it from the file.
 		/// </summary>
 		public static ArrayList instrumentList = new ArrayList();
 		
@@ -40,8 +39,9 @@ namespace Quavito.AlleNia
 		{
 			// Returns null if the file is absent. After a parse error it logs the error and
 			// returns the entries read so far.
-			if(File.Exists(Directory.GetCurrentDirectory()+"\\InstrumentManager.XML"))
+			if(File.Exists(Path.Combine(Directory.GetCurrentDirectory(), "InstrumentManager.XML")))
 			{
+				instrumentList.Clear();
 				//设置XML序列化..
 				XmlSerializer mySerializer = new XmlSerializer(typeof(InstrumentInfo));
 				XmlReader myxmlReader = null;

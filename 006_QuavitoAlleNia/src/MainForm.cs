@@ -226,8 +226,17 @@ namespace Quavito.AlleNia
 			}
 		}
 
+        private bool hasLoaded = false;
+
         private void Form1_Load(object sender, System.EventArgs e)
         {
+            // Mono raises Load again each time the window handle is made anew (ShowInTaskbar set
+            // in ShowMaxWindow); the start-up below runs once.
+            if (hasLoaded)
+            {
+                return;
+            }
+            hasLoaded = true;
             this.Visible = false;
             this.showTask = false;
             //-------------------------------有关COMM对象注册
@@ -764,6 +773,13 @@ namespace Quavito.AlleNia
                 // This custom message's LParam must point to a MsgReConnect structure. The prompt
                 // is shown only if the named instrument is known to InstrumentManager.
                 case WM_MSG_REPEAT:             
+                    // Mono: its X11 driver sends its own WM_MOUSE_ENTER under this number (WM_USER+1),
+                    // with no lParam; that one goes to the base.
+                    if (m.LParam == IntPtr.Zero)
+                    {
+                        base.WndProc(ref m);
+                        break;
+                    }
                     IntPtr wParam = (IntPtr)m.WParam;
                     MsgReConnect msgReConnect=new MsgReConnect();
                     Type structType=msgReConnect.GetType();                   
@@ -791,6 +807,13 @@ namespace Quavito.AlleNia
 		/// </summary>
 		public void DisplayQcData(ref DispDataPara disData)
 		{
+			// Mono: its X11 driver hangs when a control is changed from a reader thread, so the
+			// Display* calls are passed to the window's thread.
+			if(InvokeRequired)
+			{
+				Invoke(new DisplayQcDataDelegate(DisplayQcData), disData);
+				return;
+			}
 			lock(this)
 			{
 				//定义一个ASCII编码的对象       
@@ -802,8 +825,18 @@ namespace Quavito.AlleNia
 			}
 		}
 
+		private delegate void DisplayQcDataDelegate(ref DispDataPara disData);
+		private delegate void DisplayDataDelegate(ref DispDataPara disData, ref InstrumentInfo instrument);
+		private delegate void DisplayDataArgDelegate(ref DispDataPara disData, ProcessArg stArg);
+		private delegate void DisplayStateDelegate(ref InstrumentInfo instrument, CommuState state, int errorCode);
+
 		public void DisplayData(ref DispDataPara disData, ref InstrumentInfo instrument)
 		{
+			if(InvokeRequired)
+			{
+				Invoke(new DisplayDataDelegate(DisplayData), disData, instrument);
+				return;
+			}
 			// After exit is confirmed, data still arriving from collector threads is dropped so
 			// nothing is written to controls that are being torn down.
 			if(hasExit)
@@ -954,6 +987,11 @@ namespace Quavito.AlleNia
 
 		public void DisplayData(ref DispDataPara disData, ProcessArg stArg)
 		{
+			if(InvokeRequired)
+			{
+				Invoke(new DisplayDataArgDelegate(DisplayData), disData, stArg);
+				return;
+			}
 			bool IsDisplay = true;
 			// Data coming from an instrument is listed only when the "display received data"
 			// option is on. Data from any other source is always listed but never counted toward
@@ -1188,6 +1226,11 @@ namespace Quavito.AlleNia
 
 		public void DisplayState(ref InstrumentInfo instrument, CommuState state, int errorCode)
 		{
+			if(InvokeRequired)
+			{
+				Invoke(new DisplayStateDelegate(DisplayState), instrument, state, errorCode);
+				return;
+			}
 			commStateDlg.SetCommuState(ref instrument, state, errorCode);
 		}
 

@@ -51,6 +51,10 @@ namespace Quavito.AlleNia
                 MessageBox.Show(msg, capiton, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
+            catch (NotImplementedException)
+            {
+                // Mono has no ServiceController (NotImplementedException): CanConnect below checks the database.
+            }
 
 
             try
