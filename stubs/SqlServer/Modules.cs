@@ -556,7 +556,7 @@ sealed partial class Session
         if (T[k].K == TK.Var) db = Conv.ToText(cx.Scope.Get(T[k].T));
         if (db.Equals(Database, StringComparison.OrdinalIgnoreCase))
             throw new SqlError(3101, 16, "Exclusive access could not be obtained because the database is in use.");
-        if (!Server.DatabaseExists(db)) Server.CreateDatabase(db, false);
+        if (!Server.DatabaseExists(db)) Server.CreateDatabase(db);
         using (var src = new SqliteConnection("Data Source=" + file + ";Mode=ReadOnly;Pooling=False"))
         using (var dst = Server.Open(Server.DbPath(db), null))
         {

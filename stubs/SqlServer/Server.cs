@@ -60,7 +60,7 @@ static class Server
         return c;
     }
 
-    public static void CreateDatabase(string name, bool init = true)
+    public static void CreateDatabase(string name)
     {
         using (var c = Open(Path.Combine(DataDir, name + ".db"), null)) { }
         BumpVersion(name);

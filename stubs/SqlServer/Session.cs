@@ -117,7 +117,6 @@ sealed partial class Session : ITranslateContext
 
     void Login7(byte[] p)
     {
-        var r = new TdsReader(p);
         int packetSize = BitConverter.ToInt32(p, 8);
         string Field(int offPos)
         {
@@ -289,7 +288,6 @@ sealed partial class Session : ITranslateContext
         if (name == null) { SendError(new SqlError(2812, 16, "Procedure id " + procId + " is not served."), null); return; }
         var toks = Lexer.Lex(name);
         int i = 0;
-        var tr = new Translator(toks, this);
         string proc = ProcName(toks, ref i);
         var args = new List<ProcArg>();
         foreach (var rp in prms) args.Add(new ProcArg { Name = rp.Name.Length > 0 ? rp.Name : null, Value = rp.Value, Type = rp.Type, Output = rp.Output });
