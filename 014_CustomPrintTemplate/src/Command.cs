@@ -134,6 +134,18 @@ namespace CustomPrintTemplate
             }
         }
 
+        public bool Covers(List<DrawObject> objs)
+        {
+            foreach (DrawObject obj in objs)
+            {
+                if (!objects.Contains(obj))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
         /// <summary>
         /// 操作结束后记下新状态；没有变化返回false
         /// </summary>

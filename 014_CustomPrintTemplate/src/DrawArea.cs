@@ -41,6 +41,7 @@ namespace CustomPrintTemplate
         private Rectangle netRectangle = Rectangle.Empty;
         private TextBox textBox;
         private DrawTextRect editObj;
+        private CommandChangeState gridState;
 
         public GraphicsList GraphicsList
         {
@@ -171,6 +172,7 @@ namespace CustomPrintTemplate
 
         private void OnRefreshProperty()
         {
+            SaveGridState();
             if (EventRefreshProperty != null)
             {
                 EventRefreshProperty(graphicsList.LastSelected);
@@ -201,6 +203,7 @@ namespace CustomPrintTemplate
             history.RemoveRange(historyPos, history.Count - historyPos);
             history.Add(command);
             historyPos = history.Count;
+            SaveGridState();
         }
 
         public void Undo()
@@ -231,6 +234,7 @@ namespace CustomPrintTemplate
             {
                 graphicsList.LastSelected = null;
             }
+            SaveGridState();
             SetDirty();
             Refresh();
         }
@@ -397,8 +401,14 @@ namespace CustomPrintTemplate
             {
                 objs.Add(last);
             }
-            p.SetValue(last, oldValue, null);
-            CommandChangeState command = new CommandChangeState(objs);
+            // Mono's PropertyGrid passes the new value as the old one, so the state saved when the
+            // grid was filled stands for the state before the change.
+            CommandChangeState command = gridState;
+            if (command == null || !command.Covers(objs))
+            {
+                p.SetValue(last, oldValue, null);
+                command = new CommandChangeState(objs);
+            }
             foreach (DrawObject obj in objs)
             {
                 System.Reflection.PropertyInfo op = obj.GetType().GetProperty(propertyName);
@@ -411,7 +421,21 @@ namespace CustomPrintTemplate
             {
                 AddCommandToHistory(command);
             }
+            SaveGridState();
             Refresh();
+        }
+
+        /// <summary>
+        /// 属性栏显示选中对象时记下它们的状态（属性修改的撤销从这里开始）
+        /// </summary>
+        private void SaveGridState()
+        {
+            List<DrawObject> objs = graphicsList.Selection;
+            if (graphicsList.LastSelected != null && !objs.Contains(graphicsList.LastSelected))
+            {
+                objs.Add(graphicsList.LastSelected);
+            }
+            gridState = new CommandChangeState(objs);
         }
 
         /// <summary>

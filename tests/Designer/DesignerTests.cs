@@ -173,6 +173,10 @@ namespace LIS.Tests.Designer
             var area = Area();
             var a = Draw<DrawTextRect>(area, DrawToolType.LableRect, 10, 10, 40, 20);
             var b = Draw<DrawTextRect>(area, DrawToolType.LableRect, 10, 30, 40, 40);
+            b.Text = "mono";                                 // Mono's grid reports the new value as the old one
+            area.ChangeSelectObjProperty("Text", "mono", "mono");
+            area.Undo();
+            Assert.Equal("Lable", b.Text);
             a.IsSelected = true;
             b.Text = "new";                                  // as the property grid sets it on the last selected
             area.ChangeSelectObjProperty("Text", "new", "Lable");
