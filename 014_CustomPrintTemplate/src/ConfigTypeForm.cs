@@ -26,23 +26,9 @@ namespace CustomPrintTemplate
                 radios[i].Checked = MainForm.ConfigType == types[i];
                 Controls.Add(radios[i]);
             }
-            Button btnOK = new Button();
-            btnOK.Text = ResourceManager.GetString("OK");
-            btnOK.Location = new Point(104, 100);
+            Button btnOK = DialogLayout.AddButton(this, "OK", 104, 100);
             btnOK.DialogResult = DialogResult.OK;
-            Button btnCancel = new Button();
-            btnCancel.Text = ResourceManager.GetString("Cancel");
-            btnCancel.Location = new Point(185, 100);
-            btnCancel.DialogResult = DialogResult.Cancel;
-            Controls.Add(btnOK);
-            Controls.Add(btnCancel);
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-            ClientSize = new Size(275, 135);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.SetDialogStyle(this, btnOK, DialogLayout.AddButton(this, "Cancel", 185, 100), 275, 135);
         }
 
         public ConfigType ConfigType

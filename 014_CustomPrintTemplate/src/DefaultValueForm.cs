@@ -32,27 +32,13 @@ namespace CustomPrintTemplate
             editSetting.Location = new Point(10, 10);
             pictureSetting = new PictureSetting();
             pictureSetting.Location = new Point(10, 135);
-            Button btnOK = new Button();
-            btnOK.Text = ResourceManager.GetString("OK");
-            btnOK.Location = new Point(154, 265);
+            Controls.AddRange(new Control[] { editSetting, pictureSetting });
+            Button btnOK = DialogLayout.AddButton(this, "OK", 154, 265);
             btnOK.Click += new EventHandler(btnOK_Click);
-            Button btnCancel = new Button();
-            btnCancel.Text = ResourceManager.GetString("Cancel");
-            btnCancel.Location = new Point(235, 265);
-            btnCancel.DialogResult = DialogResult.Cancel;
-            Button btnRestore = new Button();
-            btnRestore.Text = ResourceManager.GetString("RestoreDefault");
-            btnRestore.Location = new Point(10, 265);
+            Button btnRestore = DialogLayout.AddButton(this, "RestoreDefault", 10, 265);
             btnRestore.Width = 110;
             btnRestore.Click += new EventHandler(btnRestore_Click);
-            Controls.AddRange(new Control[] { editSetting, pictureSetting, btnOK, btnCancel, btnRestore });
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-            ClientSize = new Size(320, 300);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.SetDialogStyle(this, btnOK, DialogLayout.AddButton(this, "Cancel", 235, 265), 320, 300);
         }
 
         private void btnOK_Click(object sender, EventArgs e)

@@ -60,23 +60,10 @@ namespace CustomPrintTemplate
             txtHeads.Width = 160;
             Controls.Add(lblHeads);
             Controls.Add(txtHeads);
-            Button btnOK = new Button();
-            btnOK.Text = ResourceManager.GetString("OK");
-            btnOK.Location = new Point(174, 12 + 6 * 28);
+            Button btnOK = DialogLayout.AddButton(this, "OK", 174, 12 + 6 * 28);
             btnOK.Click += new EventHandler(btnOK_Click);
-            Button btnCancel = new Button();
-            btnCancel.Text = ResourceManager.GetString("Cancel");
-            btnCancel.Location = new Point(255, 12 + 6 * 28);
-            btnCancel.DialogResult = DialogResult.Cancel;
-            Controls.Add(btnOK);
-            Controls.Add(btnCancel);
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-            ClientSize = new Size(345, 50 + 6 * 28);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
+            Button btnCancel = DialogLayout.AddButton(this, "Cancel", 255, 12 + 6 * 28);
+            DialogLayout.SetDialogStyle(this, btnOK, btnCancel, 345, 50 + 6 * 28);
         }
 
         private NumericUpDown AddRow(string key, int row, int value, int max)

@@ -54,22 +54,12 @@ namespace CustomPrintTemplate
             txtPassword.Location = new Point(110, 49);
             txtPassword.Width = 150;
             txtPassword.UseSystemPasswordChar = true;
-            btnOK = new Button();
-            btnOK.Text = ResourceManager.GetString("OK");
-            btnOK.Location = new Point(104, 88);
+            Controls.AddRange(new Control[] { lblUser, txtUser, lblPassword, txtPassword });
+            btnOK = DialogLayout.AddButton(this, "OK", 104, 88);
             btnOK.Click += new EventHandler(btnOK_Click);
-            btnCancel = new Button();
-            btnCancel.Text = ResourceManager.GetString("Cancel");
-            btnCancel.Location = new Point(185, 88);
-            btnCancel.DialogResult = DialogResult.Cancel;
-            Controls.AddRange(new Control[] { lblUser, txtUser, lblPassword, txtPassword, btnOK, btnCancel });
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
+            btnCancel = DialogLayout.AddButton(this, "Cancel", 185, 88);
+            DialogLayout.SetDialogStyle(this, btnOK, btnCancel, 280, 125);
             Text = ResourceManager.GetString("Logon");
-            ClientSize = new Size(280, 125);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
             StartPosition = FormStartPosition.CenterScreen;
         }
 

@@ -26,22 +26,10 @@ namespace CustomPrintTemplate
             comboBoxType.DropDownStyle = ComboBoxStyle.DropDownList;
             comboBoxType.Location = new Point(120, 15);
             comboBoxType.Width = 170;
-            Button btnOK = new Button();
-            btnOK.Text = ResourceManager.GetString("OK");
-            btnOK.Location = new Point(134, 52);
+            Controls.AddRange(new Control[] { label, comboBoxType });
+            Button btnOK = DialogLayout.AddButton(this, "OK", 134, 52);
             btnOK.DialogResult = DialogResult.OK;
-            Button btnCancel = new Button();
-            btnCancel.Text = ResourceManager.GetString("Cancel");
-            btnCancel.Location = new Point(215, 52);
-            btnCancel.DialogResult = DialogResult.Cancel;
-            Controls.AddRange(new Control[] { label, comboBoxType, btnOK, btnCancel });
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-            ClientSize = new Size(305, 88);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.SetDialogStyle(this, btnOK, DialogLayout.AddButton(this, "Cancel", 215, 52), 305, 88);
             Load += new EventHandler(TplTypeForm_Load);
         }
 

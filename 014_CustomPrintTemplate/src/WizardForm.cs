@@ -107,21 +107,15 @@ namespace CustomPrintTemplate
             panelStep = new Panel();
             panelStep.Location = new Point(0, 0);
             panelStep.Size = new Size(420, 220);
-            btnBack = NewButton("Back", 90);
-            btnNext = NewButton("Next", 171);
-            btnFinish = NewButton("Finish", 252);
-            btnCancel = NewButton("Cancel", 333);
-            btnCancel.DialogResult = DialogResult.Cancel;
+            btnBack = DialogLayout.AddButton(this, "Back", 90, 225);
+            btnNext = DialogLayout.AddButton(this, "Next", 171, 225);
+            btnFinish = DialogLayout.AddButton(this, "Finish", 252, 225);
+            btnCancel = DialogLayout.AddButton(this, "Cancel", 333, 225);
             btnBack.Click += new EventHandler(btnBack_Click);
             btnNext.Click += new EventHandler(btnNext_Click);
             btnFinish.Click += new EventHandler(btnFinish_Click);
             Controls.Add(panelStep);
-            CancelButton = btnCancel;
-            ClientSize = new Size(420, 260);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.SetDialogStyle(this, null, btnCancel, 420, 260);
             AddStep(new Step1());
             AddStep(new Step2());
             ShowStep(0);
@@ -130,15 +124,6 @@ namespace CustomPrintTemplate
         public Button BtnCancel
         {
             get { return btnCancel; }
-        }
-
-        private Button NewButton(string key, int x)
-        {
-            Button button = new Button();
-            button.Text = ResourceManager.GetString(key);
-            button.Location = new Point(x, 225);
-            Controls.Add(button);
-            return button;
         }
 
         private void AddStep(BaseStep step)
