@@ -13,8 +13,8 @@ namespace LIS.Tests.LIS
 
         // The tests using it share the collection "LIS dialogs", so two such boxes are never up at once.
         // Runs an action that shows a modal message box, closes the box once it is up and returns
-        // its text (null when none came up).
-        public static string Dismiss(Action action)
+        // its text (null when none came up); answer is the button taken (None: just closed).
+        public static string Dismiss(Action action, DialogResult answer = DialogResult.None)
         {
             string shown = null;
             using (Timer closer = new Timer { Interval = 200 })
@@ -27,6 +27,7 @@ namespace LIS.Tests.LIS
                             // Mono's message box paints its text, kept in the field msgbox_text.
                             FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                             shown = text != null ? (string)text.GetValue(open) : open.Text;
+                            open.DialogResult = answer;
                             open.Close();
                             break;
                         }

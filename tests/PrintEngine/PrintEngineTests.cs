@@ -21,7 +21,7 @@ namespace LIS.Tests.PrintEngine
     [Collection("Printer")]
     public class PrintEngineTests
     {
-        const string PdfDir = "/var/spool/cups-pdf/ANONYMOUS";
+        internal const string PdfDir = "/var/spool/cups-pdf/ANONYMOUS";
 
         // Title, a patient name, two result rows (item name + result) and a table with two
         // columns whose area holds four rows (cells 8 mm high from y 78 to the table bottom 110).
@@ -89,7 +89,7 @@ namespace LIS.Tests.PrintEngine
             return WaitForPdf(before, "Rex Miller");
         }
 
-        static string WaitForPdf(string[] before, string mark)
+        internal static string WaitForPdf(string[] before, string mark)
         {
             for (int wait = 0; wait < 60; wait++)
             {
@@ -172,16 +172,7 @@ namespace LIS.Tests.PrintEngine
         [Fact]
         public void LisPrintThreadPrintsInspectReportOnItsTemplate()
         {
-            // The LIS names its files from Application.StartupPath, here the test host's folder: they
-            // are pointed at the same files in bin/.
-            string bin = Environment.CurrentDirectory;
-            MainPrint.TemplatePath = Path.Combine(bin, "PrintTemplate", "English");
-            MainPrint.ConfigPath = Path.Combine(bin, "Config");
-            SetStatic(typeof(PrintIDInfo), "idConfigFile", Path.Combine(bin, "Config", "Print", "PrintIDInfo.xml"));
-            SetStatic(typeof(PrintSetInfo), "tplConfigFile", Path.Combine(bin, "Config", "Print", "TemplateConfig.xml"));
-            SetStatic(typeof(PrintSetInfo), "printerInfoFile", Path.Combine(bin, "Config", "PrintInfo.ini"));
-            PrintIDInfo.InitID();
-            PrintSetInfo.InitPrintTemplateInfo();
+            UseBinPrintFiles();
             PrintData data = new PrintData { PrintReportType = ReportType.Three_InspectReport, SampleNo = "17", InspectDate = DateTime.Today };
             DataTable basic = new DataTable();
             basic.Columns.Add("SpecimenID");
@@ -219,7 +210,21 @@ namespace LIS.Tests.PrintEngine
             }
         }
 
-        static void SetStatic(Type type, string field, string value)
+        // The LIS names its files from Application.StartupPath, here the test host's folder: they
+        // are pointed at the same files in bin/.
+        internal static void UseBinPrintFiles()
+        {
+            string bin = Environment.CurrentDirectory;
+            MainPrint.TemplatePath = Path.Combine(bin, "PrintTemplate", "English");
+            MainPrint.ConfigPath = Path.Combine(bin, "Config");
+            SetStatic(typeof(PrintIDInfo), "idConfigFile", Path.Combine(bin, "Config", "Print", "PrintIDInfo.xml"));
+            SetStatic(typeof(PrintSetInfo), "tplConfigFile", Path.Combine(bin, "Config", "Print", "TemplateConfig.xml"));
+            SetStatic(typeof(PrintSetInfo), "printerInfoFile", Path.Combine(bin, "Config", "PrintInfo.ini"));
+            PrintIDInfo.InitID();
+            PrintSetInfo.InitPrintTemplateInfo();
+        }
+
+        internal static void SetStatic(Type type, string field, string value)
         {
             type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
         }

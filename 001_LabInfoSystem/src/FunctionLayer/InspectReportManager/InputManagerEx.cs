@@ -563,6 +563,16 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                         // it.
                         case ControlNames.txtAuditor:
                             break;
+                        // Mono's DateTimePicker.Text setter parses with the picker's own format
+                        // (FormatException for "" and other formats), so these pickers take Value.
+                        case ControlNames.dtpBirthday:
+                        case ControlNames.dTPDrawTime:
+                            {
+                                Quavito.Controls.RichDateTimePicker time = dictionary[i].control as Quavito.Controls.RichDateTimePicker;
+                                time.Value = dt.Rows[0][column] == DBNull.Value ? DateTime.MinValue : (DateTime)dt.Rows[0][column];
+                                dictionary[i].control.Enabled = !IsAudited;
+                            }
+                            break;
                         default:
                             {
                                 if (dt.Rows[0][column] != DBNull.Value)
@@ -1175,7 +1185,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
             }
             if ((dtTempleteInfo == null) || (dt.Rows.Count == 0))
             {
-                fSucceed = true;
+                fSucceed = false;
             }
 
             return fSucceed;

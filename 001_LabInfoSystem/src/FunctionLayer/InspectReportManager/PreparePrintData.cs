@@ -690,7 +690,8 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
 
                 System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(dir);
                 //创建安全级别
-                if (System.Environment.OSVersion.Version.Major >= 6)
+                // Mono has no directory ACLs (GetAccessControl throws PlatformNotSupportedException): Windows only.
+                if (System.Environment.OSVersion.Platform == PlatformID.Win32NT && System.Environment.OSVersion.Version.Major >= 6)
                 {
 
                     System.Security.Principal.SecurityIdentifier everyone = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null);
@@ -988,7 +989,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
             // reused.
             data.ImageData = new List<ImageData>();
             DataTable dtAllData = PicManagerHelper.GetPicData(SampleID, InspectTime, ReceiveTime);
-            if (dtAllData.Rows.Count > 0)
+            if (dtAllData != null && dtAllData.Rows.Count > 0)
             {
                 // The slot order must match picIDString and the argument order of DrawPic: Wbc,
                 // Rbc, Plt, Eos, Baso, Diff. Slots that DrawPic leaves null are skipped.
@@ -1006,7 +1007,8 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                     {
                         System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(directory);
                         //创建安全级别
-                        if (System.Environment.OSVersion.Version.Major >= 6)
+                        // Mono has no directory ACLs (GetAccessControl throws PlatformNotSupportedException): Windows only.
+                        if (System.Environment.OSVersion.Platform == PlatformID.Win32NT && System.Environment.OSVersion.Version.Major >= 6)
                         {
                             System.Security.Principal.SecurityIdentifier everyone = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null);
                             System.Security.AccessControl.DirectorySecurity security = di.GetAccessControl();

@@ -143,8 +143,6 @@ namespace LabInfoSystem.FunctionLayer.Print
         {
             TemplateInfo tempinfo = new TemplateInfo();
 
-            // A daily statement has no default-template case, so adaptation starts from an empty
-            // configuration with ID 0.
             GetDefaultTemplate(data.PrintReportType, ref tempinfo);
 
             string tempDocName = tempinfo.m_bstrTemplDocName;
@@ -392,8 +390,7 @@ namespace LabInfoSystem.FunctionLayer.Print
 
         /// <summary>
         /// The report-type names come from one resource string split on newlines; the array index
-        /// fixed for each type must match the order of lines in that resource. Types not listed
-        /// leave tempCfg unset and return false.
+        /// fixed for each type must match the order of lines in that resource.
         /// </summary>
         private static bool GetDefaultTemplate(ReportType printReportType, ref TemplateInfo tempCfg)
         {
@@ -420,6 +417,24 @@ namespace LabInfoSystem.FunctionLayer.Print
                         break;
                     case ReportType.Four_InspectReport:
                         iResult = PrintSetInfo.GetDefaultTemplateCfg(typeArray[2], ref tempCfg);
+                        break;
+                    case ReportType.OnePara_QC:
+                        iResult = PrintSetInfo.GetDefaultTemplateCfg(typeArray[5], ref tempCfg);
+                        break;
+                    case ReportType.OnePara_QC_Monthly:
+                        iResult = PrintSetInfo.GetDefaultTemplateCfg(typeArray[6], ref tempCfg);
+                        break;
+                    case ReportType.Summary_Statement:
+                        iResult = PrintSetInfo.GetDefaultTemplateCfg(typeArray[7], ref tempCfg);
+                        break;
+                    case ReportType.Date_Statement:
+                        iResult = PrintSetInfo.GetDefaultTemplateCfg(typeArray[8], ref tempCfg);
+                        break;
+                    case ReportType.Office_Statement:
+                        iResult = PrintSetInfo.GetDefaultTemplateCfg(typeArray[9], ref tempCfg);
+                        break;
+                    case ReportType.Query_List:
+                        iResult = PrintSetInfo.GetDefaultTemplateCfg(typeArray[10], ref tempCfg);
                         break;
                 }
             }

@@ -1,0 +1,296 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Channels;
+using System.Threading;
+using System.Windows.Forms;
+using LabInfoSystem;
+using LabInfoSystem.FunctionLayer.InspectReportManager;
+using LabInfoSystem.FunctionLayer.Print;
+using LabInfoSystem.Logion;
+using LabInfoSystem.TechPlatform.ExceptionHandle;
+using LIS.Tests.LIS;
+using Quavito.DAL;
+using Quavito.RemoteComm;
+using Xunit;
+using static LIS.Tests.DAL.Db;
+using InspectWindow = LabInfoSystem.InspectForm;
+
+namespace LIS.Tests.InspectForm
+{
+    // The inspect window as App.Main leaves the LIS: admin logged in, the Full field settings read,
+    // here without double audit (the seeded database has one user), each test on its own day.
+    static class Lis
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        static readonly Type app = typeof(MDIParent).Assembly.GetType("LabInfoSystem.App");
+        public static readonly LISConfig Config = (LISConfig)app.GetField("config", Any).GetValue(null);
+
+        static Lis()
+        {
+            using (Logoin login = new Logoin())
+            {
+                login.Controls["txt_UserName"].Text = "000";
+                login.Controls["txt_Password"].Text = "admin";
+                typeof(ModifyLongin).GetMethod("btn_Longin_Click", Any).Invoke(login, new object[] { null, EventArgs.Empty });
+            }
+            DataTable setting = null;
+            SystemSetting.InitSettings(ref setting);
+            setting.ReadXml(Path.Combine("Config", "Full", "BaseInforMation.config"));
+            app.GetField("TableSetting", Any).SetValue(null, setting);
+            Config.sysSetCfg.DoubleAuditChecked = false;
+        }
+
+        public static T Get<T>(object form, string name) => (T)form.GetType().GetField(name, Any).GetValue(form);
+
+        public static InspectWindow Open(DateTime day)
+        {
+            InspectWindow form = new InspectWindow();
+            form.Show();
+            Get<DateTimePicker>(form, "dateInspectDate").Value = day;
+            return form;
+        }
+
+        public static void Click(InspectWindow form, string button) => Get<Button>(form, button).PerformClick();
+
+        public static string Text(InspectWindow form, ControlNames name) => form.dicControls[name].control.Text;
+
+        public static void Enter(InspectWindow form, string id, string patient)
+        {
+            form.dicControls[ControlNames.numSpecimenNo].control.Text = id;
+            form.dicControls[ControlNames.txtPatientName].control.Text = patient;
+            form.dicControls[ControlNames.comboAgeType].childControl.Text = "3";
+            Click(form, "btnSave");
+        }
+
+        public static DataGridViewRow Row(InspectWindow form, string id) =>
+            Get<DataGridView>(form, "dgvSampleList").Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Cells["SpecimenID"].Value.ToString() == id);
+
+        public static void Select(InspectWindow form, string id)
+        {
+            Row(form, id).Selected = true;
+            Assert.Equal(id, form.CurrentSpecimenID);
+        }
+
+        // A result as AlleNia stores it: the picture row (tblReport follows it) and a WBC value.
+        public static void StoreResult(string id, DateTime day, double wbc)
+        {
+            Assert.Equal(1, SaveResult(id, day.AddHours(9), "BC-2800Vet"));
+            Assert.Equal(1, DataManagerFactroy.CreateDataManager(ComplexDataEnum.TestResult).SyncInsert(null, new System.Collections.Generic.List<FieldValue> {
+                F("SpecimenID", DbType.String, id), F("ItemCode", DbType.String, "WBC"), F("Value", DbType.Double, wbc), F("strValue", DbType.String, wbc.ToString()),
+                F("Unit", DbType.String, "10^9/L"), F("ClassCode", DbType.Int32, 0), F("InspectTime", DbType.DateTime, day.AddHours(9)),
+                F("ReceiveTime", DbType.DateTime, day.AddHours(9).AddSeconds(5)) }));
+        }
+
+        public static DataRow Report(string id) => Reports(id).Rows.Cast<DataRow>().Single();
+    }
+
+    [Collection("LIS dialogs")]
+    public class InspectFormTests
+    {
+        [Fact]
+        public void EnteredSampleIsSavedListedAndTheNumberMovesOn()
+        {
+            DateTime day = NewDay();
+            string id = NewId() + "41";
+            using (InspectWindow form = Lis.Open(day))
+            {
+                Lis.Enter(form, id, "Rex");
+                DataRow info = DataManagerFactroy.CreateDataManager(ComplexDataEnum.SpecimenInfo)
+                    .SynQuery("SpecimenID=@SpecimenID", P("@SpecimenID", DbType.String, id)).Rows.Cast<DataRow>().Single();
+                Assert.Equal(("Rex", 3.0, day), ((string)info["PatientName"], (double)info["PatientAge"], (DateTime)info["InspectDate"]));
+                Assert.Equal("Rex", Lis.Row(form, id).Cells["PatientName"].Value);
+                Assert.Equal(id.Substring(0, id.Length - 2) + "42", Lis.Text(form, ControlNames.numSpecimenNo));
+                Assert.Equal("", Lis.Text(form, ControlNames.txtPatientName));
+            }
+        }
+
+        [Fact]
+        public void SelectedSampleShowsItsInformationAndMarkedResults()
+        {
+            DateTime day = NewDay();
+            string id = NewId();
+            Lis.StoreResult(id, day, 99.5);
+            using (InspectWindow form = Lis.Open(day))
+            {
+                Lis.Enter(form, id, "Bella");
+                Lis.Select(form, id);
+                Assert.Equal("Bella", Lis.Text(form, ControlNames.txtPatientName));
+                DataGridViewRow wbc = Lis.Get<DataGridView>(form, "dgvResult").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["ItemCode"].Value == "WBC");
+                Assert.StartsWith("99.5", wbc.Cells["Result"].Value.ToString());
+            }
+        }
+
+        [Fact]
+        public void AuditThenCancelAuditAreStoredAndLogged()
+        {
+            DateTime day = NewDay();
+            string id = NewId();
+            Lis.StoreResult(id, day, 8);
+            using (InspectWindow form = Lis.Open(day))
+            {
+                Lis.Select(form, id);
+                Lis.Click(form, "btnAudit");
+                Assert.Equal("True admin", Lis.Report(id)["IsAudited"] + " " + Lis.Report(id)["Auditor"]);
+                Assert.Equal(true, Lis.Row(form, id).Cells["IsAudited"].Value);
+                Lis.Click(form, "btnAudit");
+                Assert.Equal("False", Lis.Report(id)["IsAudited"].ToString());
+                Assert.Equal(false, Lis.Row(form, id).Cells["IsAudited"].Value);
+            }
+            DataTable log = DataQuery.SyncQuery("SELECT Description FROM tblSysLog WHERE Description LIKE @Id", new[] { P("@Id", DbType.String, "%" + id) });
+            Assert.Equal(2, log.Rows.Count);
+        }
+
+        [Fact]
+        public void SampleWithoutResultsIsNotAudited()
+        {
+            DateTime day = NewDay();
+            string id = NewId();
+            using (InspectWindow form = Lis.Open(day))
+            {
+                Lis.Config.sysSetCfg.AutoAddSampleID = false;
+                try
+                {
+                    Lis.Enter(form, id, "Max");
+                }
+                finally
+                {
+                    Lis.Config.sysSetCfg.AutoAddSampleID = true;
+                }
+                Assert.Equal(id, form.CurrentSpecimenID);
+                Assert.Equal(MessageBoxes.Str("InspectForm.AuditFailed.Message"), MessageBoxes.Dismiss(() => Lis.Click(form, "btnAudit")));
+                Assert.Equal("False", Lis.Report(id)["IsAudited"].ToString());
+            }
+        }
+
+        [Fact]
+        public void UnauditedSampleIsDeletedAfterConfirmation()
+        {
+            DateTime day = NewDay();
+            string id = NewId();
+            Lis.StoreResult(id, day, 8);
+            using (InspectWindow form = Lis.Open(day))
+            {
+                Lis.Select(form, id);
+                Assert.Equal(MessageBoxes.Str("InspectFormKeyEvents.DeleteSample.Message"), MessageBoxes.Dismiss(() => Lis.Click(form, "btnDelete")));
+                Assert.Single(Reports(id).Rows);
+                Assert.NotNull(MessageBoxes.Dismiss(() => Lis.Click(form, "btnDelete"), DialogResult.Yes));
+                Assert.Empty(Reports(id).Rows);
+                Assert.Null(Lis.Row(form, id));
+                Assert.Equal("", form.CurrentSpecimenID);
+            }
+        }
+
+        [Fact]
+        public void LayoutFollowsTheConfiguredPanes()
+        {
+            using (InspectWindow form = Lis.Open(NewDay()))
+            {
+                Lis.Config.InspectLayout = PaneLayout.RightMidLeft;
+                Lis.Config.assistCfg.TemplatePage = false;
+                try
+                {
+                    form.InitConfig(true, false);
+                    Assert.Same(form.collapsSplit.Panel1, Lis.Get<TabControl>(form, "tabAssistant").Parent);
+                    Assert.Same(Lis.Get<SplitContainer>(form, "splitInput").Panel2, Lis.Get<TableLayoutPanel>(form, "tlpFields").Parent);
+                    Assert.Equal(3, Lis.Get<TabControl>(form, "tabAssistant").TabPages.Count);
+                }
+                finally
+                {
+                    Lis.Config.InspectLayout = PaneLayout.LeftMidRight;
+                    Lis.Config.assistCfg.TemplatePage = true;
+                }
+            }
+        }
+    }
+
+    [Collection("Remoting")]
+    public class InspectFormResultTests
+    {
+        [Fact(Skip = "unfinished: port 3003 was held by a running LIS while this was written")]
+        public void ResultNoticeFromAlleNiaMeetsTheEnteredSample()
+        {
+            DateTime day = NewDay();
+            string id = NewId();
+            using (InspectWindow form = Lis.Open(day))
+            {
+                Lis.Enter(form, id, "Luna");
+                Assert.Equal(0, Lis.Row(form, id).Cells["ResultNum"].Value);
+                Lis.StoreResult(id, day, 12);
+                RemoteInterface.SetServiceLab();
+                try
+                {
+                    // AlleNia's call waits for the window's thread, which is this one.
+                    string ip = "127.0.0.1";
+                    Thread sender = new Thread(() => RemoteInterface.GetCommObjLab(ref ip).SetMessage(new EventData
+                        { ItemType = 0, MachineName = "Vet-BC-2800Vet", SampleId = id, InspectDate = day.AddHours(9), ReceiveTime = day.AddHours(9).AddSeconds(5) }));
+                    sender.Start();
+                    while (sender.IsAlive)
+                        Application.DoEvents();
+                }
+                finally
+                {
+                    ChannelServices.UnregisterChannel(ChannelServices.GetChannel("tcp"));
+                }
+                DataGridViewRow row = Lis.Row(form, id);
+                Assert.Equal((1, "Vet-BC-2800Vet", "Luna"), (row.Cells["ResultNum"].Value, row.Cells["Instrument"].Value, row.Cells["PatientName"].Value));
+            }
+        }
+    }
+
+    [Collection("Printer")]
+    public class InspectFormPrintTests
+    {
+        [Fact(Skip = "unfinished: the queued report has not yet reached the PDF printer")]
+        public void AuditedSamplePrintsItsReportAndIsMarkedPrinted()
+        {
+            // MainPrint and PrintSetInfo name their files from Application.StartupPath: pointed at bin/.
+            string bin = Environment.CurrentDirectory;
+            MainPrint.TemplatePath = Path.Combine(bin, "PrintTemplate", "English");
+            MainPrint.ConfigPath = Path.Combine(bin, "Config");
+            PrintEngine.PrintEngineTests.SetStatic(typeof(PrintIDInfo), "idConfigFile", Path.Combine(bin, "Config", "Print", "PrintIDInfo.xml"));
+            PrintEngine.PrintEngineTests.SetStatic(typeof(PrintSetInfo), "tplConfigFile", Path.Combine(bin, "Config", "Print", "TemplateConfig.xml"));
+            PrintEngine.PrintEngineTests.SetStatic(typeof(PrintSetInfo), "printerInfoFile", Path.Combine(bin, "Config", "PrintInfo.ini"));
+            PrintIDInfo.InitID();
+            PrintSetInfo.InitPrintTemplateInfo();
+
+            DateTime day = NewDay();
+            string id = NewId();
+            string patient = "Pip" + id;
+            Lis.StoreResult(id, day, 23.4);
+            string[] before = Directory.GetFiles("/var/spool/cups-pdf/ANONYMOUS", "*.pdf");
+            using (InspectWindow form = Lis.Open(day))
+            {
+                Lis.Enter(form, id, patient);
+                Lis.Select(form, id);
+                // Unaudited reports are refused while ReportMustBeCheck is set.
+                Assert.Equal(new InputReportException(InputReportError.ReportMustChekedBeforePrint).Message,
+                    MessageBoxes.Dismiss(() => Lis.Click(form, "btnPrint")));
+                Lis.Click(form, "btnAudit");
+
+                // As MDIParent does when the print thread reports a finished report.
+                MsgEventHandlePrint finished = (no, date) => form.InitPrintStatus(no, date);
+                MainPrint.MsgPrintFinish += finished;
+                MainPrint.ReadyPrint();
+                try
+                {
+                    Lis.Click(form, "btnPrint");
+                    DateTime end = DateTime.Now.AddSeconds(60);
+                    while (!true.Equals(Lis.Row(form, id).Cells["IsPrinted"].Value) && DateTime.Now < end)
+                        Application.DoEvents();
+                    Assert.Equal(true, Lis.Row(form, id).Cells["IsPrinted"].Value);
+                }
+                finally
+                {
+                    MainPrint.EndPrint();
+                    MainPrint.MsgPrintFinish -= finished;
+                }
+            }
+            string text = PrintEngine.PrintEngineTests.WaitForPdf(before, patient);
+            Assert.Contains(patient, text);
+            Assert.Contains("23.4", text);
+        }
+    }
+}
