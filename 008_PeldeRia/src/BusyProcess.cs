@@ -72,6 +72,8 @@ namespace PeldeRia
             pBar.Value = 0;
             btn_Cancel.Enabled = false;
             lblMessage.Text = ResourceManager.GetString("BusyProcess.ConnectDataBaase.Message.Text");
+            // The worker's Invoke/BeginInvoke need the window handle, which ShowDialog would make only later.
+            IntPtr handle = this.Handle;
             ParameterizedThreadStart threadStart = new ParameterizedThreadStart(DbBackUp);
             Thread backupWork = new Thread(threadStart);
             backupWork.Start(this.info);
@@ -200,6 +202,8 @@ namespace PeldeRia
             pBar.Value = 0;
             btn_Cancel.Enabled = false;
             lblMessage.Text = ResourceManager.GetString("BusyProcess.StartRestore.Message.Text");
+            // The worker's Invoke/BeginInvoke need the window handle, which ShowDialog would make only later.
+            IntPtr handle = this.Handle;
             ParameterizedThreadStart threadStart = new ParameterizedThreadStart(DbRestore);
             Thread backupWork = new Thread(threadStart);
             backupWork.Start(this.info);

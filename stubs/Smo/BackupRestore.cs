@@ -133,10 +133,13 @@ namespace Microsoft.SqlServer.Management.Smo
 
         private void OnInfoMessage(object sender, SqlInfoMessageEventArgs e)
         {
-            Match match = PercentMessage.Match(e.Message);
-            if (match.Success && PercentComplete != null)
+            foreach (SqlError error in e.Errors)
             {
-                PercentComplete(this, new PercentCompleteEventArgs(int.Parse(match.Groups[1].Value)));
+                Match match = PercentMessage.Match(error.Message);
+                if (match.Success && PercentComplete != null)
+                {
+                    PercentComplete(this, new PercentCompleteEventArgs(int.Parse(match.Groups[1].Value)));
+                }
             }
         }
     }

@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Windows.Forms;
 using System.Xml.Serialization;
 
 namespace Quavito.DbOperation
@@ -29,7 +27,7 @@ namespace Quavito.DbOperation
     public class BackUpSetting
     {
         public DataBaseInfo BaseInfo = new DataBaseInfo();
-        public string LastAutoBackUpFilePath = Path.Combine(Application.StartupPath, "BackUp");
+        public string LastAutoBackUpFilePath = "";
         public string LastManulBackUpFilePath = "";
         /// <summary>
         /// 自动备份时间（只用时、分）
