@@ -2252,7 +2252,7 @@ namespace LabInfoSystem
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            IDataManager manager = DataManagerFactroy.CreateDataManager(ComplexDataEnum.Qcc);
+            IDataManager manager = DataManagerFactroy.CreateDataManager(ComplexDataEnum.QC_RESULT);
             List<FieldValue> updateFieldsValue = new List<FieldValue>();
 
 
@@ -2278,7 +2278,7 @@ namespace LabInfoSystem
         /// </summary>
         private string GetQcOutliner()
         {
-            IDataManager manager = DataManagerFactroy.CreateDataManager(ComplexDataEnum.Qcc);
+            IDataManager manager = DataManagerFactroy.CreateDataManager(ComplexDataEnum.QC_RESULT);
             DataTable outOfControlEventsTable = null;
             try
             {

@@ -1,0 +1,268 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using LabInfoSystem;
+using LabInfoSystem.FunctionLayer.Print;
+using LabInfoSystem.QC.UI;
+using LIS.Tests.LIS;
+using LIS.Tests.PrintEngine;
+using Quavito.DAL;
+using Xunit;
+using static LIS.Tests.DAL.Db;
+
+namespace LIS.Tests.QC
+{
+    // QC files saved as AlleNia saves them (tblQcc targets, the tblQcOutofControl row, tblQcResult runs
+    // through the same DAL managers), each on its own instrument name and month.
+    [Collection("LIS dialogs")]
+    public class QcTests
+    {
+        static readonly Random random = new Random();
+
+        static QcFileChoosedEventArgs SaveQcFile(params double[][] runs)
+        {
+            QcFileChoosedEventArgs file = new QcFileChoosedEventArgs
+            {
+                Instrument = "Q" + NewId().Substring(6), FileNo = "7", LotNo = "L" + NewId().Substring(6), QcLevel = "Low"
+            };
+            lock (random)
+                file.ExpDate = new DateTime(2100 + random.Next(900), 1 + random.Next(12), 1, 8, 0, 0);
+            var key = new[] { F("FileNo", DbType.String, file.FileNo), F("LotNo", DbType.String, file.LotNo), F("Instrument", DbType.String, file.Instrument) };
+            DataManagerFactroy.CreateDataManager(ComplexDataEnum.TblQcOutlierMgr).SyncInsert(null, key.Concat(new[] { F("OutOfControl", DbType.String, "") }).ToList());
+            foreach (var item in new[] { Tuple.Create("WBC", "10^9/L", 7.5, 0.8), Tuple.Create("HGB", "g/L", 135.0, 7.0) })
+            {
+                DataManagerFactroy.CreateDataManager(ComplexDataEnum.TblQcc).SyncInsert(null, key.Concat(new[] {
+                    F("Name", DbType.String, item.Item1), F("Unit", DbType.String, item.Item2), F("Mean", DbType.Double, item.Item3),
+                    F("Range", DbType.Double, item.Item4), F("ClassCode", DbType.Int32, 0), F("QcLevel", DbType.String, file.QcLevel),
+                    F("ExpDate", DbType.DateTime, file.ExpDate), F("InstrumentModel", DbType.String, "BC-2800Vet") }).ToList());
+            }
+            for (int i = 0; i < runs.Length; i++)
+            {
+                DateTime time = file.ExpDate.AddDays(i);
+                for (int n = 0; n < 2; n++)
+                    DataManagerFactroy.CreateDataManager(ComplexDataEnum.TblQcEntityMgr).SyncInsert(null, key.Concat(new[] {
+                        F("ItemCode", DbType.String, n == 0 ? "WBC" : "HGB"), F("ItemName", DbType.String, n == 0 ? "WBC" : "HGB"),
+                        F("Value", DbType.Double, runs[i][n]), F("QcDate", DbType.DateTime, time), F("ReceiveTime", DbType.DateTime, time) }).ToList());
+            }
+            return file;
+        }
+
+        static DataTable Runs(QcFileChoosedEventArgs file) =>
+            DataManagerFactroy.CreateDataManager(ComplexDataEnum.QCR).SynQuery("Instrument=@I and FileNo=@F and LotNo=@L",
+                P("@I", DbType.String, file.Instrument), P("@F", DbType.String, file.FileNo), P("@L", DbType.String, file.LotNo));
+
+        static object Call(object form, string method, params object[] args) =>
+            form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+
+        static T Get<T>(object form, string field) =>
+            (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        static bool Inked(Image image)
+        {
+            Bitmap bmp = new Bitmap(image);
+            for (int x = 0; x < bmp.Width; x += 2)
+                for (int y = 0; y < bmp.Height; y += 2)
+                    if (bmp.GetPixel(x, y).GetBrightness() < 0.5f)
+                        return true;
+            return false;
+        }
+
+        // Runs an action that opens a modal form of the given type, closes it with OK once it is up after
+        // letting set prepare it.
+        static void AnswerDialog<T>(Action action, Action<T> set) where T : Form
+        {
+            using (var closer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                closer.Tick += (s, e) =>
+                {
+                    T open = Application.OpenForms.OfType<T>().FirstOrDefault();
+                    if (open != null)
+                    {
+                        set(open);
+                        open.DialogResult = DialogResult.OK;
+                    }
+                };
+                closer.Start();
+                action();
+            }
+        }
+
+        [Fact]
+        public void QcListShowsRunsAgainstTargetsAndSavesAnEnteredRun()
+        {
+            QcFileChoosedEventArgs file = SaveQcFile(new[] { 7.6, 150.0 }, new[] { 6.0, 134.0 });
+            using (QcInputForm form = new QcInputForm())
+            {
+                form.Show();
+                Call(form, "dlg_QcFileChoosed", null, file);
+                DataGridView grid = Get<DataGridView>(form, "dgvQc");
+                Assert.Equal(new[] { "WBC", "HGB" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value.ToString()));
+                Assert.Equal(6, grid.Columns.Count);
+                // WBC 7.6 within 7.5 +- 0.8; HGB 150 above 135 + 7; WBC 6.0 below 7.5 - 0.8.
+                Assert.Equal(QcValueStyle.Normal, ((QCValue)grid.Rows[0].Cells[4].Value).StyleRange);
+                Assert.Equal(QcValueStyle.High, ((QCValue)grid.Rows[1].Cells[4].Value).StyleRange);
+                Assert.Equal(QcValueStyle.Low, ((QCValue)grid.Rows[0].Cells[5].Value).StyleRange);
+
+                // A run inserted by hand at a chosen time, its WBC value typed into the grid, then saved.
+                DateTime time = file.ExpDate.AddDays(5);
+                AnswerDialog<QcInsertForm>(() => Call(form, "btnInsert_Click", null, EventArgs.Empty),
+                    dlg => Get<DateTimePicker>(dlg, "dateTimePicker").Value = time);
+                Assert.Equal(7, grid.Columns.Count);
+                DataGridViewCell cell = grid.Rows[0].Cells[6];
+                cell.Value = cell.ParseFormattedValue("7.9", cell.InheritedStyle, null, null);
+                Call(form, "btnSave_Click", null, EventArgs.Empty);
+                DataRow saved = Runs(file).Rows.Cast<DataRow>().Single(r => (DateTime)r["QcDate"] == time);
+                Assert.Equal(7.9, (double)saved["Value"], 3);
+                Assert.Equal("WBC", saved["ItemCode"]);
+
+                // A deleted run leaves tblQcResult when saved.
+                grid.CurrentCell = grid.Rows[0].Cells[4];
+                MessageBoxes.Dismiss(() => Call(form, "btnDelete_Click", null, EventArgs.Empty), DialogResult.Yes);
+                Call(form, "btnSave_Click", null, EventArgs.Empty);
+                Assert.Equal(3, Runs(file).Rows.Count);
+                form.Close();
+            }
+        }
+
+        // The user's choice of instrument, month, file and lot (and item) in a QC graph; each list is
+        // filled from the choice above it.
+        static void ChooseInGraph(Form form, QcFileChoosedEventArgs file)
+        {
+            MessageBoxes.Dismiss(() =>
+            {
+                foreach (var step in new[] { Tuple.Create("Instrument", file.Instrument), Tuple.Create("QcMonth", ""),
+                    Tuple.Create("FileNo", file.FileNo), Tuple.Create("LotNo", file.LotNo), Tuple.Create("Item", "WBC") })
+                {
+                    MethodInfo update = form.GetType().GetMethod(step.Item1 == "Item" ? "UpdateItemCode" : "Update" + step.Item1, BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (update != null)
+                    {
+                        update.Invoke(form, null);
+                        if (step.Item1 != "Item")
+                            Get<ComboBox>(form, "combo" + step.Item1).SelectedValue = step.Item2;
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void QcGraphDrawsStatisticsAndKeepsTheOutOfControlNote()
+        {
+            QcFileChoosedEventArgs file = SaveQcFile(new[] { 7.4, 130.0 }, new[] { 7.6, 136.0 }, new[] { 7.5, 139.0 });
+            using (QcGraphForm form = new QcGraphForm())
+            {
+                form.Show();
+                ChooseInGraph(form, file);
+                Assert.Equal(file.LotNo, Get<ComboBox>(form, "comboLotNo").SelectedValue);
+                Assert.Equal("Low", Get<TextBox>(form, "txtLevel").Text);
+                // Three runs within range: mean, SD and CV are written in the right strip.
+                Assert.True(Inked(Get<PictureBox>(form, "picBoxBottomRight").Image));
+
+                Get<RichTextBox>(form, "richTxtOutofControl").Text = "HGB drift, new lot opened";
+                Call(form, "btnSave_Click", null, EventArgs.Empty);
+                Assert.Equal("HGB drift, new lot opened", Call(form, "GetQcOutliner"));
+                form.Close();
+            }
+            using (SingleParamQcGraphForm single = new SingleParamQcGraphForm())
+            {
+                single.Show();
+                ChooseInGraph(single, file);
+                // Its note is read from tblQcOutofControl as the multi-parameter graph saved it.
+                Assert.Equal("HGB drift, new lot opened", Call(single, "GetQcOutliner"));
+                Assert.True(Inked(Get<PictureBox>(single, "picBody").Image));
+                single.Close();
+            }
+        }
+
+        [Fact]
+        public void QcParamFormEditsTheFileTargets()
+        {
+            QcFileChoosedEventArgs file = SaveQcFile(new[] { 7.6, 150.0 });
+            using (QcParamForm form = new QcParamForm())
+            {
+                form.Show();
+                Call(form, "dlg_QcFileChoosed", null, file);
+                DataTable targets = Get<DataTable>(form, "qccData");
+                targets.Rows[1]["Mean"] = 148.0;
+                targets.Rows[1]["Range"] = 5.0;
+                Call(form, "btnSave_Click", null, EventArgs.Empty);
+                form.Close();
+            }
+            // The QC list now shows HGB 150 within 148 +- 5.
+            using (QcInputForm list = new QcInputForm())
+            {
+                list.Show();
+                Call(list, "dlg_QcFileChoosed", null, file);
+                DataGridView grid = Get<DataGridView>(list, "dgvQc");
+                Assert.Equal(148.0, grid.Rows[1].Cells[2].Value);
+                Assert.Equal(QcValueStyle.Normal, ((QCValue)grid.Rows[1].Cells[4].Value).StyleRange);
+                list.Close();
+            }
+        }
+
+        static SingleParamQcMonthlyGraphFormForm Monthly(QcFileChoosedEventArgs file)
+        {
+            var form = new SingleParamQcMonthlyGraphFormForm();
+            form.Show();
+            Get<ComboBox>(form, "comboInstrument").SelectedValue = file.Instrument;
+            Get<DateTimePicker>(form, "dtpMonth").Value = file.ExpDate;
+            Get<ComboBox>(form, "comboItem").SelectedValue = "WBC";
+            Get<ComboBox>(form, "comboLevel").SelectedIndex = 0;
+            return form;
+        }
+
+        [Fact]
+        public void MonthlyGraphDrawsAndPrintsItsSheet()
+        {
+            QcFileChoosedEventArgs file = SaveQcFile(new[] { 7.4, 130.0 }, new[] { 7.6, 136.0 }, new[] { 7.5, 139.0 });
+            using (SingleParamQcMonthlyGraphFormForm form = Monthly(file))
+            {
+                Call(form, "btnDraw_Click", null, EventArgs.Empty);
+                Assert.True(Inked(Get<PictureBox>(form, "picGraph").Image));
+
+                // The sheet goes through the LIS print thread on the monthly template; its files are
+                // named from StartupPath, here the test host's folder, so they are pointed at bin/.
+                string bin = Environment.CurrentDirectory;
+                MainPrint.TemplatePath = Path.Combine(bin, "PrintTemplate", "English");
+                MainPrint.ConfigPath = Path.Combine(bin, "Config");
+                PrintEngineTests.SetStatic(typeof(PrintIDInfo), "idConfigFile", Path.Combine(bin, "Config", "Print", "PrintIDInfo.xml"));
+                PrintEngineTests.SetStatic(typeof(PrintSetInfo), "tplConfigFile", Path.Combine(bin, "Config", "Print", "TemplateConfig.xml"));
+                PrintEngineTests.SetStatic(typeof(PrintSetInfo), "printerInfoFile", Path.Combine(bin, "Config", "PrintInfo.ini"));
+                PrintIDInfo.InitID();
+                PrintSetInfo.InitPrintTemplateInfo();
+                string[] before = Directory.GetFiles("/var/spool/cups-pdf/ANONYMOUS", "*.pdf");
+                MainPrint.ReadyPrint();
+                try
+                {
+                    Call(form, "btnPrint_Click", null, EventArgs.Empty);
+                    string text = PrintEngineTests.WaitForPdf(before, file.Instrument);
+                    Assert.Contains(file.LotNo, text);
+                    Assert.Contains("WBC", text);
+                }
+                finally
+                {
+                    MainPrint.EndPrint();
+                }
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void MonthlyGraphWithoutRunsSaysSo()
+        {
+            QcFileChoosedEventArgs file = SaveQcFile();
+            using (SingleParamQcMonthlyGraphFormForm form = Monthly(file))
+            {
+                Assert.Equal(MessageBoxes.Str("QcGraph.LackofData.Message"),
+                    MessageBoxes.Dismiss(() => Call(form, "btnDraw_Click", null, EventArgs.Empty)));
+                Assert.Null(Get<PictureBox>(form, "picGraph").Image);
+                form.Close();
+            }
+        }
+    }
+}
