@@ -367,7 +367,7 @@ namespace LabInfoSystem
             this.Controls.Add(this.splitInput);
             this.Name = "InspectForm";
             this.Load += new System.EventHandler(this.InspectForm_Load);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.InspectForm_FormClosed);
+            this.HandleDestroyed += new System.EventHandler(this.InspectForm_HandleDestroyed);
             this.splitInput.Panel1.ResumeLayout(false);
             this.splitInput.Panel2.ResumeLayout(false);
             this.splitInput.ResumeLayout(false);

@@ -305,7 +305,10 @@ namespace LabInfoSystem
             CommObjectLab.MessageEvent += resultArrived;
         }
 
-        private void InspectForm_FormClosed(object sender, FormClosedEventArgs e)
+        /// <summary>
+        /// 关闭或释放窗体时不再接收结果通知
+        /// </summary>
+        private void InspectForm_HandleDestroyed(object sender, EventArgs e)
         {
             CommObjectLab.MessageEvent -= resultArrived;
         }

@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting.Channels;
 using System.Threading;
 using System.Windows.Forms;
 using LabInfoSystem;
@@ -108,6 +107,28 @@ namespace LIS.Tests.InspectForm
         }
 
         [Fact]
+        public void ResultNoticeFromAlleNiaMeetsTheEnteredSample()
+        {
+            DateTime day = NewDay();
+            string id = NewId();
+            using (InspectWindow form = Lis.Open(day))
+            {
+                Lis.Enter(form, id, "Luna");
+                Assert.Equal(0, Lis.Row(form, id).Cells["ResultNum"].Value);
+                Lis.StoreResult(id, day, 12);
+                // AlleNia's remote call arrives on a channel thread and waits for the window's thread.
+                Thread channel = new Thread(() => new CommObjectLab().SetMessage(new EventData
+                    { ItemType = 0, MachineName = "Vet-BC-2800Vet", SampleId = id, InspectDate = day.AddHours(9), ReceiveTime = day.AddHours(9).AddSeconds(5) }));
+                channel.Start();
+                while (channel.IsAlive)
+                    Application.DoEvents();
+                DataGridViewRow row = Lis.Row(form, id);
+                Assert.Equal((1, "Vet-BC-2800Vet", "Luna"), (row.Cells["ResultNum"].Value, row.Cells["Instrument"].Value, row.Cells["PatientName"].Value));
+                Assert.Contains("Vet-BC-2800Vet", Lis.Get<ComboBox>(form, "cboMachine").Items.Cast<object>());
+            }
+        }
+
+        [Fact]
         public void SelectedSampleShowsItsInformationAndMarkedResults()
         {
             DateTime day = NewDay();
@@ -204,49 +225,11 @@ namespace LIS.Tests.InspectForm
                 }
             }
         }
-    }
 
-    [Collection("Remoting")]
-    public class InspectFormResultTests
-    {
-        [Fact(Skip = "unfinished: port 3003 was held by a running LIS while this was written")]
-        public void ResultNoticeFromAlleNiaMeetsTheEnteredSample()
+        // The print tests share the LIS dialog collection: the window's combo sources are global.
+        // MainPrint and PrintSetInfo name their files from Application.StartupPath: pointed at bin/.
+        static void UseBinFiles()
         {
-            DateTime day = NewDay();
-            string id = NewId();
-            using (InspectWindow form = Lis.Open(day))
-            {
-                Lis.Enter(form, id, "Luna");
-                Assert.Equal(0, Lis.Row(form, id).Cells["ResultNum"].Value);
-                Lis.StoreResult(id, day, 12);
-                RemoteInterface.SetServiceLab();
-                try
-                {
-                    // AlleNia's call waits for the window's thread, which is this one.
-                    string ip = "127.0.0.1";
-                    Thread sender = new Thread(() => RemoteInterface.GetCommObjLab(ref ip).SetMessage(new EventData
-                        { ItemType = 0, MachineName = "Vet-BC-2800Vet", SampleId = id, InspectDate = day.AddHours(9), ReceiveTime = day.AddHours(9).AddSeconds(5) }));
-                    sender.Start();
-                    while (sender.IsAlive)
-                        Application.DoEvents();
-                }
-                finally
-                {
-                    ChannelServices.UnregisterChannel(ChannelServices.GetChannel("tcp"));
-                }
-                DataGridViewRow row = Lis.Row(form, id);
-                Assert.Equal((1, "Vet-BC-2800Vet", "Luna"), (row.Cells["ResultNum"].Value, row.Cells["Instrument"].Value, row.Cells["PatientName"].Value));
-            }
-        }
-    }
-
-    [Collection("Printer")]
-    public class InspectFormPrintTests
-    {
-        [Fact(Skip = "unfinished: the queued report has not yet reached the PDF printer")]
-        public void AuditedSamplePrintsItsReportAndIsMarkedPrinted()
-        {
-            // MainPrint and PrintSetInfo name their files from Application.StartupPath: pointed at bin/.
             string bin = Environment.CurrentDirectory;
             MainPrint.TemplatePath = Path.Combine(bin, "PrintTemplate", "English");
             MainPrint.ConfigPath = Path.Combine(bin, "Config");
@@ -255,10 +238,29 @@ namespace LIS.Tests.InspectForm
             PrintEngine.PrintEngineTests.SetStatic(typeof(PrintSetInfo), "printerInfoFile", Path.Combine(bin, "Config", "PrintInfo.ini"));
             PrintIDInfo.InitID();
             PrintSetInfo.InitPrintTemplateInfo();
+        }
+
+        [Fact]
+        public void EveryReportTypeFindsItsDefaultTemplate()
+        {
+            UseBinFiles();
+            MethodInfo find = typeof(MainPrint).GetMethod("GetDefaultTemplate", BindingFlags.NonPublic | BindingFlags.Static);
+            foreach (ReportType type in Enum.GetValues(typeof(ReportType)))
+            {
+                object[] args = { type, new TemplateInfo() };
+                Assert.True((bool)find.Invoke(null, args), type.ToString());
+                Assert.True(File.Exists(Path.Combine(MainPrint.TemplatePath, ((TemplateInfo)args[1]).m_bstrTemplDocName)), type.ToString());
+            }
+        }
+
+        [Fact]
+        public void AuditedSamplePrintsItsReportAndIsMarkedPrinted()
+        {
+            UseBinFiles();
 
             DateTime day = NewDay();
             string id = NewId();
-            string patient = "Pip" + id;
+            string patient = "P" + id.Substring(1, 6);
             Lis.StoreResult(id, day, 23.4);
             string[] before = Directory.GetFiles("/var/spool/cups-pdf/ANONYMOUS", "*.pdf");
             using (InspectWindow form = Lis.Open(day))
@@ -276,7 +278,8 @@ namespace LIS.Tests.InspectForm
                 MainPrint.ReadyPrint();
                 try
                 {
-                    Lis.Click(form, "btnPrint");
+                    Assert.Null(MessageBoxes.Dismiss(() => Lis.Click(form, "btnPrint")));
+                    Assert.Equal("True", Lis.Report(id)["IsAudited"].ToString());
                     DateTime end = DateTime.Now.AddSeconds(60);
                     while (!true.Equals(Lis.Row(form, id).Cells["IsPrinted"].Value) && DateTime.Now < end)
                         Application.DoEvents();
