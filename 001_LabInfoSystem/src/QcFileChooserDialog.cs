@@ -157,7 +157,8 @@ namespace LabInfoSystem
                     arg.ExpDate = (DateTime)objExpDate;
                 }
                 arg.QcLevel = dataGridViewList.SelectedRows[0].Cells["QcLevel"].Value.ToString();
-                arg.ClassCode = dataGridViewList.SelectedRows[0].Cells["ClassCode"].Value.ToString();
+                // ClassCode has no grid column: it is read from the bound row, merged in from the file list.
+                arg.ClassCode = ((DataRowView)dataGridViewList.SelectedRows[0].DataBoundItem)["ClassCode"].ToString();
 
             }           
             if (QcFileChoosed != null)

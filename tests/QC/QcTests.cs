@@ -73,6 +73,19 @@ namespace LIS.Tests.QC
             return false;
         }
 
+        // The QC file chosen as the user does: the form's button opens the chooser, where the file's
+        // instrument and row are picked and OK taken.
+        static void ChooseFile(Form form, QcFileChoosedEventArgs file)
+        {
+            AnswerDialog<QcFileChooserDialog>(() => Call(form, "btnChoose_Click", null, EventArgs.Empty), dlg =>
+            {
+                Get<ComboBox>(dlg, "comboInstrument").SelectedValue = file.Instrument;
+                Call(dlg, "comboInstrument_SelectionChangeCommitted", null, EventArgs.Empty);
+                Get<DataGridView>(dlg, "dataGridViewList").Rows[0].Selected = true;
+                Call(dlg, "btnChoose_Click", null, EventArgs.Empty);
+            });
+        }
+
         // Runs an action that opens a modal form of the given type, closes it with OK once it is up after
         // letting set prepare it.
         static void AnswerDialog<T>(Action action, Action<T> set) where T : Form
@@ -82,7 +95,7 @@ namespace LIS.Tests.QC
                 closer.Tick += (s, e) =>
                 {
                     T open = Application.OpenForms.OfType<T>().FirstOrDefault();
-                    if (open != null)
+                    if (open != null && open.Visible)
                     {
                         set(open);
                         open.DialogResult = DialogResult.OK;
@@ -100,7 +113,7 @@ namespace LIS.Tests.QC
             using (QcInputForm form = new QcInputForm())
             {
                 form.Show();
-                Call(form, "dlg_QcFileChoosed", null, file);
+                ChooseFile(form, file);
                 DataGridView grid = Get<DataGridView>(form, "dgvQc");
                 Assert.Equal(new[] { "WBC", "HGB" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value.ToString()));
                 Assert.Equal(6, grid.Columns.Count);
@@ -186,7 +199,7 @@ namespace LIS.Tests.QC
             using (QcParamForm form = new QcParamForm())
             {
                 form.Show();
-                Call(form, "dlg_QcFileChoosed", null, file);
+                ChooseFile(form, file);
                 DataTable targets = Get<DataTable>(form, "qccData");
                 targets.Rows[1]["Mean"] = 148.0;
                 targets.Rows[1]["Range"] = 5.0;
@@ -197,7 +210,7 @@ namespace LIS.Tests.QC
             using (QcInputForm list = new QcInputForm())
             {
                 list.Show();
-                Call(list, "dlg_QcFileChoosed", null, file);
+                ChooseFile(list, file);
                 DataGridView grid = Get<DataGridView>(list, "dgvQc");
                 Assert.Equal(148.0, grid.Rows[1].Cells[2].Value);
                 Assert.Equal(QcValueStyle.Normal, ((QCValue)grid.Rows[1].Cells[4].Value).StyleRange);
