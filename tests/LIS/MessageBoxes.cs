@@ -11,22 +11,22 @@ namespace LIS.Tests.LIS
             (string)typeof(LabInfoSystem.MDIParent).Assembly.GetType("LabInfoSystem.ResourceManager")
                 .GetMethod("GetString", BindingFlags.Public | BindingFlags.Static).Invoke(null, new object[] { key });
 
-        // The tests using it share the collection "LIS dialogs", so two such boxes are never up at once.
-        // Runs an action that shows a modal message box, closes the box once it is up and returns
-        // its text (null when none came up); answer is the button taken (None: just closed).
+        // Runs an action that shows a modal message box on this thread, closes the box once it is up and
+        // returns its text (null when none came up); answer is the button taken (None: just closed). The
+        // timer runs in the box's own loop and takes boxes of this thread only, so tests running at the same
+        // time do not take each other's boxes.
         public static string Dismiss(Action action, DialogResult answer = DialogResult.None)
         {
             string shown = null;
-            using (Timer closer = new Timer { Interval = 200 })
+            using (Timer closer = new Timer { Interval = 10 })
             {
                 closer.Tick += (s, e) =>
                 {
                     foreach (Form open in Application.OpenForms)
-                        if (open.GetType().Name == "MessageBoxForm")
+                        if (open.GetType().Name == "MessageBoxForm" && !open.InvokeRequired)
                         {
                             // Mono's message box paints its text, kept in the field msgbox_text.
-                            FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                            shown = text != null ? (string)text.GetValue(open) : open.Text;
+                            shown = (string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open);
                             open.DialogResult = answer;
                             open.Close();
                             break;
