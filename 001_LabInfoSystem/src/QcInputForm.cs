@@ -76,6 +76,7 @@ namespace LabInfoSystem
             dgvQc.AllowUserToDeleteRows = false;
             dgvQc.RowHeadersVisible = false;
             dgvQc.Columns.AddRange(new DataGridViewColumn[] { colItem, colUnit, colMean, colRange });
+            dgvQc.CellEndEdit += new DataGridViewCellEventHandler(dgvQc_CellEndEdit);
             foreach (DataGridViewColumn col in dgvQc.Columns)
             {
                 col.ReadOnly = true;
@@ -238,6 +239,18 @@ namespace LabInfoSystem
         }
 
         /// <summary>
+        /// 录入的值按该项目的靶值和范围重新判断（空单元格的QCValue没有靶值）
+        /// </summary>
+        private void dgvQc_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            QCValue value = e.RowIndex >= 0 && e.ColumnIndex >= 4 ? dgvQc[e.ColumnIndex, e.RowIndex].Value as QCValue : null;
+            if (value != null && value.IsEdit)
+            {
+                value.ReInitStyleRange(RowMean(dgvQc.Rows[e.RowIndex]), RowRange(dgvQc.Rows[e.RowIndex]));
+            }
+        }
+
+        /// <summary>
         /// 按时间顺序插入一次质控，空单元格放入不显示的QCValue（ID为-1），以便直接录入
         /// </summary>
         private DataGridViewColumn AddRunColumn(DateTime qcDate, DateTime receiveTime)
@@ -246,6 +259,7 @@ namespace LabInfoSystem
             col.Tag = new DateTime[] { qcDate, receiveTime };
             col.HeaderText = qcDate.ToShortDateString() + " " + qcDate.ToLongTimeString();
             col.SortMode = DataGridViewColumnSortMode.NotSortable;
+            col.Width = 140;
             int index = 4;
             while (index < dgvQc.Columns.Count && ((DateTime[])dgvQc.Columns[index].Tag)[0] < qcDate)
             {
@@ -254,7 +268,7 @@ namespace LabInfoSystem
             dgvQc.Columns.Insert(index, col);
             foreach (DataGridViewRow row in dgvQc.Rows)
             {
-                row.Cells[index].Value = new QCValue(0, -1, RowRange(row), RowMean(row), ErrorText);
+                row.Cells[index].Value = new QCValue(0, -1);
             }
             return col;
         }

@@ -128,10 +128,14 @@ namespace LIS.Tests.QC
                     dlg => Get<DateTimePicker>(dlg, "dateTimePicker").Value = time);
                 Assert.Equal(7, grid.Columns.Count);
                 DataGridViewCell cell = grid.Rows[0].Cells[6];
-                cell.Value = cell.ParseFormattedValue("7.9", cell.InheritedStyle, null, null);
+                grid.CurrentCell = cell;
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "8.9";
+                grid.EndEdit();
+                Assert.Equal(QcValueStyle.High, ((QCValue)cell.Value).StyleRange);
                 Call(form, "btnSave_Click", null, EventArgs.Empty);
                 DataRow saved = Runs(file).Rows.Cast<DataRow>().Single(r => (DateTime)r["QcDate"] == time);
-                Assert.Equal(7.9, (double)saved["Value"], 3);
+                Assert.Equal(8.9, (double)saved["Value"], 3);
                 Assert.Equal("WBC", saved["ItemCode"]);
 
                 // A deleted run leaves tblQcResult when saved.
