@@ -77,6 +77,7 @@ namespace LabInfoSystem
                     if (App.dsxComboBox.Tables.Contains(k))
                     {
                         dtCombox = dtAgeUnit;
+                        dgvOperation.ReplaceComboTable(dtAgeUnit, k);
                         IsReInit = true; 
                     }
                     else
@@ -193,7 +194,7 @@ namespace LabInfoSystem
                         MessageBox.Show(s, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         break;
                     default:
-                        dgvAgeUnitSet.Rows.Remove(dgvr);
+                        dgvOperation.RemoveBoundRow(dgvr);
                         continue;
                 }
                 

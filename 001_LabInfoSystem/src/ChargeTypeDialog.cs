@@ -53,6 +53,7 @@ namespace LabInfoSystem
 					if(App.dsxComboBox.Tables.Contains(key))
 					{
 						dtCombox = dtChargeType;
+						dgvOperation.ReplaceComboTable(dtChargeType, key);
 						IsReInit = true;
 					}
 					else
@@ -233,7 +234,7 @@ namespace LabInfoSystem
                 // The placeholder new row cannot be removed from a DataGridView, so it is skipped.
                 if (r.IsNewRow == false)
                 {
-                    dgvChargeSet.Rows.Remove(r);
+                    dgvOperation.RemoveBoundRow(r);
                 }
             }
         }

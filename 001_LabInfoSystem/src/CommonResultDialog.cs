@@ -1,12 +1,15 @@
-using System.Windows.Forms;
+using Quavito.DAL;
 
 namespace LabInfoSystem
 {
     /// <summary>
-    /// 常见文字结果维护。
-    /// 占位：MDIParent 只调用 ShowDialog，窗体内容由后续工作补全。
+    /// 常见文字结果维护（tblCommonResult），检验界面没有它的下拉框
     /// </summary>
-    public class CommonResultDialog : Form
+    public class CommonResultDialog : DictionarySetDialog
     {
+        public CommonResultDialog()
+            : base("CommonResultDialog", FoundationDataEnum.CommonResult, "CommonResultCode", "CommonResultName", 50, 20, null)
+        {
+        }
     }
 }

@@ -1,17 +1,16 @@
-using System.Data;
-using System.Windows.Forms;
+using Quavito.DAL;
+using LabInfoSystem.FunctionLayer.InspectReportManager;
 
 namespace LabInfoSystem
 {
     /// <summary>
-    /// 医务人员字典维护（tblDoctors）。
-    /// 占位：只有 MDIParent 用到的成员（IsReInit、dtCombox 的用法同 PatientDistrictDialog），
-    /// 窗体内容由后续工作补全。
+    /// 医务人员字典维护（tblDoctors），关闭后刷新送检医生下拉框
     /// </summary>
-    public class DeliversDialog : Form
+    public class DeliversDialog : DictionarySetDialog
     {
-        public bool IsReInit = false;
-
-        public DataTable dtCombox;
+        public DeliversDialog()
+            : base("DeliversDialog", FoundationDataEnum.Doctors, "DoctorCode", "DoctorName", 50, 20, ControlNames.comboSpecimenDeliverer.ToString())
+        {
+        }
     }
 }

@@ -67,9 +67,10 @@ namespace LabInfoSystem
                     string strControl = ControlNames.comboDignoses.ToString();
                     if (App.dsxComboBox.Tables.Contains(strControl))
                     {
-                        // This refers to the same table, not a copy. The existing combo box table
-                        // is not changed here.
+                        // dtCombox refers to the same table, not a copy; a copy replaces the
+                        // combo box table.
                         dtCombox = dtDiagnoses;
+                        dgvOperation.ReplaceComboTable(dtDiagnoses, strControl);
                         IsReInit = true;
                     }
                     else
@@ -218,7 +219,7 @@ namespace LabInfoSystem
             {
                 if (!dr.IsNewRow)
                 {
-                    dgvDiagnoseSet.Rows.Remove(dr);
+                    dgvOperation.RemoveBoundRow(dr);
                 }
             }
         }

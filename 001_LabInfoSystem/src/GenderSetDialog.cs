@@ -1,17 +1,16 @@
-using System.Data;
-using System.Windows.Forms;
+using Quavito.DAL;
+using LabInfoSystem.FunctionLayer.InspectReportManager;
 
 namespace LabInfoSystem
 {
     /// <summary>
-    /// 性别字典维护（tblGender）。
-    /// 占位：只有 MDIParent 用到的成员（IsReInit、dtCombox 的用法同 PatientDistrictDialog），
-    /// 窗体内容由后续工作补全。
+    /// 性别字典维护（tblGender），关闭后刷新性别下拉框
     /// </summary>
-    public class GenderSetDialog : Form
+    public class GenderSetDialog : DictionarySetDialog
     {
-        public bool IsReInit = false;
-
-        public DataTable dtCombox;
+        public GenderSetDialog()
+            : base("GenderSetDialog", FoundationDataEnum.Gender, "GenderCode", "GenderName", 10, 10, ControlNames.comboGender.ToString())
+        {
+        }
     }
 }

@@ -1,17 +1,16 @@
-using System.Data;
-using System.Windows.Forms;
+using Quavito.DAL;
+using LabInfoSystem.FunctionLayer.InspectReportManager;
 
 namespace LabInfoSystem
 {
     /// <summary>
-    /// 科室字典维护（tblOffice）。
-    /// 占位：只有 MDIParent 用到的成员（IsReInit、dtCombox 的用法同 PatientDistrictDialog），
-    /// 窗体内容由后续工作补全。
+    /// 科室字典维护（tblOffice），关闭后刷新送检科室下拉框
     /// </summary>
-    public class OfficeSetDialog : Form
+    public class OfficeSetDialog : DictionarySetDialog
     {
-        public bool IsReInit = false;
-
-        public DataTable dtCombox;
+        public OfficeSetDialog()
+            : base("OfficeSetDialog", FoundationDataEnum.Office, "OfficeCode", "OfficeName", 50, 20, ControlNames.comboDeliverOffice.ToString())
+        {
+        }
     }
 }

@@ -96,6 +96,7 @@ namespace LabInfoSystem
                     if (App.dsxComboBox.Tables.Contains(strComboboxName))
                     {//dsPatientDistrict已经存在，说明进程中至少已经单击一次btnSave
                         dtCombox = dtDistrict;
+                        dgvOperation.ReplaceComboTable(dtDistrict, strComboboxName);
                         IsReInit = true;
                     }
                     else
@@ -322,7 +323,7 @@ namespace LabInfoSystem
                     {
                         // Removing through the grid keeps the row in the table as deleted, so the
                         // delete is written to the database on save.
-                        this.dgvPatientDisSet.Rows.Remove(r);
+                        dgvOperation.RemoveBoundRow(r);
                     }
                 }
             }

@@ -72,11 +72,12 @@ namespace LabInfoSystem
                     dtPatientType.AcceptChanges();
                     //字典数据已经改变
                     string cbName = FunctionLayer.InspectReportManager.ControlNames.comboPatientType.ToString();
-                    // If a combo table with this name already exists, it is not replaced here. The
-                    // caller receives dtCombox and IsReInit = true and must swap it in itself.
+                    // If a combo table with this name already exists, a copy replaces it, and the
+                    // caller receives dtCombox and IsReInit = true to re-bind the open combo box.
                     if (App.dsxComboBox.Tables.Contains(cbName))
                     {
                         dtCombox = dtPatientType;
+                        dgvOperation.ReplaceComboTable(dtPatientType, cbName);
                         IsReInit = true;
                     }
                     else
@@ -261,7 +262,7 @@ namespace LabInfoSystem
             foreach (DataGridViewRow dgvr in this.dgvPatientTypeSet.SelectedRows)
             {
                 if (!dgvr.IsNewRow)
-                    this.dgvPatientTypeSet.Rows.Remove(dgvr);
+                    dgvOperation.RemoveBoundRow(dgvr);
             }
         }
 

@@ -53,6 +53,7 @@ namespace LabInfoSystem
                     if (App.dsxComboBox.Tables.Contains(comlumnname))
                     {
                         this.dtCombox = dtRemark;
+                        LabInfoSystem.FunctionLayer.DictionaryManager.dgvOperation.ReplaceComboTable(dtRemark, comlumnname);
                         this.IsReInit = true;
                     }
                     else
@@ -243,7 +244,7 @@ namespace LabInfoSystem
                 // The new-row placeholder cannot be removed and would throw, so it is skipped.
                 if (!drv.IsNewRow)
                 {
-                    dgvRemark.Rows.Remove(drv);
+                    LabInfoSystem.FunctionLayer.DictionaryManager.dgvOperation.RemoveBoundRow(drv);
                 }
             }
         }

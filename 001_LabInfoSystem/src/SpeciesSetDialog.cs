@@ -259,7 +259,7 @@ namespace LabInfoSystem
                         MessageBox.Show(msg, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         continue;
                     }
-                    dgSpeciesSet.Rows.Remove(row);
+                    dgvOperation.RemoveBoundRow(row);
                 }
             }
         }
@@ -506,6 +506,7 @@ namespace LabInfoSystem
             if (App.dsxComboBox.Tables.Contains(strTableName))
             {
                 dtCombox = dtSpecies;
+                dgvOperation.ReplaceComboTable(dtSpecies, strTableName);
                 isReInit = true;
             }
             else

@@ -183,7 +183,7 @@ namespace LabInfoSystem
                 if (dr.IsNewRow) continue;
                 // SelectedRows builds a new collection when it is read, so removing rows inside
                 // the loop does not disturb it.
-                this.dgvSpecimenSet.Rows.Remove(dr);
+                LabInfoSystem.FunctionLayer.DictionaryManager.dgvOperation.RemoveBoundRow(dr);
             }
         }
 
@@ -264,6 +264,7 @@ namespace LabInfoSystem
                     if (App.dsxComboBox.Tables.Contains(specimenEstimate))
                     {
                         this.dtCombox = this.dtSpecimen;
+                        LabInfoSystem.FunctionLayer.DictionaryManager.dgvOperation.ReplaceComboTable(this.dtSpecimen, specimenEstimate);
                         this.IsReInit = true;
                     }
                     else

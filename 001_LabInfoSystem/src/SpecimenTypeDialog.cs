@@ -1,17 +1,16 @@
-using System.Data;
-using System.Windows.Forms;
+using Quavito.DAL;
+using LabInfoSystem.FunctionLayer.InspectReportManager;
 
 namespace LabInfoSystem
 {
     /// <summary>
-    /// 标本类型字典维护（tblSpecimenType）。
-    /// 占位：只有 MDIParent 用到的成员（IsReInit、dtCombox 的用法同 PatientDistrictDialog），
-    /// 窗体内容由后续工作补全。
+    /// 标本类型字典维护（tblSpecimenType），关闭后刷新标本类型下拉框
     /// </summary>
-    public class SpecimenTypeDialog : Form
+    public class SpecimenTypeDialog : DictionarySetDialog
     {
-        public bool IsReInit = false;
-
-        public DataTable dtCombox;
+        public SpecimenTypeDialog()
+            : base("SpecimenTypeDialog", FoundationDataEnum.SpecimenType, "SpecimenTypeCode", "SpecimenTypeName", 50, 20, ControlNames.comboSpecimenType.ToString())
+        {
+        }
     }
 }

@@ -171,9 +171,9 @@ namespace LabInfoSystem.Log
             EndTime = Temp.Date;
 
             TempSpan = EndTime - StartTime;
-            // Any user whose name is not "admin" (compared case-insensitively) gets no query, and
-            // the grid keeps its previous rows.
-            if (String.Compare(App.userDetail.userName, "admin", true) != 0)
+            // A user whose group may not open the window gets no query, and the grid keeps its
+            // previous rows.
+            if (!Iacess.Verify(FormAccessControl.Operation.ShowWindow, App.userDetail.userGroupId))
             {
                 return;
             }

@@ -174,6 +174,27 @@ namespace LabInfoSystem.FunctionLayer.DictionaryManager
                 row.Delete();
             }
         }
+
+        /// <summary>
+        /// 删除绑定到 DataTable 的一行（保存时写到数据库）。Mono 的 DataGridView.Rows.Remove 对绑定行
+        /// 只移走表格行而不删 DataRow，所以经行的 DataRowView 删除
+        /// </summary>
+        public static void RemoveBoundRow(DataGridViewRow row)
+        {
+            ((DataRowView)row.DataBoundItem).Delete();
+        }
+
+        /// <summary>
+        /// 字典窗体关闭时把整理后的表（名称和助记符列）换入 App.dsxComboBox 中名为 name 的表，
+        /// 之后打开的检验界面读到的也是新列表
+        /// </summary>
+        public static void ReplaceComboTable(DataTable dt, string name)
+        {
+            DataTable copy = dt.Copy();
+            copy.TableName = name;
+            App.dsxComboBox.Tables.Remove(name);
+            App.dsxComboBox.Tables.Add(copy);
+        }
         
 	}
 }

@@ -134,7 +134,7 @@ namespace LabInfoSystem.UI.Dictionary
             DataGridView.HitTestInfo info = dgv.HitTest(e.X, e.Y);
             if ((info.ColumnIndex >= 0) && (info.RowIndex >= 0))
             {
-                if (info.ColumnIndex == 1)
+                if (info.ColumnIndex == 0)
                 {
                     bool rowValue = (bool)dgv.Rows[info.RowIndex].Cells[info.ColumnIndex].Value;
                     if (rowValue)
@@ -564,7 +564,7 @@ namespace LabInfoSystem.UI.Dictionary
             if (rows.Length == 0)
             {
                 //检查是否变量重名。
-                int type = this.cbo_PrjType.SelectedIndex;
+                int type = (int)this.GetClassCode(this.cbo_PrjType.SelectedIndex + 1);
                 Object[] keys = new Object[] { type, name };
                 DataRow row = this.dtTemplate.Rows.Find(keys);
 

@@ -113,7 +113,7 @@ namespace LabInfoSystem.UI.Dictionary
                             else
                             {
                                 trans.Rollback();
-                                MessageBox.Show(dgvOperation.SaveComplete, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                MessageBox.Show(dgvOperation.SaveFailed, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                 // Cancelling the close keeps the dialog open with the unsaved
                                 // changes after a rolled-back save.
                                 e.Cancel = true;
@@ -572,7 +572,7 @@ namespace LabInfoSystem.UI.Dictionary
                     else
                     {
                         trans.Rollback();
-                        MessageBox.Show(dgvOperation.SaveComplete, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show(dgvOperation.SaveFailed, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }
                 else

@@ -318,6 +318,7 @@ namespace LabInfoSystem.UI.UserConfig
         private bool UpDateUserInfo()
         {
             DataRow updateRow = this.Selrow;
+            object oldUserID = updateRow["UserID"];
             updateRow["UserID"] = this.txt_UserID.Text.Trim();
             updateRow["UserName"] = this.txt_UserName.Text.Trim();
             if (!string.IsNullOrEmpty(this.txt_PassWord.Text.Trim()))
@@ -337,7 +338,7 @@ namespace LabInfoSystem.UI.UserConfig
             SqlParameter param = new SqlParameter();
             param.ParameterName = "@OldUserID";
             param.SqlDbType = SqlDbType.NVarChar;
-            param.Value = updateRow["UserID"];
+            param.Value = oldUserID;
             return this.Isql.UpDate(paramList, where, new SqlParameter[] { param });
         }
 
