@@ -145,6 +145,7 @@ namespace LabInfoSystem
             this.btnNext.Name = "btnNext";
             this.btnNext.Size = new System.Drawing.Size(64, 26);
             this.btnNext.Click += new System.EventHandler(this.btnNext_Click);
+            this.btnAudit.AutoSize = true;
             this.btnAudit.Name = "btnAudit";
             this.btnAudit.Size = new System.Drawing.Size(64, 26);
             this.btnAudit.Click += new System.EventHandler(this.btnAudit_Click);

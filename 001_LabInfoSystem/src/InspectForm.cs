@@ -182,7 +182,7 @@ namespace LabInfoSystem
             {
                 info.LableCtrl = new Label();
                 info.LableCtrl.AutoSize = true;
-                info.LableCtrl.Anchor = AnchorStyles.Left;
+                info.LableCtrl.Margin = new Padding(3, 6, 3, 0);
             }
             info.LableCtrl.Text = caption;
             tlpFields.Controls.Add(info.LableCtrl);
@@ -455,10 +455,9 @@ namespace LabInfoSystem
             {
                 int index = dgvResult.Rows.Add(true, dr["ItemName"], dr["ItemShortName"], dr["Result"], dr["Unit"], dr["Hint"], dr["RefValue"],
                     dr["LatestResult1"], dr["LatestResult2"], dr["LatestResult3"], dr["AlarmFlag"], dr["ItemCode"]);
-                if (dr["HintColor"] != DBNull.Value && (int)dr["HintColor"] != -1)
-                {
-                    dgvResult.Rows[index].Cells["Result"].Style.ForeColor = Color.FromArgb((int)dr["HintColor"]);
-                }
+                // 结果颜色也是打印颜色（BuildResultTableFromResultList）；0 为未设颜色，-1 为默认
+                int color = (int)dr["HintColor"];
+                dgvResult.Rows[index].Cells["Result"].Style.ForeColor = Color.FromArgb(color != 0 && color != -1 ? color : App.config.disResultCfg.NormalColor);
             }
 
             DataTable picData = PicManagerHelper.GetPicData(CurrentSpecimenID, CurrentInspectDate.Date, currentReceiveTime);
