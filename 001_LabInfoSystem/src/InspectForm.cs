@@ -732,6 +732,8 @@ namespace LabInfoSystem
             dlg.Unit = finalRow["Unit"].ToString();
             dlg.rowResult = finalRow;
             dlg.IsQuality = finalRow["QualitativeRefValue"] is bool && (bool)finalRow["QualitativeRefValue"];
+            dlg.IsCommon = finalRow["IsCommon"] is bool && (bool)finalRow["IsCommon"];
+            dlg.ResultUnit = dlg.Unit;
             dlg.IsUpDate = false;
             foreach (DataRow dr in dtResult.Rows)
             {
@@ -739,6 +741,7 @@ namespace LabInfoSystem
                 {
                     dlg.IsUpDate = true;
                     dlg.ResultID = (int)dr["ID"];
+                    dlg.ResultUnit = dr["Unit"].ToString();
                     break;
                 }
             }

@@ -205,6 +205,36 @@ namespace LIS.Tests.InspectForm
         }
 
         [Fact]
+        public void ModifiedResultIsStoredAndLogged()
+        {
+            DateTime day = NewDay();
+            string id = NewId();
+            Lis.StoreResult(id, day, 8);
+            using (InspectWindow form = Lis.Open(day))
+            using (System.Windows.Forms.Timer modify = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                Lis.Select(form, id);
+                modify.Tick += (s, e) =>
+                {
+                    modification dialog = Application.OpenForms.OfType<modification>().FirstOrDefault();
+                    if (dialog != null && dialog.Visible)
+                    {
+                        modify.Stop();
+                        Lis.Get<Control>(dialog, "num_NewValue").Text = "7.5";
+                        dialog.GetType().GetMethod("btn_Save_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                    }
+                };
+                modify.Start();
+                DataGridView results = Lis.Get<DataGridView>(form, "dgvResult");
+                int row = results.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["ItemCode"].Value == "WBC").Index;
+                typeof(InspectWindow).GetMethod("dgvResult_CellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { results, new DataGridViewCellEventArgs(3, row) });
+                Assert.StartsWith("7.5", results.Rows[row].Cells["Result"].Value.ToString());
+            }
+            DataTable log = DataQuery.SyncQuery("SELECT OrignalValue, CurrentValue FROM tblModifyRecord WHERE SpecimenID = @Id", new[] { P("@Id", DbType.String, id) });
+            Assert.Equal("8 7.5", log.Rows[0][0] + " " + log.Rows[0][1]);
+        }
+
+        [Fact]
         public void LayoutFollowsTheConfiguredPanes()
         {
             using (InspectWindow form = Lis.Open(NewDay()))
