@@ -235,6 +235,43 @@ namespace LIS.Tests.InspectForm
         }
 
         [Fact]
+        public void BloodTypeEnteredWithTheBasicInformationIsSavedAsResults()
+        {
+            DateTime day = NewDay();
+            string id = NewId();
+            Lis.Config.sysSetCfg.AllowInputBloodWithBasicInfo = true;
+            try
+            {
+                using (InspectWindow form = Lis.Open(day))
+                using (System.Windows.Forms.Timer enter = new System.Windows.Forms.Timer { Interval = 50 })
+                {
+                    form.dicControls[ControlNames.numSpecimenNo].control.Text = id;
+                    enter.Tick += (s, e) =>
+                    {
+                        Form dialog = Application.OpenForms.OfType<LabInfoSystem.UI.InspectForm.BloodTypeInput>().FirstOrDefault();
+                        if (dialog != null && dialog.Visible)
+                        {
+                            enter.Stop();
+                            Lis.Get<Control>(dialog, "combo_ABO").Text = "AB";
+                            Lis.Get<Control>(dialog, "combo_RH").Text = "Rh negative";
+                            dialog.GetType().GetMethod("btn_OK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                        }
+                    };
+                    enter.Start();
+                    typeof(InspectWindow).GetMethod("comboSpecimenAppraise_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                    Assert.Equal("AB Rh negative", Lis.Text(form, ControlNames.comboSpecimenAppraise));
+                    Lis.Click(form, "btnSave");
+                }
+            }
+            finally
+            {
+                Lis.Config.sysSetCfg.AllowInputBloodWithBasicInfo = false;
+            }
+            DataTable blood = DataQuery.SyncQuery("SELECT ItemCode, strValue FROM tblTestResult WHERE SpecimenID = @Id ORDER BY ItemCode", new[] { P("@Id", DbType.String, id) });
+            Assert.Equal("ABO=AB RH=Rh negative", string.Join(" ", blood.Rows.Cast<DataRow>().Select(r => r[0] + "=" + r[1])));
+        }
+
+        [Fact]
         public void LayoutFollowsTheConfiguredPanes()
         {
             using (InspectWindow form = Lis.Open(NewDay()))
