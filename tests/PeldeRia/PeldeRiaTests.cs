@@ -82,11 +82,14 @@ namespace LIS.Tests.PeldeRia
         }
     }
 
-    // Answers every message box Mono shows (its MessageBox.MessageBoxForm): OK, or the answer given where it asks
-    // Yes or No. Keeps the texts.
+    // Answers the message boxes PeldeRia shows (Mono's MessageBox.MessageBoxForm whose text begins with one of its
+    // strings; other tests' boxes are left alone): OK, or the answer given where it asks Yes or No. Keeps the texts.
     sealed class MessageBoxes : IDisposable
     {
         static readonly Type BoxType = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
+        static readonly string[] Strings = new System.Resources.ResourceReader("MultiLanguage/PeldeRia.resources").Cast<System.Collections.DictionaryEntry>()
+            .Where(e => System.Text.RegularExpressions.Regex.IsMatch((string)e.Key, @"(Message|Failed|Hint|Warning|FindDBError)\.Text$") && !((string)e.Key).Contains("Caption"))
+            .Select(e => (string)e.Value).ToArray();
         public readonly List<string> Texts = new List<string>();
         readonly HashSet<Form> seen = new HashSet<Form>();
         volatile bool stopped;
@@ -105,7 +108,9 @@ namespace LIS.Tests.PeldeRia
                 foreach (Form box in forms)
                     if (box.GetType() == BoxType && box.IsHandleCreated && box.Visible)
                     {
-                        lock (Texts) if (seen.Add(box)) Texts.Add(Field<string>(box, "msgbox_text"));
+                        string text = Field<string>(box, "msgbox_text");
+                        if (!Strings.Any(text.StartsWith)) continue;
+                        lock (Texts) if (seen.Add(box)) Texts.Add(text);
                         var result = Field<MessageBoxButtons>(box, "msgbox_buttons") == MessageBoxButtons.OK ? DialogResult.OK : answer;
                         box.BeginInvoke((Action)(() => box.DialogResult = result));
                     }
@@ -145,7 +150,8 @@ namespace LIS.Tests.PeldeRia
         }
     }
 
-    [CollectionDefinition("PeldeRia")]
+    // Run alone, after the other tests: their windows and message boxes then do not meet these.
+    [CollectionDefinition("PeldeRia", DisableParallelization = true)]
     public class PeldeRiaCollection : ICollectionFixture<PrivateServer> { }
 
     [Collection("PeldeRia")]
