@@ -231,7 +231,7 @@ namespace LIS.Tests.InspectForm
                 Assert.StartsWith("7.5", results.Rows[row].Cells["Result"].Value.ToString());
             }
             DataTable log = DataQuery.SyncQuery("SELECT OrignalValue, CurrentValue FROM tblModifyRecord WHERE SpecimenID = @Id", new[] { P("@Id", DbType.String, id) });
-            Assert.Equal("8 7.5", log.Rows[0][0] + " " + log.Rows[0][1]);
+            Assert.Equal((8.0, 7.5), (double.Parse((string)log.Rows[0][0]), double.Parse((string)log.Rows[0][1])));
         }
 
         [Fact]
@@ -327,7 +327,8 @@ namespace LIS.Tests.InspectForm
 
             DateTime day = NewDay();
             string id = NewId();
-            string patient = "P" + id.Substring(1, 6);
+            // Digits only: pdftotext turns "ff" and "fi" into ligatures.
+            string patient = "P" + new Random().Next(100000, 999999);
             Lis.StoreResult(id, day, 23.4);
             string[] before = Directory.GetFiles("/var/spool/cups-pdf/ANONYMOUS", "*.pdf");
             using (InspectWindow form = Lis.Open(day))
