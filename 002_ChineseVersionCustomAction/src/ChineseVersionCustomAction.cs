@@ -112,7 +112,7 @@ namespace ChineseVersionCustomAction
                         }
                     }
 
-                    if (Environment.OSVersion.Version.Major >= 6)
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6) // Mono: no Windows ACLs (WindowsIdentity.User, File.SetAccessControl throw)
                     {
                         ExceptionLog.RecordInfo(appLogFile, "Begin change AccessControl of file " + newQuavitoLabInfoSystemConfigFileName);
                         SecurityIdentifier sid = WindowsIdentity.GetCurrent().User;
@@ -176,7 +176,7 @@ namespace ChineseVersionCustomAction
                             node.Attributes["value"].Value = "Chinese";
                         }
                     }
-                    if (Environment.OSVersion.Version.Major >= 6)
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6) // Mono: no Windows ACLs (WindowsIdentity.User, File.SetAccessControl throw)
                     {
                         ExceptionLog.RecordInfo(appLogFile, "Begin change AccessControl of file " + newQuavitoAlleNiaConfigFileName);
                         SecurityIdentifier sid = WindowsIdentity.GetCurrent().User;
@@ -201,6 +201,11 @@ namespace ChineseVersionCustomAction
                 {
                     MessageBox.Show(ex.Message);
                 }
+                catch (NotImplementedException)
+                {
+                    // Mono has no ServiceController: the SQL Server (stand-in) is not a Windows service here.
+                    scSqlServer = null;
+                }
                 catch (System.ServiceProcess.TimeoutException)
                 {
                     string str = "SQL Server Service is not ready.";
@@ -219,13 +224,13 @@ namespace ChineseVersionCustomAction
                 InstallUtilities.StartService("MSSQL$SQLEXPRESS");
 
                 ExceptionLog.RecordInfo(appLogFile, "Begin scSqlServer.WaitForStatus");
-                scSqlServer.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 15));
+                if (scSqlServer != null) scSqlServer.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 15)); // null: Mono has no ServiceController
 
                 ExceptionLog.RecordInfo(appLogFile, "Begin InstallUtilities.AttachQuavitoLisDB");
                 InstallUtilities.AttachQuavitoLisDB(newDBFile, newLogFile);
 
                 ExceptionLog.RecordInfo(appLogFile, "Begin scSqlServer.WaitForStatus");
-                scSqlServer.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 15));
+                if (scSqlServer != null) scSqlServer.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 15)); // null: Mono has no ServiceController
 
                 try
                 {

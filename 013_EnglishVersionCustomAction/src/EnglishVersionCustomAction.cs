@@ -112,7 +112,7 @@ namespace EnglishVersionCustomAction
                             node.Attributes["value"].Value = configFile;
                         }
                     }
-                    if (System.Environment.OSVersion.Version.Major >= 6)
+                    if (System.Environment.OSVersion.Platform == PlatformID.Win32NT && System.Environment.OSVersion.Version.Major >= 6) // Mono: no Windows ACLs (WindowsIdentity.User, File.SetAccessControl throw)
                     {
                         //修改文件权限
                         PublicAction.ExceptionLog.RecordInfo(logFileName, "Begin change AccessControl of file " + newLabInfoSystemConfig);
@@ -168,7 +168,7 @@ namespace EnglishVersionCustomAction
                             node.Attributes["value"].Value = "English";
                         }
                     }
-                    if (System.Environment.OSVersion.Version.Major >= 6)
+                    if (System.Environment.OSVersion.Platform == PlatformID.Win32NT && System.Environment.OSVersion.Version.Major >= 6) // Mono: no Windows ACLs (WindowsIdentity.User, File.SetAccessControl throw)
                     {
                         //修改文件权限
                         PublicAction.ExceptionLog.RecordInfo(logFileName, "Begin change AccessControl of file " + newMRConfig);
@@ -198,6 +198,11 @@ namespace EnglishVersionCustomAction
                 {
                     MessageBox.Show(e.Message);
                 }
+                catch (NotImplementedException)
+                {
+                    // Mono has no ServiceController: the SQL Server (stand-in) is not a Windows service here.
+                    serviceController = null;
+                }
                 catch (System.ServiceProcess.TimeoutException)
                 {
                     string msg = "SQL Server Service is not ready.";
@@ -215,13 +220,13 @@ namespace EnglishVersionCustomAction
                 PublicAction.ExceptionLog.RecordInfo(logFileName, "InstallUtilities.StartService");
                 PublicAction.InstallUtilities.StartService("MSSQL$SQLEXPRESS");
                 PublicAction.ExceptionLog.RecordInfo(logFileName, "scSqlServer.WaitForStatus");
-                serviceController.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(150000000));
+                if (serviceController != null) serviceController.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(150000000)); // null: Mono has no ServiceController
                 PublicAction.ExceptionLog.RecordInfo(logFileName, "InstallUtilities.AttachQuavitoLisDB");
                 PublicAction.InstallUtilities.AttachQuavitoLisDB(sqlDb, sqlLdf);
 
                 //检查数据库是否能正常打开。
                 PublicAction.ExceptionLog.RecordInfo(logFileName, "scSqlServer.WaitForStatus");
-                serviceController.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(150000000));
+                if (serviceController != null) serviceController.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(150000000)); // null: Mono has no ServiceController
                 try
                 {
                     PublicAction.ExceptionLog.RecordInfo(logFileName, "InstallUtilities.ExecuteSql");
