@@ -464,9 +464,11 @@ namespace LabInfoSystem
                     MessageBoxIcon.Asterisk);
                 return;
             }
-            comboQcMonth.DataSource = dt;
+            // Members before the source: Mono raises no SelectedValueChanged when ValueMember is set
+            // after it, and the chain to the next list would stop at a DataRowView value.
             comboQcMonth.DisplayMember = "QcMonth";
             comboQcMonth.ValueMember = "QcMonth";
+            comboQcMonth.DataSource = dt;
         }
 
         private void comboQcMonth_SelectionChangeCommitted(object sender, EventArgs e)
@@ -496,9 +498,9 @@ namespace LabInfoSystem
                     MessageBoxIcon.Asterisk);
                 return;
             }
-            comboFileNo.DataSource = dt;
             comboFileNo.DisplayMember = "FileNo";
             comboFileNo.ValueMember = "FileNo";
+            comboFileNo.DataSource = dt;
         }
 
         /// <summary>
@@ -543,9 +545,9 @@ namespace LabInfoSystem
                     MessageBoxIcon.Asterisk);
                 return;
             }
-            comboLotNo.DataSource = dt;
             comboLotNo.DisplayMember = "LotNo";
             comboLotNo.ValueMember = "LotNo";
+            comboLotNo.DataSource = dt;
         }
 
         /// <summary>
@@ -1406,7 +1408,8 @@ namespace LabInfoSystem
                                                ParamNameX,
                                                yText);
 
-                    string strPath = Application.StartupPath + "\\TemPic\\";
+                    // Mono: GDI+ saves and loads pictures by their raw name (MONO_IOMAP does not reach it), so the folder is joined with the platform separator.
+                    string strPath = Path.Combine(Application.StartupPath, "TemPic") + Path.DirectorySeparatorChar;
                     ImageData imageData = new ImageData();
                     //如果设定的阀值为空，则不打印原始数据
                     if (rangeValue < Epsilon || meanValue < Epsilon)
@@ -1541,7 +1544,7 @@ namespace LabInfoSystem
                                    tmpImage.Width - this.RightMargin - this.LeftMargin,
                                    tmpImage.Height));
             {
-                string strPath = Application.StartupPath + "\\TemPic\\";
+                string strPath = Path.Combine(Application.StartupPath, "TemPic") + Path.DirectorySeparatorChar;
                 if (!Directory.Exists(strPath))
                 {
                     Directory.CreateDirectory(strPath);
@@ -2035,7 +2038,7 @@ namespace LabInfoSystem
                         tmpGraphics.DrawLines(this.curvePen, points);
                     }
 
-                    string strPath = Application.StartupPath + "\\TemPic\\";
+                    string strPath = Path.Combine(Application.StartupPath, "TemPic") + Path.DirectorySeparatorChar;
                     if (!Directory.Exists(strPath))
                     {
                         Directory.CreateDirectory(strPath);
@@ -2074,7 +2077,7 @@ namespace LabInfoSystem
                     {
                         tmpGraphics.Clear(Color.White);
                         //打印空白图：保证页面数量相同
-                        string strPath = Application.StartupPath + "\\TemPic\\";
+                        string strPath = Path.Combine(Application.StartupPath, "TemPic") + Path.DirectorySeparatorChar;
 
                         ImageData imageData = new ImageData();
                         if (!Directory.Exists(strPath))
@@ -2121,7 +2124,7 @@ namespace LabInfoSystem
                                    height),
                                     format);
             {
-                string strPath = Application.StartupPath + "\\TemPic\\";
+                string strPath = Path.Combine(Application.StartupPath, "TemPic") + Path.DirectorySeparatorChar;
                 if (!Directory.Exists(strPath))
                 {
                     Directory.CreateDirectory(strPath);

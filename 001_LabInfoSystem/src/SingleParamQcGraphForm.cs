@@ -532,9 +532,11 @@ namespace LabInfoSystem
                 return;
             }
 
-            this.comboQcMonth.DataSource = returnTable;
+            // Members before the source: Mono raises no SelectedValueChanged when ValueMember is set
+            // after it, and the chain to the next list would stop at a DataRowView value.
             this.comboQcMonth.DisplayMember = "QcMonth";
             this.comboQcMonth.ValueMember = "QcMonth";
+            this.comboQcMonth.DataSource = returnTable;
         }
 
         private void comboQcMonth_SelectionChangeCommitted(object sender, EventArgs e)
@@ -560,9 +562,9 @@ namespace LabInfoSystem
                 return;
             }
 
-            this.comboFileNo.DataSource = returnTable;
             this.comboFileNo.DisplayMember = "FileNo";
             this.comboFileNo.ValueMember = "FileNo";
+            this.comboFileNo.DataSource = returnTable;
         }
 
         private void comboFileNo_SelectedIndexChanged(object sender, EventArgs e)
@@ -589,9 +591,9 @@ namespace LabInfoSystem
                 return;
             }
 
-            this.comboLotNo.DataSource = returnTable;
             this.comboLotNo.DisplayMember = "LotNo";
             this.comboLotNo.ValueMember = "LotNo";
+            this.comboLotNo.DataSource = returnTable;
         }
 
         private void comboLotNo_SelectedIndexChanged(object sender, EventArgs e)
@@ -1430,7 +1432,8 @@ namespace LabInfoSystem
 
                     #region 生成质控图文件
 
-                    string picDirectory = System.Windows.Forms.Application.StartupPath + "\\TemPic\\";
+                    // Mono: GDI+ saves and loads pictures by their raw name (MONO_IOMAP does not reach it), so the folder is joined with the platform separator.
+                    string picDirectory = Path.Combine(System.Windows.Forms.Application.StartupPath, "TemPic") + Path.DirectorySeparatorChar;
                     if (!Directory.Exists(picDirectory))
                     {
                         Directory.CreateDirectory(picDirectory);
@@ -1922,7 +1925,7 @@ namespace LabInfoSystem
 
                     #region 生成质控图文件
 
-                    string picDirectory = System.Windows.Forms.Application.StartupPath + "\\TemPic\\";
+                    string picDirectory = Path.Combine(System.Windows.Forms.Application.StartupPath, "TemPic") + Path.DirectorySeparatorChar;
                     if (!Directory.Exists(picDirectory))
                     {
                         Directory.CreateDirectory(picDirectory);

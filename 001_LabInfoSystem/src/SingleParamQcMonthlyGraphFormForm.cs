@@ -179,7 +179,8 @@ namespace LabInfoSystem
                 return null;
             }
             graphData.DrawPic(QcGraphDrawType.ForPrint, DrawMeanType.Input);
-            string picDirectory = Application.StartupPath + "\\TemPic\\";
+            // Mono: GDI+ saves and loads pictures by their raw name (MONO_IOMAP does not reach it), so the folder is joined with the platform separator.
+            string picDirectory = Path.Combine(Application.StartupPath, "TemPic") + Path.DirectorySeparatorChar;
             if (!Directory.Exists(picDirectory))
             {
                 Directory.CreateDirectory(picDirectory);

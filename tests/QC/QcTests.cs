@@ -21,16 +21,26 @@ namespace LIS.Tests.QC
     // QC files saved as AlleNia saves them (tblQcc targets, the tblQcOutofControl row, tblQcResult runs
     // through the same DAL managers), each on its own instrument name and month.
     [Collection("LIS dialogs")]
-    public class QcTests
+    public class QcTests : IDisposable
     {
         static readonly Random random = new Random();
+        readonly List<string> instruments = new List<string>();
 
-        static QcFileChoosedEventArgs SaveQcFile(params double[][] runs)
+        // The QC files a test saved leave the database with it.
+        public void Dispose()
+        {
+            foreach (string instrument in instruments)
+                foreach (ComplexDataEnum table in new[] { ComplexDataEnum.TblQcc, ComplexDataEnum.TblQcEntityMgr, ComplexDataEnum.TblQcOutlierMgr })
+                    DataManagerFactroy.CreateDataManager(table).SyncDelete(null, "Instrument=@I", P("@I", DbType.String, instrument));
+        }
+
+        QcFileChoosedEventArgs SaveQcFile(params double[][] runs)
         {
             QcFileChoosedEventArgs file = new QcFileChoosedEventArgs
             {
                 Instrument = "Q" + NewId().Substring(6), FileNo = "7", LotNo = "L" + NewId().Substring(6), QcLevel = "Low"
             };
+            instruments.Add(file.Instrument);
             lock (random)
                 file.ExpDate = new DateTime(2100 + random.Next(900), 1 + random.Next(12), 1, 8, 0, 0);
             var key = new[] { F("FileNo", DbType.String, file.FileNo), F("LotNo", DbType.String, file.LotNo), F("Instrument", DbType.String, file.Instrument) };
@@ -183,6 +193,7 @@ namespace LIS.Tests.QC
                 Get<RichTextBox>(form, "richTxtOutofControl").Text = "HGB drift, new lot opened";
                 Call(form, "btnSave_Click", null, EventArgs.Empty);
                 Assert.Equal("HGB drift, new lot opened", Call(form, "GetQcOutliner"));
+                Assert.Contains(file.LotNo, PrintSheet(form, file.Instrument));
                 form.Close();
             }
             using (SingleParamQcGraphForm single = new SingleParamQcGraphForm())
@@ -233,6 +244,31 @@ namespace LIS.Tests.QC
             return form;
         }
 
+        // A QC sheet through the LIS print thread on its report type's template; the LIS names its files
+        // from StartupPath, here the test host's folder, so they are pointed at bin/.
+        static string PrintSheet(Form form, string mark)
+        {
+            string bin = Environment.CurrentDirectory;
+            MainPrint.TemplatePath = Path.Combine(bin, "PrintTemplate", "English");
+            MainPrint.ConfigPath = Path.Combine(bin, "Config");
+            PrintEngineTests.SetStatic(typeof(PrintIDInfo), "idConfigFile", Path.Combine(bin, "Config", "Print", "PrintIDInfo.xml"));
+            PrintEngineTests.SetStatic(typeof(PrintSetInfo), "tplConfigFile", Path.Combine(bin, "Config", "Print", "TemplateConfig.xml"));
+            PrintEngineTests.SetStatic(typeof(PrintSetInfo), "printerInfoFile", Path.Combine(bin, "Config", "PrintInfo.ini"));
+            PrintIDInfo.InitID();
+            PrintSetInfo.InitPrintTemplateInfo();
+            string[] before = Directory.GetFiles("/var/spool/cups-pdf/ANONYMOUS", "*.pdf");
+            MainPrint.ReadyPrint();
+            try
+            {
+                Assert.Null(MessageBoxes.Dismiss(() => Call(form, "btnPrint_Click", null, EventArgs.Empty)));
+                return PrintEngineTests.WaitForPdf(before, mark);
+            }
+            finally
+            {
+                MainPrint.EndPrint();
+            }
+        }
+
         [Fact]
         public void MonthlyGraphDrawsAndPrintsItsSheet()
         {
@@ -242,29 +278,9 @@ namespace LIS.Tests.QC
                 Call(form, "btnDraw_Click", null, EventArgs.Empty);
                 Assert.True(Inked(Get<PictureBox>(form, "picGraph").Image));
 
-                // The sheet goes through the LIS print thread on the monthly template; its files are
-                // named from StartupPath, here the test host's folder, so they are pointed at bin/.
-                string bin = Environment.CurrentDirectory;
-                MainPrint.TemplatePath = Path.Combine(bin, "PrintTemplate", "English");
-                MainPrint.ConfigPath = Path.Combine(bin, "Config");
-                PrintEngineTests.SetStatic(typeof(PrintIDInfo), "idConfigFile", Path.Combine(bin, "Config", "Print", "PrintIDInfo.xml"));
-                PrintEngineTests.SetStatic(typeof(PrintSetInfo), "tplConfigFile", Path.Combine(bin, "Config", "Print", "TemplateConfig.xml"));
-                PrintEngineTests.SetStatic(typeof(PrintSetInfo), "printerInfoFile", Path.Combine(bin, "Config", "PrintInfo.ini"));
-                PrintIDInfo.InitID();
-                PrintSetInfo.InitPrintTemplateInfo();
-                string[] before = Directory.GetFiles("/var/spool/cups-pdf/ANONYMOUS", "*.pdf");
-                MainPrint.ReadyPrint();
-                try
-                {
-                    Call(form, "btnPrint_Click", null, EventArgs.Empty);
-                    string text = PrintEngineTests.WaitForPdf(before, file.Instrument);
-                    Assert.Contains(file.LotNo, text);
-                    Assert.Contains("WBC", text);
-                }
-                finally
-                {
-                    MainPrint.EndPrint();
-                }
+                string text = PrintSheet(form, file.Instrument);
+                Assert.Contains(file.LotNo, text);
+                Assert.Contains("WBC", text);
                 form.Close();
             }
         }
