@@ -275,7 +275,7 @@ namespace LIS.Tests.PeldeRia
             var day = new DateTime(2020, 5, 10);
             db.AddResult(before, day.AddHours(-2));
             db.AddResult(inside, day.AddHours(23));
-            db.AddResult(after, day.AddDays(2).AddHours(10));
+            db.AddResult(after, day.AddDays(1).AddHours(10));
 
             var texts = Run("btn_ManualClean_Click", f =>
             {

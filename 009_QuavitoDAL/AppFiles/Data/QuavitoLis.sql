@@ -294,11 +294,11 @@ CREATE PROCEDURE DeleteResult
 AS
 BEGIN
     SET NOCOUNT ON
-    DELETE FROM tblReport WHERE InspectTime BETWEEN @StartTime AND @EndTime
-    DELETE FROM tblSpecimenInfo WHERE InspectDate BETWEEN @StartTime AND @EndTime
-    DELETE FROM tblPicResult WHERE InspectTime BETWEEN @StartTime AND @EndTime
-    DELETE FROM tblTestResult WHERE InspectTime BETWEEN @StartTime AND @EndTime
-    DELETE FROM tblAbnormalResult WHERE InspectTime BETWEEN @StartTime AND @EndTime
+    DELETE FROM tblReport WHERE InspectTime >= @StartTime AND InspectTime < @EndTime
+    DELETE FROM tblSpecimenInfo WHERE InspectDate >= @StartTime AND InspectDate < @EndTime
+    DELETE FROM tblPicResult WHERE InspectTime >= @StartTime AND InspectTime < @EndTime
+    DELETE FROM tblTestResult WHERE InspectTime >= @StartTime AND InspectTime < @EndTime
+    DELETE FROM tblAbnormalResult WHERE InspectTime >= @StartTime AND InspectTime < @EndTime
 END
 GO
 -- Empties the result tables (PeldeRia, after a backup).
