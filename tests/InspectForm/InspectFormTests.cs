@@ -156,6 +156,10 @@ namespace LIS.Tests.InspectForm
                 Lis.Click(form, "btnAudit");
                 Assert.Equal("True admin", Lis.Report(id)["IsAudited"] + " " + Lis.Report(id)["Auditor"]);
                 Assert.Equal(true, Lis.Row(form, id).Cells["IsAudited"].Value);
+                // The status filter "Audited" of the list (line 3 of its resource).
+                Lis.Get<ComboBox>(form, "cboStatus").SelectedIndex = (int)SpecimenStatus.IsAudited;
+                Assert.All(Lis.Get<DataGridView>(form, "dgvSampleList").Rows.Cast<DataGridViewRow>(), r => Assert.Equal(true, r.Cells["IsAudited"].Value));
+                Lis.Select(form, id);
                 Lis.Click(form, "btnAudit");
                 Assert.Equal("False", Lis.Report(id)["IsAudited"].ToString());
                 Assert.Equal(false, Lis.Row(form, id).Cells["IsAudited"].Value);
