@@ -36,13 +36,15 @@ namespace LIS.Tests.QC
 
         QcFileChoosedEventArgs SaveQcFile(params double[][] runs)
         {
-            QcFileChoosedEventArgs file = new QcFileChoosedEventArgs
-            {
-                Instrument = "Q" + NewId().Substring(6), FileNo = "7", LotNo = "L" + NewId().Substring(6), QcLevel = "Low"
-            };
-            instruments.Add(file.Instrument);
+            // Names in digits: the printed sheet is read back with pdftotext, which joins "ff" or "fi".
+            QcFileChoosedEventArgs file = new QcFileChoosedEventArgs { FileNo = "7", QcLevel = "Low" };
             lock (random)
+            {
+                file.Instrument = "Q" + random.Next(10000000, 99999999);
+                file.LotNo = "L" + random.Next(10000000, 99999999);
                 file.ExpDate = new DateTime(2100 + random.Next(900), 1 + random.Next(12), 1, 8, 0, 0);
+            }
+            instruments.Add(file.Instrument);
             var key = new[] { F("FileNo", DbType.String, file.FileNo), F("LotNo", DbType.String, file.LotNo), F("Instrument", DbType.String, file.Instrument) };
             DataManagerFactroy.CreateDataManager(ComplexDataEnum.TblQcOutlierMgr).SyncInsert(null, key.Concat(new[] { F("OutOfControl", DbType.String, "") }).ToList());
             foreach (var item in new[] { Tuple.Create("WBC", "10^9/L", 7.5, 0.8), Tuple.Create("HGB", "g/L", 135.0, 7.0) })
@@ -296,6 +298,21 @@ namespace LIS.Tests.QC
                 Assert.Null(Get<PictureBox>(form, "picGraph").Image);
                 form.Close();
             }
+        }
+        // The graphs open the item order for the file's class: WorkList (0) lists the 3-part items,
+        // OtherTest (1) the 5-part ones.
+        [Fact]
+        public void ItemOrderListsTheItemsOfTheFileClass()
+        {
+            foreach (var c in new[] { Tuple.Create(ClassCode.WorkList, "Mid#", "Neu#"), Tuple.Create(ClassCode.OtherTest, "Neu#", "Mid#") })
+                using (var form = new LabInfoSystem.UI.QC.QcItemsOrderForm(c.Item1))
+                {
+                    form.Show();
+                    var items = Get<DataTable>(form, "dtInUseItems").Rows.Cast<DataRow>().Select(r => r["ItemCode"].ToString()).ToList();
+                    Assert.Contains(c.Item2, items);
+                    Assert.DoesNotContain(c.Item3, items);
+                    form.Close();
+                }
         }
     }
 }
