@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,6 +9,7 @@ using System.Windows.Forms;
 using LabInfoSystem;
 using LabInfoSystem.FunctionLayer.InspectReportManager;
 using LabInfoSystem.FunctionLayer.Print;
+using LabInfoSystem.FunctionLayer.SetManager;
 using LabInfoSystem.Logion;
 using LabInfoSystem.TechPlatform.ExceptionHandle;
 using LIS.Tests.LIS;
@@ -40,6 +42,10 @@ namespace LIS.Tests.InspectForm
             setting.ReadXml(Path.Combine("Config", "Full", "BaseInforMation.config"));
             app.GetField("TableSetting", Any).SetValue(null, setting);
             Config.sysSetCfg.DoubleAuditChecked = false;
+            // UnitConvert.InitUnitSource's read, from bin/ instead of the test host's StartupPath.
+            DataSet units = (DataSet)typeof(UnitConvert).GetField("dsUnit", Any).GetValue(null);
+            if (units.Tables.Count == 0)
+                units.ReadXml(Path.Combine("Config", "Unit.XML"), XmlReadMode.ReadSchema);
         }
 
         public static T Get<T>(object form, string name) => (T)form.GetType().GetField(name, Any).GetValue(form);
@@ -134,13 +140,16 @@ namespace LIS.Tests.InspectForm
             DateTime day = NewDay();
             string id = NewId();
             Lis.StoreResult(id, day, 99.5);
+            // A dog in reference group 1 (BC-2800Vet, dog: WBC 6-17).
+            Assert.True(SaveSpecimen(id, day, F("PatientName", DbType.String, "Bella"), F("Species", DbType.String, "Dog"), F("RefGroupID", DbType.Int32, 1)));
             using (InspectWindow form = Lis.Open(day))
             {
-                Lis.Enter(form, id, "Bella");
                 Lis.Select(form, id);
-                Assert.Equal("Bella", Lis.Text(form, ControlNames.txtPatientName));
+                Assert.Equal(("Bella", "Dog", 1), (Lis.Text(form, ControlNames.txtPatientName), Lis.Text(form, ControlNames.comboSpecies), ((ComboBox)form.dicControls[ControlNames.comboRefGroup].control).SelectedValue));
                 DataGridViewRow wbc = Lis.Get<DataGridView>(form, "dgvResult").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["ItemCode"].Value == "WBC");
                 Assert.StartsWith("99.5", wbc.Cells["Result"].Value.ToString());
+                Assert.Equal(Lis.Config.disResultCfg.HighResultText, wbc.Cells["Hint"].Value);
+                Assert.Equal(Color.FromArgb(Lis.Config.disResultCfg.HighColor), wbc.Cells["Result"].Style.ForeColor);
             }
         }
 
