@@ -634,8 +634,9 @@ namespace LabInfoSystem
             // find GroupID. Setting that key throws if two groups share a name.
             DataRow dataRow = this.dtComboBoxForRefGroup.Rows.Find(this.groupName);
             this.refDataAccess.UpdateRefValue((int)dataRow["GroupID"], ref this.dtRefValue);
-            // The group name passed here comes from the combo's display text.
-            this.refDataAccess.UpdateRefInfo(this.animalID, this.instrumentID, this.comboRefGroup.Text.ToString(), ref dtUnitTempWithUnitChange, ref this.dtRefValue);
+            // The group activated is the one the ranges were saved to: on a combo change the combo
+            // already shows the new selection.
+            this.refDataAccess.UpdateRefInfo(this.animalID, this.instrumentID, this.groupName, ref dtUnitTempWithUnitChange, ref this.dtRefValue);
             string tempStr = ResourceManager.GetString("RefRangeSetDialog.MessageBoxSave.Text");
             MessageBox.Show(tempStr, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }

@@ -28,6 +28,32 @@ namespace Quavito.DAL
             conn = DataAccess.CreateConnection();
             // Errors stop the update by default; SaveData turns this off only while it runs.
             adapter.ContinueUpdateOnError = false;
+            ((System.Data.SqlClient.SqlDataAdapter)adapter).RowUpdated += new System.Data.SqlClient.SqlRowUpdatedEventHandler(OnRowUpdated);
+        }
+
+        /// <summary>
+        /// 新增行的自增列（如 SpeciesCode）由数据库给值：取回写入行，用这个代码的关联表（参考组）才对得上
+        /// </summary>
+        private void OnRowUpdated(object sender, System.Data.SqlClient.SqlRowUpdatedEventArgs e)
+        {
+            if (e.StatementType != StatementType.Insert || e.Status != UpdateStatus.Continue)
+            {
+                return;
+            }
+            foreach (DataColumn dc in e.Row.Table.Columns)
+            {
+                if (dc.AutoIncrement)
+                {
+                    DbCommand cmd = e.Command.Connection.CreateCommand();
+                    cmd.Transaction = e.Command.Transaction;
+                    cmd.CommandText = "SELECT SCOPE_IDENTITY()";
+                    object id = cmd.ExecuteScalar();
+                    if (id != null && id != DBNull.Value)
+                    {
+                        e.Row[dc] = Convert.ToInt32(id);
+                    }
+                }
+            }
         }
         /// <summary>
         /// 数据项

@@ -223,5 +223,130 @@ namespace LIS.Tests.Dictionaries
                 Scalar("DELETE FROM tblUsers WHERE UserID=@id", new SqlParameter("@id", id));
             }
         }
+        [Fact]
+        public void SpeciesAddedGetsReferenceGroupsAndDeletedLosesThem()
+        {
+            string name = Unique("Sp");
+            int code;
+            using (SpeciesSetDialog dialog = new SpeciesSetDialog())
+            {
+                dialog.Show();
+                DataTable dt = Get<DataTable>(dialog, "dtSpecies");
+                Call(dialog, "OnBtnAddClick");
+                DataRow row = dt.Rows[dt.Rows.Count - 1];
+                row["SpeciesName"] = name;
+                MessageBoxes.Dismiss(() => Call(dialog, "OnBtnSaveClick"));
+                // The code the database gave the new species, which its groups point at.
+                code = (int)row["SpeciesCode"];
+                Assert.Equal(name, Scalar("SELECT SpeciesName FROM tblSpecies WHERE SpeciesCode=@c", new SqlParameter("@c", code)));
+                // Ten groups on instrument 2, the first active, with Dog's ranges copied.
+                Assert.Equal(10, Scalar("SELECT COUNT(*) FROM tblRefGroup2 WHERE AnimalID=@c AND InstrumentID=2", new SqlParameter("@c", code)));
+                Assert.Equal("Reference1", Scalar("SELECT GroupName FROM tblRefGroup2 WHERE AnimalID=@c AND Flag='True'", new SqlParameter("@c", code)));
+                Assert.Equal(Scalar("SELECT COUNT(*) FROM tblRefValue v JOIN tblRefGroup2 g ON v.GroupID=g.GroupID WHERE g.AnimalID=1 AND g.InstrumentID=2"),
+                    Scalar("SELECT COUNT(*) FROM tblRefValue v JOIN tblRefGroup2 g ON v.GroupID=g.GroupID WHERE g.AnimalID=@c", new SqlParameter("@c", code)));
+
+                SelectOnly(Get<DataGridView>(dialog, "dgSpeciesSet"), "SpeciesName", name);
+                MessageBoxes.Dismiss(() => Call(dialog, "OnBtnDelClick"), DialogResult.Yes);
+                MessageBoxes.Dismiss(() => Call(dialog, "OnBtnSaveClick"));
+                MessageBoxes.Dismiss(dialog.Close, DialogResult.No);
+            }
+            Assert.Null(Scalar("SELECT SpeciesName FROM tblSpecies WHERE SpeciesCode=@c", new SqlParameter("@c", code)));
+            Assert.Equal(0, Scalar("SELECT COUNT(*) FROM tblRefGroup2 WHERE AnimalID=@c", new SqlParameter("@c", code)));
+        }
+
+        [Fact]
+        public void TemplateItemsAreSavedInPrintOrder()
+        {
+            int id = 9000 + new Random().Next(100000);
+            Scalar("INSERT INTO tblTemplates (TemplateID, IsDefault, TemplateClass, ClassCode, TemplateName, Price, IsSystem) VALUES (@id, 0, N'BC-2800Vet', 0, @n, 0, 0)",
+                new SqlParameter("@id", id), new SqlParameter("@n", Unique("T")));
+            try
+            {
+                using (var form = new LabInfoSystem.UI.Dictionary.TemplateItemFormEx { templateId = id, className = "BC-2800Vet", classCode = 0 })
+                {
+                    form.Show();
+                    DataGridView items = Get<DataGridView>(form, "dgv_PrjItems");
+                    items.ClearSelection();
+                    items.Rows[0].Selected = items.Rows[1].Selected = true;
+                    Call(form, "btn_Add_Click");
+                    MessageBoxes.Dismiss(() => Call(form, "btn_Save_Click"));
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                }
+                Assert.Equal(2, Scalar("SELECT COUNT(*) FROM tblTemplateItems WHERE TemplateID=@id", new SqlParameter("@id", id)));
+                Assert.Equal(2, Scalar("SELECT MAX(PrintOrder) FROM tblTemplateItems WHERE TemplateID=@id", new SqlParameter("@id", id)));
+            }
+            finally
+            {
+                Scalar("DELETE FROM tblTemplateItems WHERE TemplateID=@id; DELETE FROM tblTemplates WHERE TemplateID=@id", new SqlParameter("@id", id));
+            }
+        }
+
+        [Fact]
+        public void SystemParametersAreSavedToTheConfigFile()
+        {
+            LISConfig config = (LISConfig)AppField("config");
+            FieldInfo fileField = app.GetField("configFile", Any);
+            string oldFile = (string)fileField.GetValue(null);
+            bool old = config.sysSetCfg.ClickNextBeSave;
+            string file = Path.GetTempFileName();
+            try
+            {
+                fileField.SetValue(null, file);
+                using (SystemSetDialog dialog = new SystemSetDialog())
+                {
+                    dialog.Show();
+                    Get<CheckBox>(dialog, "chkNextSave").Checked = !old;
+                    Call(dialog, "btnSure_Click");
+                    // Only a change of the blood-type option answers OK.
+                    Assert.Equal(DialogResult.Yes, dialog.DialogResult);
+                }
+                using (XmlReader reader = XmlReader.Create(file))
+                    Assert.Equal(!old, ((LISConfig)new XmlSerializer(typeof(LISConfig)).Deserialize(reader)).sysSetCfg.ClickNextBeSave);
+            }
+            finally
+            {
+                config.sysSetCfg.ClickNextBeSave = old;
+                fileField.SetValue(null, oldFile);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void PrintSettingsAreWrittenToPrintInfoIni()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Unique("print"));
+            Directory.CreateDirectory(dir);
+            File.Copy(Path.Combine("Config", "PrintInfo.ini"), Path.Combine(dir, "PrintInfo.ini"));
+            File.Copy(Path.Combine("Config", "Print", "TemplateConfig.xml"), Path.Combine(dir, "TemplateConfig.xml"));
+            Type info = typeof(LabInfoSystem.FunctionLayer.Print.PrintSetInfo);
+            try
+            {
+                PrintEngine.PrintEngineTests.SetStatic(info, "printerInfoFile", Path.Combine(dir, "PrintInfo.ini"));
+                PrintEngine.PrintEngineTests.SetStatic(info, "tplConfigFile", Path.Combine(dir, "TemplateConfig.xml"));
+                LabInfoSystem.FunctionLayer.Print.PrintSetInfo.InitPrintTemplateInfo();
+                using (var dialog = new LabInfoSystem.UI.Print.PrintSetDialog())
+                {
+                    dialog.Show();
+                    Get<TextBox>(dialog, "txtHospName").Text = "Greenfield Vet";
+                    Get<NumericUpDown>(dialog, "numUDPrintCopiesNum").Value = 3;
+                    ComboBox printer = Get<ComboBox>(dialog, "comboDefaultPrinter");
+                    Assert.Contains("PDF", printer.Items.Cast<object>().Select(o => o.ToString()));
+                    printer.Text = "PDF";
+                    Call(dialog, "btnSure_Click");
+                }
+                string ini = File.ReadAllText(Path.Combine(dir, "PrintInfo.ini"));
+                Assert.Contains("HospitalName=Greenfield Vet", ini);
+                Assert.Equal(3, LabInfoSystem.FunctionLayer.Print.PrintSetInfo.GetPrintCopiesNum());
+                Assert.Equal("Greenfield Vet", LabInfoSystem.FunctionLayer.Print.PrintSetInfo.GetHospitalName());
+            }
+            finally
+            {
+                // Back to the application's files, as the print tests set them.
+                PrintEngine.PrintEngineTests.SetStatic(info, "printerInfoFile", Path.GetFullPath(Path.Combine("Config", "PrintInfo.ini")));
+                PrintEngine.PrintEngineTests.SetStatic(info, "tplConfigFile", Path.GetFullPath(Path.Combine("Config", "Print", "TemplateConfig.xml")));
+                MessageBoxes.Dismiss(LabInfoSystem.FunctionLayer.Print.PrintSetInfo.InitPrintTemplateInfo);
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
