@@ -31,6 +31,8 @@ namespace IPAddressControlLib
                     Label dot = new Label();
                     dot.Text = ".";
                     dot.AutoSize = false;
+                    dot.Padding = Padding.Empty;
+                    dot.Margin = Padding.Empty;
                     dot.Tag = i;
                     Controls.Add(dot);
                 }
@@ -73,9 +75,9 @@ namespace IPAddressControlLib
             fields[0].Focus();
         }
 
-        protected override void OnSizeChanged(EventArgs e)
+        protected override void OnLayout(LayoutEventArgs e)
         {
-            base.OnSizeChanged(e);
+            base.OnLayout(e);
             LayoutFields();
         }
 
@@ -92,6 +94,10 @@ namespace IPAddressControlLib
         {
             int dotWidth = 6;
             int fieldWidth = Math.Max(10, (ClientSize.Width - 3 * dotWidth) / 4);
+            if (fields[3] == null)
+            {
+                return;
+            }
             int x = 0;
             foreach (Control c in Controls)
             {
