@@ -6,7 +6,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
 using System.Text;
 using System.Threading;
 using Quavito.AlleNia;
@@ -144,7 +146,12 @@ namespace LIS.Tests.AlleNia
             EventData notice = null;
             MessageEventHandlerLab handler = data => { if (data.SampleId == id) notice = data; };
             CommObjectLab.MessageEvent += handler;
-            RemoteInterface.SetServiceLab();
+            // The LIS end on tcp 3003. A well-known service stays registered for the process's life, so it is
+            // published here as an object that is taken back afterwards (or the one registered before is used).
+            CommObjectLab lab = null;
+            if (Array.Find(RemotingConfiguration.GetRegisteredWellKnownServiceTypes(), t => t.ObjectUri == "RemotingCommObjLab") == null)
+                RemotingServices.Marshal(lab = new CommObjectLab(), "RemotingCommObjLab");
+            ChannelServices.RegisterChannel(new TcpChannel(3003), false);
             ProcessEvent.Init("127.0.0.1");
             ProcessEvent.SetEventState(true);
             ProcessEvent.StartSetEvent();
@@ -174,6 +181,7 @@ namespace LIS.Tests.AlleNia
             finally
             {
                 ProcessEvent.StopThread();
+                if (lab != null) RemotingServices.Disconnect(lab);
                 CommObjectLab.MessageEvent -= handler;
                 ChannelServices.UnregisterChannel(ChannelServices.GetChannel("tcp"));
             }
