@@ -166,6 +166,9 @@ namespace LIS.Tests.AlleNia
                     Assert.Equal(1, Count("tblPicResult", id));
                     Assert.True(Count("tblTestResult", id) > 20);
                     Assert.True(Count("tblAbnormalResult", id) > 0);
+                    // A flag's text is the string of its name.
+                    Assert.Equal("Right Shift?", DataAccess.ExecuteScalar(CommandType.Text, "SELECT AbnormalText FROM tblAbnormalResult WHERE SpecimenID=@id AND AbnormalName='WBC_RIGHT_SHIFT_A'",
+                        DataAccess.CreateParameter("@id", DbType.String, id)));
                     Assert.Equal(1, notice.ItemType);
                     Assert.Equal("T-Net", notice.MachineName);
 
@@ -235,6 +238,31 @@ namespace LIS.Tests.AlleNia
                 cable.Kill();
                 Directory.Delete(dir, true);
             }
+        }
+
+        // Values the code splits on '\n' and indexes by line (state texts, parity, item types, codes of the results).
+        [Theory]
+        [InlineData("AlleNia.MainForm.OverlayState", 2)]
+        [InlineData("AlleNia.SetCommuParaDlg.ItemType", 2)]
+        [InlineData("AlleNia.SetCommuParaDlg.Parity", 3)]
+        [InlineData("AlleNia.CommStateDlg.lstvState.ComState", 2)]
+        [InlineData("AlleNia.CommStateDlg.lstvState.NetState", 3)]
+        [InlineData("AlleNia.CommStateDlg.lstvState.NetStateForSvr", 2)]
+        [InlineData("AlleNia.CommStateDlg.lstvState.HandState", 2)]
+        [InlineData("AlleNia.CommStateDlg.lstvState.Parity", 3)]
+        [InlineData("AlleNia.ThreePartDiff.BloodMode", 6)]
+        [InlineData("AlleNia.DataParseLocal.ThreePartDiff.BloodMode", 6)]
+        [InlineData("AlleNia.FivePartDiff.BloodMode", 4)]
+        [InlineData("AlleNia.DataParseLocal.FivePartDiff.BloodMode", 4)]
+        [InlineData("AlleNia.FivePartDiff.Gender", 4)]
+        [InlineData("AlleNia.FivePartDiff.AgeType", 5)]
+        [InlineData("AlleNia.FivePartDiff.QcLevel", 3)]
+        [InlineData("AlleNia.FivePartDiff.AnalysisMode", 2)]
+        public void MultiLineStringsHaveTheLinesTheCodeIndexes(string key, int lines)
+        {
+            string[] value = new FileBaseResourceManager("AlleNia", "./MultiLanguage").GetString(key).Split('\n');
+            Assert.Equal(lines, value.Length);
+            Assert.DoesNotContain("", new ArraySegment<string>(value, 1, lines - 1));
         }
 
         [Fact]
