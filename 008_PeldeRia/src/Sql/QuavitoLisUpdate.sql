@@ -1,8 +1,9 @@
--- QuavitoLis update (Chinese): brings a restored or attached QuavitoLis database to the current schema
+-- QuavitoLis update: brings a restored or attached QuavitoLis database to the current schema
 -- (009_QuavitoDAL/AppFiles/Data/QuavitoLis.sql). Run as one batch after a restore (PeldeRia BusyProcess) and by
 -- the installers; it can run any number of times: every view, stored procedure and trigger is dropped and
 -- created again as the current schema has it, and tblVersion holds the current version.
--- QuavitoLisUpdate.sql and QuavitoLisUpdateEnglish.sql differ only in text values.
+-- It holds no text values, so the English and the Chinese update (QuavitoLisUpdateEnglish.sql /
+-- QuavitoLisUpdate.sql) are this one file, embedded under both names.
 USE [QuavitoLis]
 IF OBJECT_ID(N'tblResultInstrument') IS NOT NULL DROP VIEW tblResultInstrument
 EXEC (N'CREATE VIEW tblResultInstrument
