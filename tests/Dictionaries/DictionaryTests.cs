@@ -348,5 +348,59 @@ namespace LIS.Tests.Dictionaries
                 Directory.Delete(dir, true);
             }
         }
+        [Fact]
+        public void SystemLogShowsTodaysLoginAndExportsIt()
+        {
+            // A login writes today's log row.
+            using (var login = new LabInfoSystem.Logion.Logoin())
+            {
+                login.Controls["txt_UserName"].Text = "000";
+                login.Controls["txt_Password"].Text = "admin";
+                Call(login, "btn_Longin_Click");
+            }
+            string file = Path.Combine(Path.GetTempPath(), Unique("log") + ".log");
+            string cwd = Environment.CurrentDirectory;
+            try
+            {
+                using (var log = new LabInfoSystem.Log.SystemLog())
+                {
+                    log.Show();
+                    DataGridView grid = Get<DataGridView>(log, "dgv_SystemLog");
+                    Assert.NotEmpty(grid.Rows.Cast<DataGridViewRow>().Where(r => r.Cells["Operator"].Value?.ToString() == "admin"));
+                    // The save dialog is answered with the file name.
+                    using (Timer answer = new Timer { Interval = 50 })
+                    {
+                        answer.Tick += (o, e) =>
+                        {
+                            foreach (Form open in Application.OpenForms)
+                            {
+                                ComboBox name = AllControls(open).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                                Button save = open.AcceptButton as Button;
+                                if (name != null && save != null && open != log)
+                                {
+                                    answer.Stop();
+                                    name.Text = file;
+                                    save.PerformClick();
+                                    return;
+                                }
+                            }
+                        };
+                        answer.Start();
+                        Call(log, "btn_Export_Click");
+                    }
+                    log.Close();
+                }
+                Assert.Contains("admin", File.ReadAllText(file));
+            }
+            finally
+            {
+                // The export sets the working directory to the application's folder.
+                Environment.CurrentDirectory = cwd;
+                File.Delete(file);
+            }
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
     }
 }
