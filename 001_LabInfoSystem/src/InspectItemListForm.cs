@@ -32,40 +32,11 @@ namespace LabInfoSystem
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            dgvItems.AllowUserToAddRows = false;
-            dgvItems.AllowUserToDeleteRows = false;
-            dgvItems.ReadOnly = true;
-            dgvItems.MultiSelect = false;
-            dgvItems.RowHeadersVisible = false;
-            dgvItems.AutoGenerateColumns = false;
-            dgvItems.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            dgvItems.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            dgvItems.Location = new Point(12, 12);
-            dgvItems.Size = new Size(600, 400);
-            foreach (string column in new string[] { "ClassName", "ItemCode", "ItemName", "ItemShortName", "Unit", "Price" })
-            {
-                DataGridViewTextBoxColumn dc = new DataGridViewTextBoxColumn();
-                dc.Name = column;
-                dc.DataPropertyName = column;
-                dgvItems.Columns.Add(dc);
-            }
+            DialogLayout.ListGrid(this, dgvItems, new Size(600, 400), "ClassName", "ItemCode", "ItemName", "ItemShortName", "Unit", "Price");
             dgvItems.CellDoubleClick += new DataGridViewCellEventHandler(dgvItems_CellDoubleClick);
-            this.Controls.Add(dgvItems);
-            Button[] buttons = { btnNew, btnEdit, btnExit };
-            EventHandler[] clicks = { btnNew_Click, btnEdit_Click, btnExit_Click };
-            for (int i = 0; i < buttons.Length; i++)
-            {
-                buttons[i].Location = new Point(12 + i * 120, 425);
-                buttons[i].Size = new Size(100, 30);
-                buttons[i].Click += clicks[i];
-                this.Controls.Add(buttons[i]);
-            }
-            this.ClientSize = new Size(624, 467);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.ButtonRow(this, new Button[] { btnNew, btnEdit, btnExit },
+                new EventHandler[] { btnNew_Click, btnEdit_Click, btnExit_Click }, 425, 120, new Size(100, 30));
+            DialogLayout.FixedDialog(this, 624, 467);
             this.ResumeLayout(false);
         }
 

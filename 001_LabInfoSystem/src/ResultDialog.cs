@@ -72,12 +72,7 @@ namespace LabInfoSystem
             this.Controls.Add(btnOK);
             this.Controls.Add(btnCancel);
             this.CancelButton = btnCancel;
-            this.ClientSize = new Size(300, 225);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.FixedDialog(this, 300, 225);
             this.ResumeLayout(false);
         }
 

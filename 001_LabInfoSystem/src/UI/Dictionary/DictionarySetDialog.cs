@@ -77,22 +77,10 @@ namespace LabInfoSystem
             dgvDictionary.Size = new Size(650, 467);
             dgvDictionary.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.Controls.Add(dgvDictionary);
-            Button[] buttons = { btnAdd, btnDel, btnSave, btnImport, btnExport, btnCancel };
-            EventHandler[] clicks = { btnAdd_Click, btnDel_Click, btnSave_Click, btnImport_Click, btnExport_Click, btnCancel_Click };
-            for (int i = 0; i < buttons.Length; i++)
-            {
-                buttons[i].Location = new Point(12 + i * 110, 498);
-                buttons[i].Size = new Size(85, 36);
-                buttons[i].Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-                buttons[i].Click += clicks[i];
-                this.Controls.Add(buttons[i]);
-            }
-            this.ClientSize = new Size(674, 548);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.ButtonRow(this, new Button[] { btnAdd, btnDel, btnSave, btnImport, btnExport, btnCancel },
+                new EventHandler[] { btnAdd_Click, btnDel_Click, btnSave_Click, btnImport_Click, btnExport_Click, btnCancel_Click },
+                498, 110, new Size(85, 36));
+            DialogLayout.FixedDialog(this, 674, 548);
             this.ResumeLayout(false);
         }
 

@@ -54,12 +54,7 @@ namespace LabInfoSystem.UI.UserConfig
             this.Controls.Add(btn_Cancel);
             this.AcceptButton = btn_Save;
             this.CancelButton = btn_Cancel;
-            this.ClientSize = new Size(320, 170);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.FixedDialog(this, 320, 170);
             this.ResumeLayout(false);
         }
 

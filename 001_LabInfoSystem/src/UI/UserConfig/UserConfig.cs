@@ -37,40 +37,11 @@ namespace LabInfoSystem.UI.UserConfig
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            dgvUser.AllowUserToAddRows = false;
-            dgvUser.AllowUserToDeleteRows = false;
-            dgvUser.ReadOnly = true;
-            dgvUser.MultiSelect = false;
-            dgvUser.RowHeadersVisible = false;
-            dgvUser.AutoGenerateColumns = false;
-            dgvUser.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            dgvUser.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            dgvUser.Location = new Point(12, 12);
-            dgvUser.Size = new Size(460, 300);
-            foreach (string column in new string[] { "UserID", "UserName", "UserGroupName" })
-            {
-                DataGridViewTextBoxColumn dc = new DataGridViewTextBoxColumn();
-                dc.Name = column;
-                dc.DataPropertyName = column;
-                dgvUser.Columns.Add(dc);
-            }
+            DialogLayout.ListGrid(this, dgvUser, new Size(460, 300), "UserID", "UserName", "UserGroupName");
             dgvUser.CellDoubleClick += new DataGridViewCellEventHandler(dgvUser_CellDoubleClick);
-            this.Controls.Add(dgvUser);
-            Button[] buttons = { btn_New, btn_Edit, btn_Delete, btn_Exit };
-            EventHandler[] clicks = { btn_New_Click, btn_Edit_Click, btn_Delete_Click, btn_Exit_Click };
-            for (int i = 0; i < buttons.Length; i++)
-            {
-                buttons[i].Location = new Point(12 + i * 120, 325);
-                buttons[i].Size = new Size(100, 30);
-                buttons[i].Click += clicks[i];
-                this.Controls.Add(buttons[i]);
-            }
-            this.ClientSize = new Size(484, 367);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            DialogLayout.ButtonRow(this, new Button[] { btn_New, btn_Edit, btn_Delete, btn_Exit },
+                new EventHandler[] { btn_New_Click, btn_Edit_Click, btn_Delete_Click, btn_Exit_Click }, 325, 120, new Size(100, 30));
+            DialogLayout.FixedDialog(this, 484, 367);
             this.ResumeLayout(false);
         }
 
