@@ -402,5 +402,43 @@ namespace LIS.Tests.Dictionaries
 
         static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+        [Fact]
+        public void ReferenceRangeIsSavedToItsGroupAndReadBack()
+        {
+            // UnitConvert's tables as InitUnitSource reads them, from bin/ instead of the test host's StartupPath.
+            DataSet units = (DataSet)typeof(LabInfoSystem.FunctionLayer.SetManager.UnitConvert).GetField("dsUnit", Any).GetValue(null);
+            if (units.Tables.Count == 0)
+                units.ReadXml(Path.Combine("Config", "Unit.XML"), XmlReadMode.ReadSchema);
+            string original = null;
+            try
+            {
+                original = SetFirstLowerLimit("1.5");
+                Assert.Equal("1.5", SetFirstLowerLimit(null));
+            }
+            finally
+            {
+                if (original != null)
+                    SetFirstLowerLimit(original);
+            }
+        }
+
+        // Opens the reference range dialog on its first instrument, species and group, reads the first
+        // item's lower limit as shown and, when given one, saves a new value; returns the value read.
+        static string SetFirstLowerLimit(string value)
+        {
+            using (RefRangeSetDialog dialog = new RefRangeSetDialog())
+            {
+                dialog.Show();
+                DataGridViewCell cell = Get<DataGridView>(dialog, "dgRefRangeSet").Rows[0].Cells["LowerLimit"];
+                string shown = Convert.ToString(cell.Value);
+                if (value != null)
+                {
+                    cell.Value = value;
+                    Assert.Equal(MessageBoxes.Str("RefRangeSetDialog.MessageBoxSave.Text"), MessageBoxes.Dismiss(() => Call(dialog, "OnBtnSaveClick")));
+                }
+                MessageBoxes.Dismiss(dialog.Close);
+                return shown;
+            }
+        }
     }
 }
