@@ -682,7 +682,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
             SingleInspectParam inspectItemResult = null;
             // The same temporary folder is used as in AddPicDataInfo, so list images and histogram
             // files sit side by side.
-            string dir = System.Windows.Forms.Application.StartupPath + @"\TemPic\";
+            string dir = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "TemPic") + System.IO.Path.DirectorySeparatorChar;
 
             //如果没有这个目录则创建
             if (!System.IO.Directory.Exists(dir))
@@ -1000,7 +1000,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                 if (0 < dtBasicInfo.Rows.Count)
                 {
                     Quavito.DAL.PicManager.DrawPic(dtAllData, out picData[0], out picData[1], out picData[2], out picData[3], out picData[4], out picData[5], animalName, true);
-                    string directory = Application.StartupPath + @"\TemPic\";
+                    string directory = System.IO.Path.Combine(Application.StartupPath, "TemPic") + System.IO.Path.DirectorySeparatorChar;
 
                     //新建循环血图文件文件夹,在该文件夹下面存放打印过程中循环血示意图图片文件
                     if (!System.IO.Directory.Exists(directory))
