@@ -917,7 +917,7 @@ namespace LabInfoSystem
                 for (int i = 0; i < rows.Length; i++)
                 {
                     param1 = DataAccess.CreateParameter();
-                    param1.DbType = DbType.Time;
+                    param1.DbType = DbType.DateTime;
                     param1.ParameterName = "@InspectTime";
                     param1.Value = rows[i]["InspectTime"];
 
@@ -934,11 +934,10 @@ namespace LabInfoSystem
                             //在标本整体中新增操作-删除标本
                             SystemLog.WriteSystemLog(LogSubject.MDeleteSampleEvent,
                                 App.userDetail.userName, rows[i]["SpecimenID"].ToString());
+                            // Only a deleted report leaves the list; AcceptChanges after the loop
+                            // drops it from view.
+                            rows[i].Delete();
                         }
-                        // The row is removed from the list whenever the call returns without an
-                        // exception, even if nothing was deleted. AcceptChanges after the loop
-                        // then drops it from view.
-                        rows[i].Delete();
                     }
                     catch (SqlException ex)
                     {
@@ -1001,7 +1000,7 @@ namespace LabInfoSystem
                     }
 
                     param1 = DataAccess.CreateParameter();
-                    param1.DbType = DbType.Time;
+                    param1.DbType = DbType.DateTime;
                     param1.ParameterName = "@InspectTime";
                     param1.Value = rows[j]["InspectTime"];
 
@@ -3566,8 +3565,8 @@ namespace LabInfoSystem
                                     sb.Remove(0, sb.Length);
                                 }
                             }
-                            sw.Write(newLine);
                         }
+                        sw.Write(newLine);
                     }
                 }
             }

@@ -621,7 +621,7 @@ namespace LabInfoSystem
         {
             // This may be called from the query's completion thread. It re-enters itself through
             // Invoke so the dialog and the handlers are touched only on the UI thread.
-            if (waitDlg.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 BusyToIdleCallBack btic = new BusyToIdleCallBack(BusyToIdle);
                 Invoke(btic);

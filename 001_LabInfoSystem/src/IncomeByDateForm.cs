@@ -287,6 +287,7 @@ namespace LabInfoSystem
                 // hidden behind it.
                 BusyToIdle();
                 MessageBox.Show(e.QueryException.Message, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return;
             }
 
             // A DialogResult other than None means the form is closing or was refused, so the grid
@@ -305,7 +306,7 @@ namespace LabInfoSystem
         {
             // Completion may arrive on a worker thread; the call is re-run through Invoke on the
             // UI thread before touching controls.
-            if (waitDlg.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 BusyToIdleCallBack ds = new BusyToIdleCallBack(BusyToIdle);
                 this.Invoke(ds);

@@ -341,7 +341,7 @@ namespace LabInfoSystem
         {
             // Completion may arrive on a worker thread, so the work is re-posted to the UI thread
             // before touching controls or the handler list.
-            if (this.waitDlg.InvokeRequired)//控件在非主线程中
+            if (this.InvokeRequired)//控件在非主线程中
             {
                 BusyToIdleCallBack callback = BusyToIdle;
                 this.Invoke(callback);

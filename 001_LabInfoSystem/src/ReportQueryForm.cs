@@ -464,9 +464,9 @@ namespace LabInfoSystem
         /// </summary>
         private void BusyToIdle()
         {
-            // May be called from the query worker thread; the check is made on the wait dialog,
-            // which was created on the UI thread, and the call is re-posted there.
-            if (waitDlg.InvokeRequired)
+            // May be called from the query worker thread; the check is made on the form, whose
+            // handle exists even before the wait dialog's, and the call is re-posted there.
+            if (this.InvokeRequired)
             {
                 BusyToIdleCallBack stic = new BusyToIdleCallBack(BusyToIdle);
                 this.Invoke(stic);
@@ -985,7 +985,7 @@ namespace LabInfoSystem
         {
             // Raised from the thread-pool callback, so closing is marshalled onto the UI thread
             // that owns the dialog.
-            if (reportPrepareWaitDlg.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 BusyToIdleCallBack stic = new BusyToIdleCallBack(CloseReportPrintPrepareDlg);
                 this.Invoke(stic);
@@ -1126,7 +1126,7 @@ namespace LabInfoSystem
         {
             // Called from the list-preparation callback thread, so it is re-posted to the UI
             // thread that created the dialog.
-            if (listPrepareWaitDlg.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 BusyToIdleCallBack stic = new BusyToIdleCallBack(ClosePrepareDlg);
                 this.Invoke(stic);
@@ -2145,9 +2145,9 @@ namespace LabInfoSystem
 
                                 }
                             }
-
-                            fileWrite.Write(LineBreakSymbol);//每行结束要换行
                         }
+
+                        fileWrite.Write(LineBreakSymbol);//每行结束要换行
                     }
                 }
             }

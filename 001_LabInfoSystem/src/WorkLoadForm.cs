@@ -426,13 +426,13 @@ namespace LabInfoSystem
         void workLoadManager_QueryCompleted(object sender, QueryCompletedEventArgs e)
         {
             // On failure the dialog is closed before the message box, so the box is not hidden
-            // behind the modal wait dialog. Execution then falls through and the grid is still
-            // built from whatever workLoadData holds.
+            // behind the modal wait dialog.
             if (e.QueryException != null)
             {
                 this.BusyToIdle();
 
                 MessageBox.Show(e.QueryException.Message, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
             }
 
             // Skips filling the grid once the form has a dialog result, such as after access was
@@ -453,7 +453,7 @@ namespace LabInfoSystem
         /// </summary>
         private void BusyToIdle()
         {
-            if (this.waitDlg.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 BusyToIdleCallBack cb = new BusyToIdleCallBack(this.BusyToIdle);
                 this.Invoke(cb);
