@@ -38,6 +38,8 @@ namespace LIS.Tests.AlleNia
             Form = new MainForm();
             DataParse.SetMainForm(Form);
             CommuncationApp.TheApp.Start();
+            // As MainForm's Load does before the links start: the Dat\yyyyMM backup folder.
+            DataLocalSave.SetWorkDir();
         }
 
         public void Dispose()
