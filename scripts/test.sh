@@ -6,4 +6,6 @@ cd "$root"
 bash scripts/build.sh
 bash scripts/services.sh
 export MONO_IOMAP=all
+# No X input method: Mono's XIM filter crashed the test host (XFilterEvent) once in CI; tests type no text.
+export MONO_WINFORMS_XIM_STYLE=disabled
 xvfb-run -a dotnet test tests/Tests.csproj --no-build -nologo "$@"

@@ -136,9 +136,7 @@ namespace LIS.Tests.QueryForms
             SaveReport(b, second.AddHours(10), "P-" + a, "7.5");
         }
 
-        // Passes alone; in a full run from a fresh checkout it hung once after the statistics test (the query's
-        // wait dialog, issue 8): skipped until that is found.
-        [Fact(Skip = "hangs in a full run from a fresh checkout (report query wait dialog); issue 8")]
+        [Fact]
         public void ReportQueryShowsTheChosenReportsResultsAndFlags()
         {
             DateTime day = Day();
