@@ -68,6 +68,13 @@ namespace LabInfoSystem
                 if (row != null)
                 {
                     dialog.OldCboUnitText = row["Unit"].ToString();
+                    dialog.txtItemChi.Text = row["ItemName"].ToString();
+                    dialog.txtItemEng.Text = row["ItemShortName"].ToString();
+                    dialog.txtSign.Text = row["Mnemonic"].ToString();
+                    dialog.num_Price.Text = row["Price"].ToString();
+                    dialog.rdo_Sample.Checked = (bool)row["InstrumentRefValue"];
+                    dialog.rdo_SexAndAge.Checked = (bool)row["AgeGenderRelated"];
+                    dialog.chk_IsNum.Checked = (bool)row["QualitativeRefValue"];
                     dialog.cmb_BackSign.Enabled = false;
                     dialog.cbo_ProType.Enabled = false;
                 }

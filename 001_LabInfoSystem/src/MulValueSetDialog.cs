@@ -161,7 +161,7 @@ namespace LabInfoSystem
         /// <param name="state">类型</param> 
         /// <param name="code">编码</param> 
         /// <returns>是否保存成功</returns> 
-        public static bool SaveReferenceValue(AgeUnitState state, object High, object Low, int code)
+        public static bool SaveReferenceValue(AgeUnitState state, object High, object Low, int code, System.Data.Common.DbTransaction trans)
         {
             FieldValue fvaule = new FieldValue();
             List<FieldValue> fvaulelist = new List<FieldValue>();
@@ -200,7 +200,7 @@ namespace LabInfoSystem
             fvaulelist.Add(fvaule);
 
             //save spe info
-            bool bReturn = RefValueSaver.SaveSpecimenInfo(fvaulelist);
+            bool bReturn = RefValueSaver.SaveSpecimenInfo(fvaulelist, trans);
             return bReturn;
         }
 
@@ -208,42 +208,41 @@ namespace LabInfoSystem
         /// 根据年龄段保存文本项目参考值
         /// </summary>
         /// <returns>是否保存成功</returns> 
-        public bool SaveMulRefValue()
+        public bool SaveMulRefValue(System.Data.Common.DbTransaction trans)
         {
             // High and Low are reused for each group. Each block assigns both before its save
             // call, so no value carries over from one group to the next.
             double High = 0;
             double Low = 0;
             bool isSuccess = true;
-            ISqlOperation operaSql = new CSqlOperation("tblRefValue");
             try
             {
                 // Code is an int, so this filter text holds only digits and an optional minus
                 // sign. Code must be set before calling, because the default 0 targets ItemID 0.
-                string deleStr = "ItemID = " + Code.ToString();
+                // Only the age/sex groups (AgeUnitState); the species groups' ranges of the item stay.
+                string deleStr = "ItemID = " + Code.ToString() + " AND GroupID <= " + ((int)AgeUnitState.Common).ToString();
                 // The delete runs before any insert, so groups left blank end up with no row at
-                // all. If a later step throws, the rows removed here are not restored within this
-                // method.
-                operaSql.Delete(deleStr, new System.Data.SqlClient.SqlParameter[0]);
+                // all. The delete and the saves run in the caller's transaction, with the item's row.
+                DataAccess.ExecuteNonQuery(trans, CommandType.Text, "DELETE FROM tblRefValue WHERE " + deleStr);
                 // Baby, Child and Man are written only when both boxes are filled. A group with a
                 // single value is left out without raising an error.
                 if (!string.IsNullOrEmpty(this.num_BabyH.Text) && !string.IsNullOrEmpty(this.num_BabyL.Text))
                 {
                     High = double.Parse(this.num_BabyH.Text);
                     Low = double.Parse(this.num_BabyL.Text);
-                    isSuccess = SaveReferenceValue(AgeUnitState.Baby, High, Low, Code);
+                    isSuccess = SaveReferenceValue(AgeUnitState.Baby, High, Low, Code, trans);
                 }
                 if (!string.IsNullOrEmpty(this.num_ChildH.Text) && !string.IsNullOrEmpty(this.num_ChildL.Text))
                 {
                     High = double.Parse(this.num_ChildH.Text);
                     Low = double.Parse(this.num_ChildL.Text);
-                    isSuccess = SaveReferenceValue(AgeUnitState.Child, High, Low, Code);
+                    isSuccess = SaveReferenceValue(AgeUnitState.Child, High, Low, Code, trans);
                 }
                 if (!string.IsNullOrEmpty(this.num_ManH.Text) && !string.IsNullOrEmpty(this.num_ManL.Text))
                 {
                     High = double.Parse(this.num_ManH.Text);
                     Low = double.Parse(this.num_ManL.Text);
-                    isSuccess = SaveReferenceValue(AgeUnitState.Man, High, Low, Code);
+                    isSuccess = SaveReferenceValue(AgeUnitState.Man, High, Low, Code, trans);
                 }
                 // Woman and NewBaby enter the block when either box has text. If the other box is
                 // empty, the parse throws and the method returns false.
@@ -251,13 +250,13 @@ namespace LabInfoSystem
                 {
                     High = double.Parse(this.num_WomanH.Text);
                     Low = double.Parse(this.num_WomanL.Text);
-                    isSuccess = SaveReferenceValue(AgeUnitState.Woman, High, Low, Code);
+                    isSuccess = SaveReferenceValue(AgeUnitState.Woman, High, Low, Code, trans);
                 }
                 if (!string.IsNullOrEmpty(this.num_NewBabyH.Text) || !string.IsNullOrEmpty(this.num_NewBabyL.Text))
                 {
                     High = double.Parse(this.num_NewBabyH.Text);
                     Low = double.Parse(this.num_NewBabyL.Text);
-                    isSuccess = SaveReferenceValue(AgeUnitState.NewBaby, High, Low, Code);
+                    isSuccess = SaveReferenceValue(AgeUnitState.NewBaby, High, Low, Code, trans);
                 }
             }
             catch (System.ArgumentNullException)

@@ -1153,11 +1153,11 @@ namespace LabInfoSystem
 				{
 					// b. the project added sucessful, add the ref value
 					// 2.2 save ref value
-					if (mulValueSetDlg.SaveMulRefValue() == false)
+					if (mulValueSetDlg.SaveMulRefValue(trans) == false)
 					{
 						trans.Rollback();
 					}
-					else if (SaveCommonRefValue() == false)
+					else if (SaveCommonRefValue(trans) == false)
 					{
 						trans.Rollback();
 					}
@@ -1212,11 +1212,11 @@ namespace LabInfoSystem
 				{
 					// b. the project update sucessful, update the ref value
 					// 2.2 save ref value
-					if (mulValueSetDlg.SaveMulRefValue() == false)
+					if (mulValueSetDlg.SaveMulRefValue(trans) == false)
 					{
 						trans.Rollback();
 					}
-					else if (SaveCommonRefValue() == false)
+					else if (SaveCommonRefValue(trans) == false)
 					{
 						trans.Rollback();
 					}
@@ -1246,7 +1246,7 @@ namespace LabInfoSystem
 		/// 保存 定义报告项目的通用参考值
 		/// </summary>
 		/// <returns></returns>
-		private bool SaveCommonRefValue()
+		private bool SaveCommonRefValue(DbTransaction trans)
 		{
             // 如果是 定性的结果
             if (chk_IsNum.Checked)
@@ -1276,7 +1276,7 @@ namespace LabInfoSystem
 
 			// Stored under AgeUnitState.Common and keyed by this.Code, the ID of the item row.
 			return MulValueSetDialog.SaveReferenceValue(AgeUnitState.Common
-					, refValueHight, refValueLow, this.Code);
+					, refValueHight, refValueLow, this.Code, trans);
 		}
 		#endregion
 	}

@@ -14,9 +14,9 @@ namespace Quavito.DAL
     {
         /// <summary>
         /// Returns true only when exactly one row was inserted or updated; a database error gives
-        /// false.
+        /// false. Runs inside trans, with the caller's other writes.
         /// </summary>
-        public static bool SaveSpecimenInfo(List<FieldValue> list)
+        public static bool SaveSpecimenInfo(List<FieldValue> list, DbTransaction trans)
         {
             bool flag = false;
 
@@ -31,6 +31,8 @@ namespace Quavito.DAL
             string querySql = "select ID from tblRefValue where ItemID=@ItemID and GroupID=@GroupID";
             DbDataAdapter dataAdapter = DataAccess.CreateDataAdapter();
             dataAdapter.SelectCommand.CommandText = querySql;
+            dataAdapter.SelectCommand.Connection = trans.Connection;
+            dataAdapter.SelectCommand.Transaction = trans;
             dataAdapter.SelectCommand.Parameters.AddRange(new DbParameter[] { fv.param, fv2.param });
             DataTable dt = new DataTable();
             try
@@ -42,7 +44,7 @@ namespace Quavito.DAL
                 // No existing row for this item and group, so a new one is inserted.
                 if (dt.Rows.Count == 0)
                 {
-                    if (1 == DoInsert(list))
+                    if (1 == DoInsert(list, trans))
                     {
                         flag = true;
                     }
@@ -54,7 +56,7 @@ namespace Quavito.DAL
                 else if (dt.Rows.Count == 1)
                 {
                     // The row's own ID goes into the filter, so only that row is updated.
-                    if (1 == DoUpdate(list, " ID=" + dt.Rows[0][0].ToString()))
+                    if (1 == DoUpdate(list, trans, " ID=" + dt.Rows[0][0].ToString()))
                     {
                         flag = true;
                     }
@@ -75,7 +77,7 @@ namespace Quavito.DAL
         /// <summary>
         /// 插入数据行，返回插入行数
         /// </summary>
-        private static int DoInsert(List<FieldValue> FieldValueList)
+        private static int DoInsert(List<FieldValue> FieldValueList, DbTransaction trans)
         {
             // With an empty list there is no column to insert, so nothing runs and zero is
             // returned.
@@ -106,12 +108,12 @@ namespace Quavito.DAL
             {
                 paramArr[i] = FieldValueList[i].param;
             }
-            return DataAccess.ExecuteNonQuery(CommandType.Text, cmd.ToString(), paramArr);
+            return DataAccess.ExecuteNonQuery(trans, CommandType.Text, cmd.ToString(), paramArr);
         }
         /// <summary>
         /// 更新数据行，返回更新行数
         /// </summary>
-        private static int DoUpdate(List<FieldValue> FieldValueList, string where, params DbParameter[] param)
+        private static int DoUpdate(List<FieldValue> FieldValueList, DbTransaction trans, string where, params DbParameter[] param)
         {
             // An empty list would give a set clause with no columns, so zero is returned instead.
             if (FieldValueList.Count <= 0)
@@ -138,7 +140,7 @@ namespace Quavito.DAL
             {
                 paramArr[i + FieldValueList.Count] = param[i];
             }
-            return DataAccess.ExecuteNonQuery(CommandType.Text, cmd.ToString(), paramArr);
+            return DataAccess.ExecuteNonQuery(trans, CommandType.Text, cmd.ToString(), paramArr);
         }
 
         /// <summary>

@@ -400,6 +400,45 @@ namespace LIS.Tests.Dictionaries
             }
         }
 
+        // An item's common range is saved by the item editor the list opens, as group Common; the item's
+        // species-group ranges stay.
+        [Fact]
+        public void InspectItemCommonRangeIsSavedAndSpeciesRangesStay()
+        {
+            using (InspectItemListForm list = new InspectItemListForm())
+            {
+                list.Show();
+                DataGridView grid = Get<DataGridView>(list, "dgvItems");
+                DataGridViewRow wbc = grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells["ItemCode"].Value.Equals("WBC") && r.Cells["ClassName"].Value.Equals("BC-2800Vet"));
+                grid.CurrentCell = wbc.Cells["ItemCode"];
+                SqlParameter item = new SqlParameter("@i", ((DataRowView)wbc.DataBoundItem)["ID"]);
+                string speciesRanges = "SELECT COUNT(*) FROM tblRefValue WHERE ItemID=@i AND GroupID > 5 AND Low IS NOT NULL";
+                object before = Scalar(speciesRanges, item);
+                string shown = "none";
+                using (Timer editor = new Timer { Interval = 10 })
+                {
+                    editor.Tick += (s, e) =>
+                    {
+                        NewInspectItemDialog dialog = Application.OpenForms.OfType<NewInspectItemDialog>().FirstOrDefault(d => d.Visible);
+                        if (dialog == null)
+                            return;
+                        editor.Stop();
+                        Get<Control>(dialog, "num_Low").Text = "4.5";
+                        Get<Control>(dialog, "num_High").Text = "15.5";
+                        shown = MessageBoxes.Dismiss(() => Call(dialog, "btnSure_Click"));
+                        if (dialog.Visible)
+                            dialog.Close();
+                    };
+                    editor.Start();
+                    Call(list, "btnEdit_Click");
+                }
+                Assert.Null(shown);
+                Assert.Equal(before, Scalar(speciesRanges, new SqlParameter("@i", item.Value)));
+                Assert.Equal(15.5, Scalar("SELECT High FROM tblRefValue WHERE ItemID=@i AND GroupID=5", new SqlParameter("@i", item.Value)));
+                list.Close();
+            }
+        }
+
         static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
         [Fact]

@@ -140,12 +140,12 @@ namespace LIS.Tests.InspectForm
             DateTime day = NewDay();
             string id = NewId();
             Lis.StoreResult(id, day, 99.5);
-            // A dog in reference group 1 (BC-2800Vet, dog: WBC 6-17).
-            Assert.True(SaveSpecimen(id, day, F("PatientName", DbType.String, "Bella"), F("Species", DbType.String, "Dog"), F("RefGroupID", DbType.Int32, 1)));
+            // A dog in reference group 6, the first (BC-2800Vet, dog: WBC 6-17).
+            Assert.True(SaveSpecimen(id, day, F("PatientName", DbType.String, "Bella"), F("Species", DbType.String, "Dog"), F("RefGroupID", DbType.Int32, 6)));
             using (InspectWindow form = Lis.Open(day))
             {
                 Lis.Select(form, id);
-                Assert.Equal(("Bella", "Dog", 1), (Lis.Text(form, ControlNames.txtPatientName), Lis.Text(form, ControlNames.comboSpecies), ((ComboBox)form.dicControls[ControlNames.comboRefGroup].control).SelectedValue));
+                Assert.Equal(("Bella", "Dog", 6), (Lis.Text(form, ControlNames.txtPatientName), Lis.Text(form, ControlNames.comboSpecies), ((ComboBox)form.dicControls[ControlNames.comboRefGroup].control).SelectedValue));
                 DataGridViewRow wbc = Lis.Get<DataGridView>(form, "dgvResult").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["ItemCode"].Value == "WBC");
                 Assert.StartsWith("99.5", wbc.Cells["Result"].Value.ToString());
                 Assert.Equal(Lis.Config.disResultCfg.HighResultText, wbc.Cells["Hint"].Value);

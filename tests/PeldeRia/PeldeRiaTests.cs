@@ -76,6 +76,7 @@ namespace LIS.Tests.PeldeRia
 
         public void Dispose()
         {
+            Ui.Stop();
             process.Kill();
             process.WaitForExit();
             Directory.Delete(data, true);
@@ -121,24 +122,33 @@ namespace LIS.Tests.PeldeRia
         public void Dispose() => stopped = true;
     }
 
-    // One thread for all the windows of these tests (Mono's X11 driver deadlocks when test threads each make their own).
+    // One thread for all the windows of these tests (Mono's X11 driver deadlocks when test threads each make their own),
+    // ended with the collection: its message loop left running takes X events that later tests' windows wait for.
     static class Ui
     {
+        static Thread thread;
         static readonly Control marshal = Start();
 
         static Control Start()
         {
             Control control = null;
             var ready = new ManualResetEvent(false);
-            new Thread(() =>
+            thread = new Thread(() =>
             {
                 control = new Control();
                 control.CreateControl();
                 ready.Set();
                 Application.Run();
-            }) { IsBackground = true }.Start();
+            }) { IsBackground = true };
+            thread.Start();
             ready.WaitOne();
             return control;
+        }
+
+        public static void Stop()
+        {
+            marshal.BeginInvoke((Action)Application.ExitThread);
+            thread.Join(TimeSpan.FromSeconds(30));
         }
 
         public static T Run<T>(Func<T> work)

@@ -91,8 +91,9 @@ GO
 CREATE TABLE tblRefValue (ID int IDENTITY(1,1) NOT NULL PRIMARY KEY, ItemID int NULL, ItemCode nvarchar(50) NULL,
     GroupID int NULL, Low float NULL, High float NULL, DefaultLow float NULL, DefaultHigh float NULL)
 GO
--- Column order matters: RefGroupSetForDataAccess inserts without a column list.
-CREATE TABLE tblRefGroup2 (GroupID int IDENTITY(1,1) NOT NULL PRIMARY KEY, GroupName nvarchar(50) NULL,
+-- Column order matters: RefGroupSetForDataAccess inserts without a column list. Numbered from 6: tblRefValue.GroupID
+-- also holds the age/sex groups 0-5 (AgeUnitState) that the inspect item editor saves.
+CREATE TABLE tblRefGroup2 (GroupID int IDENTITY(6,1) NOT NULL PRIMARY KEY, GroupName nvarchar(50) NULL,
     AnimalID int NULL, InstrumentID int NULL, Flag nvarchar(5) NOT NULL DEFAULT 'False')
 GO
 -- Age bands of the reference groups, one row per AgeUnitState (Man, Woman, Child, Baby, NewBaby, Common).
