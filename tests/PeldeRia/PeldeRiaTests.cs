@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Diagnostics;
@@ -76,7 +77,6 @@ namespace LIS.Tests.PeldeRia
 
         public void Dispose()
         {
-            Ui.Stop();
             process.Kill();
             process.WaitForExit();
             Directory.Delete(data, true);
@@ -122,41 +122,35 @@ namespace LIS.Tests.PeldeRia
         public void Dispose() => stopped = true;
     }
 
-    // One thread for all the windows of these tests (Mono's X11 driver deadlocks when test threads each make their own),
-    // ended with the collection: its message loop left running takes X events that later tests' windows wait for.
+    // One thread for all the windows of these tests (Mono's X11 driver deadlocks when test threads each make their own).
+    // It runs no message loop between jobs: an idle loop takes X events that other tests' windows wait for.
     static class Ui
     {
-        static Thread thread;
-        static readonly Control marshal = Start();
+        static readonly BlockingCollection<Action> jobs = Start();
 
-        static Control Start()
+        static BlockingCollection<Action> Start()
         {
-            Control control = null;
-            var ready = new ManualResetEvent(false);
-            thread = new Thread(() =>
-            {
-                control = new Control();
-                control.CreateControl();
-                ready.Set();
-                Application.Run();
-            }) { IsBackground = true };
-            thread.Start();
-            ready.WaitOne();
-            return control;
-        }
-
-        public static void Stop()
-        {
-            marshal.BeginInvoke((Action)Application.ExitThread);
-            thread.Join(TimeSpan.FromSeconds(30));
+            var queue = new BlockingCollection<Action>();
+            new Thread(() => { foreach (Action job in queue.GetConsumingEnumerable()) job(); }) { IsBackground = true }.Start();
+            return queue;
         }
 
         public static T Run<T>(Func<T> work)
         {
-            IAsyncResult done = marshal.BeginInvoke(work);
-            if (!done.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(30)))
+            T result = default(T);
+            Exception error = null;
+            var done = new ManualResetEvent(false);
+            jobs.Add(() =>
+            {
+                try { result = work(); }
+                catch (Exception e) { error = e; }
+                finally { done.Set(); }
+            });
+            if (!done.WaitOne(TimeSpan.FromSeconds(30)))
                 throw new TimeoutException("the PeldeRia window did not finish");
-            return (T)marshal.EndInvoke(done);
+            if (error != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+            return result;
         }
     }
 
