@@ -248,6 +248,14 @@ namespace LIS.Tests.Designer
                 Assert.Equal(area.GraphicsList.Count, openedArea.GraphicsList.Count);
                 Assert.Equal(("Designed", 1, 1), (opened.TplHeadInfo.TemplateName, openedArea.TableList.Count, openedArea.BsObjList.ObjList.Count));
                 Assert.Equal("PRINTID_PATIENT_NAME", openedArea.GraphicsList.DrawList.OfType<DrawTextRect>().Single(t => t.Type == TextType.Edit && !(t is DrawTableProperty) && t.PrintID.StartsWith("PRINTID_P")).PrintID);
+
+                // The LIS's print engine prints it with a report's data.
+                string[] before = Directory.GetFiles(global::LIS.Tests.PrintEngine.PrintEngineTests.PdfDir, "*.pdf");
+                var engine = new GalviTor.PrintFun.PrintFun();
+                Assert.True(engine.ReadTemplate(file));
+                Assert.True(engine.SetPrintData("PRINTID_PATIENT_NAME", "Rex Designed"));
+                Assert.True(engine.Print());
+                global::LIS.Tests.PrintEngine.PrintEngineTests.WaitForPdf(before, "Rex Designed");
             }
             finally { File.Delete(file); }
         }
