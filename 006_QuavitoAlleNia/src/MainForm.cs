@@ -774,8 +774,8 @@ namespace Quavito.AlleNia
                 // is shown only if the named instrument is known to InstrumentManager.
                 case WM_MSG_REPEAT:             
                     // Mono: its X11 driver sends its own WM_MOUSE_ENTER under this number (WM_USER+1),
-                    // with no lParam; that one goes to the base.
-                    if (m.LParam == IntPtr.Zero)
+                    // from its message loop and with any lParam; that one goes to the base.
+                    if (IsFromMonoMessageLoop())
                     {
                         base.WndProc(ref m);
                         break;
@@ -796,6 +796,23 @@ namespace Quavito.AlleNia
                     break;
             }
         }
+
+		/// <summary>
+		/// Mono: true when the message being handled came from the message loop (XplatUI's
+		/// DispatchMessage calling NativeWindow.WndProc), not from a SendMessage call.
+		/// </summary>
+		private static bool IsFromMonoMessageLoop()
+		{
+			System.Diagnostics.StackFrame[] frames = new System.Diagnostics.StackTrace().GetFrames();
+			for (int i = 0; i + 1 < frames.Length; i++)
+			{
+				if (frames[i].GetMethod().DeclaringType == typeof(NativeWindow) && frames[i].GetMethod().Name == "WndProc")
+				{
+					return frames[i + 1].GetMethod().Name == "DispatchMessage";
+				}
+			}
+			return false;
+		}
 
 		private void ToolStripMenuItemCommState_Click(object sender, System.EventArgs e)
 		{
