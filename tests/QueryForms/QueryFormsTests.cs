@@ -96,6 +96,9 @@ namespace LIS.Tests.QueryForms
         {
             PrintEngineTests.UseBinPrintFiles();
             string[] before = Directory.GetFiles(PrintEngineTests.PdfDir, "*.pdf");
+            // The print thread tells of each printed report (MDIParent then marks it printed).
+            MsgEventHandlePrint finished = (no, date) => { };
+            MainPrint.MsgPrintFinish += finished;
             MainPrint.ReadyPrint();
             try
             {
@@ -105,6 +108,7 @@ namespace LIS.Tests.QueryForms
             finally
             {
                 MainPrint.EndPrint();
+                MainPrint.MsgPrintFinish -= finished;
             }
         }
 
@@ -142,6 +146,9 @@ namespace LIS.Tests.QueryForms
             DateTime day = Day();
             string a = NewId(), b = NewId();
             SaveTwoReports(a, b, day, day);
+            // Only audited reports print (ReportMustBeCheck).
+            DataAccess.ExecuteNonQuery(CommandType.Text, "UPDATE tblReport SET IsAudited = 1, Auditor = 'admin' WHERE SpecimenID = @id",
+                DataAccess.CreateParameter("@id", DbType.String, a));
             using (ReportQueryForm form = new ReportQueryForm())
             {
                 form.Show();
@@ -159,6 +166,7 @@ namespace LIS.Tests.QueryForms
                 Assert.Equal(new[] { "23.4", "131" }, Column(results, "Result"));
                 Assert.Equal("H", Column(results, "Hint")[0]);
                 Assert.Equal("R1", Get<Control>(form, "txtWbcFlag").Text.Trim());
+                Assert.Contains("White Blood Cell count", Printed("23.4", () => Click(form, "btnPrint_Click")));
             }
         }
 
