@@ -1988,7 +1988,8 @@ namespace LabInfoSystem
                         if (colID !=-1)
                         {
                             DataGridViewCellStyle style = new DataGridViewCellStyle();
-                            style.ForeColor = Color.FromArgb(colID);
+                            // Opaque, as Windows GDI draws it: Mono draws the alpha, and 0 (no colour set) was invisible.
+                            style.ForeColor = Color.FromArgb(255, Color.FromArgb(colID));
                             dgv_Result.Rows[rowInex].Cells["Result"].Style = style;
                         }
                     }

@@ -1674,7 +1674,8 @@ namespace LabInfoSystem
                 if (hColor != -1)
                 {
                     System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyleLite = new DataGridViewCellStyle();
-                    dataGridViewCellStyleLite.ForeColor = System.Drawing.Color.FromArgb(hColor);
+                    // Opaque, as Windows GDI draws it: Mono draws the alpha, and 0 (no colour set) was invisible.
+                    dataGridViewCellStyleLite.ForeColor = System.Drawing.Color.FromArgb(255, System.Drawing.Color.FromArgb(hColor));
 
                     this.dgvInspectResult.Rows[iRowIndex].Cells["Result"].Style = dataGridViewCellStyleLite;
                     this.dgvInspectResult.Rows[iRowIndex].Cells["Hint"].Style = dataGridViewCellStyleLite;

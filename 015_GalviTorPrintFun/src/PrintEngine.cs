@@ -510,7 +510,8 @@ namespace GalviTor.PrintFun
             DrawTextRect text = dro as DrawTextRect;
             if (text != null && (property.PropertyFlag & SET_TEX_COLOR) != 0)
             {
-                text.TextColor = Color.FromArgb(property.TexTColor);
+                // Drawn opaque, as GDI draws a colour: the LIS passes 0 where no hint colour was set.
+                text.TextColor = Color.FromArgb(255, Color.FromArgb(property.TexTColor));
             }
         }
 
