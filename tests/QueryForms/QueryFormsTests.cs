@@ -236,7 +236,7 @@ namespace LIS.Tests.QueryForms
         // Audit, cancel audit, CSV export and delete of one day's reports, each as the batch
         // commands run it: the command, then the list queried again.
         [Fact]
-        public void BatchProcessAuditsCancelsExportsAndDeletesTheDaysReports()
+        public void BatchProcessAuditsPrintsCancelsExportsAndDeletesTheDaysReports()
         {
             DateTime day = Day();
             string a = NewId(), b = NewId();
@@ -264,6 +264,7 @@ namespace LIS.Tests.QueryForms
                 Assert.Equal("2", done.Text);
                 list(0, 2);
                 Assert.Equal(new[] { "admin", "admin" }, Column(grid, "Auditor"));
+                Assert.Contains("White Blood Cell count", Printed("23.4", () => Click(form, "btn_Print_Click")));
                 // Audited reports are not deleted, and stay in the list.
                 MessageBoxes.Dismiss(() => Click(form, "btn_Delete_Click"), DialogResult.Yes);
                 Assert.Equal(2, grid.Rows.Count);
