@@ -10,6 +10,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using LabInfoSystem;
 using LabInfoSystem.FunctionLayer.AccessControl;
+using LabInfoSystem.FunctionLayer.InspectReportManager;
 using LabInfoSystem.UI.UserConfig;
 using LIS.Tests.LIS;
 using Quavito.DAL;
@@ -255,7 +256,7 @@ namespace LIS.Tests.Dictionaries
         }
 
         [Fact]
-        public void TemplateItemsAreSavedInPrintOrder()
+        public void TemplateItemsAreSavedInPrintOrderAndAClickMakesItDefault()
         {
             int id = 9000 + new Random().Next(100000);
             Scalar("INSERT INTO tblTemplates (TemplateID, IsDefault, TemplateClass, ClassCode, TemplateName, Price, IsSystem) VALUES (@id, 0, N'BC-2800Vet', 0, @n, 0, 0)",
@@ -274,10 +275,38 @@ namespace LIS.Tests.Dictionaries
                 }
                 Assert.Equal(2, Scalar("SELECT COUNT(*) FROM tblTemplateItems WHERE TemplateID=@id", new SqlParameter("@id", id)));
                 Assert.Equal(2, Scalar("SELECT MAX(PrintOrder) FROM tblTemplateItems WHERE TemplateID=@id", new SqlParameter("@id", id)));
+
+                // A click on its Default box in the template list makes it its class's default.
+                Exception failed = null;
+                using (var list = new LabInfoSystem.UI.Dictionary.TemplateFormEx())
+                using (Timer click = new Timer { Interval = 10 })
+                {
+                    click.Tick += (s, e) =>
+                    {
+                        if (!list.Visible)
+                            return;
+                        click.Stop();
+                        try
+                        {
+                            DataGridView grid = Get<DataGridView>(list, "dgv_Templete");
+                            int row = grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells["TemplateID"].Value.Equals(id)).Index;
+                            Rectangle box = grid.GetCellDisplayRectangle(0, row, false);
+                            list.GetType().GetMethod("dgv_Templete_MouseClick", Any).Invoke(list,
+                                new object[] { grid, new MouseEventArgs(MouseButtons.Left, 1, box.X + 2, box.Y + 2, 0) });
+                        }
+                        catch (Exception error) { failed = error; }
+                        list.DialogResult = DialogResult.OK;
+                    };
+                    click.Start();
+                    list.ShowDialog();
+                }
+                Assert.Null(failed);
+                Assert.Equal(true, Scalar("SELECT IsDefault FROM tblTemplates WHERE TemplateID=@id", new SqlParameter("@id", id)));
+                Assert.Equal(false, Scalar("SELECT IsDefault FROM tblTemplates WHERE TemplateID=1"));
             }
             finally
             {
-                Scalar("DELETE FROM tblTemplateItems WHERE TemplateID=@id; DELETE FROM tblTemplates WHERE TemplateID=@id", new SqlParameter("@id", id));
+                Scalar("DELETE FROM tblTemplateItems WHERE TemplateID=@id; DELETE FROM tblTemplates WHERE TemplateID=@id; UPDATE tblTemplates SET IsDefault=1 WHERE TemplateID=1", new SqlParameter("@id", id));
             }
         }
 
@@ -308,6 +337,56 @@ namespace LIS.Tests.Dictionaries
                 config.sysSetCfg.ClickNextBeSave = old;
                 fileField.SetValue(null, oldFile);
                 File.Delete(file);
+            }
+        }
+
+        // A field unticked and the Hint column turned off in the input-form settings are saved to the
+        // preset's files and leave the inspect window.
+        [Fact]
+        public void InputSettingsAreSavedAndTheInspectWindowFollows()
+        {
+            LISConfig config = InspectForm.Lis.Config;
+            DataTable setting = (DataTable)AppField("TableSetting");
+            FieldInfo configFile = app.GetField("configFile", Any), fieldsFile = app.GetField("InputControlsSetting", Any);
+            string oldConfig = (string)configFile.GetValue(null), oldFields = (string)fieldsFile.GetValue(null);
+            string dir = Path.Combine(Path.GetTempPath(), Unique("preset"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                configFile.SetValue(null, Path.Combine(dir, "DefaultConfig.config"));
+                fieldsFile.SetValue(null, Path.Combine(dir, "BaseInforMation.config"));
+                using (InspectFormConfigDialog dialog = new InspectFormConfigDialog())
+                {
+                    dialog.Show();
+                    DataGridView grid = Get<DataGridView>(dialog, "dgv_BaseInformation");
+                    grid.Rows.Cast<DataGridViewRow>().First(r => (int)((DataRowView)r.DataBoundItem)["ControlID"] == (int)ControlNames.comboGender).Cells["IsChecked"].Value = false;
+                    Get<CheckBox>(dialog, "chkHintColumn").Checked = false;
+                    Call(dialog, "btnOK_Click");
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                DataTable saved = null;
+                SystemSetting.InitSettings(ref saved);
+                saved.ReadXml(Path.Combine(dir, "BaseInforMation.config"));
+                Assert.False((bool)saved.Rows.Find(ControlNames.comboGender)["IsChecked"]);
+                Assert.True((bool)saved.Rows.Find(ControlNames.comboSpecies)["IsChecked"]);
+                using (XmlReader reader = XmlReader.Create(Path.Combine(dir, "DefaultConfig.config")))
+                    Assert.False(((LISConfig)new XmlSerializer(typeof(LISConfig)).Deserialize(reader)).resultCfg.HintColumn);
+                using (LabInfoSystem.InspectForm form = new LabInfoSystem.InspectForm())
+                {
+                    form.Show();
+                    Assert.False(form.dicControls[ControlNames.comboGender].IsUsed);
+                    Assert.True(form.dicControls[ControlNames.comboSpecies].IsUsed);
+                    Assert.False(Get<DataGridViewColumn>(form, "Hint").Visible);
+                }
+            }
+            finally
+            {
+                setting.Rows.Find(ControlNames.comboGender)["IsChecked"] = true;
+                setting.AcceptChanges();
+                config.resultCfg.HintColumn = true;
+                configFile.SetValue(null, oldConfig);
+                fieldsFile.SetValue(null, oldFields);
+                Directory.Delete(dir, true);
             }
         }
 

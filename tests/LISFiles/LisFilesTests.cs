@@ -159,6 +159,15 @@ namespace LIS.Tests.LISFiles
             Assert.True(Directory.Exists(Path.Combine(Bin, "Config", config.AppSettings.Settings["ConfigFile"].Value)));
             using (SqlConnection connection = new SqlConnection(config.ConnectionStrings.ConnectionStrings[DataAccess.ConnectionStringName].ConnectionString))
                 connection.Open();
+
+            // The settings dialogs save this file; the kernel32 stand-in's dllmap must outlive that save.
+            string copy = Path.GetTempFileName();
+            File.Copy(Path.Combine(Bin, "LabInfoSystem.exe.config"), copy, true);
+            Configuration saved = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = copy }, ConfigurationUserLevel.None);
+            saved.AppSettings.Settings["FontSize"].Value = "2";
+            saved.Save();
+            Assert.Contains("<dllmap dll=\"Kernel32.dll\"", File.ReadAllText(copy));
+            File.Delete(copy);
         }
 
         [Fact]

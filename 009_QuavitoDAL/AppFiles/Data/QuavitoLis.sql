@@ -468,7 +468,7 @@ GO
 -- One template per model; one default per ClassCode
 INSERT INTO tblTemplates (TemplateID, IsDefault, TemplateClass, ClassCode, TemplateName, Price, IsSystem) VALUES (1, 1, N'BC-2800Vet', 0, N'CBC 3-part', 30.0, 1)
 INSERT INTO tblTemplates (TemplateID, IsDefault, TemplateClass, ClassCode, TemplateName, Price, IsSystem) VALUES (2, 1, N'BC-5000Vet', 1, N'CBC 5-part', 40.0, 1)
-INSERT INTO tblTemplates (TemplateID, IsDefault, TemplateClass, ClassCode, TemplateName, Price, IsSystem) VALUES (3, 0, N'BC-30Vet', 1, N'CBC 5-part (BC-30Vet)', 40.0, 1)
+INSERT INTO tblTemplates (TemplateID, IsDefault, TemplateClass, ClassCode, TemplateName, Price, IsSystem) VALUES (3, 0, N'BC-30Vet', 1, N'CBC 5-part BC-30Vet', 40.0, 1)
 GO
 INSERT INTO tblTemplateItems (TemplateID, ItemID, ItemName, ItemCode, PrintOrder)
 SELECT t.TemplateID, i.ID, i.ItemName, i.ItemCode, i.ID FROM tblTemplates AS t INNER JOIN tblInspectItems AS i ON i.ClassName = t.TemplateClass
