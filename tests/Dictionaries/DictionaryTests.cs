@@ -427,6 +427,65 @@ namespace LIS.Tests.Dictionaries
                 Directory.Delete(dir, true);
             }
         }
+        // Runs an action that opens a file dialog over the owner and answers it with the file name.
+        static void AnswerFileDialog(Form owner, string file, Action action)
+        {
+            using (Timer answer = new Timer { Interval = 50 })
+            {
+                answer.Tick += (o, e) =>
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        ComboBox name = AllControls(open).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                        Button accept = open.AcceptButton as Button;
+                        if (name != null && accept != null && open != owner)
+                        {
+                            answer.Stop();
+                            name.Text = file;
+                            accept.PerformClick();
+                            return;
+                        }
+                    }
+                };
+                answer.Start();
+                action();
+            }
+        }
+
+        // A dictionary exported to XML, its entry deleted, and the file imported: the entry is saved again.
+        [Fact]
+        public void DiagnosesAreExportedToXmlAndImportedBack()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Unique("diagnoses") + ".xml");
+            SqlParameter name = new SqlParameter("@n", Unique("Diagnosis"));
+            string cwd = Environment.CurrentDirectory;
+            Scalar("INSERT INTO tblDiagnosis (Display, Diagnosis) VALUES (1, @n)", name);
+            try
+            {
+                using (var dialog = new DiagnosesSetDialog())
+                {
+                    dialog.Show();
+                    AnswerFileDialog(dialog, file, () => Call(dialog, "btnExport_Click"));
+                }
+                Assert.Contains((string)name.Value, File.ReadAllText(file));
+                Scalar("DELETE FROM tblDiagnosis WHERE Diagnosis=@n", new SqlParameter("@n", name.Value));
+                using (var dialog = new DiagnosesSetDialog())
+                {
+                    dialog.Show();
+                    AnswerFileDialog(dialog, file, () => Call(dialog, "btnImport_Click"));
+                    Assert.Equal(LabInfoSystem.FunctionLayer.DictionaryManager.dgvOperation.SaveComplete, MessageBoxes.Dismiss(() => Call(dialog, "btnSave_Click")));
+                }
+                Assert.Equal(1, Scalar("SELECT COUNT(*) FROM tblDiagnosis WHERE Diagnosis=@n", new SqlParameter("@n", name.Value)));
+            }
+            finally
+            {
+                Scalar("DELETE FROM tblDiagnosis WHERE Diagnosis=@n", new SqlParameter("@n", name.Value));
+                // The file dialogs set the working directory to the chosen file's folder.
+                Environment.CurrentDirectory = cwd;
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void SystemLogShowsTodaysLoginAndExportsIt()
         {
@@ -446,27 +505,7 @@ namespace LIS.Tests.Dictionaries
                     log.Show();
                     DataGridView grid = Get<DataGridView>(log, "dgv_SystemLog");
                     Assert.NotEmpty(grid.Rows.Cast<DataGridViewRow>().Where(r => r.Cells["Operator"].Value?.ToString() == "admin"));
-                    // The save dialog is answered with the file name.
-                    using (Timer answer = new Timer { Interval = 50 })
-                    {
-                        answer.Tick += (o, e) =>
-                        {
-                            foreach (Form open in Application.OpenForms)
-                            {
-                                ComboBox name = AllControls(open).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-                                Button save = open.AcceptButton as Button;
-                                if (name != null && save != null && open != log)
-                                {
-                                    answer.Stop();
-                                    name.Text = file;
-                                    save.PerformClick();
-                                    return;
-                                }
-                            }
-                        };
-                        answer.Start();
-                        Call(log, "btn_Export_Click");
-                    }
+                    AnswerFileDialog(log, file, () => Call(log, "btn_Export_Click"));
                     log.Close();
                 }
                 Assert.Contains("admin", File.ReadAllText(file));
@@ -532,6 +571,10 @@ namespace LIS.Tests.Dictionaries
             {
                 original = SetFirstLowerLimit("1.5");
                 Assert.Equal("1.5", SetFirstLowerLimit(null));
+                // Factory defaults put the seeded range back.
+                SetFirstLowerLimit(null, true);
+                Assert.Equal(original, SetFirstLowerLimit(null));
+                original = null;
             }
             finally
             {
@@ -540,18 +583,49 @@ namespace LIS.Tests.Dictionaries
             }
         }
 
+        // An age band changed in the reference-group age dialog is saved; its defaults put the seeded band back.
+        [Fact]
+        public void ReferenceGroupAgeIsSavedAndItsDefaultRestored()
+        {
+            const string lowAge = "SELECT LowAge FROM tblRefGroupAge WHERE GroupName=0";
+            try
+            {
+                using (var dialog = new LabInfoSystem.UI.Dictionary.SetRefGroupAgeDialog())
+                {
+                    dialog.Show();
+                    Get<DataGridView>(dialog, "dgv").Rows[0].Cells[1].Value = "16";
+                    Call(dialog, "btnSure_Click");
+                }
+                Assert.Equal(16, Scalar(lowAge));
+            }
+            finally
+            {
+                using (var dialog = new LabInfoSystem.UI.Dictionary.SetRefGroupAgeDialog())
+                {
+                    dialog.Show();
+                    Call(dialog, "btnGetDefault_Click");
+                    Call(dialog, "btnSure_Click");
+                }
+            }
+            Assert.Equal(14, Scalar(lowAge));
+        }
+
         // Opens the reference range dialog on its first instrument, species and group, reads the first
-        // item's lower limit as shown and, when given one, saves a new value; returns the value read.
-        static string SetFirstLowerLimit(string value)
+        // item's lower limit as shown and, when given one, saves a new value or the factory defaults; returns
+        // the value read.
+        static string SetFirstLowerLimit(string value, bool factory = false)
         {
             using (RefRangeSetDialog dialog = new RefRangeSetDialog())
             {
                 dialog.Show();
                 DataGridViewCell cell = Get<DataGridView>(dialog, "dgRefRangeSet").Rows[0].Cells["LowerLimit"];
                 string shown = Convert.ToString(cell.Value);
+                if (factory)
+                    Call(dialog, "OnBtnDefaultClick");
                 if (value != null)
-                {
                     cell.Value = value;
+                if (value != null || factory)
+                {
                     Assert.Equal(MessageBoxes.Str("RefRangeSetDialog.MessageBoxSave.Text"), MessageBoxes.Dismiss(() => Call(dialog, "OnBtnSaveClick")));
                 }
                 MessageBoxes.Dismiss(dialog.Close);

@@ -245,6 +245,12 @@ namespace LIS.Tests.InspectForm
             }
             DataTable log = DataQuery.SyncQuery("SELECT OrignalValue, CurrentValue FROM tblModifyRecord WHERE SpecimenID = @Id", new[] { P("@Id", DbType.String, id) });
             Assert.Equal((8.0, 7.5), (double.Parse((string)log.Rows[0][0]), double.Parse((string)log.Rows[0][1])));
+            // The modification log window lists the day's change.
+            using (var records = new LabInfoSystem.Log.ModificationLog())
+            {
+                records.Show();
+                Assert.Contains(Lis.Get<DataGridView>(records, "dgv_Modification").Rows.Cast<DataGridViewRow>(), r => (string)r.Cells["SpecimenID"].Value == id);
+            }
         }
 
         [Fact]
