@@ -474,6 +474,8 @@ namespace LIS.Tests.Dictionaries
                     dialog.Show();
                     AnswerFileDialog(dialog, file, () => Call(dialog, "btnImport_Click"));
                     Assert.Equal(LabInfoSystem.FunctionLayer.DictionaryManager.dgvOperation.SaveComplete, MessageBoxes.Dismiss(() => Call(dialog, "btnSave_Click")));
+                    // Saved: no change is left pending.
+                    Assert.Null(Get<DataTable>(dialog, "dtDiagnoses").GetChanges());
                 }
                 Assert.Equal(1, Scalar("SELECT COUNT(*) FROM tblDiagnosis WHERE Diagnosis=@n", new SqlParameter("@n", name.Value)));
             }
