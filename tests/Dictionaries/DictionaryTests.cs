@@ -585,6 +585,32 @@ namespace LIS.Tests.Dictionaries
             }
         }
 
+        // An item taken out of the patient-history comparison list is saved unselected, with the success message.
+        [Fact]
+        public void ComparisonItemRemovedIsSavedUnselected()
+        {
+            object item = null;
+            try
+            {
+                using (var form = new LabInfoSystem.UI.Dictionary.PatientHistoryItemsForm(ClassCode.ThreePartDiff))
+                {
+                    form.Show();
+                    DataGridView inUse = Get<DataGridView>(form, "dgv_Items_InUse");
+                    inUse.ClearSelection();
+                    inUse.Rows[0].Selected = true;
+                    item = inUse.Rows[0].Cells["ItemIDEx"].Value;
+                    Call(form, "btn_Remove_Click");
+                    Assert.Equal(MessageBoxes.Str("QcItemsOrderForm.SaveSucc.info"), MessageBoxes.Dismiss(() => Call(form, "btn_Save_Click")));
+                }
+                Assert.Equal(0, Scalar("SELECT IsSelected FROM tblPatientHistoryItems WHERE ClassCode=0 AND ItemID=@i", new SqlParameter("@i", item)));
+            }
+            finally
+            {
+                if (item != null)
+                    Scalar("UPDATE tblPatientHistoryItems SET IsSelected=1 WHERE ClassCode=0 AND ItemID=@i", new SqlParameter("@i", item));
+            }
+        }
+
         // An age band changed in the reference-group age dialog is saved; its defaults put the seeded band back.
         [Fact]
         public void ReferenceGroupAgeIsSavedAndItsDefaultRestored()

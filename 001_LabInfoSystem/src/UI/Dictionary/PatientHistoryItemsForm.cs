@@ -265,7 +265,7 @@ namespace LabInfoSystem.UI.Dictionary
         private void btn_Save_Click(object sender, EventArgs e)
         {
             bool bRes=UpdateAll();
-            MessageBox.Show(ResourceManager.GetString("QcItemsOrderForm.SaveSucc.info"));
+            MessageBox.Show(bRes ? ResourceManager.GetString("QcItemsOrderForm.SaveSucc.info") : FunctionLayer.DictionaryManager.dgvOperation.SaveFailed);
             if (bRes)
             {
                 this.DialogResult = DialogResult.OK;
