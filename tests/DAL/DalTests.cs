@@ -208,10 +208,6 @@ namespace LIS.Tests.DAL
             new Bitmap(60, 40).Save(bmp, ImageFormat.Bmp);
             SaveResult(id, day.AddHours(2), "BC-30Vet", F("EosHistogramBmp", DbType.Binary, GZip.Compress(bmp.ToArray())));
 
-            // PicManager reads Config\MaxDispInfoForPic.xml beside the running program, here the test host.
-            string config = Path.Combine(System.Windows.Forms.Application.StartupPath, "Config");
-            Directory.CreateDirectory(config);
-            File.Copy(Path.Combine("Config", "MaxDispInfoForPic.xml"), Path.Combine(config, "MaxDispInfoForPic.xml"), true);
             DataTable rows = DataManagerFactroy.CreateDataManager(ComplexDataEnum.TblPicResult)
                 .SynQuery("SpecimenID=@SpecimenID", P("@SpecimenID", DbType.String, id));
             Assert.Equal(2, rows.Rows.Count);

@@ -26,16 +26,11 @@ namespace LIS.Tests.QueryForms
 
         static readonly Type app = typeof(MDIParent).Assembly.GetType("LabInfoSystem.App");
 
-        // Logged in as the administrator; the unit and graph files are read beside the running
-        // program (Application.StartupPath), here the test host.
+        // Logged in as the administrator; the unit tables read as at start.
         static QueryFormsTests()
         {
             app.GetField("userDetail", BindingFlags.NonPublic | BindingFlags.Static)
                 .SetValue(null, new UserDetail { userId = "000", userName = "admin", userGroupId = UserGroup.AdministratorGroup });
-            string config = Path.Combine(Application.StartupPath, "Config");
-            Directory.CreateDirectory(config);
-            foreach (string file in new[] { "Unit.XML", "MaxDispInfoForPic.xml" })
-                File.Copy(Path.Combine("Config", file), Path.Combine(config, file), true);
             LabInfoSystem.FunctionLayer.SetManager.UnitConvert.InitUnitSource();
         }
 
