@@ -400,6 +400,10 @@ namespace LabInfoSystem
         private void btn_CancelAudit_Click(object sender, EventArgs e)
         {
 
+            // A box just clicked is still an edit of the grid and of its row: both are committed
+            // first, so the ticks read are the ones shown.
+            dgv_SampleList.EndEdit();
+            dtSource.AcceptChanges();
             DataRow[] selected = dtSource.Select("Checked = true");
 
             int SelectedNum = selected.Length;
@@ -621,6 +625,8 @@ namespace LabInfoSystem
         /// <param name="e"></param>
         private void btn_Audit_Click(object sender, EventArgs e)
         {
+            dgv_SampleList.EndEdit();
+            dtSource.AcceptChanges();
             DataRow[] selected = dtSource.Select("Checked = true");
 
             int SelectedNum = selected.Length;
@@ -878,6 +884,8 @@ namespace LabInfoSystem
                 MessageBox.Show(tempStr, MDIParent.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 return;
             }
+            dgv_SampleList.EndEdit();
+            dtSource.AcceptChanges();
             DataRow[] rows = dtSource.Select("Checked = true");
             int rowsNum = rows.Length;
             if (rowsNum == 0)
@@ -1063,6 +1071,8 @@ namespace LabInfoSystem
         /// <param name="e"></param>
         private void btn_Print_Click(object sender, EventArgs e)
         {
+            dgv_SampleList.EndEdit();
+            dtSource.AcceptChanges();
             DataRow[] selectedRows = dtSource.Select("Checked = true");
             int selectedRowsNum = selectedRows.Length;
             if (selectedRowsNum == 0)
@@ -3182,6 +3192,8 @@ namespace LabInfoSystem
         private void btn_Export_Click(object sender, EventArgs e)
         {
             //获取被选择的标本
+            dgv_SampleList.EndEdit();
+            dtSource.AcceptChanges();
             DataRow[] SelectedRows = dtSource.Select("Checked = true");
             int selectedRowsNum = SelectedRows.Length;
             if (selectedRowsNum == 0)

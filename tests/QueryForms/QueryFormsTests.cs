@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -277,9 +278,14 @@ namespace LIS.Tests.QueryForms
                 Assert.Contains(a, lines[1] + lines[2]);
                 Assert.Contains("23.4", lines[1] + lines[2]);
 
+                // A's box unticked by a click, its edit not yet committed: only b is deleted.
+                int row = Array.IndexOf(Column(grid, "SpecimenID"), a);
+                Rectangle box = grid.GetCellDisplayRectangle(grid.Columns["Checked"].Index, row, false);
+                foreach (string mouse in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                    typeof(DataGridView).GetMethod(mouse, Any).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, box.X + box.Width / 2, box.Y + box.Height / 2, 0) });
                 MessageBoxes.Dismiss(() => Click(form, "btn_Delete_Click"), DialogResult.Yes);
-                Assert.Equal(0, grid.Rows.Count);
-                Assert.Empty(Reports(a).Rows);
+                Assert.Equal(new[] { a }, Column(grid, "SpecimenID"));
+                Assert.Single(Reports(a).Rows);
                 Assert.Empty(Reports(b).Rows);
             }
         }
