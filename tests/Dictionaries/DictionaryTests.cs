@@ -256,7 +256,7 @@ namespace LIS.Tests.Dictionaries
         }
 
         [Fact]
-        public void TemplateItemsAreSavedInPrintOrderAndAClickMakesItDefault()
+        public void TemplateItemsAreSavedInPrintOrderAndAClickMakesItDefaultForCountsReceived()
         {
             int id = 9000 + new Random().Next(100000);
             Scalar("INSERT INTO tblTemplates (TemplateID, IsDefault, TemplateClass, ClassCode, TemplateName, Price, IsSystem) VALUES (@id, 0, N'BC-2800Vet', 0, @n, 0, 0)",
@@ -303,6 +303,11 @@ namespace LIS.Tests.Dictionaries
                 Assert.Null(failed);
                 Assert.Equal(true, Scalar("SELECT IsDefault FROM tblTemplates WHERE TemplateID=@id", new SqlParameter("@id", id)));
                 Assert.Equal(false, Scalar("SELECT IsDefault FROM tblTemplates WHERE TemplateID=1"));
+                // A BC-2800Vet count received now gets it (trigger trPicResultInsert).
+                string sample = DAL.Db.NewId();
+                Assert.Equal(1, DAL.Db.SaveResult(sample, DAL.Db.NewDay(), "BC-2800Vet"));
+                Assert.Equal(id, DAL.Db.Reports(sample).Rows[0]["DisplayTemplate"]);
+                Assert.Equal(id, DAL.Db.Reports(sample).Rows[0]["PrintTemplate"]);
             }
             finally
             {

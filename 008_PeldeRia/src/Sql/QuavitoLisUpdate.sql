@@ -167,18 +167,22 @@ BEGIN
         ResultNum = ResultNum + (SELECT COUNT(*) FROM inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0),
         ResultID = (SELECT MAX(i.ID) FROM inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0),
         ReceiveTime = (SELECT MAX(i.ReceiveTime) FROM inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0),
-        DisplayTemplate = COALESCE((SELECT MIN(t.TemplateID) FROM tblTemplates AS t, inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0 AND t.TemplateClass = i.InstrumentModel),
+        DisplayTemplate = COALESCE((SELECT MIN(t.TemplateID) FROM tblTemplates AS t, inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0 AND t.TemplateClass = i.InstrumentModel AND t.IsDefault = 1),
+            (SELECT MIN(t.TemplateID) FROM tblTemplates AS t, inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0 AND t.TemplateClass = i.InstrumentModel),
             (SELECT MIN(t.TemplateID) FROM tblTemplates AS t, inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0 AND t.IsDefault = 1 AND t.ClassCode = i.ClassCode),
             DisplayTemplate),
-        PrintTemplate = COALESCE((SELECT MIN(t.TemplateID) FROM tblTemplates AS t, inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0 AND t.TemplateClass = i.InstrumentModel),
+        PrintTemplate = COALESCE((SELECT MIN(t.TemplateID) FROM tblTemplates AS t, inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0 AND t.TemplateClass = i.InstrumentModel AND t.IsDefault = 1),
+            (SELECT MIN(t.TemplateID) FROM tblTemplates AS t, inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0 AND t.TemplateClass = i.InstrumentModel),
             (SELECT MIN(t.TemplateID) FROM tblTemplates AS t, inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0 AND t.IsDefault = 1 AND t.ClassCode = i.ClassCode),
             PrintTemplate)
     WHERE EXISTS (SELECT * FROM inserted AS i WHERE i.SpecimenID = tblReport.SpecimenID AND DATEDIFF(day, i.InspectTime, tblReport.InspectTime) = 0)
     INSERT INTO tblReport (SpecimenID, InspectTime, ReceiveTime, ResultID, ResultNum, HaveSpecimenInfo, IsSended, DisplayTemplate, PrintTemplate)
     SELECT i.SpecimenID, CONVERT(datetime, CONVERT(nvarchar(10), i.InspectTime, 20), 20), i.ReceiveTime, i.ID, 1, 0, 1,
-        COALESCE((SELECT MIN(t.TemplateID) FROM tblTemplates AS t WHERE t.TemplateClass = i.InstrumentModel),
+        COALESCE((SELECT MIN(t.TemplateID) FROM tblTemplates AS t WHERE t.TemplateClass = i.InstrumentModel AND t.IsDefault = 1),
+            (SELECT MIN(t.TemplateID) FROM tblTemplates AS t WHERE t.TemplateClass = i.InstrumentModel),
             (SELECT MIN(t.TemplateID) FROM tblTemplates AS t WHERE t.IsDefault = 1 AND t.ClassCode = i.ClassCode)),
-        COALESCE((SELECT MIN(t.TemplateID) FROM tblTemplates AS t WHERE t.TemplateClass = i.InstrumentModel),
+        COALESCE((SELECT MIN(t.TemplateID) FROM tblTemplates AS t WHERE t.TemplateClass = i.InstrumentModel AND t.IsDefault = 1),
+            (SELECT MIN(t.TemplateID) FROM tblTemplates AS t WHERE t.TemplateClass = i.InstrumentModel),
             (SELECT MIN(t.TemplateID) FROM tblTemplates AS t WHERE t.IsDefault = 1 AND t.ClassCode = i.ClassCode))
     FROM inserted AS i
     WHERE i.InspectTime IS NOT NULL AND NOT EXISTS (SELECT * FROM tblReport AS r WHERE r.SpecimenID = i.SpecimenID AND DATEDIFF(day, r.InspectTime, i.InspectTime) = 0)
