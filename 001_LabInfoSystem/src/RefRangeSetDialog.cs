@@ -102,6 +102,11 @@ namespace LabInfoSystem
         ///数据修改标记。
         private bool dataChangeFlag;
 
+        /// <summary>
+        /// The value of the limit cell being edited, from before the edit.
+        /// </summary>
+        private object valueBeforeEdit;
+
         #region 窗体基本功能
         /// <summary>
         /// 构造方法。
@@ -660,6 +665,7 @@ namespace LabInfoSystem
 
             if ("DataGridViewTextBoxCell" == senderDataGridView.CurrentCell.GetType().Name)
             {
+                this.valueBeforeEdit = senderDataGridView.CurrentCell.Value;
                 (e.Control as TextBox).KeyPress += new KeyPressEventHandler(this.OnDgvTextBoxCellKeyPress);
                 (e.Control as TextBox).Leave += new EventHandler(this.OnDgvTextBoxCellLeave);
             }
@@ -775,13 +781,15 @@ namespace LabInfoSystem
         {
             TextBox textBox = sender as TextBox;
             // An emptied cell is refused with a message, and CancelEdit restores the previous
-            // value.
+            // value. Mono's DataGridView commits the edit before its editing control's Leave, so
+            // CancelEdit finds nothing to cancel here: the value from before the edit is put back.
             if ((null == textBox) || string.IsNullOrEmpty(textBox.Text.Trim()))
             {
                 string tempStr1 = ResourceManager.GetString("RefRangeSetDialog.MessageBoxNoNull.Text");
                 MessageBox.Show(tempStr1, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
                 this.dgRefRangeSet.CancelEdit();
+                this.dgRefRangeSet.CurrentCell.Value = this.valueBeforeEdit;
                 textBox.KeyPress -= new KeyPressEventHandler(this.OnDgvTextBoxCellKeyPress);
                 textBox.Leave -= new EventHandler(this.OnDgvTextBoxCellLeave);
                 return;
@@ -910,6 +918,8 @@ namespace LabInfoSystem
                         MessageBox.Show(tempStr, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         this.dgRefRangeSet.CancelEdit();
                         this.dgRefRangeSet.EndEdit();
+                        // Mono: the edit is already committed (see OnDgvTextBoxCellLeave).
+                        this.dgRefRangeSet.CurrentCell.Value = this.valueBeforeEdit;
                     }
                 }
             }
@@ -924,6 +934,8 @@ namespace LabInfoSystem
                         MessageBox.Show(tempStr, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         this.dgRefRangeSet.CancelEdit();
                         this.dgRefRangeSet.EndEdit();
+                        // Mono: the edit is already committed (see OnDgvTextBoxCellLeave).
+                        this.dgRefRangeSet.CurrentCell.Value = this.valueBeforeEdit;
                     }
                 }
             }

@@ -567,7 +567,7 @@ namespace LIS.Tests.Dictionaries
         static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
         [Fact]
-        public void ReferenceRangeIsSavedToItsGroupAndReadBack()
+        public void ReferenceRangeIsSavedToItsGroupAndReadBackAndARefusedLimitKeepsItsValue()
         {
             // UnitConvert's tables as InitUnitSource reads them, from bin/ instead of the test host's StartupPath.
             DataSet units = (DataSet)typeof(LabInfoSystem.FunctionLayer.SetManager.UnitConvert).GetField("dsUnit", Any).GetValue(null);
@@ -577,6 +577,10 @@ namespace LIS.Tests.Dictionaries
             try
             {
                 original = SetFirstLowerLimit("1.5");
+                Assert.Equal("1.5", SetFirstLowerLimit(null));
+                // A limit emptied, or typed above the upper limit, is refused on Tab: it keeps its value, also when saved.
+                SetFirstLowerLimit("", refused: "RefRangeSetDialog.MessageBoxNoNull.Text");
+                SetFirstLowerLimit("99999", refused: "RefRangeSetDialog.MessageBox.Text");
                 Assert.Equal("1.5", SetFirstLowerLimit(null));
                 // Factory defaults put the seeded range back.
                 SetFirstLowerLimit(null, true);
@@ -645,17 +649,28 @@ namespace LIS.Tests.Dictionaries
 
         // Opens the reference range dialog on its first instrument, species and group, reads the first
         // item's lower limit as shown and, when given one, saves a new value or the factory defaults; returns
-        // the value read.
-        static string SetFirstLowerLimit(string value, bool factory = false)
+        // the value read. With refused (the key of the message expected), the value is typed into the cell and
+        // Tab pressed: the message comes up and the cell shows the value read again.
+        static string SetFirstLowerLimit(string value, bool factory = false, string refused = null)
         {
             using (RefRangeSetDialog dialog = new RefRangeSetDialog())
             {
                 dialog.Show();
-                DataGridViewCell cell = Get<DataGridView>(dialog, "dgRefRangeSet").Rows[0].Cells["LowerLimit"];
+                DataGridView grid = Get<DataGridView>(dialog, "dgRefRangeSet");
+                DataGridViewCell cell = grid.Rows[0].Cells["LowerLimit"];
                 string shown = Convert.ToString(cell.Value);
                 if (factory)
                     Call(dialog, "OnBtnDefaultClick");
-                if (value != null)
+                if (refused != null)
+                {
+                    grid.CurrentCell = cell;
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = value;
+                    Assert.Equal(MessageBoxes.Str(refused), MessageBoxes.Dismiss(() =>
+                        typeof(DataGridView).GetMethod("ProcessTabKey", Any).Invoke(grid, new object[] { Keys.Tab })));
+                    Assert.Equal(shown, Convert.ToString(cell.Value));
+                }
+                else if (value != null)
                     cell.Value = value;
                 if (value != null || factory)
                 {
