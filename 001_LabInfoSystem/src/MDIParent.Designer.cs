@@ -2186,7 +2186,9 @@ namespace LabInfoSystem
         private System.Diagnostics.ProcessStartInfo CreateProcessStartInfo()
         {
             System.Diagnostics.ProcessStartInfo pdfhelpStartInfo = new System.Diagnostics.ProcessStartInfo();
-            pdfhelpStartInfo.FileName = "\"" + System.Windows.Forms.Application.StartupPath + "\\Help\\" + exeNameToOpenPDF + "\"";
+            // Mono's Process.Start takes quotes around FileName as part of the name ("Cannot find the
+            // specified file"), so the name is given without them.
+            pdfhelpStartInfo.FileName = System.Windows.Forms.Application.StartupPath + "\\Help\\" + exeNameToOpenPDF;
 
             pdfhelpStartInfo.Arguments = "\"" + System.Windows.Forms.Application.StartupPath + "\\Help\\" + helpDocName + "\"";
             pdfhelpStartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
