@@ -3191,9 +3191,9 @@ namespace LabInfoSystem
 
         private void btn_Export_Click(object sender, EventArgs e)
         {
-            //获取被选择的标本
             dgv_SampleList.EndEdit();
             dtSource.AcceptChanges();
+            //获取被选择的标本
             DataRow[] SelectedRows = dtSource.Select("Checked = true");
             int selectedRowsNum = SelectedRows.Length;
             if (selectedRowsNum == 0)
