@@ -311,6 +311,10 @@ namespace LabInfoSystem
                         needStart = false;
                     }
                 }
+                // Mono names another program's process, and its MainModule, after the runtime (mono-sgen):
+                // there the running AlleNia is the process that maps this AlleNia.exe (/proc/<id>/maps).
+                needStart = needStart && !Array.Exists(Process.GetProcessesByName("mono-sgen"),
+                    p => File.ReadAllText("/proc/" + p.Id + "/maps").Contains(fileName));
                 if (needStart)
                 {
                     ProcessStartInfo startInfo = new ProcessStartInfo();

@@ -124,7 +124,10 @@ namespace Quavito.AlleNia
                     }
                 }
             }
-            return null;
+            // Mono names another program's process, and its MainModule, after the runtime (mono-sgen):
+            // there a running AlleNia is a process that maps this AlleNia.exe (/proc/<id>/maps).
+            return Array.Find(Process.GetProcessesByName("mono-sgen"), p => p.Id != current.Id
+                && System.IO.File.ReadAllText("/proc/" + p.Id + "/maps").Contains(Assembly.GetExecutingAssembly().Location));
         }
 
         public static void HandleRunningInstance(Process instance)

@@ -49,7 +49,8 @@
  *   WbcLines=LyLeft,LyMid,GranMid,GranRight[,Left,Mid,Right]  RbcLines=Left,Right
  *   PltLines=Left,Right                  histogram markers (XXID: the LRegion)
  *   WbcTotal, RbcTotal, PltTotal, DiffTotal, BasoTotal   cell counts
- *   DiffScatter=, BasoScatter=           scatter points as x,y,area triples, comma separated
+ *   DiffScatter=, BasoScatter=           scatter points as x,y,area triples, comma separated (HL7
+ *                                        hands them over as the picture draw_scatter makes of them)
  *   FileNo, LotNo, ExpDate, Level        QC file (QCC and QCR); TestTime is the QCR time
  *   QccItem=Name|Unit|Mean|Range         QC setup item (up to 32; XXID 16)
  *   QcrItem=Name|Value|Unit|Low|High     QC result item (up to 32; XXID 28)
@@ -143,6 +144,7 @@ typedef struct { char Name[18], Unit[16], Mean[10], Range[10]; } qccf_t;
 typedef struct { char Name[18], Value[10], Unit[16], High[10], Low[10]; } qcrf_t;
 typedef struct { unsigned char Value[1024]; int Left, Right, Total, DataLen, MetaLen; } hist_t;
 typedef struct { unsigned char Value[92928]; unsigned int Number; } scatter_t;
+typedef struct { unsigned char pBuf[92470]; int nBufLen; } scatterbmp_t;
 static struct rec {
     int type;
     struct { char SampleID[50], FirstName[129], LastName[129], PatientType[129], Gender[33]; int Age;
@@ -158,6 +160,7 @@ static struct rec {
              DataLen, MetaLen; } wbc;
     hist_t rbc, plt;
     scatter_t diff, baso;
+    scatterbmp_t diffbmp, basobmp;
     int has_wbc, has_rbc, has_plt, has_diff, has_baso;
     struct { char FileNo[4], LotNo[32], ExpDate[20], Level[10]; qccf_t f[32]; } qcc;
     struct { char FileNo[4], LotNo[32], ExpDate[20], Level[10], TestTime[20]; qcrf_t f[32]; } qcr;
@@ -789,6 +792,36 @@ EXPORT void *ExtractLRegion(unsigned short id) { return REC(id)->lregion; }
 EXPORT const char *ExtractAnimalId(unsigned short id) { return REC(id)->animal; }
 #endif
 #if defined(LIB_HL7)
+/* A scatter as the picture the callers read (ScatterBmp): an uncompressed BMP, 256 x 256 pixels, 4 bits
+   a pixel, white ground, black axes at the left and bottom, each point (x, y from 0 to 255, y upwards)
+   a 2 x 2 dot in the colour of its area (x,y,area). */
+static void *draw_scatter(scatterbmp_t *b, const scatter_t *s)
+{
+    static const int head[13] = { 118 + 128 * 256, 0, 118, 40, 256, 256, 1 | 4 << 16, 0, 128 * 256, 2835, 2835, 16, 0 };
+    static const unsigned int colour[16] = { 0xffffff, 0x000000, 0x808080, 0x1f4fd0, 0x20a020, 0x9030c0,
+        0xe02020, 0xf08000, 0x008080, 0x8b4513, 0xe000e0, 0x808000, 0x000080, 0x006400, 0x800000, 0xff69b4 };
+    unsigned char *p = b->pBuf, *px = p + 118;         /* rows of 128 bytes, bottom row first */
+    unsigned int i, n = s->Number < sizeof s->Value / 3 ? s->Number : sizeof s->Value / 3;
+    int k, x, y;
+    memset(p, 0, 118 + 128 * 256);
+    p[0] = 'B'; p[1] = 'M';
+    for (k = 0; k < 13; k++) memcpy(p + 2 + 4 * k, &head[k], 4);     /* little-endian, as BMP */
+    for (k = 0; k < 16; k++) { p[54 + 4 * k] = colour[k] & 0xff; p[55 + 4 * k] = colour[k] >> 8 & 0xff; p[56 + 4 * k] = colour[k] >> 16; }
+    for (k = 2; k < 256; k++) {                          /* the axes, colour 1, on row 2 and column 2 */
+        px[128 * 2 + k / 2] |= k % 2 ? 0x01 : 0x10;
+        px[128 * k + 1] |= 0x10;
+    }
+    for (i = 0; i < n; i++)
+        for (k = 0; k < 4; k++) {
+            x = s->Value[3 * i] + k % 2; y = s->Value[3 * i + 1] + k / 2;
+            if (x > 255 || y > 255) continue;
+            px[128 * y + x / 2] = x % 2 ? (px[128 * y + x / 2] & 0xf0) | (2 + s->Value[3 * i + 2] % 14)
+                                        : (px[128 * y + x / 2] & 0x0f) | (2 + s->Value[3 * i + 2] % 14) << 4;
+        }
+    b->nBufLen = 118 + 128 * 256;
+    return b;
+}
+
 EXPORT int MrAddNetClient(const char *protocol, const char *encoding) { (void)protocol; (void)encoding; return add_client(); }
 EXPORT int MrAddComClient(const char *protocol, const char *encoding) { (void)protocol; (void)encoding; return add_client(); }
 EXPORT int MrSetHeartBeat(int id) { link_t *l = get_link(id); if (l) l->heartbeat = 1; return l ? 0 : -1; }
@@ -817,12 +850,13 @@ EXPORT void *MrExtractQcr(int id) { return &REC(id)->qcr; }
 EXPORT void *MrExtractWbcInBin(int id) { return REC(id)->has_wbc ? &REC(id)->wbc : NULL; }
 EXPORT void *MrExtractRbcInBin(int id) { return REC(id)->has_rbc ? &REC(id)->rbc : NULL; }
 EXPORT void *MrExtractPltInBin(int id) { return REC(id)->has_plt ? &REC(id)->plt : NULL; }
-EXPORT void *MrExtractDiffInBin(int id) { return REC(id)->has_diff ? &REC(id)->diff : NULL; }
-EXPORT void *MrExtractBasoInBin(int id) { return REC(id)->has_baso ? &REC(id)->baso : NULL; }
+/* The scatters go out as pictures, not as points: the callers store and draw the picture alone. */
+EXPORT void *MrExtractDiffInBin(int id) { (void)id; return NULL; }
+EXPORT void *MrExtractBasoInBin(int id) { (void)id; return NULL; }
 EXPORT void *MrExtractWbcInBmp(int id) { (void)id; return NULL; }
 EXPORT void *MrExtractRbcInBmp(int id) { (void)id; return NULL; }
 EXPORT void *MrExtractPltInBmp(int id) { (void)id; return NULL; }
 EXPORT void *MrExtractEosInBmp(int id) { (void)id; return NULL; }
-EXPORT void *MrExtractDiffInBmp(int id) { (void)id; return NULL; }
-EXPORT void *MrExtractBasoInBmp(int id) { (void)id; return NULL; }
+EXPORT void *MrExtractDiffInBmp(int id) { return REC(id)->has_diff ? draw_scatter(&REC(id)->diffbmp, &REC(id)->diff) : NULL; }
+EXPORT void *MrExtractBasoInBmp(int id) { return REC(id)->has_baso ? draw_scatter(&REC(id)->basobmp, &REC(id)->baso) : NULL; }
 #endif

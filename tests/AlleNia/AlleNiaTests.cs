@@ -3,6 +3,7 @@ using System.Collections;
 using System.Configuration;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -141,7 +142,7 @@ namespace LIS.Tests.AlleNia
         }
 
         [Fact]
-        public void NetworkCountIsSavedBackedUpRelayedAndNotified()
+        public void NetworkCountIsSavedWithItsScatterBackedUpRelayedAndNotified()
         {
             string id = NewId();
             int port = FreePort();
@@ -171,6 +172,11 @@ namespace LIS.Tests.AlleNia
                     // A flag's text is the string of its name.
                     Assert.Equal("Right Shift?", DataAccess.ExecuteScalar(CommandType.Text, "SELECT AbnormalText FROM tblAbnormalResult WHERE SpecimenID=@id AND AbnormalName='WBC_RIGHT_SHIFT_A'",
                         DataAccess.CreateParameter("@id", DbType.String, id)));
+                    // The DIFF scatter comes as a picture (DiffBMP) drawn from the count's points; PicManager draws it.
+                    DataTable pic = DataManagerFactroy.CreateDataManager(ComplexDataEnum.TblPicResult).SynQuery("SpecimenID=@SpecimenID",
+                        DataAccess.CreateParameter("@SpecimenID", DbType.String, id));
+                    PicManager.DrawPic(pic, out _, out _, out _, out _, out _, out Image diff, "Feline", false);
+                    Assert.Equal(Color.FromArgb(0x1f, 0x4f, 0xd0), ((Bitmap)diff).GetPixel(56, 255 - 43));   // the first point, area 1
                     Assert.Equal(1, notice.ItemType);
                     Assert.Equal("T-Net", notice.MachineName);
 
@@ -204,6 +210,9 @@ namespace LIS.Tests.AlleNia
                 () => rows("tblQcResult") > 0);
             Assert.Equal(2, output.Split(new[] { "ACK" }, StringSplitOptions.None).Length - 1);
             Assert.True(rows("tblQcc") > 0);
+            // The examples send the instrument's level code; the name of that level is stored.
+            Assert.Equal("Normal", DataAccess.ExecuteScalar(CommandType.Text, "SELECT QcLevel FROM tblQcc WHERE Instrument='T-QC' AND LotNo=@l",
+                DataAccess.CreateParameter("@l", DbType.String, lot)));
             Assert.True(rows("tblQcResult") > 0);
             Assert.True(rows("tblQcOutofControl") > 0);
         }
