@@ -312,9 +312,10 @@ namespace LabInfoSystem
                     }
                 }
                 // Mono names another program's process, and its MainModule, after the runtime (mono-sgen):
-                // there the running AlleNia is the process that maps this AlleNia.exe (/proc/<id>/maps).
-                needStart = needStart && !Array.Exists(Process.GetProcessesByName("mono-sgen"),
-                    p => File.ReadAllText("/proc/" + p.Id + "/maps").Contains(fileName));
+                // there the running AlleNia is the process that maps this AlleNia.exe (/proc/<id>/maps; a
+                // process may end meanwhile).
+                needStart = needStart && !Array.Exists(Process.GetProcessesByName("mono-sgen"), p =>
+                    { try { return File.ReadAllText("/proc/" + p.Id + "/maps").Contains(fileName); } catch (Exception) { return false; } });
                 if (needStart)
                 {
                     ProcessStartInfo startInfo = new ProcessStartInfo();

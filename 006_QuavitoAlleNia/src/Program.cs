@@ -125,9 +125,11 @@ namespace Quavito.AlleNia
                 }
             }
             // Mono names another program's process, and its MainModule, after the runtime (mono-sgen):
-            // there a running AlleNia is a process that maps this AlleNia.exe (/proc/<id>/maps).
-            return Array.Find(Process.GetProcessesByName("mono-sgen"), p => p.Id != current.Id
-                && System.IO.File.ReadAllText("/proc/" + p.Id + "/maps").Contains(Assembly.GetExecutingAssembly().Location));
+            // there a running AlleNia is a process that maps this AlleNia.exe (/proc/<id>/maps; a process
+            // may end meanwhile).
+            string location = Assembly.GetExecutingAssembly().Location;
+            return Array.Find(Process.GetProcessesByName("mono-sgen"), p =>
+                { try { return p.Id != current.Id && System.IO.File.ReadAllText("/proc/" + p.Id + "/maps").Contains(location); } catch (Exception) { return false; } });
         }
 
         public static void HandleRunningInstance(Process instance)
