@@ -311,6 +311,11 @@ namespace LabInfoSystem
                         needStart = false;
                     }
                 }
+                // Mono names another program's process, and its MainModule, after the runtime (mono-sgen):
+                // there the running AlleNia is the process that maps this AlleNia.exe (/proc/<id>/maps; a
+                // process may end meanwhile).
+                needStart = needStart && !Array.Exists(Process.GetProcessesByName("mono-sgen"), p =>
+                    { try { return File.ReadAllText("/proc/" + p.Id + "/maps").Contains(fileName); } catch (Exception) { return false; } });
                 if (needStart)
                 {
                     ProcessStartInfo startInfo = new ProcessStartInfo();
