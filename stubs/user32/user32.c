@@ -1,6 +1,6 @@
 /*
- * Stand-in for the Windows user32.dll functions AlleNia calls through DllImport, built as
- * bin/libuser32.so and mapped by the <dllmap> lines of bin/AlleNia.exe.config.
+ * Stand-in for the Windows user32.dll functions AlleNia (and the LIS's Help window) call through
+ * DllImport, built as bin/libuser32.so and mapped by the <dllmap> lines of bin/AlleNia.exe.config.
  *
  * SendMessageA(hwnd, msg, wParam, lParam): as on Windows, the message reaches the WndProc of the
  * program's own window hwnd on that window's thread, and the call returns when the WndProc has
@@ -9,8 +9,8 @@
  * mono process): Control.FromHandle(hwnd).Invoke(<Mono's NativeWindow.WndProc>, hwnd, msg,
  * wParam, lParam). A handle that is no window of the program gives 0.
  *
- * FindWindow, ShowWindowAsync, SetForegroundWindow, IsIconic and FlashWindow only place or mark a
- * window; the managed code around each call already shows the window, so they do nothing
+ * FindWindow, ShowWindowAsync, SetForegroundWindow, IsIconic, FlashWindow, ShowWindow and
+ * BringWindowToTop only place or mark a window; the managed code around each call already shows the window, so they do nothing
  * (FindWindow finds no window).
  */
 #include <dlfcn.h>
@@ -128,3 +128,5 @@ int ShowWindowAsync(intptr_t hwnd, int cmdShow) { (void)hwnd; (void)cmdShow; ret
 int SetForegroundWindow(intptr_t hwnd) { (void)hwnd; return 1; }
 int IsIconic(intptr_t hwnd) { (void)hwnd; return 0; }
 int FlashWindow(intptr_t hwnd, int invert) { (void)hwnd; (void)invert; return 0; }
+int ShowWindow(intptr_t hwnd, int cmdShow) { (void)hwnd; (void)cmdShow; return 1; }
+int BringWindowToTop(intptr_t hwnd) { (void)hwnd; return 1; }
