@@ -715,6 +715,10 @@ namespace GalviTor.PrintFun
             try
             {
                 SetPageSettings();
+                // Mono: a status window shown from the print thread (MainPrint.PrintThread) and the UI
+                // thread's X11 message loop block each other, and Mono's PrintPreviewControl leaves its
+                // status-window preview controller on the document: print without a status window.
+                PrintController = new StandardPrintController();
                 Print();
             }
             catch (Exception ex)
@@ -737,6 +741,7 @@ namespace GalviTor.PrintFun
                 printPreview.UseAntiAlias = true;
                 printPreview.WindowState = FormWindowState.Maximized;
                 printPreview.Document = this;
+                HookPreviewPrintButton(printPreview);
                 printPreview.ShowDialog();
             }
             catch (Exception ex)
@@ -745,6 +750,29 @@ namespace GalviTor.PrintFun
                 bRet = false;
             }
             return bRet;
+        }
+
+        /// <summary>
+        /// Mono: the Print button of PrintPreviewDialog sends no job (Mono's handler only writes
+        /// "do print here"), so under Mono the button (Tag 0) prints the previewed document.
+        /// </summary>
+        protected void HookPreviewPrintButton(PrintPreviewDialog printPreview)
+        {
+            foreach (Control control in printPreview.Controls)
+            {
+                ToolBar toolBar = control as ToolBar;
+                if (toolBar != null && Type.GetType("Mono.Runtime") != null)
+                {
+                    toolBar.ButtonClick += delegate(object sender, ToolBarButtonClickEventArgs e)
+                    {
+                        if (e.Button.Tag is int && (int)e.Button.Tag == 0)
+                        {
+                            PrintController = new StandardPrintController();
+                            Print();
+                        }
+                    };
+                }
+            }
         }
 
         protected override void OnBeginPrint(PrintEventArgs e)

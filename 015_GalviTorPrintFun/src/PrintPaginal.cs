@@ -69,6 +69,11 @@ namespace GalviTor.PrintFun
 
         private bool IsListID(string id)
         {
+            // Labels and lines have no print ID: they are not a list and keep their text on a new page.
+            if (string.IsNullOrEmpty(id))
+            {
+                return false;
+            }
             int count = 0;
             foreach (DrawObject dro in FirstPage())
             {

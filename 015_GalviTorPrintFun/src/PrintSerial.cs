@@ -393,6 +393,8 @@ namespace GalviTor.PrintFun
                 SetPaper(headInfo.PaperSize.Width, paperHeight);
                 DefaultPageSettings.Landscape = headInfo.Direction == default(Direction);
                 SavePrintTempFile();
+                // Mono: no status window from the print thread (see PrintEngine.StartPrint).
+                PrintController = new StandardPrintController();
                 Print();
             }
             catch (System.Exception)
@@ -434,6 +436,7 @@ namespace GalviTor.PrintFun
 
             // 连接打印过程
             printPreview.Document = this;
+            HookPreviewPrintButton(printPreview);
             // OnPrintPage reads the page back from these temp files, so they must be written
             // before the dialog asks for pages.
             SavePrintTempFile();
