@@ -13,6 +13,7 @@ using GalviTor.PrintFun;
 using GalviTor.TemplateManager;
 using LabInfoSystem.FunctionLayer.Print;
 using Xunit;
+using Forms = System.Windows.Forms;
 
 namespace LIS.Tests.PrintEngine
 {
@@ -168,7 +169,9 @@ namespace LIS.Tests.PrintEngine
 
         // The LIS print thread: the default template of the report type (Config\Print\TemplateConfig.xml),
         // print IDs of the data columns (PrintIDInfo.xml), the hospital name (PrintInfo.ini, through
-        // the kernel32 stand-in), then the finished-print event.
+        // the kernel32 stand-in), then the finished-print event. The report is first previewed on this
+        // (UI) thread and sent from the preview's Print button, then previewed again and closed: the print
+        // thread's job on the same shared engine still reaches the printer, with no window from that thread.
         [Fact]
         public void LisPrintThreadPrintsInspectReportOnItsTemplate()
         {
@@ -189,6 +192,12 @@ namespace LIS.Tests.PrintEngine
             data.StringData.Add(new StrTableData { PrintTableType = TableType.Constant, StrTable = results });
 
             string[] before = Directory.GetFiles(PdfDir, "*.pdf");
+            Preview(data, true);
+            Assert.Contains("23.4", WaitForPdf(before, "Bella Hart"));
+            // A preview closed without printing leaves Mono's preview controller on the engine.
+            Preview(data, false);
+
+            before = Directory.GetFiles(PdfDir, "*.pdf");
             ManualResetEvent printed = new ManualResetEvent(false);
             MsgEventHandlePrint finished = (no, date) => printed.Set();
             MainPrint.MsgPrintFinish += finished;
@@ -207,6 +216,31 @@ namespace LIS.Tests.PrintEngine
             foreach (string value in new[] { "Veterinary Laboratory", "Hematology Report", "WBC", "23.4", "10^9/L", "6.0", "17.0", "HGB", "131" })
             {
                 Assert.Contains(value, text);
+            }
+        }
+
+        // MainPrint's preview on this thread; the dialog's Print button (Tag 0) is clicked as the toolbar
+        // raises a mouse click on it, then the dialog is closed.
+        static void Preview(PrintData data, bool print)
+        {
+            using (Forms.Timer closer = new Forms.Timer { Interval = 200 })
+            {
+                closer.Tick += (s, e) =>
+                {
+                    foreach (Forms.PrintPreviewDialog dialog in Forms.Application.OpenForms.OfType<Forms.PrintPreviewDialog>().Where(f => !f.InvokeRequired).ToList())
+                    {
+                        closer.Stop();
+                        if (print)
+                        {
+                            Forms.ToolBar bar = dialog.Controls.OfType<Forms.ToolBar>().Single();
+                            typeof(Forms.ToolBar).GetMethod("OnButtonClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                                .Invoke(bar, new object[] { new Forms.ToolBarButtonClickEventArgs(bar.Buttons.Cast<Forms.ToolBarButton>().First(b => 0.Equals(b.Tag))) });
+                        }
+                        dialog.Close();
+                    }
+                };
+                closer.Start();
+                MainPrint.PreviewPrint(data);
             }
         }
 
