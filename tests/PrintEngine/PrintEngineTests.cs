@@ -24,13 +24,15 @@ namespace LIS.Tests.PrintEngine
     {
         internal const string PdfDir = "/var/spool/cups-pdf/ANONYMOUS";
 
-        // Title, a patient name, two result rows (item name + result) and a table with two
+        // Title, a patient name, two labels, two result rows (item name + result) and a table with two
         // columns whose area holds four rows (cells 8 mm high from y 78 to the table bottom 110).
         static string WriteTemplate(PrintType type)
         {
             ArrayList objs = new ArrayList();
             objs.Add(Text(10, 10, 150, 10, TextType.Title, "PRINTID_COMMON_TITLE", "%s Report"));
             objs.Add(Text(10, 25, 80, 8, TextType.Edit, "PRINTID_PATIENT_NAME", ""));
+            objs.Add(Text(100, 25, 40, 8, TextType.Lable, "", "Owner:"));
+            objs.Add(Text(10, 33, 40, 6, TextType.Lable, "", "Results"));
             for (int i = 0; i < 2; i++)
             {
                 objs.Add(Text(10, 40 + i * 8, 50, 8, TextType.Edit, "PRINTID_REPORT_ITEM_ITEMNAME", ""));
@@ -128,7 +130,8 @@ namespace LIS.Tests.PrintEngine
             {
                 Assert.Contains(value, text);
             }
-            Assert.Equal(2, text.Split('\f').Count(page => page.Contains("Rex Miller")));
+            // Page two repeats the patient name and the labels.
+            Assert.Equal(2, text.Split('\f').Count(page => page.Contains("Rex Miller") && page.Contains("Owner:") && page.Contains("Results")));
         }
 
         [Fact]
