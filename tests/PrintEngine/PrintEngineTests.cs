@@ -13,6 +13,7 @@ using GalviTor.PrintFun;
 using GalviTor.TemplateManager;
 using LabInfoSystem.FunctionLayer.Print;
 using Xunit;
+using Forms = System.Windows.Forms;
 
 namespace LIS.Tests.PrintEngine
 {
@@ -23,13 +24,15 @@ namespace LIS.Tests.PrintEngine
     {
         internal const string PdfDir = "/var/spool/cups-pdf/ANONYMOUS";
 
-        // Title, a patient name, two result rows (item name + result) and a table with two
+        // Title, a patient name, two labels, two result rows (item name + result) and a table with two
         // columns whose area holds four rows (cells 8 mm high from y 78 to the table bottom 110).
         static string WriteTemplate(PrintType type)
         {
             ArrayList objs = new ArrayList();
             objs.Add(Text(10, 10, 150, 10, TextType.Title, "PRINTID_COMMON_TITLE", "%s Report"));
             objs.Add(Text(10, 25, 80, 8, TextType.Edit, "PRINTID_PATIENT_NAME", ""));
+            objs.Add(Text(100, 25, 40, 8, TextType.Lable, "", "Owner:"));
+            objs.Add(Text(10, 33, 40, 6, TextType.Lable, "", "Results"));
             for (int i = 0; i < 2; i++)
             {
                 objs.Add(Text(10, 40 + i * 8, 50, 8, TextType.Edit, "PRINTID_REPORT_ITEM_ITEMNAME", ""));
@@ -127,7 +130,8 @@ namespace LIS.Tests.PrintEngine
             {
                 Assert.Contains(value, text);
             }
-            Assert.Equal(2, text.Split('\f').Count(page => page.Contains("Rex Miller")));
+            // Page two repeats the patient name and the labels.
+            Assert.Equal(2, text.Split('\f').Count(page => page.Contains("Rex Miller") && page.Contains("Owner:") && page.Contains("Results")));
         }
 
         [Fact]
@@ -168,7 +172,9 @@ namespace LIS.Tests.PrintEngine
 
         // The LIS print thread: the default template of the report type (Config\Print\TemplateConfig.xml),
         // print IDs of the data columns (PrintIDInfo.xml), the hospital name (PrintInfo.ini, through
-        // the kernel32 stand-in), then the finished-print event.
+        // the kernel32 stand-in), then the finished-print event. The report is first previewed on this
+        // (UI) thread and sent from the preview's Print button, then previewed again and closed: the print
+        // thread's job on the same shared engine still reaches the printer, with no window from that thread.
         [Fact]
         public void LisPrintThreadPrintsInspectReportOnItsTemplate()
         {
@@ -189,6 +195,12 @@ namespace LIS.Tests.PrintEngine
             data.StringData.Add(new StrTableData { PrintTableType = TableType.Constant, StrTable = results });
 
             string[] before = Directory.GetFiles(PdfDir, "*.pdf");
+            Preview(data, true);
+            Assert.Contains("23.4", WaitForPdf(before, "Bella Hart"));
+            // A preview closed without printing leaves Mono's preview controller on the engine.
+            Preview(data, false);
+
+            before = Directory.GetFiles(PdfDir, "*.pdf");
             ManualResetEvent printed = new ManualResetEvent(false);
             MsgEventHandlePrint finished = (no, date) => printed.Set();
             MainPrint.MsgPrintFinish += finished;
@@ -207,6 +219,31 @@ namespace LIS.Tests.PrintEngine
             foreach (string value in new[] { "Veterinary Laboratory", "Hematology Report", "WBC", "23.4", "10^9/L", "6.0", "17.0", "HGB", "131" })
             {
                 Assert.Contains(value, text);
+            }
+        }
+
+        // MainPrint's preview on this thread; the dialog's Print button (Tag 0) is clicked as the toolbar
+        // raises a mouse click on it, then the dialog is closed.
+        static void Preview(PrintData data, bool print)
+        {
+            using (Forms.Timer closer = new Forms.Timer { Interval = 200 })
+            {
+                closer.Tick += (s, e) =>
+                {
+                    foreach (Forms.PrintPreviewDialog dialog in Forms.Application.OpenForms.OfType<Forms.PrintPreviewDialog>().Where(f => !f.InvokeRequired).ToList())
+                    {
+                        closer.Stop();
+                        if (print)
+                        {
+                            Forms.ToolBar bar = dialog.Controls.OfType<Forms.ToolBar>().Single();
+                            typeof(Forms.ToolBar).GetMethod("OnButtonClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                                .Invoke(bar, new object[] { new Forms.ToolBarButtonClickEventArgs(bar.Buttons.Cast<Forms.ToolBarButton>().First(b => 0.Equals(b.Tag))) });
+                        }
+                        dialog.Close();
+                    }
+                };
+                closer.Start();
+                MainPrint.PreviewPrint(data);
             }
         }
 
