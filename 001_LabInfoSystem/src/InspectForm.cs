@@ -44,6 +44,7 @@ namespace LabInfoSystem
         private string currentInstrumentModel = "";
         private bool currentAudited;
         private bool loading;
+        private string refGroupSpecies = "";                //参考组列表所属的种属
         private RHBloodInfo rhInfo = new RHBloodInfo();
         private MessageEventHandlerLab resultArrived;
 
@@ -249,17 +250,18 @@ namespace LabInfoSystem
         }
 
         /// <summary>
-        /// 参考组：该仪器、该种属在 tblRefGroup2 中的组
+        /// 参考组：该仪器、该种属在 tblRefGroup2 中的组，启用的组（Flag）在前
         /// </summary>
         public void SetRefGroupEnableProperty(int instrumentModelID)
         {
             InstrumentModelID = instrumentModelID;
+            refGroupSpecies = comboSpecies.Text.Trim();
             ISqlOperation sqlOp = new CSqlOperation("tblRefGroup2");
             DataTable dt = null;
             try
             {
                 dt = sqlOp.Query(new string[] { "GroupID", "GroupName" },
-                    "InstrumentID = @InstrumentID AND AnimalID IN (SELECT SpeciesCode FROM tblSpecies WHERE SpeciesName = @SpeciesName)",
+                    "InstrumentID = @InstrumentID AND AnimalID IN (SELECT SpeciesCode FROM tblSpecies WHERE SpeciesName = @SpeciesName) ORDER BY Flag DESC",
                     new SqlParameter("@InstrumentID", instrumentModelID), new SqlParameter("@SpeciesName", comboSpecies.Text.Trim()));
             }
             catch (SqlConnectionErrorException ex)
@@ -297,6 +299,7 @@ namespace LabInfoSystem
             cboMachine.SelectedIndexChanged += new EventHandler(SampleFilter_Changed);
             dateInspectDate.ValueChanged += new EventHandler(SampleFilter_Changed);
             dgvSampleList.SelectionChanged += new EventHandler(dgvSampleList_SelectionChanged);
+            comboSpecies.Leave += new EventHandler(comboSpecies_Leave);
             QuerySampleList();
             NewSample();
 
@@ -409,6 +412,11 @@ namespace LabInfoSystem
                 {
                     comboRefGroup.SelectedValue = row.Cells["RefGroupID"].Value;
                 }
+                else
+                {
+                    // 未定参考组：不显示组名（结果不按任何组比较）
+                    comboRefGroup.SelectedIndex = -1;
+                }
                 ReInitTemplateList();
                 btnAudit.Text = ResourceManager.GetString("InspectForm.Buttons.Text").Split('\n')[currentAudited ? 8 : 4];
                 btnDelete.Enabled = !currentAudited;
@@ -417,6 +425,17 @@ namespace LabInfoSystem
             finally
             {
                 loading = false;
+            }
+        }
+
+        /// <summary>
+        /// 改了种属：参考组换成该种属在本仪器上的组（保存后按新组比较）
+        /// </summary>
+        private void comboSpecies_Leave(object sender, EventArgs e)
+        {
+            if (CurrentSpecimenID != "" && comboSpecies.Text.Trim() != refGroupSpecies)
+            {
+                SetRefGroupEnableProperty(InstrumentModelID);
             }
         }
 
@@ -545,7 +564,11 @@ namespace LabInfoSystem
                 MessageBox.Show(ResourceManager.GetString("InspectForm.SaveFailed.Message"), MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return false;
             }
-            Match.BasicInformatinMatch(dtSample, dicControls);
+            // 列表行取保存后数据库中的行（BasicInformatinMatch 不带种属、参考组，列表会留着旧值）
+            ReceiveResultInfo saved = new ReceiveResultInfo();
+            saved.SampleId = sampleID;
+            saved.InspectDate = rhInfo.Date;
+            Match.ResultInfoMatch(dtSample, saved, IInput);
             lblCount.Text = dgvSampleList.Rows.Count.ToString();
             if (App.config.sysSetCfg.AutoAddSampleID && CurrentSpecimenID == "")
             {
@@ -557,6 +580,7 @@ namespace LabInfoSystem
             else
             {
                 sampleList.SetCurrentRowSelected(sampleID, rhInfo.Date);
+                UpDateCurrentSampleInfo();
             }
             return true;
         }

@@ -75,6 +75,7 @@ namespace LIS.Tests.InspectForm
 
         public static void Select(InspectWindow form, string id)
         {
+            Get<DataGridView>(form, "dgvSampleList").ClearSelection();
             Row(form, id).Selected = true;
             Assert.Equal(id, form.CurrentSpecimenID);
         }
@@ -88,6 +89,20 @@ namespace LIS.Tests.InspectForm
                 F("Unit", DbType.String, "10^9/L"), F("ClassCode", DbType.Int32, 0), F("InspectTime", DbType.DateTime, day.AddHours(9)),
                 F("ReceiveTime", DbType.DateTime, day.AddHours(9).AddSeconds(5)) }));
         }
+
+        // AlleNia's notice of a stored result: its remote call arrives on a channel thread and waits for the window's thread.
+        public static void Notify(string id, DateTime day)
+        {
+            Thread channel = new Thread(() => new CommObjectLab().SetMessage(new EventData
+                { ItemType = 0, MachineName = "Vet-BC-2800Vet", SampleId = id, InspectDate = day.AddHours(9), ReceiveTime = day.AddHours(9).AddSeconds(5) }));
+            channel.Start();
+            while (channel.IsAlive)
+                Application.DoEvents();
+            Application.DoEvents();
+        }
+
+        public static DataGridViewRow Result(InspectWindow form, string item) =>
+            Get<DataGridView>(form, "dgvResult").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["ItemCode"].Value == item);
 
         public static DataRow Report(string id) => Reports(id).Rows.Cast<DataRow>().Single();
     }
@@ -122,12 +137,7 @@ namespace LIS.Tests.InspectForm
                 Lis.Enter(form, id, "Luna");
                 Assert.Equal(0, Lis.Row(form, id).Cells["ResultNum"].Value);
                 Lis.StoreResult(id, day, 12);
-                // AlleNia's remote call arrives on a channel thread and waits for the window's thread.
-                Thread channel = new Thread(() => new CommObjectLab().SetMessage(new EventData
-                    { ItemType = 0, MachineName = "Vet-BC-2800Vet", SampleId = id, InspectDate = day.AddHours(9), ReceiveTime = day.AddHours(9).AddSeconds(5) }));
-                channel.Start();
-                while (channel.IsAlive)
-                    Application.DoEvents();
+                Lis.Notify(id, day);
                 DataGridViewRow row = Lis.Row(form, id);
                 Assert.Equal((1, "Vet-BC-2800Vet", "Luna"), (row.Cells["ResultNum"].Value, row.Cells["Instrument"].Value, row.Cells["PatientName"].Value));
                 Assert.Contains("Vet-BC-2800Vet", Lis.Get<ComboBox>(form, "cboMachine").Items.Cast<object>());
@@ -146,10 +156,41 @@ namespace LIS.Tests.InspectForm
             {
                 Lis.Select(form, id);
                 Assert.Equal(("Bella", "Dog", 6), (Lis.Text(form, ControlNames.txtPatientName), Lis.Text(form, ControlNames.comboSpecies), ((ComboBox)form.dicControls[ControlNames.comboRefGroup].control).SelectedValue));
-                DataGridViewRow wbc = Lis.Get<DataGridView>(form, "dgvResult").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["ItemCode"].Value == "WBC");
+                DataGridViewRow wbc = Lis.Result(form, "WBC");
                 Assert.StartsWith("99.5", wbc.Cells["Result"].Value.ToString());
                 Assert.Equal(Lis.Config.disResultCfg.HighResultText, wbc.Cells["Hint"].Value);
                 Assert.Equal(Color.FromArgb(Lis.Config.disResultCfg.HighColor), wbc.Cells["Result"].Style.ForeColor);
+            }
+        }
+
+        [Fact]
+        public void TypedSamplesShowTheirSpeciesRangesOnArrivalAndAfterASavedSpecies()
+        {
+            DateTime day = NewDay();
+            string dog = NewId(), cat = NewId();
+            using (InspectWindow form = Lis.Open(day))
+            {
+                Lis.Enter(form, dog, "Rex");
+                Lis.Enter(form, cat, "Tom");
+                Lis.Select(form, dog);
+                // AlleNia saves the species the analyser sends with the count, then the count.
+                Assert.True(SaveSpecimen(dog, day, F("Species", DbType.String, "Dog")));
+                Assert.True(SaveSpecimen(cat, day, F("Species", DbType.String, "Feline")));
+                Lis.StoreResult(dog, day, 99.5);
+                Lis.Notify(dog, day);
+                Assert.Equal(("Dog", Lis.Config.disResultCfg.HighResultText, "6.0-17.0"), (Lis.Text(form, ControlNames.comboSpecies), Lis.Result(form, "WBC").Cells["Hint"].Value, Lis.Result(form, "WBC").Cells["ReferenceValue"].Value));
+                Assert.Equal("Reference1", Lis.Text(form, ControlNames.comboRefGroup));
+
+                // A species the dictionary does not hold has no reference group; the one chosen and saved shows at once.
+                Lis.StoreResult(cat, day, 99.5);
+                Lis.Notify(cat, day);
+                Lis.Select(form, cat);
+                Assert.Equal(("", ""), (Lis.Text(form, ControlNames.comboRefGroup), Lis.Result(form, "WBC").Cells["Hint"].Value));
+                form.dicControls[ControlNames.comboSpecies].control.Text = "Cat";
+                typeof(InspectWindow).GetMethod("comboSpecies_Leave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Lis.Click(form, "btnSave");
+                Assert.Equal(("Reference1", Lis.Config.disResultCfg.HighResultText), (Lis.Text(form, ControlNames.comboRefGroup), Lis.Result(form, "WBC").Cells["Hint"].Value));
+                Assert.Equal(Lis.Row(form, cat).Cells["RefGroupID"].Value, Lis.Report(cat)["RefGroupID"]);
             }
         }
 

@@ -358,6 +358,18 @@ BEGIN
     WHERE i.InspectTime IS NOT NULL AND NOT EXISTS (SELECT * FROM tblReport AS r WHERE r.SpecimenID = i.SpecimenID AND DATEDIFF(day, r.InspectTime, i.InspectTime) = 0)
 END
 GO
+-- Result saved: specimen information without a reference group gets the active group (Flag) of its species on
+-- the result's instrument, which the LIS, the report query and the printed report compare the results with.
+CREATE TRIGGER trPicResultRefGroup ON tblPicResult AFTER INSERT
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE tblSpecimenInfo SET RefGroupID = (SELECT MIN(g.GroupID) FROM tblRefGroup2 AS g, tblSpecies AS s, tblInstrumentTernimal AS n, inserted AS i
+        WHERE g.Flag = 'True' AND g.AnimalID = s.SpeciesCode AND s.SpeciesName = tblSpecimenInfo.Species AND g.InstrumentID = n.InstrumentID
+            AND n.InstrumentName = i.InstrumentModel AND i.SpecimenID = tblSpecimenInfo.SpecimenID AND DATEDIFF(day, i.InspectTime, tblSpecimenInfo.InspectDate) = 0)
+    WHERE RefGroupID IS NULL AND EXISTS (SELECT * FROM inserted AS i WHERE i.SpecimenID = tblSpecimenInfo.SpecimenID AND DATEDIFF(day, i.InspectTime, tblSpecimenInfo.InspectDate) = 0)
+END
+GO
 -- Report deleted: its specimen information and results go with it.
 CREATE TRIGGER trReportDelete ON tblReport AFTER DELETE
 AS
