@@ -1,5 +1,6 @@
 using System;
 using System.Management;
+using System.Net.NetworkInformation;
 using System.Text;
 using System.Security.Cryptography;
 
@@ -311,6 +312,21 @@ namespace JalleTec
                         // empty entry.
                         macString += mo["MacAddress"].ToString().Replace(":", string.Empty);
                         macString += "&";
+                    }
+                }
+                return macString.Split('&');
+            }
+            catch (NotImplementedException)
+            {
+                // Mono has no WMI (ManagementClass throws NotImplementedException): the adapters' MACs,
+                // in the same form, come from System.Net.NetworkInformation.
+                string macString = string.Empty;
+                foreach (NetworkInterface adapter in NetworkInterface.GetAllNetworkInterfaces())
+                {
+                    string mac = adapter.GetPhysicalAddress().ToString();
+                    if (adapter.NetworkInterfaceType != NetworkInterfaceType.Loopback && mac.Length > 0)
+                    {
+                        macString += mac + "&";
                     }
                 }
                 return macString.Split('&');
