@@ -213,7 +213,9 @@ namespace Quavito.Controls
             this.j++;
             this.strdebug.Append(this.j + "TextUpDate:" + base.Text + '\t');
 
-            SendKeys.Send("{END}");
+            // Mono's SendKeys sends nothing: the End key's work is posted instead (its OnKeyDown opens the
+            // list and puts the text back, then the caret goes to the end), so the next letter follows.
+            BeginInvoke(new MethodInvoker(delegate { OnKeyDown(new KeyEventArgs(Keys.End)); SelectionStart = Text.Length; }));
             base.OnTextUpdate(e);
         }
         protected override void OnDropDownClosed(EventArgs e)
