@@ -151,11 +151,13 @@ namespace LIS.Tests.InspectForm
             string id = NewId();
             Lis.StoreResult(id, day, 99.5);
             // A dog in reference group 6, the first (BC-2800Vet, dog: WBC 6-17).
-            Assert.True(SaveSpecimen(id, day, F("PatientName", DbType.String, "Bella"), F("Species", DbType.String, "Dog"), F("RefGroupID", DbType.Int32, 6)));
+            Assert.True(SaveSpecimen(id, day, F("PatientName", DbType.String, "Bella"), F("Species", DbType.String, "Dog"), F("RefGroupID", DbType.Int32, 6),
+                F("DrawTime", DbType.DateTime, day.AddHours(9.25)), F("DeliverTime", DbType.DateTime, day.AddHours(9.5))));
             using (InspectWindow form = Lis.Open(day))
             {
                 Lis.Select(form, id);
                 Assert.Equal(("Bella", "Dog", 6), (Lis.Text(form, ControlNames.txtPatientName), Lis.Text(form, ControlNames.comboSpecies), ((ComboBox)form.dicControls[ControlNames.comboRefGroup].control).SelectedValue));
+                Assert.Equal((day.ToString("yyyy-MM-dd") + " 09:15", day.ToString("yyyy-MM-dd") + " 09:30"), (Lis.Text(form, ControlNames.dTPDrawTime), Lis.Text(form, ControlNames.dTPDeliverTime)));
                 DataGridViewRow wbc = Lis.Result(form, "WBC");
                 Assert.StartsWith("99.5", wbc.Cells["Result"].Value.ToString());
                 Assert.Equal(Lis.Config.disResultCfg.HighResultText, wbc.Cells["Hint"].Value);

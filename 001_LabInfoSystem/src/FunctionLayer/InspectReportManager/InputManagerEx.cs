@@ -509,7 +509,9 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                     {
                         case ControlNames.dTPDeliverTime:
                             {
-                                DateTimePicker dt1 = dictionary[i].control as DateTimePicker;
+                                // RichDateTimePicker.Value is declared new: set through DateTimePicker,
+                                // the picker cleared by RefreshInputUI kept showing empty.
+                                Quavito.Controls.RichDateTimePicker dt1 = dictionary[i].control as Quavito.Controls.RichDateTimePicker;
                                 if (dt.Rows[0][column] != DBNull.Value)
                                 {
                                     dt1.Value = (DateTime)dt.Rows[0][column];
