@@ -187,6 +187,16 @@ BEGIN
     FROM inserted AS i
     WHERE i.InspectTime IS NOT NULL AND NOT EXISTS (SELECT * FROM tblReport AS r WHERE r.SpecimenID = i.SpecimenID AND DATEDIFF(day, r.InspectTime, i.InspectTime) = 0)
 END')
+IF OBJECT_ID(N'trPicResultRefGroup') IS NOT NULL DROP TRIGGER trPicResultRefGroup
+EXEC (N'CREATE TRIGGER trPicResultRefGroup ON tblPicResult AFTER INSERT
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE tblSpecimenInfo SET RefGroupID = (SELECT MIN(g.GroupID) FROM tblRefGroup2 AS g, tblSpecies AS s, tblInstrumentTernimal AS n, inserted AS i
+        WHERE g.Flag = ''True'' AND g.AnimalID = s.SpeciesCode AND s.SpeciesName = tblSpecimenInfo.Species AND g.InstrumentID = n.InstrumentID
+            AND n.InstrumentName = i.InstrumentModel AND i.SpecimenID = tblSpecimenInfo.SpecimenID AND DATEDIFF(day, i.InspectTime, tblSpecimenInfo.InspectDate) = 0)
+    WHERE RefGroupID IS NULL AND EXISTS (SELECT * FROM inserted AS i WHERE i.SpecimenID = tblSpecimenInfo.SpecimenID AND DATEDIFF(day, i.InspectTime, tblSpecimenInfo.InspectDate) = 0)
+END')
 IF OBJECT_ID(N'trReportDelete') IS NOT NULL DROP TRIGGER trReportDelete
 EXEC (N'CREATE TRIGGER trReportDelete ON tblReport AFTER DELETE
 AS
