@@ -48,6 +48,8 @@ namespace Microsoft.SqlServer.Management.Smo
                 // KILL takes no variable: the number is an int read above.
                 connectionContext.ExecuteNonQuery("KILL " + spid);
             }
+            // Mono's SqlClient hands a killed pooled connection out again (the Windows client drops it): empty the pools.
+            SqlConnection.ClearAllPools();
         }
     }
 

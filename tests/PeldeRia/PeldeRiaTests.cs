@@ -177,7 +177,8 @@ namespace LIS.Tests.PeldeRia
         {
             var form = new MainForm();
             form.Show();
-            Get<BackUpSetting>(form, "backSetting").BaseInfo.ConnString = db.ConnString;
+            // Pooled, as in PeldeRia.exe.config.
+            Get<BackUpSetting>(form, "backSetting").BaseInfo.ConnString = db.ConnString.Replace(";Pooling=false", "");
             return form;
         }
 
@@ -211,6 +212,10 @@ namespace LIS.Tests.PeldeRia
             Assert.Equal(1, db.Results(kept));
             Assert.Equal(0, db.Results(later));
             Assert.Equal(1, db.Scalar("SELECT Version FROM tblVersion"));
+
+            // At once a new backup: the restore's KILL ended PeldeRia's own pooled connection.
+            texts = Run("btn_BackUp_Click", f => Get<TextBox>(f, "txt_BackupPath").Text = db.NewBak());
+            Assert.Contains(Strings.GetString("BusyProcess.BackUpComplate.Message.Text"), texts);
         }
 
         [Fact]
