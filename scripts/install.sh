@@ -41,7 +41,7 @@ sed -i "s/127\.0\.0\.1,1433/127.0.0.1,$port/" "$app"/*.config
 guid="{A9D456A0-8CCA-41D2-A669-69421F3328B7}"
 for kind in Sample Full Custom; do
   cfg="$app/Config/$kind"
-  sed '0,/<IsRemember>true</s//<IsRemember>false</; 0,/<DefaultValue \/>/s//<DefaultValue>Clinic A<\/DefaultValue>/' \
+  sed '0,/<IsRemember>true</s//<IsRemember>false</; /<ControlName>Owner</,/<DefaultValue \/>/s|<DefaultValue />|<DefaultValue>Clinic A</DefaultValue>|' \
     "$cfg/BaseInforMation.config" >"$cfg/$guid.BaseInforMation.config"
   sed 's|<InspectLayout>[^<]*<|<InspectLayout>RightMidLeft<|; s|<HighResultText>[^<]*<|<HighResultText>HH<|' \
     "$cfg/DefaultConfig.config" >"$cfg/$guid.DefaultConfig.config"
