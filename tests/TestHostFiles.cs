@@ -18,6 +18,14 @@ namespace LIS.Tests
             Directory.CreateDirectory(config);
             foreach (string file in new[] { "Unit.XML", "MaxDispInfoForPic.xml" })
                 File.Copy(Path.Combine(bin, "Config", file), Path.Combine(config, file), true);
+            // The template designer's window reads its settings, library and business objects there too.
+            foreach (string dir in new[] { "ConfigFile", "TemplateLib", "BusinessObj" })
+                foreach (string file in Directory.GetFiles(Path.Combine(bin, dir), "*", SearchOption.AllDirectories))
+                {
+                    string target = Path.Combine(Application.StartupPath, file.Substring(bin.Length + 1));
+                    Directory.CreateDirectory(Path.GetDirectoryName(target));
+                    File.Copy(file, target, true);
+                }
         }
     }
 }

@@ -83,6 +83,15 @@ namespace CustomPrintTemplate
         {
             InitializeComponent();
             this.IsMdiContainer = true;
+            // Mono raises MdiChildActivate only when a child is shown: when a close, maximise or restore activates
+            // another child, only that child's Activated comes, so it runs the handler too (curForm, grid, title).
+            foreach (Control control in this.Controls)
+            {
+                if (control is MdiClient)
+                {
+                    control.ControlAdded += delegate(object sender, ControlEventArgs e) { ((Form)e.Control).Activated += new EventHandler(MainForm_MdiChildActivate); };
+                }
+            }
             this.newTemplateIndex = 0;
             languageType = MainForm.LanguageType;
             this.configManger= new ConfigManager();

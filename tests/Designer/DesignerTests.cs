@@ -325,6 +325,60 @@ namespace LIS.Tests.Designer
             Assert.Contains("/Font", File.ReadAllText(pdf));        // the label's text is on the page
         }
 
+        static void Click(MainForm main, string handler) =>
+            typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { main, EventArgs.Empty });
+
+        [Fact]
+        public void MenuCommandsActOnTheActiveDocumentAfterAnotherIsClosedOrMaximised()
+        {
+            var main = new MainForm();
+            try
+            {
+                using (var logon = new Timer { Interval = 50 })
+                {
+                    logon.Tick += (s, e) =>
+                    {
+                        var form = Application.OpenForms.OfType<LogonForm>().FirstOrDefault();
+                        if (form == null) return;
+                        logon.Stop();
+                        foreach (var (field, text) in new[] { ("txtUser", "000"), ("txtPassword", "admin") })
+                            ((TextBox)typeof(LogonForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text = text;
+                        ((Button)typeof(LogonForm).GetField("btnOK", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).PerformClick();
+                    };
+                    logon.Start();
+                    main.Show();
+                }
+                Func<MakeTemplateForm> cur = () => (MakeTemplateForm)typeof(MainForm).GetField("curForm", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                Click(main, "ToolStripMenuItemNewTemplate_Click");
+                var first = cur();
+                Click(main, "ToolStripMenuItemNewTemplate_Click");
+                var second = cur();
+                Application.DoEvents();
+
+                // The active document closed with its X, not saved: Insert > Label goes to the one left.
+                Assert.NotNull(global::LIS.Tests.LIS.MessageBoxes.Dismiss(second.Close, DialogResult.No));
+                Application.DoEvents();
+                Click(main, "ToolStripMenuItemLabel_Click");
+                Assert.Same(first, cur());
+                Assert.Equal(DrawToolType.LableRect, AreaOf(first).ActiveTool);
+
+                // Two documents: maximising the inactive one makes it the one the menus act on.
+                Click(main, "ToolStripMenuItemNewTemplate_Click");
+                Application.DoEvents();
+                first.WindowState = FormWindowState.Maximized;
+                Application.DoEvents();
+                Assert.Same(first, cur());
+            }
+            finally
+            {
+                // MainForm_Load hangs the window's handlers on the designer's static events: taken off again.
+                foreach (var (type, ev, method) in new[] { (typeof(DrawArea), "EventRefreshProperty", "RefreshProperty"), (typeof(DrawArea), "EventRefreshDrawArea", "RefreshDrawArea"),
+                    (typeof(DefaultValueForm), "EventRefreshDefault", "RefreshDefault"), (typeof(MakeTemplateForm), "EventOpenTemplate", "IsOpenTemplate"), (typeof(MakeTemplateForm), "EventOpenBsObj", "IsOpenBsObj") })
+                    type.GetEvent(ev).RemoveEventHandler(null, Delegate.CreateDelegate(type.GetEvent(ev).EventHandlerType, main, method));
+                main.Dispose();
+            }
+        }
+
         [Fact]
         public void LisUsersLogOnAndOnlyEditorsMayEdit()
         {
