@@ -1142,12 +1142,19 @@ namespace CustomPrintTemplate
                 case "PaperType":
                     ((MainForm)this.MdiParent).ZoomText = "100%";
                     paperType = (PaperType)changeValue;
+                    size = tplHeadInfo.PaperSize;
+                    dir = tplHeadInfo.Direction;
                     ChangePaperSizeByType(paperType);
-                    // If the new paper leaves any object outside the page, the old value is
+                    // If the new paper leaves any object outside the page, the old paper is
                     // applied again. IsOutOffRange has already shown its message by that point.
+                    // Mono's PropertyGrid passes the new value as the old one: the old type is read
+                    // from the size and direction kept above (a type's listed size is its vertical one).
                     if (IsOutOffRange())
                     {
-                        ChangePaperSizeByType((PaperType)oldValue);
+                        tplHeadInfo.PaperType = GetPaperTypeBySize(dir == Direction.Vertical ? size : new Size(size.Height, size.Width));
+                        tplHeadInfo.PaperSize = size;
+                        tplHeadInfo.Direction = dir;
+                        SetPageSize(size.Width, size.Height);
                     }
                     break;
                 case "PaperSize":
@@ -1183,7 +1190,8 @@ namespace CustomPrintTemplate
                     ChangePaperSizeByDirection(dir);
                     if (IsOutOffRange())
                     {
-                        ChangePaperSizeByDirection((Direction)oldValue);
+                        // Mono's PropertyGrid passes the new value as the old one: the old direction is the other.
+                        ChangePaperSizeByDirection(dir == Direction.Horizontal ? Direction.Vertical : Direction.Horizontal);
                     }
                     break;
                 case "IdvmName":
@@ -2115,10 +2123,6 @@ namespace CustomPrintTemplate
             PaperType paperType = bsObjSaveInfoForm.PaperType;
             bool success = true;
 
-            drawBsObj = new DrawBusinessObjs();
-            drawBsObj.TypeName = typeName;
-            drawBsObj.Paper = paperType;
-
             if (string.IsNullOrEmpty(typeName))
             {
                 MessageBox.Show(ResourceManager.GetString("TypeNameNotNull"));
@@ -2131,6 +2135,10 @@ namespace CustomPrintTemplate
             bool isExist = TypeNameIsExist(typeName, fileNames);
             if (!isExist)
             {
+                // Only a new name sets drawBsObj, which the next Save updates.
+                drawBsObj = new DrawBusinessObjs();
+                drawBsObj.TypeName = typeName;
+                drawBsObj.Paper = paperType;
                 // Every object on the canvas becomes part of the new business object.
                 foreach (DrawObject drawObj in drawArea.GraphicsList.DrawList)
                 {
