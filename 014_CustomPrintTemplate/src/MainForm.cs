@@ -83,8 +83,8 @@ namespace CustomPrintTemplate
         {
             InitializeComponent();
             this.IsMdiContainer = true;
-            // Mono raises MdiChildActivate only when a child is shown: when a close, maximise or restore activates
-            // another child, only that child's Activated comes, so it runs the handler too (curForm, grid, title).
+            // Mono raises MdiChildActivate when a child is shown, not when a close, maximise or restore activates
+            // another child (only that child's Activated comes): Activated runs the handler too (curForm, grid, title).
             foreach (Control control in this.Controls)
             {
                 if (control is MdiClient)
