@@ -147,7 +147,7 @@ static int open_tty(const char *path, int bps, const char *parity)
 int main(int argc, char **argv)
 {
     const char *conn = NULL, *listen_port = NULL, *dev = NULL, *parity = "none";
-    int opt, bps = 9600, wait = 1, fd, bad = 0;
+    int opt, bps = 9600, wait = 1, fd, bad = 0, unknown = 0;
     while ((opt = getopt(argc, argv, "c:l:d:b:p:w:")) != -1) {
         switch (opt) {
         case 'c': conn = optarg; break;
@@ -156,10 +156,10 @@ int main(int argc, char **argv)
         case 'b': bps = atoi(optarg); break;
         case 'p': parity = optarg; break;
         case 'w': wait = atoi(optarg); break;
-        default: optind = argc + 1;
+        default: unknown = 1;
         }
     }
-    if (optind >= argc || !!conn + !!listen_port + !!dev != 1) {
+    if (unknown || optind >= argc || !!conn + !!listen_port + !!dev != 1) {
         fprintf(stderr, "usage: %s (-c host:port | -l port | -d tty [-b bps] [-p none|odd|even]) [-w s] file...\n", argv[0]);
         return 2;
     }
