@@ -530,8 +530,13 @@ namespace PeldeRia
                     m_IsFindError = true;
                 }
             }
-            this.txt_CheckResult.AppendText(e.Message);
-            this.txt_CheckResult.AppendText("\r\n");
+            // Each line is taken from its error: under Mono e.Message holds the errors' joined text and then each
+            // error's text again, so every line showed twice.
+            foreach (SqlError error in e.Errors)
+            {
+                this.txt_CheckResult.AppendText(error.Message);
+                this.txt_CheckResult.AppendText("\r\n");
+            }
         }
 
         private delegate void AppendTextConnInfoProc(SqlInfoMessageEventArgs e);

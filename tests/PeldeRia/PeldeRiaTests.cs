@@ -332,6 +332,7 @@ namespace LIS.Tests.PeldeRia
                     Application.DoEvents();
                     string result = Get<RichTextBox>(form, "txt_CheckResult").Text;
                     Assert.Contains("CHECKDB found 0 allocation errors and 0 consistency errors in database 'QuavitoLis'", result);
+                    Assert.Equal(result.IndexOf("CHECKDB found"), result.LastIndexOf("CHECKDB found"));
                     Assert.DoesNotContain(Strings.GetString("MainForm.FindDBError.Text"), boxes.Texts);
                 }
                 return 0;
