@@ -59,6 +59,10 @@ namespace Quavito.Controls
                     }
                     base.Value = value;
                 }
+                // Mono redraws the box on a Format or Value change, not on a CustomFormat change
+                // alone: without this the box kept the last date drawn for none, or stayed empty
+                // when the date set back was the one it held.
+                Invalidate();
             }
         }
         #endregion
