@@ -153,6 +153,8 @@ namespace LIS.Tests.InspectForm
             // A dog in reference group 6, the first (BC-2800Vet, dog: WBC 6-17).
             Assert.True(SaveSpecimen(id, day, F("PatientName", DbType.String, "Bella"), F("Species", DbType.String, "Dog"), F("RefGroupID", DbType.Int32, 6),
                 F("DrawTime", DbType.DateTime, day.AddHours(9.25)), F("DeliverTime", DbType.DateTime, day.AddHours(9.5))));
+            string bare = NewId();
+            Assert.True(SaveSpecimen(bare, day));
             using (InspectWindow form = Lis.Open(day))
             {
                 Lis.Select(form, id);
@@ -162,6 +164,16 @@ namespace LIS.Tests.InspectForm
                 Assert.StartsWith("99.5", wbc.Cells["Result"].Value.ToString());
                 Assert.Equal(Lis.Config.disResultCfg.HighResultText, wbc.Cells["Hint"].Value);
                 Assert.Equal(Color.FromArgb(Lis.Config.disResultCfg.HighColor), wbc.Cells["Result"].Style.ForeColor);
+                // Mono redraws a picker on a Format or Value change only: the draw time is redrawn empty for a
+                // sample without one, and redrawn when the time it held comes back.
+                bool redrawn = false;
+                form.dicControls[ControlNames.dTPDrawTime].control.Invalidated += (s, e) => redrawn = true;
+                foreach (string sample in new[] { bare, id })
+                {
+                    redrawn = false;
+                    Lis.Select(form, sample);
+                    Assert.True(redrawn, sample);
+                }
             }
         }
 
