@@ -84,12 +84,15 @@ namespace CustomPrintTemplate
             InitializeComponent();
             this.IsMdiContainer = true;
             // Mono raises MdiChildActivate when a child is shown, not when a close, maximise or restore activates
-            // another child (only that child's Activated comes): Activated runs the handler too (curForm, grid, title).
+            // another child (only that child's Activated comes, and none when a minimised child is restored or the
+            // focus was elsewhere): Activated runs the handler too (curForm, grid, title), and so does the client's
+            // layout, which follows every change of the child in front (ActiveMdiChild; none left: curForm is null).
             foreach (Control control in this.Controls)
             {
                 if (control is MdiClient)
                 {
                     control.ControlAdded += delegate(object sender, ControlEventArgs e) { ((Form)e.Control).Activated += new EventHandler(MainForm_MdiChildActivate); };
+                    control.Layout += delegate { if (ActiveMdiChild != curForm && (curForm = ActiveMdiChild as MakeTemplateForm) != null) MainForm_MdiChildActivate(this, EventArgs.Empty); };
                 }
             }
             this.newTemplateIndex = 0;
