@@ -364,10 +364,24 @@ namespace LIS.Tests.Designer
 
                 // Two documents: maximising the inactive one makes it the one the menus act on.
                 Click(main, "ToolStripMenuItemNewTemplate_Click");
+                second = cur();
                 Application.DoEvents();
                 first.WindowState = FormWindowState.Maximized;
                 Application.DoEvents();
                 Assert.Same(first, cur());
+
+                // The other one minimised, then restored from its bar: it comes in front with no Activated under Mono.
+                second.WindowState = FormWindowState.Minimized;
+                first.WindowState = second.WindowState = FormWindowState.Normal;
+                second.BringToFront();
+                Application.DoEvents();
+                Assert.Same(second, cur());
+
+                // Both closed with their X, not saved: a closed document is never the current one.
+                Assert.NotNull(global::LIS.Tests.LIS.MessageBoxes.Dismiss(second.Close, DialogResult.No));
+                Assert.Same(first, cur());
+                Assert.NotNull(global::LIS.Tests.LIS.MessageBoxes.Dismiss(first.Close, DialogResult.No));
+                Assert.Null(cur());
             }
             finally
             {
