@@ -715,13 +715,13 @@ namespace LabInfoSystem
             }
             if (IInput.DeleteAllInfo(CurrentInspectDate, CurrentSpecimenID))
             {
+                SystemLog.WriteSystemLog(LogSubject.DeleteSampleEvent, App.userDetail.userName, CurrentSpecimenID);
                 DataRow dr = dtSample.Rows.Find(new object[] { CurrentSpecimenID, CurrentInspectDate.Date });
                 if (dr != null)
                 {
                     dtSample.Rows.Remove(dr);
                 }
                 lblCount.Text = dgvSampleList.Rows.Count.ToString();
-                SystemLog.WriteSystemLog(LogSubject.DeleteSampleEvent, App.userDetail.userName, CurrentSpecimenID);
                 NewSample();
             }
         }

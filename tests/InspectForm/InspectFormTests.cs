@@ -243,14 +243,17 @@ namespace LIS.Tests.InspectForm
         }
 
         [Fact]
-        public void UnauditedSampleIsDeletedAfterConfirmation()
+        public void UnauditedSampleIsDeletedAfterConfirmationAndLogged()
         {
             DateTime day = NewDay();
-            string id = NewId();
+            string before = NewId(), id = before + "2";
+            Lis.StoreResult(before + "1", day, 8);
             Lis.StoreResult(id, day, 8);
             using (InspectWindow form = Lis.Open(day))
             {
-                Lis.Select(form, id);
+                // Clicked in the list: the row becomes the current one.
+                Lis.Get<DataGridView>(form, "dgvSampleList").CurrentCell = Lis.Row(form, id).Cells["SpecimenID"];
+                Assert.Equal(id, form.CurrentSpecimenID);
                 Assert.Equal(MessageBoxes.Str("InspectFormKeyEvents.DeleteSample.Message"), MessageBoxes.Dismiss(() => Lis.Click(form, "btnDelete")));
                 Assert.Single(Reports(id).Rows);
                 Assert.NotNull(MessageBoxes.Dismiss(() => Lis.Click(form, "btnDelete"), DialogResult.Yes));
@@ -258,6 +261,9 @@ namespace LIS.Tests.InspectForm
                 Assert.Null(Lis.Row(form, id));
                 Assert.Equal("", form.CurrentSpecimenID);
             }
+            // Removing the row selects the sample before it: the log names the one deleted.
+            DataTable log = DataQuery.SyncQuery("SELECT Description FROM tblSysLog WHERE Description LIKE @Id", new[] { P("@Id", DbType.String, "%" + before + "_") });
+            Assert.EndsWith(id, (string)Assert.Single(log.Rows.Cast<DataRow>())[0]);
         }
 
         [Fact]
