@@ -36,6 +36,7 @@ namespace LabInfoSystem
         private IDataManager qcInstrument;
         private IDataManager qcFileList;
         private DataTable dtSource;
+        private object listedInstrument;
 
         public QcFileChooserDialog()
         {
@@ -46,6 +47,9 @@ namespace LabInfoSystem
             this.Load += new EventHandler(this.QcFileChooserDialog_Load);
             this.dataGridViewList.KeyDown += new KeyEventHandler(this.dataGridViewList_KeyDown);
             this.comboInstrument.SelectionChangeCommitted += new EventHandler(this.comboInstrument_SelectionChangeCommitted);
+            // Mono raises SelectionChangeCommitted for a mouse choice only; a keyboard choice ends with
+            // DropDownClosed alone, where the files are listed unless they are the shown instrument's.
+            this.comboInstrument.DropDownClosed += (s, e) => { if (!Equals(this.comboInstrument.SelectedValue, this.listedInstrument)) this.RefreshQcFileList(); };
         }
 
         private void dataGridViewList_KeyDown(object sender, KeyEventArgs e)
@@ -131,6 +135,7 @@ namespace LabInfoSystem
                 // default for checkColumn.
                 this.dtSource.Rows.Clear();
                 this.dtSource.Merge(dt1);
+                this.listedInstrument = comboInstrument.SelectedValue;
                 dataGridViewList.AutoResizeColumns(System.Windows.Forms.DataGridViewAutoSizeColumnsMode.DisplayedCells);
         }
 

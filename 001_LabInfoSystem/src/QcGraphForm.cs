@@ -346,6 +346,9 @@ namespace LabInfoSystem
 
             // Selection cascade: instrument → month list → file list → lot list → chart redraw.
             comboInstrument.SelectionChangeCommitted += new EventHandler(comboInstrument_SelectionChangeCommitted);
+            // Mono raises SelectionChangeCommitted for a mouse choice only; a keyboard choice ends with
+            // DropDownClosed alone, where the months are loaded unless they are the shown instrument's.
+            comboInstrument.DropDownClosed += (s, ev) => { if (comboInstrument.SelectedValue != null && !comboInstrument.SelectedValue.Equals(instrument.Value)) UpdateQcMonth(); };
             comboQcMonth.SelectedValueChanged += new System.EventHandler(comboQcMonth_SelectionChangeCommitted);
             comboFileNo.SelectedValueChanged += new System.EventHandler(comboFileNo_SelectedIndexChanged);
             comboLotNo.SelectedIndexChanged += new System.EventHandler(comboLotNo_SelectedIndexChanged);

@@ -115,6 +115,7 @@ namespace LabInfoSystem
             this.comboInstument.Size = new System.Drawing.Size(102, 20);
             this.comboInstument.TabIndex = 31;
             this.comboInstument.SelectionChangeCommitted += new System.EventHandler(this.OnComboSelectedChangeCommitted);
+            this.comboInstument.DropDownClosed += new System.EventHandler(this.OnComboDropDownClosed);
             // 
             // comboSpecies
             // 
@@ -125,6 +126,7 @@ namespace LabInfoSystem
             this.comboSpecies.Size = new System.Drawing.Size(102, 20);
             this.comboSpecies.TabIndex = 32;
             this.comboSpecies.SelectionChangeCommitted += new System.EventHandler(this.OnComboSelectedChangeCommitted);
+            this.comboSpecies.DropDownClosed += new System.EventHandler(this.OnComboDropDownClosed);
             // 
             // btnSave
             // 
@@ -168,6 +170,7 @@ namespace LabInfoSystem
             this.comboRefGroup.Size = new System.Drawing.Size(102, 20);
             this.comboRefGroup.TabIndex = 40;
             this.comboRefGroup.SelectionChangeCommitted += new System.EventHandler(this.OnComboSelectedChangeCommitted);
+            this.comboRefGroup.DropDownClosed += new System.EventHandler(this.OnComboDropDownClosed);
             // 
             // checkBoxSoftware
             // 

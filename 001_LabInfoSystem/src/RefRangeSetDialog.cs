@@ -566,6 +566,20 @@ namespace LabInfoSystem
         }
 
         /// <summary>
+        /// Mono raises SelectionChangeCommitted for a mouse choice only: a keyboard choice in the open
+        /// list (Down, Return) ends with DropDownClosed alone. The grid is reloaded there when the
+        /// combos show other than it holds; after a mouse choice they match already.
+        /// </summary>
+        private void OnComboDropDownClosed(object sender, EventArgs e)
+        {
+            if (this.instrumentID != (int)this.comboInstument.SelectedValue || this.animalID != (int)this.comboSpecies.SelectedValue
+                || this.groupName != this.comboRefGroup.Text)
+            {
+                this.OnComboSelectedChangeCommitted(sender, e);
+            }
+        }
+
+        /// <summary>
         /// 保存按钮消息处理。
         /// </summary>
         /// <param name="sender">消息源。</param>
@@ -660,6 +674,7 @@ namespace LabInfoSystem
             if ("DataGridViewComboBoxCell" == senderDataGridView.CurrentCell.GetType().Name)
             {
                 (e.Control as ComboBox).SelectionChangeCommitted += new EventHandler(this.OnDgvComboBoxCellSelectionChangeCommitted);
+                (e.Control as ComboBox).DropDownClosed += new EventHandler(this.OnDgvComboBoxCellDropDownClosed);
                 (e.Control as ComboBox).Leave += new EventHandler(this.OnDgvComboBoxCellLeave);
             }
 
@@ -706,6 +721,17 @@ namespace LabInfoSystem
         }
 
         /// <summary>
+        /// A unit chosen with the keyboard: Mono raises DropDownClosed alone (see OnComboDropDownClosed).
+        /// </summary>
+        private void OnDgvComboBoxCellDropDownClosed(object sender, EventArgs e)
+        {
+            if ((sender as ComboBox).SelectedItem.ToString() != this.dtUnitTemp.Rows[this.dgRefRangeSet.CurrentCell.RowIndex]["Unit"].ToString())
+            {
+                this.OnDgvComboBoxCellSelectionChangeCommitted(sender, e);
+            }
+        }
+
+        /// <summary>
         /// 单元格改变状态之后消息处理。
         /// </summary>
         /// <param name="sender">消息源。</param>
@@ -714,6 +740,7 @@ namespace LabInfoSystem
         {
             ComboBox comboBox = sender as ComboBox;
             comboBox.SelectionChangeCommitted -= new EventHandler(this.OnDgvComboBoxCellSelectionChangeCommitted);
+            comboBox.DropDownClosed -= new EventHandler(this.OnDgvComboBoxCellDropDownClosed);
             comboBox.Leave -= new EventHandler(this.OnDgvComboBoxCellLeave);
         }
 

@@ -594,6 +594,44 @@ namespace LIS.Tests.Dictionaries
             }
         }
 
+        // A species chosen with the keyboard (Mono moves the selection in the open list and raises only
+        // DropDownClosed on Return) is the one loaded and saved; the species shown before keeps its range.
+        [Fact]
+        public void SpeciesChosenWithTheKeyboardIsLoadedAndSaved()
+        {
+            const string group = " FROM tblRefValue v JOIN tblRefGroup2 g ON g.GroupID=v.GroupID WHERE g.AnimalID=@a AND g.InstrumentID=2 AND g.GroupName=N'Reference1' AND v.ItemCode=@c";
+            DataSet units = (DataSet)typeof(LabInfoSystem.FunctionLayer.SetManager.UnitConvert).GetField("dsUnit", Any).GetValue(null);
+            if (units.Tables.Count == 0)
+                units.ReadXml(Path.Combine("Config", "Unit.XML"), XmlReadMode.ReadSchema);
+            using (RefRangeSetDialog dialog = new RefRangeSetDialog())
+            {
+                dialog.Show();
+                ComboBox instrument = Get<ComboBox>(dialog, "comboInstument"), species = Get<ComboBox>(dialog, "comboSpecies");
+                instrument.SelectedValue = 2;
+                Call(dialog, "OnComboSelectedChangeCommitted");
+                object before = species.SelectedValue, chosen = null, original = null;
+                string item = Get<DataGridView>(dialog, "dgRefRangeSet").Rows[0].Cells["ItemCode"].Value.ToString();
+                object Low(object animal) => Scalar("SELECT v.Low" + group, new SqlParameter("@a", animal), new SqlParameter("@c", item));
+                object kept = Low(before);
+                try
+                {
+                    species.SelectedIndex = species.Items.Count - 1;
+                    typeof(ComboBox).GetMethod("OnDropDownClosed", Any).Invoke(species, new object[] { EventArgs.Empty });
+                    original = Low(chosen = species.SelectedValue);
+                    Get<DataGridView>(dialog, "dgRefRangeSet").Rows[0].Cells["LowerLimit"].Value = "0.5";
+                    Assert.Equal(MessageBoxes.Str("RefRangeSetDialog.MessageBoxSave.Text"), MessageBoxes.Dismiss(() => Call(dialog, "OnBtnSaveClick")));
+                    Assert.Equal((0.5, kept), (Convert.ToDouble(Low(chosen)), Low(before)));
+                }
+                finally
+                {
+                    foreach (var (animal, value) in new[] { (before, kept), (chosen, original) })
+                        if (animal != null)
+                            Scalar("UPDATE v SET Low=@l" + group, new SqlParameter("@l", value), new SqlParameter("@a", animal), new SqlParameter("@c", item));
+                }
+                MessageBoxes.Dismiss(dialog.Close);
+            }
+        }
+
         // An item taken out of the patient-history comparison list is saved unselected, with the success message.
         [Fact]
         public void ComparisonItemRemovedIsSavedUnselected()
