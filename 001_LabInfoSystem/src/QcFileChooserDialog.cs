@@ -118,6 +118,7 @@ namespace LabInfoSystem
             // If the combo has no value, for example because the instrument query failed, the file
             // query runs with an empty instrument name.
             para.Value = comboInstrument.SelectedValue != null ? comboInstrument.SelectedValue.ToString() : string.Empty;
+            this.listedInstrument = comboInstrument.SelectedValue;
             
            
                 DataTable dt1 = null;
@@ -135,7 +136,6 @@ namespace LabInfoSystem
                 // default for checkColumn.
                 this.dtSource.Rows.Clear();
                 this.dtSource.Merge(dt1);
-                this.listedInstrument = comboInstrument.SelectedValue;
                 dataGridViewList.AutoResizeColumns(System.Windows.Forms.DataGridViewAutoSizeColumnsMode.DisplayedCells);
         }
 

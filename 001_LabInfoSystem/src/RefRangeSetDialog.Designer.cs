@@ -98,6 +98,7 @@ namespace LabInfoSystem
             this.dgRefRangeSet.Size = new System.Drawing.Size(394, 365);
             this.dgRefRangeSet.TabIndex = 30;
             this.dgRefRangeSet.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.OnEditingControlShowing);
+            this.dgRefRangeSet.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnDgvCellValueChanged);
             // 
             // Unit
             // 

@@ -568,12 +568,13 @@ namespace LabInfoSystem
         /// <summary>
         /// Mono raises SelectionChangeCommitted for a mouse choice only: a keyboard choice in the open
         /// list (Down, Return) ends with DropDownClosed alone. The grid is reloaded there when the
-        /// combos show other than it holds; after a mouse choice they match already.
+        /// combos show other than it holds; after a mouse choice they match already. Mono also raises
+        /// DropDownClosed while the mouse choice's save question is up, the dialog disabled: not then.
         /// </summary>
         private void OnComboDropDownClosed(object sender, EventArgs e)
         {
-            if (this.instrumentID != (int)this.comboInstument.SelectedValue || this.animalID != (int)this.comboSpecies.SelectedValue
-                || this.groupName != this.comboRefGroup.Text)
+            if (this.Enabled && (this.instrumentID != (int)this.comboInstument.SelectedValue || this.animalID != (int)this.comboSpecies.SelectedValue
+                || this.groupName != this.comboRefGroup.Text))
             {
                 this.OnComboSelectedChangeCommitted(sender, e);
             }
@@ -674,7 +675,6 @@ namespace LabInfoSystem
             if ("DataGridViewComboBoxCell" == senderDataGridView.CurrentCell.GetType().Name)
             {
                 (e.Control as ComboBox).SelectionChangeCommitted += new EventHandler(this.OnDgvComboBoxCellSelectionChangeCommitted);
-                (e.Control as ComboBox).DropDownClosed += new EventHandler(this.OnDgvComboBoxCellDropDownClosed);
                 (e.Control as ComboBox).Leave += new EventHandler(this.OnDgvComboBoxCellLeave);
             }
 
@@ -721,13 +721,17 @@ namespace LabInfoSystem
         }
 
         /// <summary>
-        /// A unit chosen with the keyboard: Mono raises DropDownClosed alone (see OnComboDropDownClosed).
+        /// A unit chosen with the keyboard: Mono raises no SelectionChangeCommitted, and Return commits
+        /// the unit cell while its editing combo, still current, shows the unit chosen. The limits are
+        /// converted then, unless a mouse choice has converted them already.
         /// </summary>
-        private void OnDgvComboBoxCellDropDownClosed(object sender, EventArgs e)
+        private void OnDgvCellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if ((sender as ComboBox).SelectedItem.ToString() != this.dtUnitTemp.Rows[this.dgRefRangeSet.CurrentCell.RowIndex]["Unit"].ToString())
+            ComboBox comboBox = this.dgRefRangeSet.EditingControl as ComboBox;
+            if (e.ColumnIndex == this.Unit.Index && comboBox != null
+                && comboBox.SelectedItem.ToString() != this.dtUnitTemp.Rows[e.RowIndex]["Unit"].ToString())
             {
-                this.OnDgvComboBoxCellSelectionChangeCommitted(sender, e);
+                this.OnDgvComboBoxCellSelectionChangeCommitted(comboBox, e);
             }
         }
 
@@ -740,7 +744,6 @@ namespace LabInfoSystem
         {
             ComboBox comboBox = sender as ComboBox;
             comboBox.SelectionChangeCommitted -= new EventHandler(this.OnDgvComboBoxCellSelectionChangeCommitted);
-            comboBox.DropDownClosed -= new EventHandler(this.OnDgvComboBoxCellDropDownClosed);
             comboBox.Leave -= new EventHandler(this.OnDgvComboBoxCellLeave);
         }
 

@@ -597,7 +597,7 @@ namespace LIS.Tests.Dictionaries
         // A species chosen with the keyboard (Mono moves the selection in the open list and raises only
         // DropDownClosed on Return) is the one loaded and saved; the species shown before keeps its range.
         [Fact]
-        public void SpeciesChosenWithTheKeyboardIsLoadedAndSaved()
+        public void ChoicesMadeWithTheKeyboardAreLoadedAndSaved()
         {
             const string group = " FROM tblRefValue v JOIN tblRefGroup2 g ON g.GroupID=v.GroupID WHERE g.AnimalID=@a AND g.InstrumentID=2 AND g.GroupName=N'Reference1' AND v.ItemCode=@c";
             DataSet units = (DataSet)typeof(LabInfoSystem.FunctionLayer.SetManager.UnitConvert).GetField("dsUnit", Any).GetValue(null);
@@ -621,6 +621,14 @@ namespace LIS.Tests.Dictionaries
                     Get<DataGridView>(dialog, "dgRefRangeSet").Rows[0].Cells["LowerLimit"].Value = "0.5";
                     Assert.Equal(MessageBoxes.Str("RefRangeSetDialog.MessageBoxSave.Text"), MessageBoxes.Dismiss(() => Call(dialog, "OnBtnSaveClick")));
                     Assert.Equal((0.5, kept), (Convert.ToDouble(Low(chosen)), Low(before)));
+                    // A unit chosen with the keyboard: Return commits the cell, and its limits follow (g/L to g/dL).
+                    DataGridView grid = Get<DataGridView>(dialog, "dgRefRangeSet");
+                    grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["ItemCode"].Value == "HGB").Cells["Unit"];
+                    double hgb = double.Parse(grid.CurrentRow.Cells["LowerLimit"].Value.ToString());
+                    grid.BeginEdit(true);
+                    ((ComboBox)grid.EditingControl).SelectedItem = "g/dL";
+                    grid.EndEdit();
+                    Assert.Equal(hgb / 10, double.Parse(grid.CurrentRow.Cells["LowerLimit"].Value.ToString()));
                 }
                 finally
                 {
