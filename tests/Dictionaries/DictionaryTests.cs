@@ -594,8 +594,9 @@ namespace LIS.Tests.Dictionaries
             }
         }
 
-        // A species chosen with the keyboard (Mono moves the selection in the open list and raises only
-        // DropDownClosed on Return) is the one loaded and saved; the species shown before keeps its range.
+        // Choices made with the keyboard, where Mono raises no SelectionChangeCommitted: a species (the open
+        // list moves the selection, Return raises DropDownClosed) is the one loaded and saved, the species
+        // shown before keeps its range; a unit in the grid converts the row's limits.
         [Fact]
         public void ChoicesMadeWithTheKeyboardAreLoadedAndSaved()
         {
