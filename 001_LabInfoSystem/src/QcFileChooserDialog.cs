@@ -48,8 +48,11 @@ namespace LabInfoSystem
             this.dataGridViewList.KeyDown += new KeyEventHandler(this.dataGridViewList_KeyDown);
             this.comboInstrument.SelectionChangeCommitted += new EventHandler(this.comboInstrument_SelectionChangeCommitted);
             // Mono raises SelectionChangeCommitted for a mouse choice only; a keyboard choice ends with
-            // DropDownClosed alone, where the files are listed unless they are the shown instrument's.
-            this.comboInstrument.DropDownClosed += (s, e) => { if (!Equals(this.comboInstrument.SelectedValue, this.listedInstrument)) this.RefreshQcFileList(); };
+            // DropDownClosed (open list) or a KeyUp (closed list) alone, where the files are listed
+            // unless they are the shown instrument's.
+            EventHandler keyboardChoice = (s, e) => { if (!Equals(this.comboInstrument.SelectedValue, this.listedInstrument)) this.RefreshQcFileList(); };
+            this.comboInstrument.DropDownClosed += keyboardChoice;
+            this.comboInstrument.KeyUp += new KeyEventHandler(keyboardChoice);
         }
 
         private void dataGridViewList_KeyDown(object sender, KeyEventArgs e)

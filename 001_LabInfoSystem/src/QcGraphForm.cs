@@ -347,8 +347,11 @@ namespace LabInfoSystem
             // Selection cascade: instrument → month list → file list → lot list → chart redraw.
             comboInstrument.SelectionChangeCommitted += new EventHandler(comboInstrument_SelectionChangeCommitted);
             // Mono raises SelectionChangeCommitted for a mouse choice only; a keyboard choice ends with
-            // DropDownClosed alone, where the months are loaded unless they are the shown instrument's.
-            comboInstrument.DropDownClosed += (s, ev) => { if (comboInstrument.SelectedValue != null && !comboInstrument.SelectedValue.Equals(instrument.Value)) UpdateQcMonth(); };
+            // DropDownClosed (open list) or a KeyUp (closed list) alone, where the months are loaded
+            // unless they are the shown instrument's.
+            EventHandler keyboardChoice = (s, ev) => { if (comboInstrument.SelectedValue != null && !comboInstrument.SelectedValue.Equals(instrument.Value)) UpdateQcMonth(); };
+            comboInstrument.DropDownClosed += keyboardChoice;
+            comboInstrument.KeyUp += new KeyEventHandler(keyboardChoice);
             comboQcMonth.SelectedValueChanged += new System.EventHandler(comboQcMonth_SelectionChangeCommitted);
             comboFileNo.SelectedValueChanged += new System.EventHandler(comboFileNo_SelectedIndexChanged);
             comboLotNo.SelectedIndexChanged += new System.EventHandler(comboLotNo_SelectedIndexChanged);

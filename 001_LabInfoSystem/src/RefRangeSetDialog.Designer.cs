@@ -116,7 +116,8 @@ namespace LabInfoSystem
             this.comboInstument.Size = new System.Drawing.Size(102, 20);
             this.comboInstument.TabIndex = 31;
             this.comboInstument.SelectionChangeCommitted += new System.EventHandler(this.OnComboSelectedChangeCommitted);
-            this.comboInstument.DropDownClosed += new System.EventHandler(this.OnComboDropDownClosed);
+            this.comboInstument.DropDownClosed += new System.EventHandler(this.OnComboKeyboardChoice);
+            this.comboInstument.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnComboKeyboardChoice);
             // 
             // comboSpecies
             // 
@@ -127,7 +128,8 @@ namespace LabInfoSystem
             this.comboSpecies.Size = new System.Drawing.Size(102, 20);
             this.comboSpecies.TabIndex = 32;
             this.comboSpecies.SelectionChangeCommitted += new System.EventHandler(this.OnComboSelectedChangeCommitted);
-            this.comboSpecies.DropDownClosed += new System.EventHandler(this.OnComboDropDownClosed);
+            this.comboSpecies.DropDownClosed += new System.EventHandler(this.OnComboKeyboardChoice);
+            this.comboSpecies.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnComboKeyboardChoice);
             // 
             // btnSave
             // 
@@ -171,7 +173,8 @@ namespace LabInfoSystem
             this.comboRefGroup.Size = new System.Drawing.Size(102, 20);
             this.comboRefGroup.TabIndex = 40;
             this.comboRefGroup.SelectionChangeCommitted += new System.EventHandler(this.OnComboSelectedChangeCommitted);
-            this.comboRefGroup.DropDownClosed += new System.EventHandler(this.OnComboDropDownClosed);
+            this.comboRefGroup.DropDownClosed += new System.EventHandler(this.OnComboKeyboardChoice);
+            this.comboRefGroup.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OnComboKeyboardChoice);
             // 
             // checkBoxSoftware
             // 

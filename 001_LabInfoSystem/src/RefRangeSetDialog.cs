@@ -566,12 +566,13 @@ namespace LabInfoSystem
         }
 
         /// <summary>
-        /// Mono raises SelectionChangeCommitted for a mouse choice only: a keyboard choice in the open
-        /// list (Down, Return) ends with DropDownClosed alone. The grid is reloaded there when the
-        /// combos show other than it holds; after a mouse choice they match already. Mono also raises
-        /// DropDownClosed while the mouse choice's save question is up, the dialog disabled: not then.
+        /// Mono raises SelectionChangeCommitted for a mouse choice only: a keyboard choice ends with
+        /// DropDownClosed (open list) or a KeyUp (closed list) alone. The grid is reloaded there when
+        /// the combos show other than it holds; after a mouse choice they match already. Mono also
+        /// raises DropDownClosed while the mouse choice's save question is up, the dialog disabled:
+        /// not then.
         /// </summary>
-        private void OnComboDropDownClosed(object sender, EventArgs e)
+        private void OnComboKeyboardChoice(object sender, EventArgs e)
         {
             if (this.Enabled && (this.instrumentID != (int)this.comboInstument.SelectedValue || this.animalID != (int)this.comboSpecies.SelectedValue
                 || this.groupName != this.comboRefGroup.Text))

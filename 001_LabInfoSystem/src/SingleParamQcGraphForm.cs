@@ -386,8 +386,11 @@ namespace LabInfoSystem
             //验证条件
             this.comboInstrument.SelectionChangeCommitted += new EventHandler(comboInstrument_SelectionChangeCommitted);
             // Mono raises SelectionChangeCommitted for a mouse choice only; a keyboard choice ends with
-            // DropDownClosed alone, where the months are loaded unless they are the shown instrument's.
-            this.comboInstrument.DropDownClosed += (s, ev) => { if (comboInstrument.SelectedValue != null && !comboInstrument.SelectedValue.Equals(instrument.Value)) UpdateQcMonth(); };
+            // DropDownClosed (open list) or a KeyUp (closed list) alone, where the months are loaded
+            // unless they are the shown instrument's.
+            EventHandler keyboardChoice = (s, ev) => { if (comboInstrument.SelectedValue != null && !comboInstrument.SelectedValue.Equals(instrument.Value)) UpdateQcMonth(); };
+            this.comboInstrument.DropDownClosed += keyboardChoice;
+            this.comboInstrument.KeyUp += new KeyEventHandler(keyboardChoice);
             // Value-change events drive the cascade: month fills file numbers, file fills lots,
             // lot fills items, and the item change redraws the chart.
             this.comboQcMonth.SelectedValueChanged += new EventHandler(comboQcMonth_SelectionChangeCommitted);
