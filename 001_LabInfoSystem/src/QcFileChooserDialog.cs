@@ -36,6 +36,7 @@ namespace LabInfoSystem
         private IDataManager qcInstrument;
         private IDataManager qcFileList;
         private DataTable dtSource;
+        private object listedInstrument;
 
         public QcFileChooserDialog()
         {
@@ -46,6 +47,12 @@ namespace LabInfoSystem
             this.Load += new EventHandler(this.QcFileChooserDialog_Load);
             this.dataGridViewList.KeyDown += new KeyEventHandler(this.dataGridViewList_KeyDown);
             this.comboInstrument.SelectionChangeCommitted += new EventHandler(this.comboInstrument_SelectionChangeCommitted);
+            // Mono raises SelectionChangeCommitted for a mouse choice only; a keyboard choice ends with
+            // DropDownClosed (open list) or a KeyUp (closed list) alone, where the files are listed
+            // unless they are the shown instrument's.
+            EventHandler keyboardChoice = (s, e) => { if (!Equals(this.comboInstrument.SelectedValue, this.listedInstrument)) this.RefreshQcFileList(); };
+            this.comboInstrument.DropDownClosed += keyboardChoice;
+            this.comboInstrument.KeyUp += new KeyEventHandler(keyboardChoice);
         }
 
         private void dataGridViewList_KeyDown(object sender, KeyEventArgs e)
@@ -114,6 +121,7 @@ namespace LabInfoSystem
             // If the combo has no value, for example because the instrument query failed, the file
             // query runs with an empty instrument name.
             para.Value = comboInstrument.SelectedValue != null ? comboInstrument.SelectedValue.ToString() : string.Empty;
+            this.listedInstrument = comboInstrument.SelectedValue;
             
            
                 DataTable dt1 = null;

@@ -566,6 +566,22 @@ namespace LabInfoSystem
         }
 
         /// <summary>
+        /// Mono raises SelectionChangeCommitted for a mouse choice only: a keyboard choice ends with
+        /// DropDownClosed (open list) or a KeyUp (closed list) alone. The grid is reloaded there when
+        /// the combos show other than it holds; after a mouse choice they match already. Mono also
+        /// raises DropDownClosed while the mouse choice's save question is up, the dialog disabled:
+        /// not then.
+        /// </summary>
+        private void OnComboKeyboardChoice(object sender, EventArgs e)
+        {
+            if (this.Enabled && (this.instrumentID != (int)this.comboInstument.SelectedValue || this.animalID != (int)this.comboSpecies.SelectedValue
+                || this.groupName != this.comboRefGroup.Text))
+            {
+                this.OnComboSelectedChangeCommitted(sender, e);
+            }
+        }
+
+        /// <summary>
         /// 保存按钮消息处理。
         /// </summary>
         /// <param name="sender">消息源。</param>
@@ -703,6 +719,21 @@ namespace LabInfoSystem
             //修改单位。
             this.dtUnitTemp.Rows[this.dgRefRangeSet.CurrentCell.RowIndex]["Unit"] = newUnit;
             this.dataChangeFlag = true;
+        }
+
+        /// <summary>
+        /// A unit chosen with the keyboard: Mono raises no SelectionChangeCommitted, and Return commits
+        /// the unit cell while its editing combo, still current, shows the unit chosen. The limits are
+        /// converted then, unless a mouse choice has converted them already.
+        /// </summary>
+        private void OnDgvCellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            ComboBox comboBox = this.dgRefRangeSet.EditingControl as ComboBox;
+            if (e.ColumnIndex == this.Unit.Index && comboBox != null
+                && comboBox.SelectedItem.ToString() != this.dtUnitTemp.Rows[e.RowIndex]["Unit"].ToString())
+            {
+                this.OnDgvComboBoxCellSelectionChangeCommitted(comboBox, e);
+            }
         }
 
         /// <summary>

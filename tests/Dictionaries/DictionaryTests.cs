@@ -594,6 +594,53 @@ namespace LIS.Tests.Dictionaries
             }
         }
 
+        // Choices made with the keyboard, where Mono raises no SelectionChangeCommitted: a species (the open
+        // list moves the selection, Return raises DropDownClosed) is the one loaded and saved, the species
+        // shown before keeps its range; a unit in the grid converts the row's limits.
+        [Fact]
+        public void ChoicesMadeWithTheKeyboardAreLoadedAndSaved()
+        {
+            const string group = " FROM tblRefValue v JOIN tblRefGroup2 g ON g.GroupID=v.GroupID WHERE g.AnimalID=@a AND g.InstrumentID=2 AND g.GroupName=N'Reference1' AND v.ItemCode=@c";
+            DataSet units = (DataSet)typeof(LabInfoSystem.FunctionLayer.SetManager.UnitConvert).GetField("dsUnit", Any).GetValue(null);
+            if (units.Tables.Count == 0)
+                units.ReadXml(Path.Combine("Config", "Unit.XML"), XmlReadMode.ReadSchema);
+            using (RefRangeSetDialog dialog = new RefRangeSetDialog())
+            {
+                dialog.Show();
+                ComboBox instrument = Get<ComboBox>(dialog, "comboInstument"), species = Get<ComboBox>(dialog, "comboSpecies");
+                instrument.SelectedValue = 2;
+                Call(dialog, "OnComboSelectedChangeCommitted");
+                object before = species.SelectedValue, chosen = null, original = null;
+                string item = Get<DataGridView>(dialog, "dgRefRangeSet").Rows[0].Cells["ItemCode"].Value.ToString();
+                object Low(object animal) => Scalar("SELECT v.Low" + group, new SqlParameter("@a", animal), new SqlParameter("@c", item));
+                object kept = Low(before);
+                try
+                {
+                    species.SelectedIndex = species.Items.Count - 1;
+                    typeof(ComboBox).GetMethod("OnDropDownClosed", Any).Invoke(species, new object[] { EventArgs.Empty });
+                    original = Low(chosen = species.SelectedValue);
+                    Get<DataGridView>(dialog, "dgRefRangeSet").Rows[0].Cells["LowerLimit"].Value = "0.5";
+                    Assert.Equal(MessageBoxes.Str("RefRangeSetDialog.MessageBoxSave.Text"), MessageBoxes.Dismiss(() => Call(dialog, "OnBtnSaveClick")));
+                    Assert.Equal((0.5, kept), (Convert.ToDouble(Low(chosen)), Low(before)));
+                    // A unit chosen with the keyboard: Return commits the cell, and its limits follow (g/L to g/dL).
+                    DataGridView grid = Get<DataGridView>(dialog, "dgRefRangeSet");
+                    grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["ItemCode"].Value == "HGB").Cells["Unit"];
+                    double hgb = double.Parse(grid.CurrentRow.Cells["LowerLimit"].Value.ToString());
+                    grid.BeginEdit(true);
+                    ((ComboBox)grid.EditingControl).SelectedItem = "g/dL";
+                    grid.EndEdit();
+                    Assert.Equal(hgb / 10, double.Parse(grid.CurrentRow.Cells["LowerLimit"].Value.ToString()));
+                }
+                finally
+                {
+                    foreach (var (animal, value) in new[] { (before, kept), (chosen, original) })
+                        if (animal != null)
+                            Scalar("UPDATE v SET Low=@l" + group, new SqlParameter("@l", value), new SqlParameter("@a", animal), new SqlParameter("@c", item));
+                }
+                MessageBoxes.Dismiss(dialog.Close);
+            }
+        }
+
         // An item taken out of the patient-history comparison list is saved unselected, with the success message.
         [Fact]
         public void ComparisonItemRemovedIsSavedUnselected()
