@@ -174,6 +174,11 @@ namespace LIS.Tests.InspectForm
                     Lis.Select(form, sample);
                     Assert.True(redrawn, sample);
                 }
+                // Mono raises no CloseUp: pressing the empty draw time fills it.
+                Lis.Select(form, bare);
+                Control drawTime = form.dicControls[ControlNames.dTPDrawTime].control;
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drawTime, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                Assert.False(((Quavito.Controls.RichDateTimePicker)drawTime).IsNull);
             }
         }
 

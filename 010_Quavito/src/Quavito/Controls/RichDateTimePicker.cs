@@ -83,6 +83,19 @@ namespace Quavito.Controls
             base.OnCloseUp(eventargs);
         }
 
+        /// <summary>
+        /// Mono raises no CloseUp, so an empty box could not be filled there: it shows its date when
+        /// pressed, as the drop-down opens.
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (isNull)
+            {
+                Value = base.Value;
+            }
+            base.OnMouseDown(e);
+        }
+
         protected override void OnKeyDown(KeyEventArgs e)
         {
             if (e == null)
