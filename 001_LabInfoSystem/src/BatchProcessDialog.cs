@@ -389,6 +389,17 @@ namespace LabInfoSystem
         }
         #endregion
 
+        /// <summary>
+        /// The ticked reports. A box just clicked is still an edit of the grid and of its row: both are
+        /// committed first, so the ticks read are the ones shown.
+        /// </summary>
+        private DataRow[] CheckedRows()
+        {
+            dgv_SampleList.EndEdit();
+            dtSource.AcceptChanges();
+            return dtSource.Select("Checked = true");
+        }
+
         #region 反审核
         /// <summary>
         /// 反审核按钮单击事件：
@@ -400,11 +411,7 @@ namespace LabInfoSystem
         private void btn_CancelAudit_Click(object sender, EventArgs e)
         {
 
-            // A box just clicked is still an edit of the grid and of its row: both are committed
-            // first, so the ticks read are the ones shown.
-            dgv_SampleList.EndEdit();
-            dtSource.AcceptChanges();
-            DataRow[] selected = dtSource.Select("Checked = true");
+            DataRow[] selected = CheckedRows();
 
             int SelectedNum = selected.Length;
 
@@ -625,9 +632,7 @@ namespace LabInfoSystem
         /// <param name="e"></param>
         private void btn_Audit_Click(object sender, EventArgs e)
         {
-            dgv_SampleList.EndEdit();
-            dtSource.AcceptChanges();
-            DataRow[] selected = dtSource.Select("Checked = true");
+            DataRow[] selected = CheckedRows();
 
             int SelectedNum = selected.Length;
 
@@ -884,9 +889,7 @@ namespace LabInfoSystem
                 MessageBox.Show(tempStr, MDIParent.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 return;
             }
-            dgv_SampleList.EndEdit();
-            dtSource.AcceptChanges();
-            DataRow[] rows = dtSource.Select("Checked = true");
+            DataRow[] rows = CheckedRows();
             int rowsNum = rows.Length;
             if (rowsNum == 0)
             {
@@ -1071,9 +1074,7 @@ namespace LabInfoSystem
         /// <param name="e"></param>
         private void btn_Print_Click(object sender, EventArgs e)
         {
-            dgv_SampleList.EndEdit();
-            dtSource.AcceptChanges();
-            DataRow[] selectedRows = dtSource.Select("Checked = true");
+            DataRow[] selectedRows = CheckedRows();
             int selectedRowsNum = selectedRows.Length;
             if (selectedRowsNum == 0)
             {
@@ -3191,10 +3192,8 @@ namespace LabInfoSystem
 
         private void btn_Export_Click(object sender, EventArgs e)
         {
-            dgv_SampleList.EndEdit();
-            dtSource.AcceptChanges();
             //获取被选择的标本
-            DataRow[] SelectedRows = dtSource.Select("Checked = true");
+            DataRow[] SelectedRows = CheckedRows();
             int selectedRowsNum = SelectedRows.Length;
             if (selectedRowsNum == 0)
                 return;
