@@ -1494,6 +1494,8 @@ namespace LabInfoSystem
                 // Grid columns bind to data columns with the same name. Renaming either side
                 // breaks the binding.
                 column.DataPropertyName = column.Name;
+                // Mono leaves ValueType null on a bound designer column; the export reads it for yes/no and time columns
+                column.ValueType = dtSource.Columns[column.Name].DataType;
                 column.ReadOnly = true;
             }
             dgv_SampleList.Columns[0].ReadOnly = false;

@@ -717,6 +717,8 @@ namespace LabInfoSystem
             {
                 SystemLog.WriteSystemLog(LogSubject.DeleteSampleEvent, App.userDetail.userName, CurrentSpecimenID);
                 DataRow dr = dtSample.Rows.Find(new object[] { CurrentSpecimenID, CurrentInspectDate.Date });
+                // Mono moves the selection while the row is removed: the row going away is not shown (NewSample follows)
+                loading = true;
                 if (dr != null)
                 {
                     dtSample.Rows.Remove(dr);

@@ -462,8 +462,8 @@ namespace PeldeRia
                     ShowMessageBoxProc showMsgBox = new ShowMessageBoxProc(ShowMessageBox);
                     object[] Args1 = new object[] { m_FidDataBaseError };
                     this.BeginInvoke(showMsgBox, Args1);
-                    m_IsFindError = false;
                 }
+                m_IsFindError = false;
             }
             catch (SqlException exp)
             {
@@ -482,13 +482,13 @@ namespace PeldeRia
 
         /// <summary>
         /// InfoMessage is raised on the worker thread, so the text is handed to the UI thread with
-        /// BeginInvoke.
+        /// Invoke, which waits: the error flag is set before the check reads it.
         /// </summary>
         private void conn_InfoMessage(object sender, SqlInfoMessageEventArgs e)
         {
             AppendTextConnInfoProc appedProc = new AppendTextConnInfoProc(AppendTextConnInfo);
             object[] Args = new object[] { e };
-            this.BeginInvoke(appedProc, Args);
+            this.Invoke(appedProc, Args);
         }
         private void AppendText(string Msg, bool EnableButton)
         {

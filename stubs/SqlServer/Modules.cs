@@ -476,10 +476,15 @@ sealed partial class Session
                             var problems = new List<string>();
                             using (var r = cmd.ExecuteReader()) while (r.Read()) if (r.GetString(0) != "ok") problems.Add(r.GetString(0));
                             Info("DBCC results for '" + db + "'.", 2536, 0);
-                            foreach (var t in QueryStrings("SELECT name FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite_%' AND name NOT LIKE '__tsql%'"))
+                            // The tables and counts of the database named, not of the session's own
+                            var tables = new List<string>();
+                            cmd.CommandText = "SELECT name FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite_%' AND name NOT LIKE '__tsql%'";
+                            using (var r = cmd.ExecuteReader()) while (r.Read()) tables.Add(r.GetString(0));
+                            foreach (var t in tables)
                             {
                                 long n = 0;
-                                try { n = Conv.ToLong(Query("SELECT count(*) FROM " + Lexer.QuoteName(t))[0][0]); } catch (SqliteException) { }
+                                cmd.CommandText = "SELECT count(*) FROM " + Lexer.QuoteName(t);
+                                try { n = Conv.ToLong(cmd.ExecuteScalar()); } catch (SqliteException) { }
                                 Info("There are " + n + " rows in 1 pages for object \"" + t + "\".", 2593, 0);
                             }
                             foreach (var p in problems) Info(p, 8939, 16);

@@ -266,9 +266,10 @@ namespace LIS.Tests.InspectForm
             string before = NewId(), id = before + "2";
             Lis.StoreResult(before + "1", day, 8);
             Lis.StoreResult(id, day, 8);
+            Lis.StoreResult(before + "3", day, 8);
             using (InspectWindow form = Lis.Open(day))
             {
-                // Clicked in the list: the row becomes the current one.
+                // Clicked in the list: the row in the middle becomes the current one.
                 Lis.Get<DataGridView>(form, "dgvSampleList").CurrentCell = Lis.Row(form, id).Cells["SpecimenID"];
                 Assert.Equal(id, form.CurrentSpecimenID);
                 Assert.Equal(MessageBoxes.Str("InspectFormKeyEvents.DeleteSample.Message"), MessageBoxes.Dismiss(() => Lis.Click(form, "btnDelete")));
@@ -276,9 +277,12 @@ namespace LIS.Tests.InspectForm
                 Assert.NotNull(MessageBoxes.Dismiss(() => Lis.Click(form, "btnDelete"), DialogResult.Yes));
                 Assert.Empty(Reports(id).Rows);
                 Assert.Null(Lis.Row(form, id));
+                // The window goes on to a new sample, with the list counted again.
                 Assert.Equal("", form.CurrentSpecimenID);
+                Assert.NotEqual(id, Lis.Get<Control>(form, "numSpecimenNo").Text);
+                Assert.Equal(Lis.Get<DataGridView>(form, "dgvSampleList").Rows.Count.ToString(), Lis.Get<Label>(form, "lblCount").Text);
             }
-            // Removing the row selects the sample before it: the log names the one deleted.
+            // Removing the row selects a neighbour: the log names the one deleted.
             DataTable log = DataQuery.SyncQuery("SELECT Description FROM tblSysLog WHERE Description LIKE @Id", new[] { P("@Id", DbType.String, "%" + before + "_") });
             Assert.EndsWith(id, (string)Assert.Single(log.Rows.Cast<DataRow>())[0]);
         }

@@ -73,6 +73,17 @@ namespace LIS.Tests.PeldeRia
 
         public string NewBak() => Path.Combine(data, Guid.NewGuid().ToString("N") + ".bak");
 
+        // Straight into the stand-in's SQLite file of QuavitoLis, for what T-SQL cannot do.
+        public void Sqlite(string sql)
+        {
+            using (var conn = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + Path.Combine(data, "QuavitoLis.db") + ";Journal Mode=WAL"))
+            using (var cmd = new Mono.Data.Sqlite.SqliteCommand(sql, conn))
+            {
+                conn.Open();
+                cmd.ExecuteNonQuery();
+            }
+        }
+
         public int Results(string id) => Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tblPicResult WHERE SpecimenID = @p0", id));
 
         public void Dispose()
@@ -311,6 +322,24 @@ namespace LIS.Tests.PeldeRia
             Assert.Equal(1, db.Results(id));
         }
 
+        // Runs the check or repair to its end; the result box's text and the boxes shown.
+        static (string result, List<string> boxes) Check(MainForm form, string button)
+        {
+            using (var boxes = new MessageBoxes(DialogResult.Yes))
+            {
+                Click(form, button);
+                var check = Get<Button>(form, "btn_Check");
+                for (int i = 0; i < 300 && !check.Enabled; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Assert.True(check.Enabled);
+                Application.DoEvents();
+                return (Get<RichTextBox>(form, "txt_CheckResult").Text, boxes.Texts);
+            }
+        }
+
         [Theory]
         [InlineData("btn_Check_Click")]
         [InlineData("btn_Repair_Click")]
@@ -318,27 +347,44 @@ namespace LIS.Tests.PeldeRia
         {
             Ui.Run(() =>
             {
-                using (var boxes = new MessageBoxes(DialogResult.Yes))
                 using (var form = Open())
                 {
-                    Click(form, button);
-                    var check = Get<Button>(form, "btn_Check");
-                    for (int i = 0; i < 300 && !check.Enabled; i++)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(50);
-                    }
-                    Assert.True(check.Enabled);
-                    Application.DoEvents();
-                    string result = Get<RichTextBox>(form, "txt_CheckResult").Text;
+                    var (result, boxes) = Check(form, button);
                     Assert.Contains("CHECKDB found 0 allocation errors and 0 consistency errors in database 'QuavitoLis'", result);
                     Assert.Equal(result.IndexOf("CHECKDB found"), result.LastIndexOf("CHECKDB found"));
-                    Assert.DoesNotContain(Strings.GetString("MainForm.FindDBError.Text"), boxes.Texts);
+                    // The rows of QuavitoLis's tables, though the check connects through master.
+                    Assert.Contains("rows in 1 pages for object \"tblPicResult\"", result);
+                    Assert.DoesNotContain(Strings.GetString("MainForm.FindDBError.Text"), boxes);
                 }
                 return 0;
             });
             // Back in MULTI_USER: another connection gets in.
             Assert.Equal(1, Convert.ToInt32(db.Scalar("SELECT 1")));
+        }
+
+        // An index that no longer matches its table's rows: the check that finds it shows the error box, the repair
+        // does not, and a clean check after the table is gone shows none.
+        [Fact]
+        public void TheErrorBoxFollowsTheCheckThatFoundErrors()
+        {
+            db.Sqlite("CREATE TABLE tblBroken (a int, b int); CREATE INDEX ixBroken ON tblBroken (a); INSERT INTO tblBroken VALUES (1, 2);" +
+                "PRAGMA writable_schema = ON; UPDATE sqlite_master SET sql = 'CREATE INDEX ixBroken ON tblBroken (b)' WHERE name = 'ixBroken'");
+            string error = Strings.GetString("MainForm.FindDBError.Text");
+            Ui.Run(() =>
+            {
+                using (var form = Open())
+                {
+                    var (result, boxes) = Check(form, "btn_Check_Click");
+                    Assert.Contains("missing from index ixBroken", result);
+                    Assert.Equal(new[] { error }, boxes.Where(text => text == error));
+                    Assert.DoesNotContain(error, Check(form, "btn_Repair_Click").boxes);
+                    db.Sqlite("DROP TABLE tblBroken");
+                    (result, boxes) = Check(form, "btn_Check_Click");
+                    Assert.Contains("0 consistency errors", result);
+                    Assert.DoesNotContain(error, boxes);
+                }
+                return 0;
+            });
         }
     }
 }

@@ -277,6 +277,9 @@ namespace LIS.Tests.QueryForms
                 Assert.Equal(3, lines.Length);
                 Assert.Contains(a, lines[1] + lines[2]);
                 Assert.Contains("23.4", lines[1] + lines[2]);
+                // No yes/no columns, and the inspection date as a date.
+                Assert.DoesNotContain(grid.Columns["IsAudited"].HeaderText, lines[0].Split(','));
+                Assert.Contains("\"" + day.ToString("d") + "\",", lines[1]);
 
                 // A's box unticked by a click, its edit not yet committed: only b is deleted.
                 int row = Array.IndexOf(Column(grid, "SpecimenID"), a);
