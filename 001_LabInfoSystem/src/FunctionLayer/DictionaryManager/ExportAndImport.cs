@@ -297,7 +297,7 @@ namespace LabInfoSystem.FunctionLayer.DictionaryManager
             cbo.BringToFront();
             // An existing cell value is copied into the combo box. An empty value leaves the
             // previous text.
-            if (string.IsNullOrEmpty(dgv.Rows[hit.RowIndex].Cells[hit.ColumnIndex].Value.ToString()))
+            if (string.IsNullOrEmpty(Convert.ToString(dgv.Rows[hit.RowIndex].Cells[hit.ColumnIndex].Value)))
             {
                 return;
             }
