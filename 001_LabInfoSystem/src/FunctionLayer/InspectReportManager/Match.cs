@@ -40,6 +40,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
             }
             else
                 IsFind = true;
+            dr["HaveSpecimenInfo"] = true;
             dr["Patienttype"] = dictionary[ControlNames.comboPatientType].control.Text.Trim();
             dr["PatientID"] = dictionary[ControlNames.numPatientNo].control.Text.Trim();
             dr["PatientName"] = dictionary[ControlNames.txtPatientName].control.Text.Trim();
