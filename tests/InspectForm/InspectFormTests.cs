@@ -409,6 +409,19 @@ namespace LIS.Tests.InspectForm
             }
         }
 
+        // An audited report whose results came in without patient details still gets its print data.
+        [Fact]
+        public void AuditedResultsWithoutPatientDetailsArePreparedForPrinting()
+        {
+            DateTime day = NewDay();
+            string id = NewId();
+            Lis.StoreResult(id, day, 23.4);
+            DataAccess.ExecuteNonQuery(CommandType.Text, "UPDATE tblReport SET IsAudited = 1, Auditor = 'admin' WHERE SpecimenID = @id",
+                DataAccess.CreateParameter("@id", DbType.String, id));
+            PrintData data = new PrintData();
+            Assert.True(new PreparePrintData().InitPrintData(ref data, id, day, false, false, false));
+        }
+
         [Fact]
         public void AuditedSamplePrintsItsReportAndIsMarkedPrinted()
         {

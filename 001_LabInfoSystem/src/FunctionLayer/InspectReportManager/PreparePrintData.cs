@@ -222,11 +222,11 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                             ReInitEditFlag(dtFinalResult);
                         }
 
-                        if (dtResult != null && dtResult.Rows.Count > 0)
+                        if (dtResult != null && dtResult.Rows.Count > 0 && dtInspectReportInfo != null && dtInspectReportInfo.Rows.Count > 0)
                         {
                             // This writes the result time into the queried basic-info table. That
-                            // table is not the printed one (temp), and it is assumed to have a
-                            // row.
+                            // table is not the printed one (temp), and it is written only when it
+                            // has a row.
                             dtInspectReportInfo.Rows[0]["InspectDate"] = dtResult.Rows[0]["InspectTime"];
                         }
                         StrTableData dataStruct = new StrTableData();
@@ -419,8 +419,11 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                 }
 
 
-                // ReceiveTime is cast without a DBNull check. Samples in these overloads are
-                // expected to have been received.
+                // A sample that has not been received is not printed in these overloads.
+                if (dtSampleInfo.Rows[0]["ReceiveTime"] == DBNull.Value)
+                {
+                    return false;
+                }
                 DateTime temReceiveTime = (DateTime)dtSampleInfo.Rows[0]["ReceiveTime"];
                 string instrumentModel = QueryInstrumentInfo(SampleID, temReceiveTime);
                 // With no instrument model the report is not printed. The model also chooses the
@@ -488,7 +491,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                             ReInitReagentInvalidFlag(dtFinalResult);
                         }
 
-                        if (dtResult != null && dtResult.Rows.Count > 0)
+                        if (dtResult != null && dtResult.Rows.Count > 0 && dtInspectReportInfo != null && dtInspectReportInfo.Rows.Count > 0)
                         {
                             dtInspectReportInfo.Rows[0]["InspectDate"] = dtResult.Rows[0]["InspectTime"];
                         }
@@ -536,6 +539,10 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                     throw new InputReportException(InputReportError.ReportMustChekedBeforePrint);
                 }
 
+                if (dtSampleInfo.Rows[0]["ReceiveTime"] == DBNull.Value)
+                {
+                    return false;
+                }
                 DateTime temReceiveTime = (DateTime)dtSampleInfo.Rows[0]["ReceiveTime"];
                 string instrumentModel = QueryInstrumentInfo(SampleID, temReceiveTime);
                 if (string.IsNullOrEmpty(instrumentModel))
@@ -910,7 +917,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                             ReInitReagentInvalidFlag(dtFinalResult);
                         }
 
-                        if (dtResult != null && dtResult.Rows.Count > 0)
+                        if (dtResult != null && dtResult.Rows.Count > 0 && dtInspectReportInfo != null && dtInspectReportInfo.Rows.Count > 0)
                         {
                             dtInspectReportInfo.Rows[0]["InspectDate"] = dtResult.Rows[0]["InspectTime"];
                         }
@@ -1784,8 +1791,14 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
 
                 // The converted reference limits are parsed back into doubles. The comparison
                 // below then uses the same units and rounding as the printed range.
-                high = Double.Parse(strTmpH);
-                low = Double.Parse(strTmpL);
+                if (strTmpH != "")
+                {
+                    high = Double.Parse(strTmpH);
+                }
+                if (strTmpL != "")
+                {
+                    low = Double.Parse(strTmpL);
+                }
 
                 finalResult["RefValueH"] = high.ToString(refValueFormat);
                 finalResult["RefValueL"] = low.ToString(refValueFormat);
