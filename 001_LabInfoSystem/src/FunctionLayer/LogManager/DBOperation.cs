@@ -236,11 +236,17 @@ namespace LabInfoSystem.FunctionLayer.LogManager
 
                 da.UpdateCommand.Parameters.Add(paraValue);
             }
-            // The connection is opened only for this statement; if ExecuteNonQuery throws, Close
-            // is not reached.
+            // The connection is opened only for this statement; it is closed even if
+            // ExecuteNonQuery throws.
             conn.Open();
-            da.UpdateCommand.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                da.UpdateCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
           
             return true;  
         }
