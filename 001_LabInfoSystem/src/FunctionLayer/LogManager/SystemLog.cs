@@ -326,6 +326,8 @@ namespace LabInfoSystem.FunctionLayer.LogManager
                 catch (Exception ex)
                 {
                    ExceptionLog.WriteToLogFile(ex);
+                   MessageBox.Show(ex.Message, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                   return false;
                 }
                 finally
                 {
@@ -349,7 +351,7 @@ namespace LabInfoSystem.FunctionLayer.LogManager
                     }
                 }
             }
-            // Always true, even after a cancelled dialog or a failed write.
+            // True, even after a cancelled dialog; a failed write returns false above.
             return true;
         }
         #endregion 
