@@ -90,10 +90,10 @@ namespace LabInfoSystem
             dataGridViewList.Columns.Clear();
             //仪器名称
             IDataManager manager = DataManagerFactroy.CreateDataManager(ComplexDataEnum.Instrument);
-            DataTable dt = null;
+            DataTable dt = new DataTable();
             try
             {
-                // If this query fails, dt stays null and the loop below throws on dt.Rows.
+                // If this query fails, dt stays empty and no instrument is listed.
                 dt = manager.SynQuery(null, new DbParameter[]{});
             }
             catch (DbException ex)
@@ -249,9 +249,8 @@ namespace LabInfoSystem
             {
                 MessageBox.Show(ex.Message, MDIParent.HintStr,
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                // A failure here returns before the user lists and the grouping options are
-                // filled. comboStatisticItem then stays empty.
-                return;
+                // A failure here leaves the doctor list empty. The user lists and the grouping
+                // options are still filled.
             }
             comboBoxDelieverer.Items.Clear();
 
@@ -784,9 +783,10 @@ namespace LabInfoSystem
             // builder holds the condition summary from the last run, not the current state of the
             // controls.
             tmpRow[0] = builder.ToString();
-            // statisticItemParam is created only in btnStatistic_Click. This lookup needs at least
-            // one statistic run before printing or preview.
-            tmpRow[1] = reverseStatisticItems[statisticItemParam.Value.ToString()];
+            // statisticItemParam is created only in btnStatistic_Click. Before the first statistic
+            // run the grouping name is left empty.
+            tmpRow[1] = statisticItemParam == null ? string.Empty
+                : reverseStatisticItems[statisticItemParam.Value.ToString()];
             string_data.StrTable.Rows.Add(tmpRow);
  
             print_data.StringData.Add(string_data);

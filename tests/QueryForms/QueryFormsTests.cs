@@ -180,8 +180,12 @@ namespace LIS.Tests.QueryForms
                 Click(form, "btnStatistic_Click");
                 return Get<DataGridView>(form, "dataGridViewList");
             };
+            // Print or preview before any statistic builds an empty sheet.
+            Func<Form, object> sheet = form => form.GetType().GetMethod("PreparePrintData", Any).Invoke(form, null);
             using (GeneralStatisticForm form = new GeneralStatisticForm())
             {
+                form.Show();
+                Assert.NotNull(sheet(form));
                 DataGridView grid = run(form);
                 Assert.Equal(new[] { "Surgery", "Total" }, Column(grid, "StatisticItem"));
                 Assert.Equal(new[] { "38", "38" }, Column(grid, "Num"));
@@ -195,6 +199,8 @@ namespace LIS.Tests.QueryForms
             }
             using (WorkLoadForm form = new WorkLoadForm())
             {
+                form.Show();
+                Assert.NotNull(sheet(form));
                 DataGridView grid = run(form);
                 Assert.Equal(new[] { "Surgery", "Total" }, Column(grid, "Office").Where(o => o != "").ToArray());
                 Assert.Equal("38", Column(grid, "TotalNumOfDay").Last());
