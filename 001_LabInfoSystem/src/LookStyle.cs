@@ -106,7 +106,7 @@ namespace LabInfoSystem
             {
                 // Header height follows the control font height plus 8 pixels of padding so that
                 // larger fonts are not clipped.
-                view.ColumnHeadersHeight = (int)Math.Ceiling(controlFont.GetHeight()+8);
+                view.ColumnHeadersHeight = (int)Math.Ceiling((controlFont ?? view.Font).GetHeight()+8);
                 view.DefaultCellStyle.Font = dataGridViewCellStyle.Font;
                 view.RowsDefaultCellStyle.Font = dataGridViewCellStyle.Font;
                 for (int i = view.Columns.Count - 1; i >= 0; i--)
