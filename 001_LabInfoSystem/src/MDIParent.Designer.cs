@@ -1305,7 +1305,7 @@ namespace LabInfoSystem
                 historyForm = new PatientHistoryForm();
                 historyForm.MdiParent = this;
                 historyForm.WindowState = FormWindowState.Maximized;
-                if(this.ActiveMdiChild != null && inspectForm.GetType() == this.ActiveMdiChild.GetType())
+                if(this.ActiveMdiChild != null && inspectForm != null && inspectForm.GetType() == this.ActiveMdiChild.GetType())
                     historyForm.QuerySpecimenRelatedPatientHistory(inspectForm.CurrentInspectDate, inspectForm.CurrentSpecimenID);
                 historyForm.ShowWindow(LabInfoSystem.FunctionLayer.AccessControl.FormAccessControl.Operation.ShowWindow, App.userDetail.userGroupId);
 
@@ -1313,7 +1313,7 @@ namespace LabInfoSystem
             else if (historyForm.DialogResult == System.Windows.Forms.DialogResult.None)
             {
                 historyForm.MdiParent = this;
-                if (this.ActiveMdiChild != null && inspectForm.GetType() == this.ActiveMdiChild.GetType())
+                if (this.ActiveMdiChild != null && inspectForm != null && inspectForm.GetType() == this.ActiveMdiChild.GetType())
                     historyForm.QuerySpecimenRelatedPatientHistory(inspectForm.CurrentInspectDate, inspectForm.CurrentSpecimenID);
                 historyForm.WindowState = FormWindowState.Maximized;
                 historyForm.ShowWindow(LabInfoSystem.FunctionLayer.AccessControl.FormAccessControl.Operation.ShowWindow, App.userDetail.userGroupId);
@@ -1325,7 +1325,7 @@ namespace LabInfoSystem
                 historyForm = new PatientHistoryForm();
                 historyForm.MdiParent = this;
                 historyForm.WindowState = FormWindowState.Maximized;
-                if (this.ActiveMdiChild != null && inspectForm.GetType() == this.ActiveMdiChild.GetType())
+                if (this.ActiveMdiChild != null && inspectForm != null && inspectForm.GetType() == this.ActiveMdiChild.GetType())
                     historyForm.QuerySpecimenRelatedPatientHistory(inspectForm.CurrentInspectDate, inspectForm.CurrentSpecimenID);
                 historyForm.ShowWindow(LabInfoSystem.FunctionLayer.AccessControl.FormAccessControl.Operation.ShowWindow, App.userDetail.userGroupId);
             }
