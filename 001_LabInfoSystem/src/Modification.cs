@@ -204,9 +204,9 @@ namespace LabInfoSystem
         {
             if (ItemCode == "ABO")
             {
-                // FindString matches list items that start with the typed text, so a prefix of a
-                // valid type passes; an empty entry matches the first item.
-                if (cbo_CommomResult.FindString(cbo_CommomResult.Text.Trim()) == -1)
+                // Only a whole type name is accepted, so a prefix of a valid type or an empty entry
+                // is rejected.
+                if (!BloodInputFunction.IsTypeName(new BloodInputFunction().dtABO, cbo_CommomResult.Text.Trim()))
                 {
                     string msg = ResourceManager.GetString("ABOBloodTypeInputWrong.Text");
                     MessageBox.Show(msg, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -216,7 +216,7 @@ namespace LabInfoSystem
             else 
                 if (ItemCode == "RH")
                 {
-                    if (cbo_CommomResult.FindString(cbo_CommomResult.Text.Trim()) == -1)
+                    if (!BloodInputFunction.IsTypeName(new BloodInputFunction().dtRH, cbo_CommomResult.Text.Trim()))
                     {
                         string msg = ResourceManager.GetString("RHBloodTypeInputWrong.Text");
                         MessageBox.Show(msg, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -285,10 +285,9 @@ namespace LabInfoSystem
                         {
                             string dataFormat = null;
                             string resultsFormat = null;
-                            // Units differ: strValue and ModifyValue keep the entered value in
-                            // this.Unit, rounded by its result format, while Value is converted to
-                            // ResultUnit in place. The stored number and the stored text can
-                            // therefore be in different units.
+                            // Units differ: ModifyValue keeps the entered value in this.Unit,
+                            // rounded by its result format, while Value is converted to
+                            // ResultUnit in place and strValue takes the converted text.
                             if (unitCvr.GetFormatInfoByUnit(this.Unit, ItemCode,ClassCode,ref dataFormat, ref resultsFormat))
                             {
                                 strValue = Value.ToString(resultsFormat);
@@ -298,7 +297,10 @@ namespace LabInfoSystem
                                 // written; if no format info is found for the unit the save is
                                 // also silently refused.
                                 if (s != "")
+                                {
+                                    strValue = s;
                                     IsSave = true;
+                                }
                             }
                         }
                     }

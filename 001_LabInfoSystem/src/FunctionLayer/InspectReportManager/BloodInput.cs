@@ -94,6 +94,19 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                 dt.Rows.Add(dr);
             }
         }
+        /// <summary>
+        /// True when text is one of the table's type names, in any case. The blood type combos list
+        /// the typed text itself when no symbol matches, so their items cannot tell a partial name.
+        /// </summary>
+        public static bool IsTypeName(DataTable dt, string text)
+        {
+            foreach (DataRow dr in dt.Rows)
+            {
+                if (string.Compare(dr["TypeName"].ToString(), text, true) == 0)
+                    return true;
+            }
+            return false;
+        }
     }
 
 
