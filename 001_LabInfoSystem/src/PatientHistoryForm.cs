@@ -791,7 +791,7 @@ namespace LabInfoSystem
                 pt.X = i;
                 // A value of -1 (missing or non-numeric) scales to a negative Y. It stays negative
                 // after the move below, and that marks it as missing for DrawPoint.
-                pt.Y = System.Convert.ToInt32((dt.Value / paramMaxValue) * vMax);
+                pt.Y = dt.Value < 0 ? -1 : System.Convert.ToInt32((dt.Value / paramMaxValue) * vMax);
                 ptListOrig.Add(pt);
                 i++;
             }
