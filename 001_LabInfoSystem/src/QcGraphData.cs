@@ -419,8 +419,11 @@ namespace LabInfoSystem
                 bool isReagentChanged = !((bool)dr1["IsQcChanged"]);
                 if (isReagentChanged)
                 {
-                    tmp += (double)dr1["Value"];
-                    count++;
+                    if ((double)dr1["Value"] != double.MaxValue)
+                    {
+                        tmp += (double)dr1["Value"];
+                        count++;
+                    }
                     curEnd = i;
                 }
 
@@ -442,10 +445,11 @@ namespace LabInfoSystem
                     }
 
                     // The row that closed the run seeds the next run with its own value and a
-                    // count of one, so the first row of every run is included in its mean. On the
-                    // last row this reset is harmless because the loop ends.
-                    tmp = (double)dr1["Value"];
-                    count = 1;
+                    // count of one, unless it holds the double.MaxValue sentinel, so the first row
+                    // of every run with a real value is included in its mean. On the last row this
+                    // reset is harmless because the loop ends.
+                    tmp = ((double)dr1["Value"] != double.MaxValue) ? (double)dr1["Value"] : 0;
+                    count = ((double)dr1["Value"] != double.MaxValue) ? 1 : 0;
                     curStart = i;
                     curEnd = i;
                 }
@@ -460,18 +464,19 @@ namespace LabInfoSystem
             // CalcMean the first pass stored on the same row.
             for (i = 0; i < this.qcrPoints.Rows.Count; i++)
             {
-                // curEnd tracks every row here, unlike the first pass, so when a new run starts
-                // the closing range also covers the row that starts the next run; that row is then
-                // overwritten again when its own run closes.
-                curEnd = i;
-
+                // As in the first pass, curEnd tracks only continuation rows, so the closing
+                // range never covers the row that starts the next run.
                 DataRow dr1 = this.qcrPoints.Rows[i];
 
                 bool isReagentChanged = !((bool)dr1["IsQcChanged"]);
                 if (isReagentChanged)
                 {
-                    tmp += Math.Pow((double)dr1["Value"] - (double)dr1["CalcMean"], 2d);
-                    count++;
+                    if ((double)dr1["Value"] != double.MaxValue)
+                    {
+                        tmp += Math.Pow((double)dr1["Value"] - (double)dr1["CalcMean"], 2d);
+                        count++;
+                    }
+                    curEnd = i;
                 }
 
                 if ( !isReagentChanged || i == this.qcrPoints.Rows.Count-1 )
@@ -519,9 +524,19 @@ namespace LabInfoSystem
                     // The seed uses CalcMean from the first pass. That is the Epsilon default when
                     // the new run ends up too short, but such runs take the fallback branch and
                     // never use tmp.
-                    tmp = Math.Pow((double)dr1["Value"] - (double)dr1["CalcMean"], 2d);
-                    count = 1;
+                    tmp = ((double)dr1["Value"] != double.MaxValue) ? Math.Pow((double)dr1["Value"] - (double)dr1["CalcMean"], 2d) : 0;
+                    count = ((double)dr1["Value"] != double.MaxValue) ? 1 : 0;
                     curStart = i;
+                    curEnd = i;
+                    // A new run that starts on the last row never closes in this loop, so it
+                    // takes the same stored Mean and Range fallback as other short runs.
+                    if (!isReagentChanged && i == this.qcrPoints.Rows.Count - 1)
+                    {
+                        dr1["IsSdValid"] = false;
+                        dr1["CalcMean"] = dr1["Mean"];
+                        dr1["SD"] = (double)dr1["Range"] / 2.0;
+                        dr1["CV"] = 0.0;
+                    }
                 }
             }
         }
@@ -590,9 +605,8 @@ namespace LabInfoSystem
 
         private void SaveDataTableToTextFile(DataTable tbl, string filename)
         {
-            // OpenOrCreate does not truncate, so a shorter write leaves the old file's tail in
-            // place. Every field is followed by a comma and every line ends in "###".
-            System.IO.FileStream MyFileStream = new System.IO.FileStream(filename, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite);
+            // Create truncates an existing file, so no tail of an older file is left. Every field is followed by a comma and every line ends in "###".
+            System.IO.FileStream MyFileStream = new System.IO.FileStream(filename, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
 
             System.IO.StreamWriter MyStreamWriter = new System.IO.StreamWriter(MyFileStream);
 

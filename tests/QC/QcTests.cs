@@ -301,6 +301,21 @@ namespace LIS.Tests.QC
         }
         // The graphs open the item order for the file's class: WorkList (0) lists the 3-part items,
         // OtherTest (1) the 5-part ones.
+        // Runs split where the lot or file changes: a one-point run takes the stored target, the run
+        // after it its own mean and SD, without the value at or above 65535 (double.MaxValue).
+        [Fact]
+        public void QcRunsTakeTheirOwnMeanAndShortRunsTheTarget()
+        {
+            QcGraphData data = new QcGraphData();
+            double[] values = { 10, 12, 11, 13, 20, 30, 31, 29, double.MaxValue };
+            for (int i = 0; i < values.Length; i++)
+                Get<DataTable>(data, "qcrDataView").Rows.Add(DateTime.Today.AddDays(i), values[i], 11.0, 2.0, i == 4 || i == 5, true);
+            Call(data, "CreateQcrPoints");
+            DataTable points = Get<DataTable>(data, "qcrPoints");
+            Assert.Equal((false, 11.0, 1.0), ((bool)points.Rows[4]["IsSdValid"], (double)points.Rows[4]["CalcMean"], (double)points.Rows[4]["SD"]));
+            Assert.Equal((true, 30.0, 1.0), ((bool)points.Rows[5]["IsSdValid"], (double)points.Rows[5]["CalcMean"], (double)points.Rows[5]["SD"]));
+        }
+
         [Fact]
         public void ItemOrderListsTheItemsOfTheFileClass()
         {
