@@ -116,6 +116,8 @@ namespace LabInfoSystem
         private DbParameter qcMonth;
         private DbParameter fileNo;
         private DbParameter lotNo;
+        // The instrument whose months the month list holds.
+        private object monthsInstrument;
 
         private readonly int maxItemNum = 30;
         private readonly int maxQcrNum = 300;
@@ -348,8 +350,8 @@ namespace LabInfoSystem
             comboInstrument.SelectionChangeCommitted += new EventHandler(comboInstrument_SelectionChangeCommitted);
             // Mono raises SelectionChangeCommitted for a mouse choice only; a keyboard choice ends with
             // DropDownClosed (open list) or a KeyUp (closed list) alone, where the months are loaded
-            // unless they are the shown instrument's.
-            EventHandler keyboardChoice = (s, ev) => { if (comboInstrument.SelectedValue != null && !comboInstrument.SelectedValue.Equals(instrument.Value)) UpdateQcMonth(); };
+            // unless they are already listed.
+            EventHandler keyboardChoice = (s, ev) => { if (comboInstrument.SelectedValue != null && !comboInstrument.SelectedValue.Equals(monthsInstrument)) UpdateQcMonth(); };
             comboInstrument.DropDownClosed += keyboardChoice;
             comboInstrument.KeyUp += new KeyEventHandler(keyboardChoice);
             comboQcMonth.SelectedValueChanged += new System.EventHandler(comboQcMonth_SelectionChangeCommitted);
@@ -451,11 +453,13 @@ namespace LabInfoSystem
 
         private void UpdateQcMonth()
         {
+            monthsInstrument = comboInstrument.SelectedValue;
             // With no instrument selected, the parameter becomes an empty string instead of
             // DBNull.
-            instrument.Value = comboInstrument.SelectedValue != null
+            DbParameter instrument = CreateQueryParameter(this.instrument,
+                                   comboInstrument.SelectedValue != null
                                    ? comboInstrument.SelectedValue.ToString()
-                                   : string.Empty;
+                                   : string.Empty);
             IDataManager dm = DataManagerFactroy.CreateDataManager(ComplexDataEnum.QC_QCMONTH);
             DataTable dt = null;
             try
@@ -477,6 +481,15 @@ namespace LabInfoSystem
             comboQcMonth.DataSource = dt;
         }
 
+        internal static DbParameter CreateQueryParameter(DbParameter source, object value)
+        {
+            DbParameter p = DataAccess.DataAccess.CreateParameter();
+            p.ParameterName = source.ParameterName;
+            p.DbType = source.DbType;
+            p.Value = value;
+            return p;
+        }
+
         private void comboQcMonth_SelectionChangeCommitted(object sender, EventArgs e)
         {
             UpdateFileNo();
@@ -484,12 +497,14 @@ namespace LabInfoSystem
 
         private void UpdateFileNo()
         {
-            instrument.Value = comboInstrument.SelectedValue != null
+            DbParameter instrument = CreateQueryParameter(this.instrument,
+                                   comboInstrument.SelectedValue != null
                                    ? comboInstrument.SelectedValue.ToString()
-                                   : string.Empty;
-            qcMonth.Value = comboQcMonth.SelectedValue != null
+                                   : string.Empty);
+            DbParameter qcMonth = CreateQueryParameter(this.qcMonth,
+                                comboQcMonth.SelectedValue != null
                                 ? comboQcMonth.SelectedValue.ToString()
-                                : string.Empty;
+                                : string.Empty);
             IDataManager dm = DataManagerFactroy.CreateDataManager(ComplexDataEnum.QC_FILENO);
             DataTable dt = null;
             try
@@ -528,15 +543,18 @@ namespace LabInfoSystem
 
         private void UpdateLotNo()
         {
-            instrument.Value = comboInstrument.SelectedValue != null
+            DbParameter instrument = CreateQueryParameter(this.instrument,
+                                   comboInstrument.SelectedValue != null
                                    ? comboInstrument.SelectedValue.ToString()
-                                   : string.Empty;
-            qcMonth.Value = comboQcMonth.SelectedValue != null
+                                   : string.Empty);
+            DbParameter qcMonth = CreateQueryParameter(this.qcMonth,
+                                comboQcMonth.SelectedValue != null
                                 ? comboQcMonth.SelectedValue.ToString()
-                                : string.Empty;
-            fileNo.Value = comboFileNo.SelectedValue != null
+                                : string.Empty);
+            DbParameter fileNo = CreateQueryParameter(this.fileNo,
+                               comboFileNo.SelectedValue != null
                                ? comboFileNo.SelectedValue.ToString()
-                               : string.Empty;
+                               : string.Empty);
             IDataManager dm = DataManagerFactroy.CreateDataManager(ComplexDataEnum.QC_LOTNO);
             DataTable dt = null;
             try
@@ -717,6 +735,7 @@ namespace LabInfoSystem
                     ResourceManager.GetString("QcGraphForm.PleaseChooseFileNoorLotNo.Title"),
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Asterisk);
+                instrument.Value = qcMonth.Value = fileNo.Value = lotNo.Value = DBNull.Value;
                 return;
             }
             //scroll bar 初始化

@@ -104,6 +104,8 @@ namespace LabInfoSystem
         DbParameter fileNo;				//文件号
         DbParameter lotNo;					//批号
         DbParameter itemCode;					//项目
+        // The instrument whose months the month list holds.
+        private object monthsInstrument;
 
         Point lastMouseLocation = new Point(0, 0);
         /// <summary>
@@ -387,8 +389,8 @@ namespace LabInfoSystem
             this.comboInstrument.SelectionChangeCommitted += new EventHandler(comboInstrument_SelectionChangeCommitted);
             // Mono raises SelectionChangeCommitted for a mouse choice only; a keyboard choice ends with
             // DropDownClosed (open list) or a KeyUp (closed list) alone, where the months are loaded
-            // unless they are the shown instrument's.
-            EventHandler keyboardChoice = (s, ev) => { if (comboInstrument.SelectedValue != null && !comboInstrument.SelectedValue.Equals(instrument.Value)) UpdateQcMonth(); };
+            // unless they are already listed.
+            EventHandler keyboardChoice = (s, ev) => { if (comboInstrument.SelectedValue != null && !comboInstrument.SelectedValue.Equals(monthsInstrument)) UpdateQcMonth(); };
             this.comboInstrument.DropDownClosed += keyboardChoice;
             this.comboInstrument.KeyUp += new KeyEventHandler(keyboardChoice);
             // Value-change events drive the cascade: month fills file numbers, file fills lots,
@@ -522,9 +524,11 @@ namespace LabInfoSystem
 
         private void UpdateQcMonth()
         {
+            monthsInstrument = comboInstrument.SelectedValue;
             // A missing selection becomes an empty string, not DBNull, so the query runs and
-            // returns no rows.
-            instrument.Value = comboInstrument.SelectedValue == null ? string.Empty : comboInstrument.SelectedValue.ToString();
+            // returns no rows. The lists are queried with their own parameters; the shared ones
+            // change only with a chosen lot, so a note is saved under the shown chart's keys.
+            DbParameter instrument = QcGraphForm.CreateQueryParameter(this.instrument, comboInstrument.SelectedValue == null ? string.Empty : comboInstrument.SelectedValue.ToString());
 
             IDataManager manager = DataManagerFactroy.CreateDataManager(ComplexDataEnum.QcQcMonthOfInstrument);
             DataTable returnTable = null;
@@ -553,8 +557,8 @@ namespace LabInfoSystem
 
         private void UpdateFileNo()
         {
-            instrument.Value = comboInstrument.SelectedValue == null ? string.Empty : comboInstrument.SelectedValue.ToString();
-            qcMonth.Value = comboQcMonth.SelectedValue == null ? string.Empty : comboQcMonth.SelectedValue.ToString();
+            DbParameter instrument = QcGraphForm.CreateQueryParameter(this.instrument, comboInstrument.SelectedValue == null ? string.Empty : comboInstrument.SelectedValue.ToString());
+            DbParameter qcMonth = QcGraphForm.CreateQueryParameter(this.qcMonth, comboQcMonth.SelectedValue == null ? string.Empty : comboQcMonth.SelectedValue.ToString());
 
             IDataManager manager = DataManagerFactroy.CreateDataManager(ComplexDataEnum.QcFileNoOfQcMonth);
             DataTable returnTable = null;
@@ -580,9 +584,9 @@ namespace LabInfoSystem
 
         private void UpdateLotNo()
         {
-            instrument.Value = comboInstrument.SelectedValue == null ? string.Empty : comboInstrument.SelectedValue.ToString();
-            qcMonth.Value = comboQcMonth.SelectedValue == null ? string.Empty : comboQcMonth.SelectedValue.ToString();
-            fileNo.Value = comboFileNo.SelectedValue == null ? string.Empty : comboFileNo.SelectedValue.ToString();
+            DbParameter instrument = QcGraphForm.CreateQueryParameter(this.instrument, comboInstrument.SelectedValue == null ? string.Empty : comboInstrument.SelectedValue.ToString());
+            DbParameter qcMonth = QcGraphForm.CreateQueryParameter(this.qcMonth, comboQcMonth.SelectedValue == null ? string.Empty : comboQcMonth.SelectedValue.ToString());
+            DbParameter fileNo = QcGraphForm.CreateQueryParameter(this.fileNo, comboFileNo.SelectedValue == null ? string.Empty : comboFileNo.SelectedValue.ToString());
 
             IDataManager manager = DataManagerFactroy.CreateDataManager(ComplexDataEnum.QcLotNoOfQcFileNo);
             DataTable returnTable = null;
