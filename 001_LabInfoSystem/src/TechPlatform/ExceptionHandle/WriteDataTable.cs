@@ -17,9 +17,9 @@ namespace LabInfoSystem.TechPlatform.ExceptionHandle
         /// <param name="fileName"></param>
         public static void Write(DataTable dt, String fileName)
         {
-            // OpenOrCreate does not truncate, so a shorter output leaves the tail of an older,
-            // longer file in place.
-            FileStream fs = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Write);
+            // Create truncates an existing file, so no tail of an older, longer file is left in
+            // place.
+            FileStream fs = new FileStream(fileName, FileMode.Create, FileAccess.Write);
             StreamWriter sw = new StreamWriter(fs);
 
             // The output is C# source that rebuilds the column schema; it assumes a DataTable
