@@ -217,7 +217,7 @@ namespace LabInfoSystem.UI.Dictionary
         }
 
         /// <summary>
-        /// 对输入的文本进行格式化，只能输入数字和小数点，小数点不能处于开头且在text中只能存在一个小数点
+        /// 对输入的文本进行格式化，只能输入数字
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -252,8 +252,11 @@ namespace LabInfoSystem.UI.Dictionary
                         e.Handled = true;
                 }
             }
-            // Only one decimal separator is allowed. Note that btnSure_Click parses the value with
-            // int.Parse, so a decimal value would fail there.
+            // btnSure_Click stores whole numbers parsed with int.Parse, so the separator is rejected.
+            if (e.KeyChar == decimalString)
+                e.Handled = true;
+            // The separator is already rejected above; these checks also reject it in the
+            // remaining cases.
             if (e.KeyChar == decimalString && ((TextBox)sender).Text.IndexOf(decimalString) != -1)//小数点在text中只能存在一个
                 e.Handled = true;
 
@@ -279,9 +282,9 @@ namespace LabInfoSystem.UI.Dictionary
         /// <param name="e"></param>
         private void dgv_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
-            // The numeric filter is attached only when editing column 1, the low-age value. The
+            // The numeric filter is attached when editing column 1 or 3, the low and high age values. The
             // handler is added on each edit start, and Windows Forms reuses the editing TextBox.
-            if (dgv.CurrentCell.ColumnIndex == 1)
+            if (dgv.CurrentCell.ColumnIndex == 1 || dgv.CurrentCell.ColumnIndex == 3)
             {
                 e.Control.KeyPress += new KeyPressEventHandler(isNumber);
             }
