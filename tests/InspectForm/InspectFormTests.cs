@@ -341,9 +341,13 @@ namespace LIS.Tests.InspectForm
                         if (dialog != null && dialog.Visible)
                         {
                             enter.Stop();
+                            MethodInfo ok = dialog.GetType().GetMethod("btn_OK_Click", BindingFlags.NonPublic | BindingFlags.Instance);
                             Lis.Get<Control>(dialog, "combo_ABO").Text = "AB";
+                            // Only a whole type name is taken.
+                            Lis.Get<Control>(dialog, "combo_RH").Text = "Rh";
+                            Assert.Equal(MessageBoxes.Str("RHBloodTypeInputWrong.Text"), MessageBoxes.Dismiss(() => ok.Invoke(dialog, new object[] { null, EventArgs.Empty })));
                             Lis.Get<Control>(dialog, "combo_RH").Text = "Rh negative";
-                            dialog.GetType().GetMethod("btn_OK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                            ok.Invoke(dialog, new object[] { null, EventArgs.Empty });
                         }
                     };
                     enter.Start();

@@ -180,16 +180,15 @@ namespace LabInfoSystem.UI.InspectForm
         private void btn_OK_Click(object sender, EventArgs e)
         {
             
-            // An empty value is accepted. A non-empty value must start an existing item, since
-            // FindString matches by prefix.
-            if (!string.IsNullOrEmpty(this.combo_ABO.Text.Trim()) && combo_ABO.FindString(combo_ABO.Text.Trim()) == -1)
+            // An empty value is accepted. A non-empty value must be a whole type name.
+            if (!string.IsNullOrEmpty(this.combo_ABO.Text.Trim()) && !BloodInputFunction.IsTypeName(new BloodInputFunction().dtABO, combo_ABO.Text.Trim()))
             {
                 string info = ResourceManager.GetString("ABOBloodTypeInputWrong.Text");
                 MessageBox.Show(info, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
 
-            if (!string.IsNullOrEmpty(this.combo_RH.Text.Trim()) && combo_RH.FindString(combo_RH.Text.Trim()) == -1)
+            if (!string.IsNullOrEmpty(this.combo_RH.Text.Trim()) && !BloodInputFunction.IsTypeName(new BloodInputFunction().dtRH, combo_RH.Text.Trim()))
             {
                 string info = ResourceManager.GetString("RHBloodTypeInputWrong.Text");
                 MessageBox.Show(info, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Information);
