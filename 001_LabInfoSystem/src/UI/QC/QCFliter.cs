@@ -16,7 +16,7 @@ namespace LabInfoSystem.UI.QC
                      "PLT",
                      "Neu#",
                      "Lym#",
-                     "Mom#",
+                     "Mon#",
                      "Eos#",
                      "Bas#",
                      "Neu%",
