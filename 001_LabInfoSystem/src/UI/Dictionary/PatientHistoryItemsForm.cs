@@ -310,7 +310,8 @@ namespace LabInfoSystem.UI.Dictionary
             if (msg.Msg == 0x100)
                 if (keyData == Keys.Escape)
                 {
-                    this.Dispose();
+                    this.Close();
+                    return true;
                 }
             return base.ProcessCmdKey(ref msg, keyData);
         }

@@ -379,7 +379,8 @@ namespace LabInfoSystem.UI.QC
         private void btn_Save_Click(object sender, EventArgs e)
         {
             bool done = this.UpdateAll();
-            MessageBox.Show(ResourceManager.GetString("QcItemsOrderForm.SaveSucc.info"));
+            if (done)
+                MessageBox.Show(ResourceManager.GetString("QcItemsOrderForm.SaveSucc.info"));
             // The form is disposed only when every row update returned true. Otherwise it stays
             // open.
             if(done)
@@ -429,7 +430,8 @@ namespace LabInfoSystem.UI.QC
             // 0x100 is WM_KEYDOWN, so Escape acts on key press only.
             if (msg.Msg == 0x100 && keyData == Keys.Escape)
             {
-                this.Dispose();
+                this.Close();
+                return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);
         }
