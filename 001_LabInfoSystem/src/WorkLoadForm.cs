@@ -157,7 +157,7 @@ namespace LabInfoSystem
         /// <summary>
         /// 按科室查询工作量统计的结果
         /// </summary>
-        private DataTable workLoadData;
+        private DataTable workLoadData = new DataTable();
 
         IAccessControl iAccess = null;
 
