@@ -211,7 +211,7 @@ namespace ChineseVersionCustomAction
                     string str = "SQL Server Service is not ready.";
                     string caption = "Note";
                     MessageBox.Show(str, caption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    return;
+                    throw new InstallException(str);
                 }
 
                 ExceptionLog.RecordInfo(appLogFile, "Begin InstallUtilities.SetSqlServerAccount.");
@@ -291,7 +291,7 @@ namespace ChineseVersionCustomAction
                         }
                         else
                         {
-                            this.Rollback(savedState);
+                            throw new InstallException(fileNotAccessError);
                         }
                     }
                     else
@@ -360,6 +360,8 @@ namespace ChineseVersionCustomAction
                     {
                         MessageBox.Show("pro.Start() error!");
                     }
+                    pro.BeginOutputReadLine();
+                    pro.BeginErrorReadLine();
                     pro.WaitForExit();
                 }
                 else
@@ -394,6 +396,7 @@ namespace ChineseVersionCustomAction
             {
                 ExceptionLog.WriteToLogFile(appLogFile, ex);
                 MessageBox.Show(ex.Message + ex.StackTrace);
+                throw;
             }
 
             ExceptionLog.RecordInfo(appLogFile, "Update install date");
@@ -451,7 +454,7 @@ namespace ChineseVersionCustomAction
             string appDir = InstallUtilities.GetAppDirectory(Context);
             string appLogFile = appDir + "Setup.log";
             ExceptionLog.RecordInfo(appLogFile, "Begin BeforeRollback!");
-            if (InstallProcess != null)
+            if (InstallProcess != null && InstallProcess.Id != Process.GetCurrentProcess().Id)
             {
                 InstallProcess.Kill();
             }
@@ -464,7 +467,7 @@ namespace ChineseVersionCustomAction
             string appDir = InstallUtilities.GetAppDirectory(Context);
             string appLogFile = appDir + "Setup.log";
             ExceptionLog.RecordInfo(appLogFile, "Begin Rollback!");
-            if (null != InstallProcess)
+            if (null != InstallProcess && InstallProcess.Id != Process.GetCurrentProcess().Id)
             {
                 InstallProcess.Kill();
             }
