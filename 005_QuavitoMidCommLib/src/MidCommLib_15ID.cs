@@ -154,6 +154,14 @@ namespace Quavito.MidCommLib
             public static extern string ExtractSampleId(UInt16 ID);
 
             /// <summary>
+            /// 获取样本编号（返回原生字符串指针，内存由动态库管理）
+            /// </summary>
+            /// <param name="ID">仪器ID号</param>
+            /// <returns>样本编号指针</returns>
+            [DllImport("MidCommLib_15ID.dll", EntryPoint = "ExtractSampleId", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
+            public static extern IntPtr ExtractSampleIdPtr(UInt16 ID);
+
+            /// <summary>
             /// 提取样本的状态信息（注意不是病人数据）
             /// </summary>
             /// <param name="ID">仪器ID号</param>
@@ -191,6 +199,13 @@ namespace Quavito.MidCommLib
             /// <returns>字符串版本信息</returns>
             [DllImport("MidCommLib_15ID.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
             public static extern string GetCommLibVersion();
+
+            /// <summary>
+            /// 获得版本信息（返回原生字符串指针，内存由动态库管理）
+            /// </summary>
+            /// <returns>版本信息指针</returns>
+            [DllImport("MidCommLib_15ID.dll", EntryPoint = "GetCommLibVersion", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
+            public static extern IntPtr GetCommLibVersionPtr();
 
             /// <summary>
             /// 取最后的错误码
@@ -590,7 +605,7 @@ namespace Quavito.MidCommLib
         /// <returns>样本编号</returns>
         public static string ExtractSampleId(UInt16 ID)
         {
-            return MidCommLibImporter_15ID.ExtractSampleId(ID);
+            return Marshal.PtrToStringAnsi(MidCommLibImporter_15ID.ExtractSampleIdPtr(ID));
         }
 
         /// <summary>
@@ -691,7 +706,7 @@ namespace Quavito.MidCommLib
         /// <returns>字符串版本信息</returns>
         public static string GetCommLibVersion()
         {
-            return MidCommLibImporter_15ID.GetCommLibVersion();
+            return Marshal.PtrToStringAnsi(MidCommLibImporter_15ID.GetCommLibVersionPtr());
         }
 
         /// <summary>
