@@ -594,11 +594,13 @@ namespace Quavito.MidCommLib
         /// </summary>
         /// <param name="ID">通讯客户端句柄ID</param>
         /// <returns>标本ID</returns>
+        [DllImport("MidCommLib_XXID.dll", EntryPoint = "ExtractSampleId", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        private static extern IntPtr ExtractSampleIdPtr(ushort ID);
+
         public static string ExtractSampleId(UInt16 ID)
         {
-            // The string return is marshaled by the runtime, which copies the native text into a
-            // managed string.
-            return MidCommLibImporter_XXID.ExtractSampleId(ID);
+            // The native text is copied into a managed string; the library keeps its own buffer.
+            return Marshal.PtrToStringAnsi(ExtractSampleIdPtr(ID));
         }
 
         /// <summary>
@@ -655,11 +657,13 @@ namespace Quavito.MidCommLib
             return MidCommLibImporter_XXID.GetLeftDataCount(ID);
         }
 
+        [DllImport("MidCommLib_XXID.dll", EntryPoint = "GetCommLibVersion", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        private static extern IntPtr GetCommLibVersionPtr();
+
         public static string GetCommLibVersion()
         {
-            // The version string comes back through the same string return marshaling as
-            // ExtractSampleId.
-            return MidCommLibImporter_XXID.GetCommLibVersion();
+            // The version string is copied the same way as in ExtractSampleId.
+            return Marshal.PtrToStringAnsi(GetCommLibVersionPtr());
         }
 
         /// <summary>
