@@ -216,6 +216,7 @@ namespace Quavito.AlleNia
             {
                 if (this.lisStramManager != null)
                 {
+                    DataGather.DataParseNetNakedMessageArrived -= this.OnHandleNetDataParseNakedMessageArrived;
                     this.lisStramManager.Dispose();
                     this.lisStramManager = null;
                 }
