@@ -98,9 +98,9 @@ namespace Quavito.AlleNia
 			{				
 				myXmlWriter = XmlWriter.Create("InstrumentManager.XML");
 				myXmlWriter.WriteStartElement("Instrument-Information");
-				for(int i = 0; i < instrumentList.Count ; i++)
+				for(int i = 0; i < instrumList.Count ; i++)
 				{					
-					instrument=(InstrumentInfo)instrumentList[i];                    
+					instrument=(InstrumentInfo)instrumList[i];                    
 					// This wrapper and its order are what ReadInstrumentInfo expects when it
 					// unwraps each entry.
 					myXmlWriter.WriteStartElement("BCInstrument");
