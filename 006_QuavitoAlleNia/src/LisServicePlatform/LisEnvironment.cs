@@ -212,7 +212,18 @@ namespace Quavito.AlleNia.LisServicePlatform
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + this.protocol.GetHashCode();
+                hash = hash * 31 + this.channelType.GetHashCode();
+                hash = hash * 31 + this.canAck.GetHashCode();
+                hash = hash * 31 + this.timeout;
+                hash = hash * 31 + (this.netIP == null ? 0 : this.netIP.GetHashCode());
+                hash = hash * 31 + this.netPort;
+                hash = hash * 31 + this.coder.EncodingName.GetHashCode();
+                return hash;
+            }
         }
 
         /// <summary>
@@ -220,7 +231,7 @@ namespace Quavito.AlleNia.LisServicePlatform
         /// </summary>
         public override bool Equals(object obj)
         {
-            return base.Equals(obj as LisEnvironment);
+            return this.Equals(obj as LisEnvironment);
         }
 
         #endregion
