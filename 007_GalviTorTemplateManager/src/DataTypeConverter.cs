@@ -42,10 +42,10 @@ namespace GalviTor.TemplateManager
             }
 
             // 先构造Point转换用正则表达式  
-            string pattern = @"\d+,\d+";
+            string pattern = @"-?\d+,-?\d+";
 
-            // The pattern is not anchored, so any text that merely contains "digits,digits" passes
-            // this check.
+            // The pattern is not anchored, so any text that merely contains "digits,digits" (each
+            // optionally signed) passes this check.
             bool isM = System.Text.RegularExpressions.Regex.IsMatch(strPoint, pattern);
 
             // 如果不是Point类型的字符串，则返回   
