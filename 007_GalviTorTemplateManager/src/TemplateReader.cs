@@ -903,7 +903,7 @@ namespace GalviTor.TemplateManager
             drawTableProperty.TextColor = drawTextRect.TextColor;
             drawTableProperty.TextFont = drawTextRect.TextFont;
             drawTableProperty.Type = drawTextRect.Type;
-            // GroupIndex is not copied, so the table keeps whatever its constructor gives it.
+            drawTableProperty.GroupIndex = drawTextRect.GroupIndex;
             drawTableProperty.UniqueID = drawTextRect.UniqueID;
 
 
