@@ -1321,9 +1321,8 @@ namespace Quavito.AlleNia
         {
             //读取config
             Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            // The Language setting must exist, or reading it throws. Any value other than English
-            // uses Chinese.
-            switch (config.AppSettings.Settings["Language"].Value)
+            // Any value other than English, or no Language setting, uses Chinese.
+            switch (config.AppSettings.Settings["Language"] != null ? config.AppSettings.Settings["Language"].Value : null)
             {
                 case "English":
                     {

@@ -73,9 +73,9 @@ namespace Quavito.AlleNia
             }
 
             Configuration cfa = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            // A missing Language key throws here; any value other than the two listed falls back
-            // to English.
-            string curLanguage = cfa.AppSettings.Settings["Language"].Value;
+            // A missing Language key, or any value other than the two listed, falls back to
+            // English.
+            string curLanguage = cfa.AppSettings.Settings["Language"] != null ? cfa.AppSettings.Settings["Language"].Value : null;
             switch (curLanguage)
             {
                 case "English":

@@ -80,7 +80,7 @@ namespace PeldeRia
 
             //set Multi-Language
             Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            switch (config.AppSettings.Settings["Language"].Value)
+            switch (config.AppSettings.Settings["Language"] != null ? config.AppSettings.Settings["Language"].Value : null)
             {
                 case "English":
                     Thread.CurrentThread.CurrentUICulture = new CultureInfo("en");
