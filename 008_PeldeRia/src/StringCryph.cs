@@ -45,7 +45,7 @@ namespace PeldeRia
             try
             {
                 byte[] inputByteArray = Convert.FromBase64String(orgString);
-                byte[] key = Encoding.ASCII.GetBytes(Key);
+                byte[] key = Encoding.ASCII.GetBytes(Key.Substring(0,8));
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
                 ICryptoTransform desdecrypt = des.CreateDecryptor(key, StringCryph.Keys);
                 MemoryStream ms = new MemoryStream();
@@ -94,7 +94,7 @@ namespace PeldeRia
             try
             {
                 byte[] inputByteArray = Convert.FromBase64String(orgString);
-                byte[] key = Encoding.ASCII.GetBytes(Key);
+                byte[] key = Encoding.ASCII.GetBytes(Key.Substring(0,8));
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
                 ICryptoTransform desdecrypt = des.CreateDecryptor(key, StringCryph.Keys);
                 MemoryStream ms = new MemoryStream();
