@@ -327,13 +327,13 @@ namespace Quavito.DAL
               picTable.Rows[0]["WbcMid"] != DBNull.Value && picTable.Rows[0]["WbcRight"] != DBNull.Value)
             {
                 Histogram wbcH = new Histogram();
-                // This cast is applied to the raw column, so a DBNull here throws, even though
-                // anMode above was guarded against it.
-                if (0 == (int)picTable.Rows[0]["AnalysisModeCode"])//WBC/BASO
+                // The raw column is checked for DBNull before each cast; an empty mode gets no
+                // caption.
+                if (picTable.Rows[0]["AnalysisModeCode"] != DBNull.Value && 0 == (int)picTable.Rows[0]["AnalysisModeCode"])//WBC/BASO
                 {
                     wbcH.Caption = "WBC/BASO";
                 }
-                else if (AnalysisMode.CBC == (AnalysisMode)picTable.Rows[0]["AnalysisModeCode"])
+                else if (picTable.Rows[0]["AnalysisModeCode"] != DBNull.Value && AnalysisMode.CBC == (AnalysisMode)picTable.Rows[0]["AnalysisModeCode"])
                 {
                     wbcH.Caption = "WBC";
                 }
@@ -471,7 +471,11 @@ namespace Quavito.DAL
             {
                 anMode = (AnalysisMode)picTable.Rows[0]["AnalysisModeCode"];
             }
-            if (DBNull.Value != picTable.Rows[0]["WBCHistogram"])
+            if (DBNull.Value != picTable.Rows[0]["WBCHistogram"] &&
+                DBNull.Value != picTable.Rows[0]["WbcGranMid"] &&
+                DBNull.Value != picTable.Rows[0]["WbcGranRight"] &&
+                DBNull.Value != picTable.Rows[0]["WbcLyLeft"] &&
+                DBNull.Value != picTable.Rows[0]["WbcLyMid"])
             {
                 Histogram wbcH = new Histogram();
                 // Only mode 0 gets a caption; every other mode draws the WBC histogram untitled.
