@@ -33,7 +33,7 @@ namespace Quavito.DAL
             {
                 sql.Append(" and (").Append(where).Append(')');
             }
-            sql.Append(" order by InspectTime DESC ");
+            sql.Append(" order by r.InspectTime DESC ");
 
             DbDataAdapter adapter = DataAccess.CreateDataAdapter();
             DataAccess.CreateConnection();
