@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 
 namespace Quavito.DAL
 {
@@ -120,15 +121,15 @@ namespace Quavito.DAL
             strSql.Append(strGroupID).Append(';');
             dtRefValue = DoneQuery(strSql.ToString());
 
-            strSql = new StringBuilder("select ID, ItemCode, Unit, DefaultUnit from tblInspectItems where ");
+            strSql = new StringBuilder("select ID, ItemCode, Unit, DefaultUnit from tblInspectItems where 1 = 0 OR ");
 
             // Builds one OR term per item, for example "ID = 3 OR ID = 7 OR ".
             foreach (DataRow drRow in dtRefValue.Rows)
             {
                 strSql.AppendFormat("ID = {0} OR ", drRow["ItemID"] );
             }
-            // Removes the trailing " OR ". If the group has no value rows, this cuts "where" down
-            // to "wh" and the query fails.
+            // Removes the trailing " OR ". If the group has no value rows, only "1 = 0" remains
+            // and the query returns no rows.
             strSql.Remove(strSql.Length - 4 , 4);
             dtUnit = DoneQuery(strSql.ToString());
 
@@ -168,9 +169,9 @@ namespace Quavito.DAL
             {
                 if ( System.DBNull.Value != drRow["Low"])
                 {
-                    // The value is formatted with the current culture. The result must be a valid
+                    // The value is formatted with the invariant culture. The result must be a valid
                     // SQL numeric literal.
-                    strSql.AppendFormat("\nupdate tblRefValue set Low = {0}  where GroupID = {1} AND ItemID = {2};", drRow["Low"], groupID.ToString(), drRow["ItemID"]);
+                    strSql.AppendFormat(CultureInfo.InvariantCulture, "\nupdate tblRefValue set Low = {0}  where GroupID = {1} AND ItemID = {2};", drRow["Low"], groupID.ToString(), drRow["ItemID"]);
                 }
                 else
                 {
@@ -178,7 +179,7 @@ namespace Quavito.DAL
                 }
                 if (System.DBNull.Value != drRow["High"])
                 {
-                    strSql.AppendFormat("\nupdate tblRefValue set High = {0}  where GroupID = {1} AND ItemID = {2};", drRow["High"], groupID.ToString(), drRow["ItemID"]);
+                    strSql.AppendFormat(CultureInfo.InvariantCulture, "\nupdate tblRefValue set High = {0}  where GroupID = {1} AND ItemID = {2};", drRow["High"], groupID.ToString(), drRow["ItemID"]);
                 }
                 else
                 {
@@ -320,8 +321,8 @@ namespace Quavito.DAL
 
             strSqlLocal = new StringBuilder();
             // Pairs the source groups with the new species' groups by row position. This assumes
-            // both queries return matching counts in matching order; a shorter dtSpecies throws.
-            for (int i = 0; i < dtSpeicesNew.Rows.Count; i++)
+            // both queries return matching order; only as many pairs as both tables hold are copied.
+            for (int i = 0; i < dtSpeicesNew.Rows.Count && i < dtSpecies.Rows.Count; i++)
             {
                 // The copied rows start with Low/High set to the defaults, and with GroupID left
                 // null.
