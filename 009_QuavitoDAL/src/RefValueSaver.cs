@@ -24,7 +24,7 @@ namespace Quavito.DAL
             // used by the lookup query.
             FieldValue fv = list.Find(ItemFinder);
             FieldValue fv2 = list.Find(GroupFinder);
-            if (fv.Equals(null) || fv2.Equals(null))
+            if (fv.Field == null || fv2.Field == null)
             {
                 return false;
             }
