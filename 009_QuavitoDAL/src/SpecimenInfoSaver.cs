@@ -25,9 +25,8 @@ namespace Quavito.DAL
             FieldValue InspectDate = list.Find(new Predicate<FieldValue>(InspectDateFinder));
             FieldValue SpecimenID = list.Find(new Predicate<FieldValue>(SpecimenIDFinder));
             
-            // Find gives null when no field matches, and calling Equals on that null would throw
-            // before false could be returned.
-            if (InspectDate.Equals(null) || SpecimenID.Equals(null))
+            // Find gives an empty FieldValue, whose Field is null, when no field matches.
+            if (InspectDate.Field == null || SpecimenID.Field == null)
             {
                 return false;
             }
