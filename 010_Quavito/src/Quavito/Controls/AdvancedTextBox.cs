@@ -551,7 +551,7 @@ namespace Quavito.Controls
                             return ProcessResult.Processed;
                         }
                         //检测是否满足指定的范围
-                        if (tmpDouble > this.AdvancedProperty.Maxvalue || tmpDouble < this.AdvancedProperty.Minvalue)
+                        if ((tmpDouble >= 0 && tmpDouble > this.AdvancedProperty.Maxvalue) || (tmpDouble < 0 && tmpDouble < this.AdvancedProperty.Minvalue))
                         {
                             msg.Result = IntPtr.Zero;
                             return ProcessResult.Processed;
