@@ -32,6 +32,28 @@ namespace LIS.Tests.Libraries
             Assert.Equal(new object[] { "Internal" }, Items(combo));
         }
 
+        // Return empties the list; a Down key after it finds nothing to select instead of throwing.
+        [Fact]
+        public void DownAfterReturnOnAnEmptiedListDoesNotThrow()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("OfficeName");
+            dt.Columns.Add("FirstMnemonic");
+            dt.Rows.Add("Surgery", "WK");
+            using (Form form = new Form())
+            {
+                KeyedComboBox combo = new KeyedComboBox();
+                form.Controls.Add(combo);
+                form.CreateControl();
+                combo.InitComboBox(dt, "OfficeName", "FirstMnemonic");
+                combo.Text = "W";
+                combo.Key(Keys.Return);
+                Assert.Equal("Surgery", combo.Text);
+                combo.Key(Keys.Down);
+                Assert.Empty(Items(combo));
+            }
+        }
+
         [Fact]
         public void FloatTextBoxTakesOnlyNonNegativeDecimalsWithinDigit()
         {
@@ -54,6 +76,14 @@ namespace LIS.Tests.Libraries
             object[] items = new object[combo.Items.Count];
             combo.Items.CopyTo(items, 0);
             return items;
+        }
+
+        private class KeyedComboBox : XhComboBox
+        {
+            public void Key(Keys key)
+            {
+                OnKeyDown(new KeyEventArgs(key));
+            }
         }
 
         private class TypingFloatTextBox : FloatTextBox

@@ -44,6 +44,7 @@ namespace Quavito.Controls
         {
             this.j++;
             this.strdebug.Append(this.j + ":TextChanged:" + base.Text + '\t');
+            base.OnTextChanged(e);
 
             if ((this.sPreText == base.Text) || (base.Text.Length == 0))
             {
@@ -140,7 +141,8 @@ namespace Quavito.Controls
                         }
                         catch (SystemException)
                         {
-                            this.SelectedIndex = 0;
+                            if (Items.Count > 0)
+                                this.SelectedIndex = 0;
                         }
                         e.Handled = true;
                         break;
