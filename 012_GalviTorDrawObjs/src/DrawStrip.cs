@@ -252,8 +252,9 @@ namespace GalviTor.DrawObjs
                 }
                 else if (paramValue < LOW_LIMIT)
                 {
-                    // This replaces the brush created earlier without disposing it; only the last
+                    // The brush created earlier is disposed before it is replaced; only the last
                     // brush assigned is disposed in finally.
+                    lowValueBrush.Dispose();
                     lowValueBrush = new SolidBrush(this.lowValueColor);
                     g.FillRectangle(lowValueBrush, paraDataRect);
                 }
@@ -261,6 +262,7 @@ namespace GalviTor.DrawObjs
                 {
                     // The same variable is reused for the high colour, so finally disposes it like
                     // the low brush.
+                    lowValueBrush.Dispose();
                     lowValueBrush = new SolidBrush(this.highValueColor);
                     g.FillRectangle(lowValueBrush, paraDataRect);
                 }
@@ -412,11 +414,13 @@ namespace GalviTor.DrawObjs
                     }
                     else if (paramValue < LOW_LIMIT)
                     {
+                        lowValueBrush.Dispose();
                         lowValueBrush = new SolidBrush(this.lowValueColor);
                         g.FillRectangle(lowValueBrush, paraDataRect);
                     }
                     else
                     {
+                        lowValueBrush.Dispose();
                         lowValueBrush = new SolidBrush(this.highValueColor);
                         g.FillRectangle(lowValueBrush, paraDataRect);
                     }
@@ -460,9 +464,13 @@ namespace GalviTor.DrawObjs
             DrawStrip clone = new DrawStrip();
             clone.Rectangle = Rectangle;
             // Setting it through the property re-applies the 0..99 clamp. The colours and the gap
-            // and marker widths are not copied here; the clone keeps the constructor's default
-            // colours.
+            // and marker widths are copied as well.
             clone.ParamValue = ParamValue;
+            clone.NormalColor = NormalColor;
+            clone.LowValueColor = LowValueColor;
+            clone.HighValueColor = HighValueColor;
+            clone.RectDis = RectDis;
+            clone.ParaRectWidth = ParaRectWidth;
             FillDrawObjectFields(clone, isSameUniqueID);
             return clone;
         }
