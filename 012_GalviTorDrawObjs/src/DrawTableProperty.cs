@@ -117,12 +117,12 @@ namespace GalviTor.DrawObjs
         /// </summary>
         private void ResizeCells(ResizeDirection dire, int size)
         {
-            // Divides by the number of cells whose PrintID contains PRINTID_STAT_STATIS, so a
-            // table with none of them throws on division by zero.
+            // Divides by the number of cells whose PrintID contains PRINTID_STAT_STATIS; with none
+            // of them the edge cell takes the whole change.
             int num = FineStatisNum();
             // Integer split of the width change, e.g. size 23 over 4 cells gives 5 each with
             // remainder 3.
-            int average = size / num;//等分距离
+            int average = num == 0 ? 0 : size / num;//等分距离
             int remainder = size - average * num;//剩余的
             if (dire != ResizeDirection.Left)
             {
