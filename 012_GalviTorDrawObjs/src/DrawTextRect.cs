@@ -756,7 +756,7 @@ namespace GalviTor.DrawObjs
         {
             if (PrintID == "PRINTID_COMMON_TITLE")
             {
-                text = txtTile;
+                text = hasSetData ? txtTile : text;
             }
             else
             {
