@@ -219,6 +219,8 @@ namespace GalviTor.DrawObjs
             TreeNode firstMatchNode = null;
             List<TreeNode> delList2 = new List<TreeNode>();
             // Search runs only on a tree made by LoadID; it needs the root node to exist.
+            if (treeViewIDText.Nodes.Count == 0)
+                return;
             TreeNode root = treeViewIDText.Nodes[0];
             //第一层：取出节点
             foreach (TreeNode fatherNode in root.Nodes)
