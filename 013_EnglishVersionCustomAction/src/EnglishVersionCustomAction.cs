@@ -209,7 +209,7 @@ namespace EnglishVersionCustomAction
                     string caption = "Note";
 
                     MessageBox.Show(msg, caption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    return;
+                    throw new InstallException(msg);
                 }
 
                 PublicAction.ExceptionLog.RecordInfo(logFileName, "InstallUtilities.SetSqlServerAccount");
@@ -290,7 +290,7 @@ namespace EnglishVersionCustomAction
                         }
                         else
                         {
-                            Rollback(savedState);
+                            throw new InstallException(databaseCannotBeOpen);
                         }
                     }
                     else
@@ -345,8 +345,8 @@ namespace EnglishVersionCustomAction
                     pro.StartInfo.Arguments = "English upgrade";
                     pro.StartInfo.UseShellExecute = false;
                     pro.StartInfo.RedirectStandardInput = true;
-                    pro.StartInfo.RedirectStandardOutput = true;
-                    pro.StartInfo.RedirectStandardError = true;
+                    pro.StartInfo.RedirectStandardOutput = false;
+                    pro.StartInfo.RedirectStandardError = false;
                     pro.StartInfo.CreateNoWindow = false;
                     pro.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
 
@@ -387,6 +387,7 @@ namespace EnglishVersionCustomAction
             {
                 PublicAction.ExceptionLog.WriteToLogFile(logFileName, ex);
                 MessageBox.Show(ex.Message + ex.StackTrace);
+                throw;
             }
             PublicAction.ExceptionLog.RecordInfo(logFileName, "update licence file.");
             PublicAction.LicenceCheckHelper.UpdateLicenceDate();
@@ -412,7 +413,7 @@ namespace EnglishVersionCustomAction
             string appDirectory = PublicAction.InstallUtilities.GetAppDirectory(Context);
             string logFileName = appDirectory + "Setup.log";
             PublicAction.ExceptionLog.RecordInfo(logFileName, "Begin OnBeforeRollback...");
-            if (this.InstallProcess != null)
+            if (this.InstallProcess != null && this.InstallProcess.Id != System.Diagnostics.Process.GetCurrentProcess().Id)
             {
                 PublicAction.ExceptionLog.RecordInfo(logFileName, "Kill Installl Process.");
                 this.InstallProcess.Kill();
@@ -425,7 +426,7 @@ namespace EnglishVersionCustomAction
             string appDirectory = PublicAction.InstallUtilities.GetAppDirectory(Context);
             string logFileName = appDirectory + "Setup.log";
             PublicAction.ExceptionLog.RecordInfo(logFileName, "Begin OnAfterRollback...");
-            if (this.InstallProcess != null)
+            if (this.InstallProcess != null && this.InstallProcess.Id != System.Diagnostics.Process.GetCurrentProcess().Id)
             {
                 PublicAction.ExceptionLog.RecordInfo(logFileName, "Kill Install Process.");
                 this.InstallProcess.Kill();
