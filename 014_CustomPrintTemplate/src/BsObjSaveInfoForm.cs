@@ -79,13 +79,13 @@ namespace CustomPrintTemplate
         {
             // btnOK carries DialogResult.OK, so a failed check here leaves valid false and
             // FormClosing then keeps the dialog open.
-            if ( -1 == comboBoxBsObjType.FindString(comboBoxBsObjType.Text))
+            if ( -1 == comboBoxBsObjType.FindStringExact(comboBoxBsObjType.Text))
             {
                 MessageBox.Show(ResourceManager.GetString("BusinessTypeError"));
                 valid = false;
                 return;
             }
-            if (-1 == comboBoxPaperType.FindString(comboBoxPaperType.Text))
+            if (-1 == comboBoxPaperType.FindStringExact(comboBoxPaperType.Text))
             {
                 MessageBox.Show(ResourceManager.GetString("PaperError"));
                 valid = false;
