@@ -128,6 +128,10 @@ namespace CustomPrintTemplate
             // Verify sets canEdit, and SetForAuthorLevel and Welcome read it, so this order must
             // stay.
             Verify();          
+            if (this.IsDisposed)
+            {
+                return;
+            }
             // For users without edit rights, this clears templateLibPath. LoadTemplate below then
             // finds no directory and leaves the library tree empty.
             SetForAuthorLevel();
@@ -273,8 +277,7 @@ namespace CustomPrintTemplate
                                 ResourceManager.GetString("SoftExit"), MessageBoxButtons.YesNoCancel,
                                 MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                         }                        
-                        // Each document's answer overwrites e.Cancel. The value left after the
-                        // loop is what Windows Forms applies.
+                        // A failed save or Cancel sets e.Cancel; a later answer leaves it set.
                         switch (res)
                         {
                             case DialogResult.Yes:
@@ -286,14 +289,12 @@ namespace CustomPrintTemplate
                                     // remaining documents.
                                     continue;
                                 }
-                                e.Cancel = false;
                                 break;
                             case DialogResult.No:
-                                e.Cancel = false;
                                 break;
                             case DialogResult.Cancel:
                                 e.Cancel = true;
-                                break;
+                                return;
                             default:
                                 break;
                         }

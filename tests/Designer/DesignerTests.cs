@@ -382,6 +382,18 @@ namespace LIS.Tests.Designer
                 Assert.Same(first, cur());
                 Assert.NotNull(global::LIS.Tests.LIS.MessageBoxes.Dismiss(first.Close, DialogResult.No));
                 Assert.Null(cur());
+
+                // Exit with a changed document answered Cancel stays open, also when the next one is unchanged.
+                Click(main, "ToolStripMenuItemNewTemplate_Click");
+                Click(main, "ToolStripMenuItemNewTemplate_Click");
+                Application.DoEvents();
+                MakeTemplateForm[] docs = main.MdiChildren.OfType<MakeTemplateForm>().ToArray();
+                docs[0].IsChanged = true;
+                docs[1].IsChanged = false;
+                var exit = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                Assert.NotNull(global::LIS.Tests.LIS.MessageBoxes.Dismiss(() => typeof(MainForm).GetMethod("MainForm_FormClosing", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(main, new object[] { main, exit }), DialogResult.Cancel));
+                Assert.True(exit.Cancel);
             }
             finally
             {
