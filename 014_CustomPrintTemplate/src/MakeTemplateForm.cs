@@ -520,7 +520,7 @@ namespace CustomPrintTemplate
             XmlElement xe = idvmXmlDoc.DocumentElement;
             // An IDVM file with no child elements leaves the list empty and the global array
             // untouched after the clear above.
-            if (!xe.HasChildNodes)
+            if (null == xe || !xe.HasChildNodes)
             {
                 return;
             }
@@ -1542,7 +1542,10 @@ namespace CustomPrintTemplate
             // line with what was written, and docName is set to the new path.
             if (!fi.Exists)
             {
-                SaveTemplate(drawArea.BsObjList, drawArea.GraphicsList, saveDlg.FileName, tplHeadInfo);
+                if (!SaveTemplate(drawArea.BsObjList, drawArea.GraphicsList, saveDlg.FileName, tplHeadInfo))
+                {
+                    return false;
+                }
 
                 drawArea.GraphicsList.Clear();
                 OpenTemplate(saveDlg.FileName);
@@ -1564,7 +1567,10 @@ namespace CustomPrintTemplate
                 if (!fi.IsReadOnly)
                 {
                     //保存打印模板
-                    SaveTemplate(drawArea.BsObjList, drawArea.GraphicsList, saveDlg.FileName, tplHeadInfo);
+                    if (!SaveTemplate(drawArea.BsObjList, drawArea.GraphicsList, saveDlg.FileName, tplHeadInfo))
+                    {
+                        return false;
+                    }
 
                     drawArea.GraphicsList.Clear();
 
@@ -2042,10 +2048,12 @@ namespace CustomPrintTemplate
             TemplateWriter tw = new TemplateWriter();
             success = tw.Write(arp, docName, tplHeadInfo);
 
-            // The dirty flag and title star are cleared after any write, whether it succeeded or
-            // not.
-            isChanged = false;
-            RemoveStar();
+            // The dirty flag and title star are cleared only after a successful write.
+            if (success)
+            {
+                isChanged = false;
+                RemoveStar();
+            }
 
             isNew = false;
 
