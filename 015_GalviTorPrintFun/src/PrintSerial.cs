@@ -747,23 +747,23 @@ namespace GalviTor.PrintFun
                         int gap = rowCount * dropre.Height();
                         dropre.Move(0, gap);
                         al_drototal.Add(dropre);
-
-                        // Row clones are added to al at once, so the MovePrintObj call below
-                        // shifts them too if their top is at or below the baseline.
-                        al.Add(dropre);
                     }
 
                     if (dropre != null)
                     {
-                        // The last cloned cell gives the baseline; later content moves down one
-                        // row height and the paper grows to match.
-                        int BottomY = dropre.BottomY();
+                        // The last cloned cell's top (the old table bottom) gives the baseline;
+                        // later content moves down one row height and the paper grows to match.
+                        int BottomY = dropre.TopY();
                         int Yheight = dropre.Height();
                         //小于最终模版最底处的在此处移动
                         MovePrintObj(BottomY, Yheight);
                         //调高纸张高度
                         paperHeight += Yheight;
                     }
+
+                    // Row clones are added to al after the move, so MovePrintObj does not
+                    // shift them.
+                    al.AddRange(al_drototal);
 
                 }
 
