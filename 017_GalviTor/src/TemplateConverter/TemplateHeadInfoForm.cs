@@ -66,14 +66,14 @@ namespace GalviTor.TemplateConverter
         }
 
         /// <summary>
-        /// Only shows a message: btnOk's DialogResult still closes the form with OK, so an empty
-        /// name or paper type can reach the caller.
+        /// Shows a message and keeps the form open when the name or paper type is empty.
         /// </summary>
         private void btnOk_Click(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(txtBoxName.Text) || string.IsNullOrEmpty(comBoxPaperSize.Text))
             {
                 MessageBox.Show(ResourceManager.GetString("InputNameAndType"));
+                this.DialogResult = System.Windows.Forms.DialogResult.None;
             }
         }
 
