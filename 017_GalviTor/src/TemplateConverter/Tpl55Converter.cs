@@ -514,9 +514,9 @@ namespace GalviTor.TemplateConverter
                     }
                 case Alignment.Mid:
                     {
-                        // the start of the x, no using now
-                        int centerX = (x + UnitConvert(width)) / 2;
-                        retval += CenterShow(x, y, id, section);
+                        // the middle of the x
+                        int centerX = x + UnitConvert(width) / 2;
+                        retval += CenterShow(centerX, y, id, section);
                         break;
                     }
                 case Alignment.Right:
@@ -891,17 +891,17 @@ namespace GalviTor.TemplateConverter
             retval += "moveto 0 60 rlineto\n";
             retval = retval + "@" + x.ToString() + "\n" + y.ToString() + "\n";
             retval += "moveto 0 -3 rlineto\n";
-            retval = retval + "@" + x.ToString() + " dis add\n" + y.ToString() + "\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " add\n" + y.ToString() + "\n";
             retval += "moveto 0 -3 rlineto\n";
-            retval = retval + "@" + dis.ToString() + " 2 mul add\n" + y.ToString() + "\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 2 mul add\n" + y.ToString() + "\n";
             retval += "moveto 0 -3 rlineto\n";
-            retval = retval + "@" + dis.ToString() + " 3 mul add\n" + y.ToString() + "\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 3 mul add\n" + y.ToString() + "\n";
             retval += "moveto 0 -3 rlineto\n";
-            retval = retval + "@" + dis.ToString() + " 4 mul add\n" + y.ToString() + "\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 4 mul add\n" + y.ToString() + "\n";
             retval += "moveto 0 -3 rlineto\n";
-            retval = retval + "@" + dis.ToString() + " 5 mul add\n" + y.ToString() + "\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 5 mul add\n" + y.ToString() + "\n";
             retval += "moveto 0 -3 rlineto\n";
-            retval = retval + "@" + dis.ToString() + " 6 mul add\n" + y.ToString() + "\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 6 mul add\n" + y.ToString() + "\n";
             retval += "moveto 0 -3 rlineto\n";
             retval += "stroke\n";
 
@@ -914,17 +914,17 @@ namespace GalviTor.TemplateConverter
 
             retval = retval + "@" + x.ToString() + " 3 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (0) show\n";
-            retval = retval + "@" + dis.ToString() + " add 3 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " add 3 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (50) show\n";
-            retval = retval + "@" + dis.ToString() + " 2 mul add 6 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 2 mul add 6 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (100) show\n";
-            retval = retval + "@" + dis.ToString() + " 3 mul add 6 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 3 mul add 6 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (150) show\n";
-            retval = retval + "@" + dis.ToString() + " 4 mul add 6 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 4 mul add 6 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (200) show\n";
-            retval = retval + "@" + dis.ToString() + " 5 mul add 6 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 5 mul add 6 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (250) show\n";
-            retval = retval + "@" + dis.ToString() + " 6 mul add 6 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 6 mul add 6 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto\n";
             retval += "$IDS_UNIT_FL\n";
             retval += "show\n";
@@ -938,17 +938,17 @@ namespace GalviTor.TemplateConverter
 
             retval = retval + "@" + x.ToString() + " 3 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (0) show\n";
-            retval = retval + "@" + dis.ToString() + " add 3 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " add 3 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (5) show\n";
-            retval = retval + "@" + dis.ToString() + " 2 mul add 5 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 2 mul add 5 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (10) show\n";
-            retval = retval + "@" + dis.ToString() + " 3 mul add 5 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 3 mul add 5 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (15) show\n";
-            retval = retval + "@" + dis.ToString() + " 4 mul add 5 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 4 mul add 5 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (20) show\n";
-            retval = retval + "@" + dis.ToString() + " 5 mul add 5 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 5 mul add 5 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto (25) show\n";
-            retval = retval + "@" + dis.ToString() + " 6 mul add 5 sub\n" + y.ToString() + " 10 sub\n";
+            retval = retval + "@" + x.ToString() + " " + dis.ToString() + " 6 mul add 5 sub\n" + y.ToString() + " 10 sub\n";
             retval += "moveto\n";
             retval += "$IDS_UNIT_FL\n";
             retval += "show\n";
