@@ -551,7 +551,7 @@ namespace LabInfoSystem
             }
 
             //主人名
-            if (!string.IsNullOrEmpty(this.txtOwnerName.Text.Trim().ToString()))
+            if (!string.IsNullOrEmpty(this.txtOwnerName.Text.Trim()))
             {
                 DbParameter ownerName = DataAccess.CreateParameter();
                 ownerName.DbType = DbType.String;
@@ -587,7 +587,7 @@ namespace LabInfoSystem
             }
 
             //病人动物类型
-            if (!string.IsNullOrEmpty(this.comboSpecies.Text.Trim().ToString()))
+            if (!string.IsNullOrEmpty(this.comboSpecies.Text.Trim()))
             {
                 DbParameter species = DataAccess.CreateParameter();
                 species.DbType = DbType.String;

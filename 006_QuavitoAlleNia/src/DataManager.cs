@@ -1143,7 +1143,7 @@ namespace Quavito.AlleNia
             // FormatException on non-numeric text and aborts the whole insert.
             if (si.Mode == "")
             {
-                parameters.Add(CreateIntFieldValue("BloodModeCode", "@BloodModeCode", (int)-1));
+                parameters.Add(CreateIntFieldValue("BloodModeCode", "@BloodModeCode", -1));
             }
             else
             {
@@ -1153,7 +1153,7 @@ namespace Quavito.AlleNia
             // Same rule as BloodModeCode: empty stores -1, and non-numeric text throws.
             if (si.AnalyseMode == "")
             {
-                parameters.Add(CreateIntFieldValue("AnalysisModeCode", "@AnalysisModeCode", (int)-1));
+                parameters.Add(CreateIntFieldValue("AnalysisModeCode", "@AnalysisModeCode", -1));
             }
             else
             {

@@ -499,7 +499,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
             {
                 return;
             }
-            for (int i = 0; i < (int)dictionary.Count; i++)
+            for (int i = 0; i < dictionary.Count; i++)
             {
                 ControlNames control = (ControlNames)i;
                 string column = dictionary[i].DbColumnName;

@@ -708,7 +708,7 @@ namespace LabInfoSystem.FunctionLayer.Print
                     && !string.IsNullOrEmpty(row["RefValueH"].ToString())
                     && !string.IsNullOrEmpty(row["Result"].ToString()))
                 {
-                    CenterPrint.SetPrintData("PRINTID_COMMON_AUXIUI", "-".ToString());
+                    CenterPrint.SetPrintData("PRINTID_COMMON_AUXIUI", "-");
                 }
                 else
                 {
