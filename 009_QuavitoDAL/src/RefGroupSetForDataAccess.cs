@@ -267,15 +267,15 @@ namespace Quavito.DAL
         /// </summary>
         public string GetInstrumeName(int instrumentID)
         {
-            if (instrumentID == 1)
+            if (instrumentID == (int)InstrumentType.BC_2800Vet)
             {
                 return "BC-2800Vet";
             }
-            else if (instrumentID == 2)
+            else if (instrumentID == (int)InstrumentType.BC_5000Vet)
             {
                 return "BC-5000Vet";
             }
-            else if (instrumentID == 3)
+            else if (instrumentID == (int)InstrumentType.BC_30Vet)
             {
                 return "BC-30Vet";
             }

@@ -219,11 +219,11 @@ namespace Quavito.Controls
                 //WM_LBUTTONDOWN
                 case (int)API.WindowsMessage.WM_LBUTTONDOWN:
                 //WM_LBUTTONUP
-                case 0x0202:
+                case Messages.Wmlbuttonup:
                 //WM_RBUTTONDOWN
                 case (int)API.WindowsMessage.WM_RBUTTONDOWN:
                 //WM_RBUTTONUP
-                case 0x0205:
+                case Messages.Wmrbuttonup:
                     // With RejectMouseFocus set, left and right button presses and releases never
                     // reach the edit control, so clicks neither focus it nor move the caret.
                     if (advancedProperty.RejectMouseFocus)
