@@ -416,8 +416,8 @@ namespace LabInfoSystem
             {
                 DataRow dr1 = this.qcrPoints.Rows[i];
 
-                bool isReagentChanged = !((bool)dr1["IsQcChanged"]);
-                if (isReagentChanged)
+                bool isSameRun = !((bool)dr1["IsQcChanged"]);
+                if (isSameRun)
                 {
                     if ((double)dr1["Value"] != double.MaxValue)
                     {
@@ -427,7 +427,7 @@ namespace LabInfoSystem
                     curEnd = i;
                 }
 
-                if ( !isReagentChanged || i == this.qcrPoints.Rows.Count-1 )
+                if ( !isSameRun || i == this.qcrPoints.Rows.Count-1 )
                 {
                     // A run needs at least three points before its own mean is used; shorter runs
                     // keep CalcMean at the Epsilon default here and are given the stored Mean in
@@ -468,8 +468,8 @@ namespace LabInfoSystem
                 // range never covers the row that starts the next run.
                 DataRow dr1 = this.qcrPoints.Rows[i];
 
-                bool isReagentChanged = !((bool)dr1["IsQcChanged"]);
-                if (isReagentChanged)
+                bool isSameRun = !((bool)dr1["IsQcChanged"]);
+                if (isSameRun)
                 {
                     if ((double)dr1["Value"] != double.MaxValue)
                     {
@@ -479,7 +479,7 @@ namespace LabInfoSystem
                     curEnd = i;
                 }
 
-                if ( !isReagentChanged || i == this.qcrPoints.Rows.Count-1 )
+                if ( !isSameRun || i == this.qcrPoints.Rows.Count-1 )
                 {
                     if (count >= 3)
                     {
@@ -530,7 +530,7 @@ namespace LabInfoSystem
                     curEnd = i;
                     // A new run that starts on the last row never closes in this loop, so it
                     // takes the same stored Mean and Range fallback as other short runs.
-                    if (!isReagentChanged && i == this.qcrPoints.Rows.Count - 1)
+                    if (!isSameRun && i == this.qcrPoints.Rows.Count - 1)
                     {
                         dr1["IsSdValid"] = false;
                         dr1["CalcMean"] = dr1["Mean"];

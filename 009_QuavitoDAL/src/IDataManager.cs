@@ -75,9 +75,6 @@ namespace Quavito.DAL {
         BC_2800Vet = 1,
         BC_5000Vet = 2,
         BC_30Vet=3,
-        InstrumentType_BC5000 = BC_2800Vet,
-        InstrumentType_BC5000Vet = BC_5000Vet,
-        InstrumentType_BC30Vet = BC_30Vet,
     };
 
     /// <summary>
@@ -95,9 +92,8 @@ namespace Quavito.DAL {
         FivePartDiff=1,
         DIFF3 = ThreePartDiff, C3Diff = ThreePartDiff, CC_BSD = ThreePartDiff, CHE = ThreePartDiff,
         FIELD = ThreePartDiff, WorkList = ThreePartDiff, Whole = ThreePartDiff, hematology = ThreePartDiff,
-        BC5000 = ThreePartDiff,
         DIFF5 = FivePartDiff, C5Diff = FivePartDiff, CC_BCD = FivePartDiff, OtherTest = FivePartDiff,
-        Serum = FivePartDiff, biochememistry = FivePartDiff, BC30V = FivePartDiff
+        Serum = FivePartDiff, biochememistry = FivePartDiff
     }
     public enum PicFormat
     {

@@ -25,93 +25,93 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
             try
             {
                 //病人类型
-                DataTable temp1 = new DataTable(ControlNames.comboPatientType.ToString());
+                DataTable patientTypeTable = new DataTable(ControlNames.comboPatientType.ToString());
                 // Case-sensitive tables keep values that differ only in letter case as separate
                 // entries when filtered.
-                temp1.CaseSensitive = true;
+                patientTypeTable.CaseSensitive = true;
                 FoundationDataManager PatientTypeManager = new FoundationDataManager(FoundationDataEnum.PatientType);
-                PatientTypeManager.GetData(temp1);
-                App.dsxComboBox.Tables.Add(temp1);
+                PatientTypeManager.GetData(patientTypeTable);
+                App.dsxComboBox.Tables.Add(patientTypeTable);
 
                 //性别
-                DataTable temp2 = new DataTable(ControlNames.comboGender.ToString());
-                temp2.CaseSensitive = true;
+                DataTable genderTable = new DataTable(ControlNames.comboGender.ToString());
+                genderTable.CaseSensitive = true;
                 FoundationDataManager GenderManager = new FoundationDataManager(FoundationDataEnum.Gender);
-                GenderManager.GetData(temp2);
-                App.dsxComboBox.Tables.Add(temp2);
+                GenderManager.GetData(genderTable);
+                App.dsxComboBox.Tables.Add(genderTable);
 
                 //年龄单位
-                DataTable temp3 = new DataTable(ControlNames.comboAgeType.ToString());
-                temp3.CaseSensitive = true;
+                DataTable ageUnitTable = new DataTable(ControlNames.comboAgeType.ToString());
+                ageUnitTable.CaseSensitive = true;
                 FoundationDataManager AgeUnitManager = new FoundationDataManager(FoundationDataEnum.AgeUnit);
-                AgeUnitManager.GetData(temp3);
-                App.dsxComboBox.Tables.Add(temp3);
+                AgeUnitManager.GetData(ageUnitTable);
+                App.dsxComboBox.Tables.Add(ageUnitTable);
 
 
                 //收费类型
-                DataTable temp4 = new DataTable(ControlNames.comboChargeType.ToString());
-                temp4.CaseSensitive = true;
+                DataTable chargeTypeTable = new DataTable(ControlNames.comboChargeType.ToString());
+                chargeTypeTable.CaseSensitive = true;
                 FoundationDataManager ChargeTypeManager = new FoundationDataManager(FoundationDataEnum.ChargeType);
-                ChargeTypeManager.GetData(temp4);
-                App.dsxComboBox.Tables.Add(temp4);
+                ChargeTypeManager.GetData(chargeTypeTable);
+                App.dsxComboBox.Tables.Add(chargeTypeTable);
 
 
                 //送检科室
-                DataTable temp5 = new DataTable(ControlNames.comboDeliverOffice.ToString());
-                temp5.CaseSensitive = true;
+                DataTable officeTable = new DataTable(ControlNames.comboDeliverOffice.ToString());
+                officeTable.CaseSensitive = true;
                 FoundationDataManager DeliverOfficeManager = new FoundationDataManager(FoundationDataEnum.Office);
-                DeliverOfficeManager.GetData(temp5);
-                App.dsxComboBox.Tables.Add(temp5);
+                DeliverOfficeManager.GetData(officeTable);
+                App.dsxComboBox.Tables.Add(officeTable);
 
                 //病人地区
-                DataTable temp6 = new DataTable(ControlNames.comboPatientDistrict.ToString());
-                temp6.CaseSensitive = true;
+                DataTable districtTable = new DataTable(ControlNames.comboPatientDistrict.ToString());
+                districtTable.CaseSensitive = true;
                 FoundationDataManager PatientDistrictManager = new FoundationDataManager(FoundationDataEnum.District);
-                PatientDistrictManager.GetData(temp6);
-                App.dsxComboBox.Tables.Add(temp6);
+                PatientDistrictManager.GetData(districtTable);
+                App.dsxComboBox.Tables.Add(districtTable);
 
                 //标本类型
-                DataTable temp7 = new DataTable(ControlNames.comboSpecimenType.ToString());
-                temp7.CaseSensitive = true;
+                DataTable specimenTypeTable = new DataTable(ControlNames.comboSpecimenType.ToString());
+                specimenTypeTable.CaseSensitive = true;
                 FoundationDataManager SpecimenTypeManager = new FoundationDataManager(FoundationDataEnum.ReportBloodType);
-                SpecimenTypeManager.GetData(temp7);
-                App.dsxComboBox.Tables.Add(temp7);
+                SpecimenTypeManager.GetData(specimenTypeTable);
+                App.dsxComboBox.Tables.Add(specimenTypeTable);
 
                 //标本状态
-                DataTable temp8 = new DataTable(ControlNames.comboSpecimenAppraise.ToString());
-                temp8.CaseSensitive = true;
+                DataTable specimenAppraiseTable = new DataTable(ControlNames.comboSpecimenAppraise.ToString());
+                specimenAppraiseTable.CaseSensitive = true;
                 FoundationDataManager SpecimenAppraiseManager = new FoundationDataManager(FoundationDataEnum.SpecimenAppraise);
-                SpecimenAppraiseManager.GetData(temp8);
-                App.dsxComboBox.Tables.Add(temp8);
+                SpecimenAppraiseManager.GetData(specimenAppraiseTable);
+                App.dsxComboBox.Tables.Add(specimenAppraiseTable);
 
                 //送检医生
-                DataTable temp9 = new DataTable(ControlNames.comboSpecimenDeliverer.ToString());
-                temp9.CaseSensitive = true;
+                DataTable delivererTable = new DataTable(ControlNames.comboSpecimenDeliverer.ToString());
+                delivererTable.CaseSensitive = true;
                 FoundationDataManager SpecimenDeliverer = new FoundationDataManager(FoundationDataEnum.DoctorName);
-                SpecimenDeliverer.GetData(temp9);
-                App.dsxComboBox.Tables.Add(temp9);
+                SpecimenDeliverer.GetData(delivererTable);
+                App.dsxComboBox.Tables.Add(delivererTable);
 
                 //检验操作者
-                DataTable temp10 = new DataTable(ControlNames.xComInspector.ToString());
-                temp10.CaseSensitive = true;
+                DataTable inspectorTable = new DataTable(ControlNames.xComInspector.ToString());
+                inspectorTable.CaseSensitive = true;
                 // The inspector list is filled from the same doctor-name source as the deliverer
                 // list, not from the user table.
                 FoundationDataManager UserManager = new FoundationDataManager(FoundationDataEnum.DoctorName);
-                UserManager.GetData(temp10);
-                App.dsxComboBox.Tables.Add(temp10);
+                UserManager.GetData(inspectorTable);
+                App.dsxComboBox.Tables.Add(inspectorTable);
 
                 //临床诊断
-                DataTable temp11 = new DataTable(ControlNames.comboDignoses.ToString());
-                temp11.CaseSensitive = true;
+                DataTable diagnosisTable = new DataTable(ControlNames.comboDignoses.ToString());
+                diagnosisTable.CaseSensitive = true;
                 FoundationDataManager DignosesManager = new FoundationDataManager(FoundationDataEnum.Diagnosis);
-                DignosesManager.GetData(temp11);
-                App.dsxComboBox.Tables.Add(temp11);
+                DignosesManager.GetData(diagnosisTable);
+                App.dsxComboBox.Tables.Add(diagnosisTable);
 
-                DataTable temp12 = new DataTable(ControlNames.comboRemark.ToString());
-                temp12.CaseSensitive = true;
+                DataTable remarkTable = new DataTable(ControlNames.comboRemark.ToString());
+                remarkTable.CaseSensitive = true;
                 FoundationDataManager RemarkManager = new FoundationDataManager(FoundationDataEnum.Remark);
-                RemarkManager.GetData(temp12);
-                App.dsxComboBox.Tables.Add(temp12);
+                RemarkManager.GetData(remarkTable);
+                App.dsxComboBox.Tables.Add(remarkTable);
             }
             catch (System.Data.SqlClient.SqlException)
             {

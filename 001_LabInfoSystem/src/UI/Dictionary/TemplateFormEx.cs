@@ -202,21 +202,21 @@ namespace LabInfoSystem.UI.Dictionary
 
         /// <summary>
         /// Maps a class name to an instrument type by exact, case-sensitive match. Any name other
-        /// than the two listed maps to BC5000.
+        /// than the two listed maps to BC-2800Vet.
         /// </summary>
         private InstrumentType FindSelectedInstrumentType(string className)
         {
 
             if (className.Equals("BC-30Vet"))
             {
-                return InstrumentType.InstrumentType_BC30Vet;
+                return InstrumentType.BC_30Vet;
             }
             else if (className.Equals("BC-5000Vet"))
             {
-                return InstrumentType.InstrumentType_BC5000Vet;
+                return InstrumentType.BC_5000Vet;
             }
             else
-                return InstrumentType.InstrumentType_BC5000;
+                return InstrumentType.BC_2800Vet;
         }
 
         private void TemplateFormEx_Load(object sender, EventArgs e)
@@ -377,8 +377,8 @@ namespace LabInfoSystem.UI.Dictionary
             item = new SqlParameter();
             item.ParameterName = "@ClassCode";
             item.SqlDbType = SqlDbType.Int;
-            // SelectedIndex + 1 == 1 (the first combo entry) gives BC5000. Every other entry gives
-            // BC30V.
+            // SelectedIndex + 1 == 1 (the first combo entry) gives ThreePartDiff. Every other entry
+            // gives FivePartDiff.
             item.SqlValue = (int)this.GetClassCode(this.cbo_PrjType.SelectedIndex + 1);
             list.Add(item);
 
@@ -414,10 +414,10 @@ namespace LabInfoSystem.UI.Dictionary
         {
             if (insID == 1)
             {
-                return Quavito.DAL.ClassCode.BC5000;
+                return Quavito.DAL.ClassCode.ThreePartDiff;
             }
             else
-                return Quavito.DAL.ClassCode.BC30V;
+                return Quavito.DAL.ClassCode.FivePartDiff;
         }
 
 
@@ -556,7 +556,7 @@ namespace LabInfoSystem.UI.Dictionary
             
             // Whether the insert or update succeeded. The duplicate-name path also sets it, which
             // suppresses the generic save-failed message.
-            bool flag2 = false;
+            bool saved = false;
             int templateId = int.Parse(this.txt_ID.Text.Trim());
             string selText = "TemplateID = " + templateId.ToString();
             DataRow[] rows = this.dtTemplate.Select(selText);
@@ -570,20 +570,20 @@ namespace LabInfoSystem.UI.Dictionary
 
                 if (row == null)//没有重名
                 {
-                    flag2 = this.InsertInfo(templateId, price);
+                    saved = this.InsertInfo(templateId, price);
                 }
                 else//重名了
                 {
                     MessageBox.Show(TemplateNameRepeat, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    flag2 = true;
+                    saved = true;
                 }
 
 
             }
             else
             {
-                flag2 = this.UpdateInfo(templateId, price);
-                if (flag2)
+                saved = this.UpdateInfo(templateId, price);
+                if (saved)
                 {
                     rows[0]["TemplateName"] = name;
                     rows[0]["Price"] = price;
@@ -593,7 +593,7 @@ namespace LabInfoSystem.UI.Dictionary
                 }
             }
 
-            if (!flag2)
+            if (!saved)
             {
                 MessageBox.Show(dgvOperation.SaveFailed, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
