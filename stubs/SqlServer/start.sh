@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the SQL Server stand-in (stubs/SqlServer) in the background: builds it if needed, creates the QuavitoLis
-# database from 009_QuavitoDAL/AppFiles/Data/QuavitoLis.sql (or its copy in bin/Data) when the database is new or
+# database from Quavito.DAL/AppFiles/Data/QuavitoLis.sql (or its copy in bin/Data) when the database is new or
 # older than the script, and waits until the port accepts connections. A server this script started earlier
 # is left running, unless its build or the database script has changed since (then it is restarted by its pid).
 # Environment: LIS_SQL_PORT (1433), LIS_SQL_DATA (/var/tmp/lis-sqlserver), LIS_SQL_LOG (<data>/server.log).
@@ -14,7 +14,7 @@ pidfile="$data/server-$port.pid"
 dll="$here/bin/Release/net10.0/SqlServerStandIn.dll"
 mkdir -p "$data"
 
-script="$root/009_QuavitoDAL/AppFiles/Data/QuavitoLis.sql"
+script="$root/Quavito.DAL/AppFiles/Data/QuavitoLis.sql"
 [ -f "$script" ] || script="$root/bin/Data/QuavitoLis.sql"
 db="$data/QuavitoLis.db"
 

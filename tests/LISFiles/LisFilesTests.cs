@@ -42,9 +42,9 @@ namespace LIS.Tests.LISFiles
         static IEnumerable<string[]> Sources()
         {
             DirectoryInfo dir = new DirectoryInfo(Bin);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "001_LabInfoSystem", "src")))
+            while (!Directory.Exists(Path.Combine(dir.FullName, "LabInfoSystem", "src")))
                 dir = dir.Parent;
-            foreach (string file in Directory.GetFiles(Path.Combine(dir.FullName, "001_LabInfoSystem", "src"), "*.cs", SearchOption.AllDirectories))
+            foreach (string file in Directory.GetFiles(Path.Combine(dir.FullName, "LabInfoSystem", "src"), "*.cs", SearchOption.AllDirectories))
                 yield return new[] { file, File.ReadAllText(file) };
         }
 

@@ -1,5 +1,5 @@
 -- QuavitoLis update: brings a restored or attached QuavitoLis database to the current schema
--- (009_QuavitoDAL/AppFiles/Data/QuavitoLis.sql). Run as one batch after a restore (PeldeRia BusyProcess) and by
+-- (Quavito.DAL/AppFiles/Data/QuavitoLis.sql). Run as one batch after a restore (PeldeRia BusyProcess) and by
 -- the installers; it can run any number of times: every view, stored procedure and trigger is dropped and
 -- created again as the current schema has it, and tblVersion holds the current version.
 -- It holds no text values, so the English and the Chinese update (QuavitoLisUpdateEnglish.sql /
