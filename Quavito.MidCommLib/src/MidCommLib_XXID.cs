@@ -589,14 +589,14 @@ namespace Quavito.MidCommLib
                 typeof(LRegion));
         }
 
+        [DllImport("MidCommLib_XXID.dll", EntryPoint = "ExtractSampleId", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        private static extern IntPtr ExtractSampleIdPtr(ushort ID);
+
         /// <summary>
         /// 获取标本ID信息
         /// </summary>
         /// <param name="ID">通讯客户端句柄ID</param>
         /// <returns>标本ID</returns>
-        [DllImport("MidCommLib_XXID.dll", EntryPoint = "ExtractSampleId", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        private static extern IntPtr ExtractSampleIdPtr(ushort ID);
-
         public static string ExtractSampleId(UInt16 ID)
         {
             // The native text is copied into a managed string; the library keeps its own buffer.
