@@ -327,13 +327,12 @@ namespace Quavito.DAL
               picTable.Rows[0]["WbcMid"] != DBNull.Value && picTable.Rows[0]["WbcRight"] != DBNull.Value)
             {
                 Histogram wbcH = new Histogram();
-                // The raw column is checked for DBNull before each cast; an empty mode gets no
-                // caption.
-                if (picTable.Rows[0]["AnalysisModeCode"] != DBNull.Value && 0 == (int)picTable.Rows[0]["AnalysisModeCode"])//WBC/BASO
+                // anMode, read above, is None for an empty mode, which gets no caption.
+                if (0 == (int)anMode)//WBC/BASO
                 {
                     wbcH.Caption = "WBC/BASO";
                 }
-                else if (picTable.Rows[0]["AnalysisModeCode"] != DBNull.Value && AnalysisMode.CBC == (AnalysisMode)picTable.Rows[0]["AnalysisModeCode"])
+                else if (AnalysisMode.CBC == anMode)
                 {
                     wbcH.Caption = "WBC";
                 }
