@@ -605,7 +605,8 @@ namespace LabInfoSystem
 
         private void SaveDataTableToTextFile(DataTable tbl, string filename)
         {
-            // Create truncates an existing file, so no tail of an older file is left. Every field is followed by a comma and every line ends in "###".
+            // Create truncates an existing file, so no tail of an older file is left. Every field
+            // is followed by a comma and every line ends in "###".
             System.IO.FileStream MyFileStream = new System.IO.FileStream(filename, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
 
             System.IO.StreamWriter MyStreamWriter = new System.IO.StreamWriter(MyFileStream);
