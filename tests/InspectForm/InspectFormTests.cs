@@ -426,6 +426,33 @@ namespace LIS.Tests.InspectForm
             Assert.True(new PreparePrintData().InitPrintData(ref data, id, day, false, false, false));
         }
 
+        // A report whose display template lists no item still in the dictionary gets its results through its
+        // class's default template.
+        [Fact]
+        public void ReportWhoseTemplateItemsAreGoneIsPreparedWithTheDefaultTemplate()
+        {
+            DateTime day = NewDay();
+            string id = NewId();
+            int template = 9000 + new Random().Next(100000);
+            Lis.StoreResult(id, day, 23.4);
+            Func<string, int> exec = sql => DataAccess.ExecuteNonQuery(CommandType.Text, sql,
+                DataAccess.CreateParameter("@t", DbType.Int32, template), DataAccess.CreateParameter("@id", DbType.String, id));
+            exec("INSERT INTO tblTemplates (TemplateID, IsDefault, TemplateClass, ClassCode, TemplateName, Price, IsSystem) VALUES (@t, 0, N'BC-2800Vet', 0, @id, 0, 0)");
+            try
+            {
+                exec("INSERT INTO tblTemplateItems (TemplateID, ItemID, ItemName, ItemCode, PrintOrder) VALUES (@t, -1, N'Gone', N'Gone', 1)");
+                exec("UPDATE tblReport SET DisplayTemplate = @t, IsAudited = 1, Auditor = 'admin' WHERE SpecimenID = @id");
+                PrintData data = new PrintData();
+                Assert.True(new PreparePrintData().InitPrintData(ref data, id, day, false, false, false));
+                Assert.Contains(data.StringData[1].StrTable.Rows.Cast<DataRow>(), r => r["ItemShortName"].ToString() == "WBC");
+            }
+            finally
+            {
+                exec("DELETE FROM tblTemplateItems WHERE TemplateID = @t");
+                exec("DELETE FROM tblTemplates WHERE TemplateID = @t");
+            }
+        }
+
         [Fact]
         public void AuditedSamplePrintsItsReportAndIsMarkedPrinted()
         {

@@ -256,7 +256,6 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                 {
                     string specimenID = RHInfo.SpecimenID;
                     DateTime inspectTime = RHInfo.Date.Date;
-                    string abo = RHInfo.ABOType;
                     if (string.IsNullOrEmpty(RHInfo.RHType))
                     {
                         RHInfo.RHType = string.Empty;
@@ -265,7 +264,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
                     {
                         RHInfo.ABOType = string.Empty;
                     }
-                    SaveBloodInfo(specimenID, inspectTime, RHInfo.RHType, abo, true);
+                    fResult = SaveBloodInfo(specimenID, inspectTime, RHInfo.RHType, RHInfo.ABOType, true);
                 }
             }
             return fResult;
@@ -1185,7 +1184,7 @@ namespace LabInfoSystem.FunctionLayer.InspectReportManager
             {
                 ExceptionLog.WriteToLogFileSql(e);
             }
-            if ((dtTempleteInfo == null) || (dt.Rows.Count == 0))
+            if ((dtTempleteInfo == null) || (dtTempleteInfo.Rows.Count == 0))
             {
                 fSucceed = false;
             }
