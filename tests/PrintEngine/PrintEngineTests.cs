@@ -207,6 +207,14 @@ namespace LIS.Tests.PrintEngine
             MainPrint.ReadyPrint();
             try
             {
+                // An item whose template cannot be read is passed over, and the next one still prints.
+                MainPrint.TemplatePath = Path.GetTempPath();
+                PrintQueue.InQueue(data);
+                for (int i = 0; i < 100 && PrintQueue.GetCount() > 0; i++)
+                    Thread.Sleep(100);
+                Thread.Sleep(500);
+                Assert.False(printed.WaitOne(0));
+                UseBinPrintFiles();
                 PrintQueue.InQueue(data);
                 Assert.True(printed.WaitOne(60000));
             }

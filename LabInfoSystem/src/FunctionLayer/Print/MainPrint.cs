@@ -196,9 +196,8 @@ namespace LabInfoSystem.FunctionLayer.Print
         }
 
         /// <summary>
-        /// Worker loop: it polls the queue every 100 ms until EndPrint sets exitPrint. If a
-        /// template fails to load, the thread returns and stops printing altogether instead of
-        /// moving on to the next item.
+        /// Worker loop: it polls the queue every 100 ms until EndPrint sets exitPrint. An item
+        /// whose template fails to load is skipped, and the loop moves on to the next item.
         /// </summary>
         private static void PrintThread()
         {
@@ -221,8 +220,8 @@ namespace LabInfoSystem.FunctionLayer.Print
 
                 TemplateInfo tempinfo = new TemplateInfo();
                 GetDefaultTemplate(data.PrintReportType, ref tempinfo);
-                // res is never changed in this loop, so the print-failure prompt below is never
-                // reached and the else branch runs after every item.
+                // res becomes 0 when printing throws: the print-failure prompt below then asks
+                // whether to clear the queue, and no finished-print notice goes out.
                 Int16 res = -2;
 
                 string tempDocName = tempinfo.m_bstrTemplDocName;
@@ -240,7 +239,7 @@ namespace LabInfoSystem.FunctionLayer.Print
                     bool bRes = CenterPrint.ReadTemplate(Path.Combine(templatePath, tempDocName));
                     if (!bRes)
                     {
-                        return;
+                        continue;
                     }
 
                     InitTemplateInfo(tempDocName);
@@ -257,6 +256,7 @@ namespace LabInfoSystem.FunctionLayer.Print
                 catch (Exception ex)
                 {
                     TechPlatform.ExceptionHandle.ExceptionLog.WriteToLogFile(ex);
+                    res = 0;
                 }
 
                 if (0 == res)
