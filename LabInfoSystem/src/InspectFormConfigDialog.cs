@@ -795,7 +795,7 @@ namespace LabInfoSystem
             this.FormClosing += new FormClosingEventHandler(InspectFormConfigDialog_FormClosing);
             // These references are captured before any preset switch, so CancelSetting can restore
             // them. The preset handlers replace App.config with a new object, which leaves
-            // orgConfig holding the earlier one.
+            // orgConfig holding the earlier one; without a switch, OK changes orgConfig itself.
             this.orgBaseFileName = App.InputControlsSetting;
             this.orgConfigFile = App.configFile;
             this.OrgTable = App.TableSetting;
@@ -1233,7 +1233,7 @@ namespace LabInfoSystem
 
             // These column and page flags are written into App.config before the length check
             // runs. If CheckInputRight fails, App.config has already changed, and only the
-            // FormClosing revert restores it.
+            // FormClosing revert, which reads the preset's file again, restores it.
             App.config.resultCfg.InspectItemColmun = chkInspectItemColumn.Checked;
             App.config.resultCfg.ItemShortEnColumn = chkItemShortEnColumn.Checked;
             App.config.resultCfg.ResultColumn = chkResultColumn.Checked;
@@ -1470,14 +1470,16 @@ namespace LabInfoSystem
         }
 
         /// <summary>
-        /// This restores the preset directory, the field table reference and the config object that
-        /// were captured when the dialog was built. It does not touch the exe config or any file.
+        /// This restores the preset directory and the field table reference that were captured when
+        /// the dialog was built, and reads the config object back from that preset's file: with the
+        /// preset kept, orgConfig is the object a refused OK has already changed. It does not touch
+        /// the exe config or write any file.
         /// </summary>
         private void CancelSetting()
         {
             App.SetConfigFileDirectory(orgConfigName);
             App.TableSetting = OrgTable;
-            App.config = orgConfig;
+            GetConfigFile();
         }
 
         /// <summary>
