@@ -396,6 +396,8 @@ namespace LabInfoSystem.UI.Dictionary
                     // of the available table supplies.
                     id = (int)dgvRow.Cells["ItemID"].Value;
                     row["ItemID"] = id;
+                    // Sorted after every item already in the template, and then in the order added.
+                    row["PrintOrder"] = int.MaxValue;
                     this.dtCurrentItems.Rows.Add(row);
 
                     idList.Add(id);
@@ -409,7 +411,7 @@ namespace LabInfoSystem.UI.Dictionary
                 }
             }
 
-            // Print order is renumbered 1..n in row order after adding, so new items go after
+            // Print order is renumbered 1..n in print order after adding, so new items go after
             // existing ones; for three existing items, two added ones get 4 and 5.
             InitialezePrintOrder();
 
@@ -717,10 +719,10 @@ namespace LabInfoSystem.UI.Dictionary
         /// </summary>
         private void InitialezePrintOrder()
         {
-            // Rows are numbered in table order starting at 1, skipping deleted rows, which would
-            // throw if their values were written.
+            // Rows are numbered in their print order (as the grid shows them after Up and Down)
+            // starting at 1, skipping deleted rows, which would throw if their values were written.
             int printOrder = 1;
-            foreach (DataRow row in this.dtCurrentItems.Rows)
+            foreach (DataRow row in this.dtCurrentItems.Select("", "PrintOrder ASC"))
             {
                 if (row.RowState != DataRowState.Deleted)
                 {
