@@ -141,6 +141,18 @@ namespace LIS.Tests.AlleNia
             return files.Length == 0 ? null : files[files.Length - 1];
         }
 
+        // The relay's stream manager takes an environment set to none: it is left with no builder and no stream.
+        [Fact]
+        public void StreamManagerWithoutAnEnvironmentGivesNoStream()
+        {
+            using (var manager = new Quavito.AlleNia.LisServicePlatform.LisStreamManager(
+                new Quavito.AlleNia.LisServicePlatform.LisEnvironment { ChannelType = Quavito.AlleNia.LisServicePlatform.LisChannel.TcpClient }))
+            {
+                manager.Environment = null;
+                Assert.Null(manager.CreateStream(100));
+            }
+        }
+
         [Fact]
         public void NetworkCountIsSavedWithItsScatterBackedUpRelayedAndNotified()
         {

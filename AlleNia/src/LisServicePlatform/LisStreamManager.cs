@@ -145,9 +145,9 @@ namespace Quavito.AlleNia.LisServicePlatform
 				this.builder = null;
 			}
 
-			// Only TcpServer yields a builder. Any other channel type leaves builder null, and
-			// then CreateStream returns null.
-			if (this.envir.ChannelType == LisChannel.TcpServer)
+			// Only TcpServer yields a builder. Any other channel type, or no environment, leaves
+			// builder null, and then CreateStream returns null.
+			if (this.envir != null && this.envir.ChannelType == LisChannel.TcpServer)
 			{
 				newBuilder = new TcpServerBuilder(this.envir.NetIP, this.envir.NetPort);
 			}
@@ -161,11 +161,11 @@ namespace Quavito.AlleNia.LisServicePlatform
 
 		private bool IsChanged(LisEnvironment value)
 		{
-			// These two checks also guard the property compare below against a null envir when no
-			// builder exists yet.
+			// These two checks also guard the property compare below against a null value, and
+			// against a null envir when no builder exists yet.
 			if (value != null && this.builder == null)
 				return true;
-			if (value == null && this.builder != null)
+			if (value == null)
 				return true;
 			return value.ChannelType != this.envir.ChannelType
 				|| value.NetIP != this.envir.NetIP
