@@ -28,15 +28,12 @@ namespace Quavito.DAL
 
         void InnerQuery(string where, params DbParameter[] param)
         {
-            // Joining tblTemplateItems repeats each report once per template item, so Num and
-            // Price count item rows, not reports.
+            // One row per report: Num counts reports and Price sums each report's template price.
             StringBuilder sql = new StringBuilder("select  s.DeliverOffice as Office,t.TemplateName, count(*) Num, sum(t.Price) as Price,");
             // GROUPING() is 1 on rollup rows: TotalOfDay marks an office subtotal and Total the
             // grand total.
             sql.Append(" grouping(t.TemplateName) as TotalOfDay,grouping(s.DeliverOffice) as Total  ");
             sql.Append(" from tblReport as r inner join tblTemplates as t on r.DisplayTemplate=t.TemplateID ");
-            sql.Append(" inner join tblTemplateItems as i on t.TemplateID=i.TemplateID ");
-            sql.Append(" inner join tblInspectItems as item on i.ItemID =item.ID ");
             sql.Append(" inner join tblSpecimenInfo as s on r.SpecimenInfoID=s.ID ");
             sql.Append(" inner join tblPicResult as p on r.ResultID = p.ID ");
             if (!string.IsNullOrEmpty(where))

@@ -149,12 +149,12 @@ namespace LIS.Tests.DAL
 
             DataTable dt = DataManagerFactroy.CreateDataManager(ComplexDataEnum.LabCombineStatis).SynQuery(
                 "r.InspectTime=@Day and s.DeliverOffice=@Office", P("@Day", DbType.DateTime, day), P("@Office", DbType.String, office));
-            // One template row, the office subtotal, the grand total; each report counts once per template item.
+            // One template row, the office subtotal, the grand total; each report counts once, at its template's price.
             Assert.Equal(3, dt.Rows.Count);
             foreach (DataRow r in dt.Rows)
             {
-                Assert.Equal(2 * 19, r["Num"]);
-                Assert.Equal(2 * 19 * 30.0, r["Price"]);
+                Assert.Equal(2, r["Num"]);
+                Assert.Equal(2 * 30.0, r["Price"]);
             }
             Assert.Equal(new byte[] { 0, 1, 1 }, new[] { (byte)dt.Rows[0]["TotalOfDay"], (byte)dt.Rows[1]["TotalOfDay"], (byte)dt.Rows[2]["TotalOfDay"] });
             Assert.Equal(new byte[] { 0, 0, 1 }, new[] { (byte)dt.Rows[0]["Total"], (byte)dt.Rows[1]["Total"], (byte)dt.Rows[2]["Total"] });
