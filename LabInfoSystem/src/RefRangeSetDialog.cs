@@ -413,7 +413,8 @@ namespace LabInfoSystem
                 // The row is added before its fields are set, so Rows[i] refers to the new row;
                 // this holds only while dtUnitTemp starts empty.
                 dtUnitTemp.Rows.Add(tempDataRow);
-                dtUnitTemp.Rows[i]["Unit"] = dataRow["Unit"];
+                // After a restore the grid shows the default units, which are then the ones tracked.
+                dtUnitTemp.Rows[i]["Unit"] = this.restoreFlag ? dataRow["DefaultUnit"] : dataRow["Unit"];
                 dtUnitTemp.Rows[i]["ItemID"] = dtRefValue.Rows[i]["ItemID"];
             }
         }
