@@ -228,9 +228,8 @@ namespace GalviTor.DrawObjs
                  Rectangle.Width, Rectangle.Height,
                  Type
                  );
-            // The clone adds the same cell objects, not copies, so changing a cell in one table
-            // changes it in the other.
-            element.AddSubobjects(subObjs);
+            // The clone takes copies of the cells, so changing a cell in one table leaves the other.
+            element.AddSubobjects(subObjs.ConvertAll(cell => cell.Clone(isSameUniqueID)));
             element.Rectangle = this.Rectangle;
             element.Text = this.Text;
             element.TextFont = this.TextFont;

@@ -173,7 +173,8 @@ namespace GalviTor.IDManager
                 return false;
             }
             bool isExist = false;
-            string strID = "'" + strId + "'";
+            // concat() keeps each apostrophe of the text as a literal: 'it', "'", 's'.
+            string strID = "concat('" + strId.Replace("'", "', \"'\", '") + "', '')";
             if (nav == null)
             {
                 return false;
@@ -198,7 +199,7 @@ namespace GalviTor.IDManager
                 return false;
             }
             bool isExist = false;
-            string strId = "'" + text + "'";
+            string strId = "concat('" + text.Replace("'", "', \"'\", '") + "', '')";
             if (nav == null)
             {
                 return false;

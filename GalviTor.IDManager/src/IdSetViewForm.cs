@@ -205,6 +205,7 @@ namespace GalviTor.IDManager
         private void IdViewForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             selectSection.Clear();
+            selectedIdList.Clear();
             PrintIDManager ini = new PrintIDManager();
 
             bool bRet = ini.LoadPrintId(idConFileName);
@@ -339,11 +340,12 @@ namespace GalviTor.IDManager
         }
 
         /// <summary>
-        /// Adds a new entry through a freshly loaded manager so that the uniqueness checks see the
-        /// current file, then reloads the tree on success.
+        /// Saves the checks made so far, adds a new entry through a freshly loaded manager so that
+        /// the uniqueness checks see the current file, then reloads the tree on success.
         /// </summary>
         private void btnOk_Click(object sender, EventArgs e)
         {
+            IdViewForm_FormClosed(null, null);
             PrintIDManager ini = new PrintIDManager();
 
             bool bRet = ini.LoadPrintId(idConFileName);

@@ -165,6 +165,45 @@ namespace LIS.Tests.Designer
             Assert.Same(group, area.BsObjList.ObjList.Single());
             area.PasteObjs();                               // the cut member comes back as a new object
             Assert.Equal(2 + group.ObjList.Count + 1, area.GraphicsList.Count);
+
+            // A pasted table has cells of its own: the copied table's cells are not moved with it.
+            area.InsterTable(new TablePara { Left = 10, Top = 100, Columns = 2, ColumnWidth = 30, RowHeight = 8, HeadTexts = "Item, Result" });
+            var table = area.TableList.Single();
+            area.GraphicsList.UnselectAll();
+            table.IsSelected = true;
+            area.CopyObjs();
+            area.PasteObjs();
+            var pasted = area.TableList.Last();
+            Assert.Empty(pasted.subObjs.Intersect(table.subObjs));
+            Assert.Equal(area.GraphicsList.Count, area.GraphicsList.DrawList.Distinct().Count());
+        }
+
+        // The ID choice dialog: checks changed before a new ID is added are kept, and an ID's text may hold an apostrophe.
+        [Fact]
+        public void IdChecksMadeBeforeAnIdIsAddedAreSavedWithIt()
+        {
+            string file = TempFile(".xml");
+            File.Copy(Path.Combine(MainForm.ConfigFilePath, "GalviTor_ID.xml"), file);
+            try
+            {
+                using (var form = new IdSetViewForm { IdConFileName = file, RootName = "IDs" })
+                {
+                    form.Show();
+                    var tree = (TreeView)form.Controls.Find("treeViewId", true).Single();
+                    tree.Nodes[0].Nodes[0].Nodes[0].Checked = false;                        // Title 1000
+                    form.Controls.Find("comboBoxSection", true).Single().Text = "Common";
+                    form.Controls.Find("textBoxStrId", true).Single().Text = "PRINTID_COMMON_NOTE";
+                    form.Controls.Find("textBoxText", true).Single().Text = "Doctor's note";
+                    Assert.NotNull(global::LIS.Tests.LIS.MessageBoxes.Dismiss(() => typeof(IdSetViewForm)
+                        .GetMethod("btnOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty })));
+                    form.Close();
+                }
+                var ids = new XmlDocument();
+                ids.Load(file);
+                Assert.Equal("False", ((XmlElement)ids.SelectSingleNode("//ID[@id='1000']")).GetAttribute("IsChecked"));
+                Assert.Equal("1005", ((XmlElement)ids.SelectSingleNode("//ID[@strId='PRINTID_COMMON_NOTE']")).GetAttribute("id"));
+            }
+            finally { File.Delete(file); }
         }
 
         [Fact]
