@@ -3587,6 +3587,8 @@ namespace LabInfoSystem
             catch (Exception ex)
             {
                 ExceptionLog.WriteToLogFile(ex);
+                // A row left unwritten fails the export; finally still closes the writer.
+                return false;
             }
             finally
             {
