@@ -261,6 +261,7 @@ namespace LIS.Tests.Dictionaries
             int id = 9000 + new Random().Next(100000);
             Scalar("INSERT INTO tblTemplates (TemplateID, IsDefault, TemplateClass, ClassCode, TemplateName, Price, IsSystem) VALUES (@id, 0, N'BC-2800Vet', 0, @n, 0, 0)",
                 new SqlParameter("@id", id), new SqlParameter("@n", Unique("T")));
+            object moved;
             try
             {
                 using (var form = new LabInfoSystem.UI.Dictionary.TemplateItemFormEx { templateId = id, className = "BC-2800Vet", classCode = 0 })
@@ -270,11 +271,22 @@ namespace LIS.Tests.Dictionaries
                     items.ClearSelection();
                     items.Rows[0].Selected = items.Rows[1].Selected = true;
                     Call(form, "btn_Add_Click");
+                    // The second item moved up keeps its place when a third is added.
+                    DataGridView chosen = Get<DataGridView>(form, "dgv_TplItems");
+                    chosen.CurrentCell = chosen.Rows[1].Cells["ItemNameEx"];
+                    chosen.ClearSelection();
+                    chosen.Rows[1].Selected = true;
+                    moved = chosen.Rows[1].Cells["ItemIDEx"].Value;
+                    Call(form, "btn_Up_Click");
+                    items.ClearSelection();
+                    items.Rows[0].Selected = true;
+                    Call(form, "btn_Add_Click");
                     MessageBoxes.Dismiss(() => Call(form, "btn_Save_Click"));
                     Assert.Equal(DialogResult.OK, form.DialogResult);
                 }
-                Assert.Equal(2, Scalar("SELECT COUNT(*) FROM tblTemplateItems WHERE TemplateID=@id", new SqlParameter("@id", id)));
-                Assert.Equal(2, Scalar("SELECT MAX(PrintOrder) FROM tblTemplateItems WHERE TemplateID=@id", new SqlParameter("@id", id)));
+                Assert.Equal(3, Scalar("SELECT COUNT(*) FROM tblTemplateItems WHERE TemplateID=@id", new SqlParameter("@id", id)));
+                Assert.Equal(3, Scalar("SELECT MAX(PrintOrder) FROM tblTemplateItems WHERE TemplateID=@id", new SqlParameter("@id", id)));
+                Assert.Equal(1, Scalar("SELECT PrintOrder FROM tblTemplateItems WHERE TemplateID=@id AND ItemID=@i", new SqlParameter("@id", id), new SqlParameter("@i", moved)));
 
                 // A click on its Default box in the template list makes it its class's default.
                 Exception failed = null;
@@ -392,6 +404,35 @@ namespace LIS.Tests.Dictionaries
                 configFile.SetValue(null, oldConfig);
                 fieldsFile.SetValue(null, oldFields);
                 Directory.Delete(dir, true);
+            }
+        }
+
+        // An OK refused for a default value too long, then Cancel: the column turned off is on again, as the
+        // preset's settings have it.
+        [Fact]
+        public void CancelAfterARefusedOkUndoesTheSettingsChanged()
+        {
+            LISConfig config = InspectForm.Lis.Config;
+            FieldInfo configField = app.GetField("config", Any), configFile = app.GetField("configFile", Any), fieldsFile = app.GetField("InputControlsSetting", Any);
+            string oldConfig = (string)configFile.GetValue(null), oldFields = (string)fieldsFile.GetValue(null);
+            try
+            {
+                using (InspectFormConfigDialog dialog = new InspectFormConfigDialog())
+                {
+                    dialog.Show();
+                    Get<CheckBox>(dialog, "chkHintColumn").Checked = false;
+                    ((DataTable)Get<DataGridView>(dialog, "dgv_BaseInformation").DataSource).Rows.Find(ControlNames.comboGender)["DefaultValue"] = new string('x', 11);
+                    Assert.NotNull(MessageBoxes.Dismiss(() => Call(dialog, "btnOK_Click")));
+                    Call(dialog, "btnCancel_Click");
+                }
+                Assert.True(((LISConfig)configField.GetValue(null)).resultCfg.HintColumn);
+            }
+            finally
+            {
+                config.resultCfg.HintColumn = true;
+                configField.SetValue(null, config);
+                configFile.SetValue(null, oldConfig);
+                fieldsFile.SetValue(null, oldFields);
             }
         }
 
@@ -564,15 +605,20 @@ namespace LIS.Tests.Dictionaries
             }
         }
 
+        // UnitConvert's tables as InitUnitSource reads them, from bin/ instead of the test host's StartupPath.
+        static void ReadUnits()
+        {
+            DataSet units = (DataSet)typeof(LabInfoSystem.FunctionLayer.SetManager.UnitConvert).GetField("dsUnit", Any).GetValue(null);
+            if (units.Tables.Count == 0)
+                units.ReadXml(Path.Combine("Config", "Unit.XML"), XmlReadMode.ReadSchema);
+        }
+
         static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
         [Fact]
         public void ReferenceRangeIsSavedToItsGroupAndReadBackAndARefusedLimitKeepsItsValue()
         {
-            // UnitConvert's tables as InitUnitSource reads them, from bin/ instead of the test host's StartupPath.
-            DataSet units = (DataSet)typeof(LabInfoSystem.FunctionLayer.SetManager.UnitConvert).GetField("dsUnit", Any).GetValue(null);
-            if (units.Tables.Count == 0)
-                units.ReadXml(Path.Combine("Config", "Unit.XML"), XmlReadMode.ReadSchema);
+            ReadUnits();
             string original = null;
             try
             {
@@ -601,9 +647,7 @@ namespace LIS.Tests.Dictionaries
         public void ChoicesMadeWithTheKeyboardAreLoadedAndSaved()
         {
             const string group = " FROM tblRefValue v JOIN tblRefGroup2 g ON g.GroupID=v.GroupID WHERE g.AnimalID=@a AND g.InstrumentID=2 AND g.GroupName=N'Reference1' AND v.ItemCode=@c";
-            DataSet units = (DataSet)typeof(LabInfoSystem.FunctionLayer.SetManager.UnitConvert).GetField("dsUnit", Any).GetValue(null);
-            if (units.Tables.Count == 0)
-                units.ReadXml(Path.Combine("Config", "Unit.XML"), XmlReadMode.ReadSchema);
+            ReadUnits();
             using (RefRangeSetDialog dialog = new RefRangeSetDialog())
             {
                 dialog.Show();
@@ -638,6 +682,37 @@ namespace LIS.Tests.Dictionaries
                             Scalar("UPDATE v SET Low=@l" + group, new SqlParameter("@l", value), new SqlParameter("@a", animal), new SqlParameter("@c", item));
                 }
                 MessageBoxes.Dismiss(dialog.Close);
+            }
+        }
+
+        // After the factory values are restored, the grid shows each item in its default unit, and a unit chosen
+        // then converts from that unit, not from the display unit saved before.
+        [Fact]
+        public void UnitChosenAfterARestoreConvertsFromTheDefaultUnit()
+        {
+            const string unit = "UPDATE tblInspectItems SET Unit=@u WHERE ItemCode=N'HGB'";
+            ReadUnits();
+            Scalar(unit, new SqlParameter("@u", "g/dL"));
+            try
+            {
+                using (RefRangeSetDialog dialog = new RefRangeSetDialog())
+                {
+                    dialog.Show();
+                    Call(dialog, "OnBtnDefaultClick");
+                    DataGridView grid = Get<DataGridView>(dialog, "dgRefRangeSet");
+                    grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["ItemCode"].Value == "HGB").Cells["Unit"];
+                    Assert.Equal("g/L", grid.CurrentCell.Value);
+                    double factory = double.Parse(grid.CurrentRow.Cells["LowerLimit"].Value.ToString());
+                    grid.BeginEdit(true);
+                    ((ComboBox)grid.EditingControl).SelectedItem = "g/dL";
+                    grid.EndEdit();
+                    Assert.Equal(factory / 10, double.Parse(grid.CurrentRow.Cells["LowerLimit"].Value.ToString()));
+                    MessageBoxes.Dismiss(dialog.Close, DialogResult.No);
+                }
+            }
+            finally
+            {
+                Scalar(unit, new SqlParameter("@u", "g/L"));
             }
         }
 
