@@ -105,6 +105,15 @@ namespace GalviTor.IDManager
         }
 
         /// <summary>
+        /// The text as an XPath string literal: concat() keeps each apostrophe it holds, as in
+        /// concat('it', "'", 's', ''). Null stands for the empty text, as "'" + null + "'" did.
+        /// </summary>
+        private static string XPathLiteral(string text)
+        {
+            return "concat('" + (text ?? string.Empty).Replace("'", "', \"'\", '") + "', '')";
+        }
+
+        /// <summary>
         /// 查看ID编码是否存在
         /// </summary>
         /// <param name="id"></param>
@@ -173,8 +182,7 @@ namespace GalviTor.IDManager
                 return false;
             }
             bool isExist = false;
-            // concat() keeps each apostrophe of the text as a literal: 'it', "'", 's'.
-            string strID = "concat('" + strId.Replace("'", "', \"'\", '") + "', '')";
+            string strID = XPathLiteral(strId);
             if (nav == null)
             {
                 return false;
@@ -199,7 +207,7 @@ namespace GalviTor.IDManager
                 return false;
             }
             bool isExist = false;
-            string strId = "concat('" + text.Replace("'", "', \"'\", '") + "', '')";
+            string strId = XPathLiteral(text);
             if (nav == null)
             {
                 return false;
@@ -357,7 +365,7 @@ namespace GalviTor.IDManager
             }
 
             XPathNavigator xpNav = xmlDoc.CreateNavigator();
-            string strText = "'" + text + "'";
+            string strText = XPathLiteral(text);
             XPathNodeIterator iter = xpNav.Select("//ID[@text=" + strText + "]");
 
             if (0 < iter.Count)
@@ -397,7 +405,7 @@ namespace GalviTor.IDManager
             {
                 return -1;
             }
-            string strText = "'" + text + "'";
+            string strText = XPathLiteral(text);
 
             XPathNodeIterator iter = nav.Select("//ID[@text=" + strText + "]");
 
@@ -437,7 +445,7 @@ namespace GalviTor.IDManager
         public string GetStrIdByText(string text)
         {
             string retStr = null;
-            string strText = "'" + text + "'";
+            string strText = XPathLiteral(text);
 
             if (nav == null)
             {
@@ -458,7 +466,7 @@ namespace GalviTor.IDManager
         public string GetTextStrId(string strId)
         {
             string retStr = null;
-            string strID = "'" + strId + "'";
+            string strID = XPathLiteral(strId);
 
             if (nav == null)
             {
@@ -488,7 +496,7 @@ namespace GalviTor.IDManager
                 return null;
             }
 
-            string strID = "'" + strId + "'";
+            string strID = XPathLiteral(strId);
 
             XPathNodeIterator iter = nav.Select("//ID[@strId=" + strID + "]");
 

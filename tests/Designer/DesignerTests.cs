@@ -202,6 +202,10 @@ namespace LIS.Tests.Designer
                 ids.Load(file);
                 Assert.Equal("False", ((XmlElement)ids.SelectSingleNode("//ID[@id='1000']")).GetAttribute("IsChecked"));
                 Assert.Equal("1005", ((XmlElement)ids.SelectSingleNode("//ID[@strId='PRINTID_COMMON_NOTE']")).GetAttribute("id"));
+                // The designer then finds the ID by that text, as when it is chosen for an object.
+                var manager = new PrintIDManager();
+                Assert.True(manager.LoadPrintId(file));
+                Assert.Equal("PRINTID_COMMON_NOTE", manager.GetStrIdByText("Doctor's note"));
             }
             finally { File.Delete(file); }
         }
