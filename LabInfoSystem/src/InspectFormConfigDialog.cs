@@ -63,7 +63,6 @@ namespace LabInfoSystem
         string orgConfigFile;
         string orgConfigName;
         DataTable OrgTable;
-        LISConfig orgConfig;
         DataGridViewTextBoxColumn ControlName;
         DataGridViewCheckBoxColumn IsChecked;
         DataGridViewTextBoxColumn DefaultValue;
@@ -794,12 +793,11 @@ namespace LabInfoSystem
             rdoResultMid.Click += new EventHandler(rdoResultMid_Click);
             this.FormClosing += new FormClosingEventHandler(InspectFormConfigDialog_FormClosing);
             // These references are captured before any preset switch, so CancelSetting can restore
-            // them. The preset handlers replace App.config with a new object, which leaves
-            // orgConfig holding the earlier one; without a switch, OK changes orgConfig itself.
+            // them. App.config is not kept: without a preset switch, OK changes that same object, so
+            // CancelSetting reads it back from the preset's file.
             this.orgBaseFileName = App.InputControlsSetting;
             this.orgConfigFile = App.configFile;
             this.OrgTable = App.TableSetting;
-            this.orgConfig = App.config;
 
             Configuration cfa = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
             // The ConfigFile key must exist in app settings, or this line throws. Its stored value
@@ -1471,9 +1469,9 @@ namespace LabInfoSystem
 
         /// <summary>
         /// This restores the preset directory and the field table reference that were captured when
-        /// the dialog was built, and reads the config object back from that preset's file: with the
-        /// preset kept, orgConfig is the object a refused OK has already changed. It does not touch
-        /// the exe config or write any file.
+        /// the dialog was built, and reads the config object back from that preset's file, since a
+        /// refused OK may already have changed the object in memory. It does not touch the exe
+        /// config or write any file.
         /// </summary>
         private void CancelSetting()
         {
