@@ -717,28 +717,46 @@ namespace LIS.Tests.Dictionaries
         }
 
         // An item taken out of the patient-history comparison list is saved unselected, with the success message.
+        // A save on closing that fails (the item's row is gone meanwhile) says so, and the dialog stays open.
         [Fact]
         public void ComparisonItemRemovedIsSavedUnselected()
         {
-            object item = null;
+            // Opens the dialog and takes the first item of its comparison list out.
+            object RemoveFirst(Form form)
+            {
+                form.Show();
+                DataGridView inUse = Get<DataGridView>(form, "dgv_Items_InUse");
+                inUse.ClearSelection();
+                inUse.Rows[0].Selected = true;
+                object id = inUse.Rows[0].Cells["ItemIDEx"].Value;
+                Call(form, "btn_Remove_Click");
+                return id;
+            }
+
+            object item = null, gone = null;
             try
             {
                 using (var form = new LabInfoSystem.UI.Dictionary.PatientHistoryItemsForm(ClassCode.ThreePartDiff))
                 {
-                    form.Show();
-                    DataGridView inUse = Get<DataGridView>(form, "dgv_Items_InUse");
-                    inUse.ClearSelection();
-                    inUse.Rows[0].Selected = true;
-                    item = inUse.Rows[0].Cells["ItemIDEx"].Value;
-                    Call(form, "btn_Remove_Click");
+                    item = RemoveFirst(form);
                     Assert.Equal(MessageBoxes.Str("QcItemsOrderForm.SaveSucc.info"), MessageBoxes.Dismiss(() => Call(form, "btn_Save_Click")));
                 }
                 Assert.Equal(0, Scalar("SELECT IsSelected FROM tblPatientHistoryItems WHERE ClassCode=0 AND ItemID=@i", new SqlParameter("@i", item)));
+
+                using (var form = new LabInfoSystem.UI.Dictionary.PatientHistoryItemsForm(ClassCode.ThreePartDiff))
+                {
+                    gone = RemoveFirst(form);
+                    Scalar("DELETE FROM tblPatientHistoryItems WHERE ClassCode=0 AND ItemID=@i", new SqlParameter("@i", gone));
+                    Assert.Equal(LabInfoSystem.FunctionLayer.DictionaryManager.dgvOperation.SaveFailed, MessageBoxes.Dismiss(form.Close, DialogResult.Yes));
+                    Assert.True(form.Visible);
+                }
             }
             finally
             {
                 if (item != null)
                     Scalar("UPDATE tblPatientHistoryItems SET IsSelected=1 WHERE ClassCode=0 AND ItemID=@i", new SqlParameter("@i", item));
+                if (gone != null)
+                    Scalar("DELETE FROM tblPatientHistoryItems WHERE ClassCode=0 AND ItemID=@i; INSERT INTO tblPatientHistoryItems (ClassCode, ItemID, IsSelected) VALUES (0, @i, 1)", new SqlParameter("@i", gone));
             }
         }
 

@@ -328,6 +328,31 @@ namespace LIS.Tests.QC
                     Assert.DoesNotContain(c.Item3, items);
                     form.Close();
                 }
+
+            // A save on closing that fails (the last item's row is gone meanwhile) says so, and the form stays open.
+            object gone = null, order = null;
+            try
+            {
+                using (var form = new LabInfoSystem.UI.QC.QcItemsOrderForm(ClassCode.WorkList))
+                {
+                    form.Show();
+                    DataGridView inUse = Get<DataGridView>(form, "dgv_QcItems_InUse");
+                    inUse.ClearSelection();
+                    inUse.Rows[inUse.Rows.Count - 1].Selected = true;
+                    gone = inUse.Rows[inUse.Rows.Count - 1].Cells["ItemIDEx"].Value;
+                    order = DataAccess.ExecuteScalar(CommandType.Text, "SELECT QcOrder FROM tblQcItemsOrder WHERE ClassCode=0 AND ItemID=@i", P("@i", DbType.Int32, gone));
+                    Call(form, "btn_Remove_Click", null, EventArgs.Empty);
+                    DataAccess.ExecuteNonQuery(CommandType.Text, "DELETE FROM tblQcItemsOrder WHERE ClassCode=0 AND ItemID=@i", P("@i", DbType.Int32, gone));
+                    Assert.Equal(LabInfoSystem.FunctionLayer.DictionaryManager.dgvOperation.SaveFailed, MessageBoxes.Dismiss(form.Close, DialogResult.Yes));
+                    Assert.True(form.Visible);
+                }
+            }
+            finally
+            {
+                if (order != null)
+                    DataAccess.ExecuteNonQuery(CommandType.Text, "DELETE FROM tblQcItemsOrder WHERE ClassCode=0 AND ItemID=@i; INSERT INTO tblQcItemsOrder (ClassCode, ItemID, QcOrder, IsSelected) VALUES (0, @i, @o, 1)",
+                        P("@i", DbType.Int32, gone), P("@o", DbType.Int32, order));
+            }
         }
     }
 }

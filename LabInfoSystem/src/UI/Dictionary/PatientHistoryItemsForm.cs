@@ -282,13 +282,20 @@ namespace LabInfoSystem.UI.Dictionary
             {
                 string strCaption = ResourceManager.GetString("ButtonEventHandler.SaveHintCaption.Text");
                 string strMessage = ResourceManager.GetString("ButtonEventHandler.SaveHintMessage.Text");
-                // Yes saves and closes with OK, No discards the changes and closes with Cancel,
-                // and Cancel keeps the dialog open.
+                // Yes saves and closes with OK (a failed save is told and keeps the dialog open), No
+                // discards the changes and closes with Cancel, and Cancel keeps the dialog open.
                 DialogResult res=MessageBox.Show(strMessage,strCaption,MessageBoxButtons.YesNoCancel);
                 if (DialogResult.Yes == res)
                 {
-                    UpdateAll();
-                    this.DialogResult = DialogResult.OK;
+                    if (UpdateAll())
+                    {
+                        this.DialogResult = DialogResult.OK;
+                    }
+                    else
+                    {
+                        MessageBox.Show(FunctionLayer.DictionaryManager.dgvOperation.SaveFailed);
+                        e.Cancel = true;
+                    }
                 }
                 else if (DialogResult.No == res)
                 {

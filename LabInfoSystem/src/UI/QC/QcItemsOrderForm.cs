@@ -408,7 +408,12 @@ namespace LabInfoSystem.UI.QC
 
                 if (DialogResult.Yes == result)
                 {
-                    UpdateAll();
+                    // A failed save is told, and the form stays open.
+                    if (!UpdateAll())
+                    {
+                        MessageBox.Show(FunctionLayer.DictionaryManager.dgvOperation.SaveFailed);
+                        e.Cancel = true;
+                    }
                 }
                 else if (DialogResult.No == result)
                 {
