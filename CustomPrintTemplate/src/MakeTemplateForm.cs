@@ -1548,6 +1548,8 @@ namespace CustomPrintTemplate
                 }
 
                 drawArea.GraphicsList.Clear();
+                drawArea.BsObjList.ObjList.Clear();
+                drawArea.TableList.Clear();
                 OpenTemplate(saveDlg.FileName);
 
                 docName = saveDlg.FileName;
@@ -1573,6 +1575,8 @@ namespace CustomPrintTemplate
                     }
 
                     drawArea.GraphicsList.Clear();
+                    drawArea.BsObjList.ObjList.Clear();
+                    drawArea.TableList.Clear();
 
                     OpenTemplate(saveDlg.FileName);
 

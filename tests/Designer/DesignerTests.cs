@@ -258,7 +258,7 @@ namespace LIS.Tests.Designer
         [Fact]
         public void DesignedTemplateSavesAsThePrintEngineXmlAndOpensAgain()
         {
-            string file = TempFile(".xml");
+            string file = TempFile(".xml"), copy = TempFile(".xml");
             try
             {
                 var form = new MakeTemplateForm { IsNewCreate = false, DocName = file, MakeFormType = MakeFormType.Template };
@@ -285,6 +285,12 @@ namespace LIS.Tests.Designer
                     cells.Select(c => c.GetAttribute("PrintID")));
                 Assert.Equal(("Item", "Result", ""), (cells[0].GetAttribute("Text"), cells[1].GetAttribute("Text"), cells[2].GetAttribute("Text")));
 
+                // Saved as another file and then saved again, it still holds each object once.
+                global::LIS.Tests.LIS.MessageBoxes.SaveAs(copy, () => Assert.True(form.SaveAsTemplate()));
+                Assert.True(form.SaveTemplate());
+                root.Load(copy);
+                Assert.Equal(kinds, root.DocumentElement.ChildNodes.Cast<XmlElement>().GroupBy(e => e.Name).ToDictionary(g => g.Key, g => g.Count()));
+
                 var opened = new MakeTemplateForm();
                 Assert.True(opened.OpenTemplate(file));
                 var openedArea = AreaOf(opened);
@@ -300,7 +306,7 @@ namespace LIS.Tests.Designer
                 Assert.True(engine.Print());
                 global::LIS.Tests.PrintEngine.PrintEngineTests.WaitForPdf(before, "Rex Designed");
             }
-            finally { File.Delete(file); }
+            finally { File.Delete(file); File.Delete(copy); }
         }
 
         [Fact]

@@ -37,5 +37,26 @@ namespace LIS.Tests.LIS
             }
             return shown;
         }
+
+        // Runs an action that opens a save-file dialog and answers it with the file.
+        public static void SaveAs(string file, Action action)
+        {
+            using (Timer answer = new Timer { Interval = 200 })
+            {
+                answer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms)
+                        if (open.GetType().Name == "DialogForm")
+                        {
+                            object dialog = open.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open);
+                            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = file;
+                            ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+                            break;
+                        }
+                };
+                answer.Start();
+                action();
+            }
+        }
     }
 }

@@ -66,27 +66,6 @@ namespace LIS.Tests.QueryForms
         static string[] Column(DataGridView grid, string column) =>
             grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[column].Value)).ToArray();
 
-        // Runs an action that opens a save-file dialog and answers it with the file.
-        static void SaveAs(string file, Action action)
-        {
-            using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 200 })
-            {
-                answer.Tick += (s, e) =>
-                {
-                    foreach (Form open in Application.OpenForms)
-                        if (open.GetType().Name == "DialogForm")
-                        {
-                            object dialog = open.GetType().GetField("owner", Any).GetValue(open);
-                            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = file;
-                            ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick();
-                            break;
-                        }
-                };
-                answer.Start();
-                action();
-            }
-        }
-
         // Prints through the LIS print thread and returns the text of the PDF holding mark.
         static string Printed(string mark, Action print)
         {
@@ -227,7 +206,7 @@ namespace LIS.Tests.QueryForms
                 Assert.Equal(new[] { "23.4 10^9/L", "7.5 10^9/L" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Skip(2).Select(c => c.Value));
 
                 string csv = Path.Combine(Path.GetTempPath(), NewId() + ".csv");
-                SaveAs(csv, () => Click(form, "btnExport_Click"));
+                MessageBoxes.SaveAs(csv, () => Click(form, "btnExport_Click"));
                 string[] lines = File.ReadAllLines(csv);
                 File.Delete(csv);
                 Assert.Equal(3, lines.Length);
@@ -277,7 +256,7 @@ namespace LIS.Tests.QueryForms
 
                 list(1, 2);
                 string csv = Path.Combine(Path.GetTempPath(), NewId() + ".csv");
-                SaveAs(csv, () => Click(form, "btn_Export_Click"));
+                MessageBoxes.SaveAs(csv, () => Click(form, "btn_Export_Click"));
                 string[] lines = File.ReadAllLines(csv);
                 File.Delete(csv);
                 Assert.Equal(3, lines.Length);
