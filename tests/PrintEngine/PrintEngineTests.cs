@@ -191,11 +191,13 @@ namespace LIS.Tests.PrintEngine
             }
             results.Rows.Add("WBC", "23.4", "10^9/L", "H", Color.Red.ToArgb(), "6.0", "17.0");
             results.Rows.Add("HGB", "131", "g/L", "", Color.Black.ToArgb(), "120", "180");
+            // Low and high limits equal, and the result on them.
+            results.Rows.Add("MCHC", "340", "g/L", "", Color.Black.ToArgb(), "340", "340");
             data.StringData.Add(new StrTableData { PrintTableType = TableType.Constant, StrTable = basic });
             data.StringData.Add(new StrTableData { PrintTableType = TableType.Constant, StrTable = results });
 
             string[] before = Directory.GetFiles(PdfDir, "*.pdf");
-            Preview(data, true);
+            Assert.Null(global::LIS.Tests.LIS.MessageBoxes.Dismiss(() => Preview(data, true)));
             Assert.Contains("23.4", WaitForPdf(before, "Bella Hart"));
             // A preview closed without printing leaves Mono's preview controller on the engine.
             Preview(data, false);

@@ -26,6 +26,7 @@ namespace LabInfoSystem.FunctionLayer.Print
         private static bool exitPrint = false;
         private static List<string> ctrlIDList = new List<string>();
         private static PrintFun jis = null;
+        private static readonly object printLock = new object();
         private static int templColumnCount = 0;
 
         private static int tableHeadCount = 0;
@@ -105,8 +106,8 @@ namespace LabInfoSystem.FunctionLayer.Print
         }
 
         /// <summary>
-        /// Created on first use with no locking, while both the UI thread and the print worker
-        /// reach it.
+        /// One engine for the UI thread's preview and the print worker: each fills and prints it
+        /// under printLock, so neither mixes its template, data or colour mode into the other's.
         /// </summary>
         private static PrintFun CenterPrint
         {
@@ -158,21 +159,24 @@ namespace LabInfoSystem.FunctionLayer.Print
 
             try
             {
-                printPreview = PrintOrPreview.Preview;
-                bool bRes = CenterPrint.ReadTemplate(Path.Combine(templatePath, tempDocName));
-
-                if (!bRes)
+                lock (printLock)
                 {
-                    return;
+                    printPreview = PrintOrPreview.Preview;
+                    bool bRes = CenterPrint.ReadTemplate(Path.Combine(templatePath, tempDocName));
+
+                    if (!bRes)
+                    {
+                        return;
+                    }
+
+                    InitTemplateInfo(tempDocName);
+
+                    GetTableSize(Path.Combine(templatePath, tempDocName));
+
+                    SetData(data); 
+
+                    CenterPrint.Preview();
                 }
-
-                InitTemplateInfo(tempDocName);
-
-                GetTableSize(Path.Combine(templatePath, tempDocName));
-
-                SetData(data); 
-
-                CenterPrint.Preview();
             }
             catch (Exception ex)
             {
@@ -216,8 +220,6 @@ namespace LabInfoSystem.FunctionLayer.Print
                     continue;
                 }
 
-                printPreview = PrintOrPreview.Print;
-
                 TemplateInfo tempinfo = new TemplateInfo();
                 GetDefaultTemplate(data.PrintReportType, ref tempinfo);
                 // res becomes 0 when printing throws: the print-failure prompt below then asks
@@ -236,22 +238,26 @@ namespace LabInfoSystem.FunctionLayer.Print
 
                 try
                 {
-                    bool bRes = CenterPrint.ReadTemplate(Path.Combine(templatePath, tempDocName));
-                    if (!bRes)
+                    lock (printLock)
                     {
-                        continue;
-                    }
+                        printPreview = PrintOrPreview.Print;
+                        bool bRes = CenterPrint.ReadTemplate(Path.Combine(templatePath, tempDocName));
+                        if (!bRes)
+                        {
+                            continue;
+                        }
 
-                    InitTemplateInfo(tempDocName);
+                        InitTemplateInfo(tempDocName);
                     
-                    SetData(data);
+                        SetData(data);
 
-                    // A one-page-double template takes a second queued item for the second half of
-                    // the same page. It must run after the first item's data is set, because
-                    // paramCount carries over into the second half.
-                    SetPageTwoData();
+                        // A one-page-double template takes a second queued item for the second half of
+                        // the same page. It must run after the first item's data is set, because
+                        // paramCount carries over into the second half.
+                        SetPageTwoData();
 
-                    CenterPrint.Print();
+                        CenterPrint.Print();
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -745,9 +751,8 @@ namespace LabInfoSystem.FunctionLayer.Print
             else if (result >= refLow && result <= refHigh)
             {
                 // Inside the range the position scales linearly from 33 at the low limit to 66 at
-                // the high limit. When low equals high the division yields NaN for equal inputs,
-                // so the clamps cannot be relied on there.
-                value = Convert.ToInt32(33 + (result - refLow) / (refHigh - refLow) * 33);
+                // the high limit. When low equals high the result stands at the low limit.
+                value = refHigh == refLow ? 33 : Convert.ToInt32(33 + (result - refLow) / (refHigh - refLow) * 33);
 
                 if (value < 33)
                 {
