@@ -557,7 +557,13 @@ namespace LabInfoSystem.UI.Dictionary
             // Whether the insert or update succeeded. The duplicate-name path also sets it, which
             // suppresses the generic save-failed message.
             bool saved = false;
-            int templateId = int.Parse(this.txt_ID.Text.Trim());
+            // The ID box is empty after a delete until New is pressed.
+            int templateId;
+            if (!int.TryParse(this.txt_ID.Text.Trim(), out templateId))
+            {
+                MessageBox.Show(dgvOperation.SaveFailed, MDIParent.HintStr, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return;
+            }
             string selText = "TemplateID = " + templateId.ToString();
             DataRow[] rows = this.dtTemplate.Select(selText);
             String name = this.txt_Name.Text.Trim();
