@@ -121,7 +121,7 @@ namespace PeldeRia
                         if (sc.Status == ServiceControllerStatus.Running)
                         {
                             sc.Stop();
-                            sc.WaitForStatus(ServiceControllerStatus.Stopped);
+                            sc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
                         }
                     }
                     catch (NotImplementedException)
@@ -135,7 +135,7 @@ namespace PeldeRia
                     if (sc != null)
                     {
                         sc.Start();
-                        sc.WaitForStatus(ServiceControllerStatus.Running);
+                        sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                     }
                 }
             }
